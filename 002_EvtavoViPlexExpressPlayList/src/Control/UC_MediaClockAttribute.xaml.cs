@@ -1,0 +1,24 @@
+using Evtavo.ViPlex.Express.Models;
+using Evtavo.ViPlex.Express.PlayList.Models;
+using Evtavo.ViPlex.Express.PlayList.ViewModels;
+using Evtavo.ViPlex.Express.Properties;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace Evtavo.ViPlex.Express.PlayList.Control
+{
+    /// <summary>
+    /// UC_MediaClockAttribute.xaml 的交互逻辑
+    /// </summary>
+    public partial class UC_MediaClockAttribute : System.Windows.Controls.UserControl
+    {
+        public UC_MediaClockAttribute()
+        {
+            InitializeComponent();
+            // This must follow InitializeComponent; before it, cbxFontSize is null and the
+            // assignment would throw NullReferenceException.
+            cbxFontSize.ItemsSource = Platform.Models.FontSizeList.GetInstance().GetSimpleFontSizeList();
+        }
+
+    }
+}

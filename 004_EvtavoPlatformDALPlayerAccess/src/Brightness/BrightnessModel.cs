@@ -1,0 +1,20 @@
+using Evtavo.Platform.DAL.Player.Access.Common;
+
+namespace Evtavo.Platform.DAL.Player.Access.Brightness
+{
+    /// <summary>
+    /// Payload for both SetModel and GetModel. It pairs the data source with the selected automatic
+    /// brightness mode.
+    /// </summary>
+    public class BrightnessModel
+    {
+        /// <summary>
+        /// 指定自动亮度调节数据来源
+        /// </summary>
+        public Source Source { get; set; }
+        /// <summary>
+        /// 自动亮度调节模式
+        /// </summary>
+        public Common.Models Model { get; set; }
+    }
+}

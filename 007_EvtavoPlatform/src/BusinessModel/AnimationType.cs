@@ -1,0 +1,62 @@
+namespace Evtavo.Platform.BusinessModel
+{
+	/// <summary>
+	/// Values are grouped in blocks of 16 per animation family; members without an explicit value
+	/// count up from the one before, so TOP_EXPAND_IN = 17 makes RIGHT_EXPAND_IN 18.
+	/// </summary>
+	public enum AnimationType : int
+	{
+		NONE_RENDER = 0,
+		RANDOM = 1,
+		LFET_EXPAND_IN = 16,
+		TOP_EXPAND_IN = 17,
+		RIGHT_EXPAND_IN,
+		BOTTOM_EXPAND_IN,
+		MIDDLE_EXPAND,
+		MIDDLE_TO_HORIZONTAL_EXPAND,
+		MIDDLE_TO_VERTICAL_EXPAND,
+		/// <summary>
+		/// Starts a new block at 32; inserting a member inside a block shifts every implicit value
+		/// after it.
+		/// </summary>
+		LEFT_MOVE_IN = 32,
+		TOP_MOVE_IN,
+		RIGHT_MOVE_IN,
+		BOTTOM_MOVING_IN,
+		LEFT_SHRINK_IN = 48,
+		TOP_SHRINK_IN,
+		RIGHT_SHRINK_IN,
+		BOTTOM_SHRINK_IN,
+		VERTICAL_SHRINK,
+		HORIZONTAL_SHRINK_IN,
+		MIDDLE_SHRINK,
+		SCROLL_UNROLLING_FROM_UP = 64,
+		SCROLL_UNROLLING_FROM_BOTTOM,
+		SHUT_DOOR_HORIZONTAL = 80,
+		SHUT_DOOR_VERTICAL,
+		SHUTTER_DOWN = 96,
+		SHUTTER_RIGHT,
+		SPECIAL_ZOOM = 112,
+		TILING = 128,
+		RADAR = 144,
+		VERTICAL_CROSS_MERGE = 160,
+		FADE_IN = 176,
+		FADE_OUT,
+		STACKING_FROM_LEFT = 192,
+		STACKING_FROM_UP,
+		STACKING_FROM_RIGHT,
+		STACKING_FROM_DOWN,
+		LASER_LEFT = 208,
+		LASER_TOP,
+		LASER_RIGHT,
+		LASER_BOTTOM,
+		MARQUEE_LEFT = 224,
+		MARQUEE_UP,
+		MARQUEE_RIGHT,
+		MARQUEE_DOWN,
+		REVEAL_RENDER_TO_BOTTOM = 240,
+		REVEAL_RENDER_TO_UP,
+		REVEAL_RENDER_MIDDLE_TO_VERTICAL,
+		REVEAL_RENDER_VERTICAL_TO_MIDDLE
+	}
+}

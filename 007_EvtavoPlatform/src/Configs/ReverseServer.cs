@@ -1,0 +1,18 @@
+using Newtonsoft.Json;
+using System.Runtime.Serialization;
+
+namespace Evtavo.Platform.Configs
+{
+
+    [DataContract]
+    public class ReverseServer
+    {
+        private bool _isSupport;
+        [JsonProperty("IsSupport")]
+        public bool IsSupport
+        {
+            get { return _isSupport; }
+            set { _isSupport = value; }
+        }
+    }
+}

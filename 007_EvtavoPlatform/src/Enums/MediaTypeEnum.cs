@@ -1,0 +1,108 @@
+namespace Evtavo.Platform.Enums
+{
+    #region 媒体类型
+    /// <summary>
+    /// 媒体类型
+    /// </summary>
+    public enum MediaTypeEnum : byte
+    {
+        /// <summary>
+        /// The byte range tops out at 255: Page is 254 and None is 255, so new members must stay
+        /// below 254.
+        /// </summary>
+        Page = 0xFE,
+        None = 255,
+        /// <summary>
+        /// 图片
+        /// </summary>
+        PICTURE = 0,
+        /// <summary>
+        /// 视频
+        /// </summary>
+        VIDEO = 1,
+        /// <summary>
+        /// GIF图
+        /// </summary>
+        GIF = 2,
+        /// <summary>
+        /// HTML
+        /// </summary>
+        HTML = 3,
+        /// <summary>
+        /// 富文本
+        /// </summary>
+        RICH_TEXT = 4,
+        /// <summary>
+        /// 文本
+        /// </summary>
+        ARCH_TEXT = 5,
+        /// <summary>
+        /// 模拟时钟
+        /// </summary>
+        ANALOG_CLOCK = 6,
+        /// <summary>
+        /// 倒计时
+        /// </summary>
+        DIGITAL_CLOCK = 7,
+        /// <summary>
+        /// 简单Rss
+        /// </summary>
+        SIMPLE_RSS = 8,
+        /// <summary>
+        /// 天气
+        /// </summary>
+        SIMPLE_WEATHER = 9,
+        /// <summary>
+        /// 车载边框
+        /// </summary>
+        BORDER = 10,
+        /// <summary>
+        /// 视频流（车载）
+        /// </summary>
+        STREAM_VIDEO = 11,
+
+        //图片组
+        PICTURE_GROUP = 12,
+
+        //音视频窗口容器
+        RT_MEDIA=20,
+
+        //彩色文字
+        COLORFUL_TEXT=21,
+
+        //计时器
+        COUNT_TIMER=25,
+
+        //音频
+        AUDIO=26,
+
+        //流媒体视频
+        STREAM_MEDIA=27,
+
+        //HDMI
+        HDMI=28,
+
+        /// <summary>
+        /// CrossLineWidgetContainer takes 103 implicitly from WidgetContainerFold = 102.
+        /// </summary>
+        WidgetContainer=101,
+        WidgetContainerFold = 102,
+        CrossLineWidgetContainer,
+        
+        /// <summary>
+        /// Members are not declared in numeric order; PICTURE, not the first member, is the byte
+        /// default 0.
+        /// </summary>
+        OfficeControl = 201,
+
+        //表格
+        TABLE = 202,
+
+        /// <summary>
+        /// All is 100, between the container values, so it cannot be told apart by range checks
+        /// like value &gt; 28.
+        /// </summary>
+        All = 100,
+    }
+    #endregion
+}

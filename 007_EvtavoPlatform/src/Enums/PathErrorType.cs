@@ -1,0 +1,52 @@
+using System.Data.Common;
+using Evtavo.Platform.Resource.Language;
+
+namespace Evtavo.Platform.Enums
+{
+    #region 保存文件类型错误枚举
+    /// <summary>
+    /// 保存文件类型错误枚举
+    /// </summary>
+    public enum PathErrorType : byte
+    {
+        /// <summary>
+        /// 可以保存
+        /// </summary>
+        Success,
+        /// <summary>
+        /// 文件存在
+        /// </summary>
+        Repeat,
+        /// <summary>
+        /// 空间不足
+        /// </summary>
+        NoStorageSpace,
+        /// <summary>
+        /// 无命令文件
+        /// </summary>
+        NoCommandFile,
+        /// <summary>
+        /// 传输错误
+        /// </summary>
+        TransferedError,
+        /// <summary>
+        /// 无媒体文件
+        /// </summary>
+        NoMediaFile,
+        /// <summary>
+        /// 媒体为空
+        /// </summary>
+        MediaIsNull,
+
+        /// <summary>
+        /// 视频转码错误
+        /// </summary>
+        ConvertVideoFail,
+
+        /// <summary>
+        /// 没有日程信息
+        /// </summary>
+        NoProgramInfos
+    }
+    #endregion
+}

@@ -1,0 +1,38 @@
+namespace Evtavo.Platform.Enums
+{
+    /// <summary>
+    /// Values 0 to 6 are explicit, so members can be reordered without changing them.
+    /// </summary>
+    public enum PlaylistEditViewType : byte
+    {
+        /// <summary>
+        /// 播放单编辑
+        /// </summary>
+        Normal = 0,
+        /// <summary>
+        /// 插入播放
+        /// </summary>
+        InsertPlay = 1,
+        /// <summary>
+        /// 走马灯
+        /// </summary>
+        StandAlone = 2,
+
+        /// <summary>
+        /// 断墙式，长屏
+        /// </summary>
+        LongScreen = 3,
+        /// <summary>
+        /// 断墙式，长屏
+        /// </summary>
+        EditLongScreen = 4,
+
+        /// <summary>
+        /// Explicit values keep SALongScreen at 5 and EditLongScreenForT at 6 regardless of
+        /// position.
+        /// </summary>
+        SALongScreen = 5,
+
+        EditLongScreenForT = 6
+    }
+}

@@ -1,0 +1,18 @@
+namespace Evtavo.Platform.Enums
+{
+    /// <summary>
+    /// Implicit values 0 to 8 follow declaration order, so inserting shifts every later operation.
+    /// </summary>
+    public enum RadioFrequencyOperationType
+    {
+        ScreenStatusControl_Black,
+        ScreenStatusControl_Normal,
+        PlayManager_Start,
+        PlayManager_Stop,
+        PlayManager_Pause,
+        PlayManager_PlaySomeone,
+        BrightnessAdjust_Set,
+        BrightnessAdjust_Add,
+        BrightnessAdjust_Reduce
+    }
+}

@@ -1,0 +1,18 @@
+using Evtavo.Platform.Source.DBModel;
+using Evtavo.Platform.Source.DBModel.Model;
+
+namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess
+{
+    /// <summary>
+    /// Repository for Widget. All its operations come from DataAccessBase.
+    /// </summary>
+    public class WidgetDataAccess : DataAccessBase<Widget>
+    {
+        public WidgetDataAccess()
+        {
+            
+        }
+
+
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Evtavo.Platform.DHCPServerControl
+{
+    public partial class App : Application
+    {
+    }
+}

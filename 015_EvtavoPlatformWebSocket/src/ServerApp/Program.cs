@@ -1,0 +1,47 @@
+using Fleck;
+using Evtavo.Platform.Hub;
+using Newtonsoft.Json;
+using System;
+
+namespace Evtavo.Platform.WebSocket.ServerApp
+{
+    public static class Startup
+    {
+        /// <summary>
+        /// Maps a device serial to its stored data; must be assigned before any message carrying a
+        /// serial arrives, or Invoke throws.
+        /// </summary>
+        public static Func<string,string> func;
+        public static void Start(string url = "ws://127.0.0.1:8080")
+        {
+            var server = new WebSocketServer(url);
+            server.Start(socket =>
+            {
+                Listener Listener = new Listener();
+                socket.OnOpen = () => { Listener.OnOpen(socket); };
+                
+                socket.OnClose = () => { Listener.OnClose(socket); };
+                socket.OnMessage = message =>
+                {
+                    string sn = "";
+                    string modelDate = "";
+
+                    // Invalid JSON, a null Data, or an empty TransactionList throws here inside
+                    // the socket callback.
+                    var model = JsonConvert.DeserializeObject<NovaHubModel>(message);
+                    var entity = JsonConvert.DeserializeObject<TProtocols>(model.Data);
+                    // Only the first transaction's serial is looked up; with no serial, modelDate
+                    // stays empty and the message is still forwarded.
+                    if (!string.IsNullOrEmpty(entity?.TransactionList[0]?.Sn))
+                    {
+                        sn = entity?.TransactionList[0]?.Sn;
+                        modelDate = func.Invoke(sn);                       
+                    }
+                    
+                    Listener.OnMessage(socket, message, modelDate);
+                }; 
+                
+            });
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using System.Windows.Controls;
+
+namespace Evtavo.ViPlex.Express.Views.Controls.Common
+{
+    /// <summary>
+    /// DefaultPage_NotMulti.xaml 的交互逻辑
+    /// </summary>
+    public partial class DefaultPage_NotMulti : UserControl
+    {
+        /// <summary>
+        /// Placeholder page with no logic beyond loading its XAML.
+        /// </summary>
+        public DefaultPage_NotMulti()
+        {
+            InitializeComponent();
+        }
+    }
+}

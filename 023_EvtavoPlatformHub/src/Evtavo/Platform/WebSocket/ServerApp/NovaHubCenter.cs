@@ -1,0 +1,51 @@
+using Newtonsoft.Json;
+using Evtavo.Platform.Hub;
+using Evtavo.Platform.Hub.Unity;
+using System;
+
+namespace Evtavo.Platform.WebSocket.ServerApp
+{
+    public class NovaHubCenter : HubBaseModel
+    {
+        /// <summary>
+        /// 创新王料引擎配送
+        /// </summary>
+        /// <param name="JsonString">传输的JSON数据</param>
+        /// <param name="key">连接ID</param>
+        /// <param name="callBack">回调JSON数据</param>
+        /// <returns></returns>
+        public string NovaDistribute(string JsonString, string key, Action<string, string> callBack)
+        {
+            string _jsonBack = "";
+            try
+            {
+                // The whole request is parsed here, and the dispatch key is the numeric Action as
+                // text, e.g. 3 resolves the handler registered under "3". An unknown number makes
+                // Resolve throw, and the catch below swallows that.
+                var _Model = JsonConvert.DeserializeObject<NovaHubModel>(JsonString);
+                IHubDao _Dao = Bootstrapper.Resolve<IHubDao>(_Model.Action.ToString());
+                var _tProtocols = JsonConvert.DeserializeObject<TProtocols>(_Model.Data);
+                // The connection ID overwrites any Key sent by the client, so a handler starts
+                // from the sender's connection.
+                _tProtocols.Key = key;
+                _Dao.SendMessage(_tProtocols, (tP) =>
+                {
+                    // The original request is parsed again for each reply, so GId and Action echo
+                    // the request and only Data is replaced.
+                    var _JM = JsonConvert.DeserializeObject<NovaHubModel>(JsonString);
+                    _JM.Data = JsonConvert.SerializeObject(tP);
+                    var _JsonString = JsonConvert.SerializeObject(_JM);
+                    // The reply goes to tP.Key, which the handler may set to a connection other
+                    // than the sender.
+                    callBack?.Invoke(_JsonString, tP.Key);
+                });
+            }
+            catch (Exception)
+            {
+
+            }
+            // This is always the empty string, and replies arrive only through callBack.
+            return _jsonBack;
+        }
+    }
+}
