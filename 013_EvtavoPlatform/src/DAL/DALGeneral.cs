@@ -26,7 +26,7 @@ namespace Evtavo.Platform.DAL
         /// Each call replaces the table name for all holders of this T. Null gives "nova_" plus the
         /// lowercased type name, e.g. Page becomes nova_page.
         /// </summary>
-        public static DALGeneral<T> GetInstance(string tableName, [CallerMemberName] string st = null,[CallerLineNumber] int st1= 0 ,[CallerFilePath] string st2= null)
+        public static DALGeneral<T> GetInstance(string tableName = null, [CallerMemberName] string st = null,[CallerLineNumber] int st1= 0 ,[CallerFilePath] string st2= null)
         {
 
             if (tableName != null)

@@ -1,10 +1,6 @@
 using System;
 using Evtavo.Platform.Source.DBModel;
-using Evtavo.Platform.Source.IService;
 using Newtonsoft.Json;
-using Evtavo.Platform.Base.IService;
-using Evtavo.Platform.Base;
-using Evtavo.Platform.Base.DBModel;
 
 namespace Evtavo.Platform.Source.DBModel
 {

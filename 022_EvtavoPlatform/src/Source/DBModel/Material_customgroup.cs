@@ -1,7 +1,6 @@
 using System;
 using Evtavo.Platform.Source.DBModel;
 using System.ComponentModel;
-using Evtavo.Platform.Base.DBModel;
 
 namespace Evtavo.Platform.Source.DBModel
 {

@@ -37,9 +37,9 @@ namespace Evtavo.Platform.Source.DBModel
         public Page(PageData model)
         {
  
-            border = JsonConvert.SerializeObject(model.border);
-            inAnimation = JsonConvert.SerializeObject(model.inAnimation);
-            outAnimation = JsonConvert.SerializeObject(model.outAnimation);            
+            border = JsonConvert.iJsonConvert.SerializeObject(model.border);
+            inAnimation = JsonConvert.iJsonConvert.SerializeObject(model.inAnimation);
+            outAnimation = JsonConvert.iJsonConvert.SerializeObject(model.outAnimation);            
             viewOrder = model.viewOrder;
 
             uuid = model.uuid;

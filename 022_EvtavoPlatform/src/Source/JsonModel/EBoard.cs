@@ -237,7 +237,15 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// <summary>
         /// 正计时 
         /// </summary>
-        COUNT_UP
+        COUNT_UP,
+        /// <summary>
+        /// 倒计时（编辑器中的选择）
+        /// </summary>
+        Countdown,
+        /// <summary>
+        /// 正计时（编辑器中的选择）
+        /// </summary>
+        Timing
     }
     /// <summary>
     /// 垂直文本编排枚举
@@ -256,6 +264,15 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// 居上
         /// </summary>
         TOP
+    }
+    /// <summary>
+    /// 水平文本编排枚举
+    /// </summary>
+    [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
+    public enum HTextAlignment {
+        LEFT,
+        CENTER,
+        RIGHT
     }
     /// <summary>
     /// 文字效果类型枚举

@@ -68,6 +68,11 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
         }
         private static void copyDBFile()
         {
+            // With no database shipped beside the program either, it is created from the schema.
+            if (!File.Exists(Application.StartupPath + "\\DB.SQLite"))
+            {
+                global::Evtavo.Platform.DAL.Helper.Db.CreateIfMissing(ConfigFileManager.ConfigPath + "\\DB.SQLite");
+            }
             //如果应用程序的DB文件不存在
             if (!System.IO.File.Exists(ConfigFileManager.ConfigPath + "\\DB.SQLite"))
             {

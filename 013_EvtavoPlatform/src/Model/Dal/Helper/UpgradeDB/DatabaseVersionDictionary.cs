@@ -46,6 +46,8 @@ namespace Evtavo.Platform.Model.Dal.Helper.UpgradeDB
             {
                 File.Copy(sourceDbPath, personalDbFolder + "DB.SQLite");
             }
+            // No database and none shipped: it is created from the schema.
+            Db.CreateIfMissing(personalDbFolder + "DB.SQLite");
             //检测数据库文件是否存在
             if (!File.Exists(personalDbFolder + "DB.SQLite"))
             {

@@ -1,0 +1,222 @@
+using Evtavo.Platform.Enums;
+using Evtavo.Platform.Model.JsonModel.RichText;
+using Evtavo.Platform.Source.JsonModel;
+using Evtavo.Platform.Source.JsonModel.RichText;
+using Evtavo.Platform.ViewModel;
+using Newtonsoft.Json;
+using System.Collections.Generic;
+using System.Windows.Media;
+
+namespace Evtavo.Platform.Model.Data
+{
+    /// <summary>
+    /// Office 文档组件（Word、Excel、PowerPoint 转成的图片）的属性（widget metadata）。The paging state and the preview image stay out of the JSON.
+    /// </summary>
+    public class OfficeData : ViewModelBase
+    {
+        private string _guid = System.Guid.NewGuid().ToString();
+        /// <summary>
+        /// 转换图片所在文件夹名
+        /// </summary>
+        [JsonProperty("guid")]
+        public string Guid
+        {
+            get { return _guid; }
+            set { SetProperty(ref _guid, value); }
+        }
+
+        private OfficeDataType _officeType;
+        [JsonProperty("officeType")]
+        public OfficeDataType OfficeType
+        {
+            get { return _officeType; }
+            set { SetProperty(ref _officeType, value); }
+        }
+
+        private string _officeOrgPath;
+        /// <summary>
+        /// 原文档路径
+        /// </summary>
+        [JsonProperty("officeOrgPath")]
+        public string OfficeOrgPath
+        {
+            get { return _officeOrgPath; }
+            set { SetProperty(ref _officeOrgPath, value); }
+        }
+
+        private List<string> _imagePaths = new List<string>();
+        /// <summary>
+        /// 文档转成的图片，每页一张
+        /// </summary>
+        [JsonProperty("imagePaths")]
+        public List<string> ImagePaths
+        {
+            get { return _imagePaths; }
+            set { SetProperty(ref _imagePaths, value); }
+        }
+
+        private string _headImagePath;
+        /// <summary>
+        /// 表头图片（FixedRows > 0 时）
+        /// </summary>
+        [JsonProperty("headImagePath")]
+        public string HeadImagePath
+        {
+            get { return _headImagePath; }
+            set { SetProperty(ref _headImagePath, value); }
+        }
+
+        private int _imageType;
+        [JsonProperty("imageType")]
+        public int ImageType
+        {
+            get { return _imageType; }
+            set { SetProperty(ref _imageType, value); }
+        }
+
+        private int _fixedRows;
+        /// <summary>
+        /// 固定表头行数
+        /// </summary>
+        [JsonProperty("fixedRows")]
+        public int FixedRows
+        {
+            get { return _fixedRows; }
+            set { SetProperty(ref _fixedRows, value); }
+        }
+
+        private bool _hasMargin;
+        [JsonProperty("hasMargin")]
+        public bool HasMargin
+        {
+            get { return _hasMargin; }
+            set { SetProperty(ref _hasMargin, value); }
+        }
+
+        private SwitchingType _type;
+        [JsonProperty("type")]
+        public SwitchingType Type
+        {
+            get { return _type; }
+            set { SetProperty(ref _type, value); }
+        }
+
+        private ScrollAttributes _scrollAttributes = new ScrollAttributes();
+        [JsonProperty("scrollAttributes")]
+        public ScrollAttributes ScrollAttributes
+        {
+            get { return _scrollAttributes; }
+            set { SetProperty(ref _scrollAttributes, value); }
+        }
+
+        private TwinkleAttributes _twinkleAttributes = new TwinkleAttributes();
+        [JsonProperty("twinkleAttributes")]
+        public TwinkleAttributes TwinkleAttributes
+        {
+            get { return _twinkleAttributes; }
+            set { SetProperty(ref _twinkleAttributes, value); }
+        }
+
+        private int _inAnimationType;
+        [JsonProperty("inAnimationType")]
+        public int InAnimationType
+        {
+            get { return _inAnimationType; }
+            set { SetProperty(ref _inAnimationType, value); }
+        }
+
+        private long _inAnimationDuration;
+        [JsonProperty("inAnimationDuration")]
+        public long InAnimationDuration
+        {
+            get { return _inAnimationDuration; }
+            set { SetProperty(ref _inAnimationDuration, value); }
+        }
+
+        private long _onePageDuration;
+        /// <summary>
+        /// 每页时长（秒）
+        /// </summary>
+        [JsonProperty("onePageDuration")]
+        public long OnePageDuration
+        {
+            get { return _onePageDuration; }
+            set { SetProperty(ref _onePageDuration, value); }
+        }
+
+        private layout _widgetLayout;
+        [JsonProperty("widgetLayout")]
+        public layout WidgetLayout
+        {
+            get { return _widgetLayout; }
+            set { SetProperty(ref _widgetLayout, value); }
+        }
+
+        private bool _isAuto;
+        [JsonIgnore]
+        public bool IsAuto
+        {
+            get { return _isAuto; }
+            set { SetProperty(ref _isAuto, value); }
+        }
+
+        private int _imageIndex;
+        /// <summary>
+        /// 预览的当前页
+        /// </summary>
+        [JsonIgnore]
+        public int ImageIndex
+        {
+            get { return _imageIndex; }
+            set { SetProperty(ref _imageIndex, value); }
+        }
+
+        private ImageSource _centerImageSource;
+        [JsonIgnore]
+        public ImageSource CenterImageSource
+        {
+            get { return _centerImageSource; }
+            set { SetProperty(ref _centerImageSource, value); }
+        }
+
+        private string _failMsg;
+        [JsonIgnore]
+        public string FailMsg
+        {
+            get { return _failMsg; }
+            set { SetProperty(ref _failMsg, value); }
+        }
+
+        private bool _isFristLoad = true;
+        [JsonIgnore]
+        public bool IsFristLoad
+        {
+            get { return _isFristLoad; }
+            set { SetProperty(ref _isFristLoad, value); }
+        }
+
+        private bool _isLoadingInfo;
+        [JsonIgnore]
+        public bool IsLoadingInfo
+        {
+            get { return _isLoadingInfo; }
+            set { SetProperty(ref _isLoadingInfo, value); }
+        }
+
+        /// <summary>
+
+        /// 图片页数
+
+        /// </summary>
+
+        [JsonIgnore]
+
+        public int ImagesCount
+
+        {
+
+            get { return ImagePaths == null ? 0 : ImagePaths.Count; }
+
+        }
+    }
+}
