@@ -1,6 +1,5 @@
 using SuperWebSocket;
 using System;
-using SuperWebSocket.Protocol;
 using System.IO;
 
 namespace DaemonService
