@@ -229,6 +229,22 @@ namespace Evtavo.Play
         }
 
         /// <summary>
+        /// [Normal|Preview] 暂停播放
+        /// </summary>
+        public void pausePlay()
+        {
+            PausePlay();
+        }
+
+        /// <summary>
+        /// [Normal|Preview] 继续播放
+        /// </summary>
+        public void resumePlay()
+        {
+            ResumePlay();
+        }
+
+        /// <summary>
         /// [Normal|Preview] 关闭播放
         /// </summary>
         public void closePlay()

@@ -243,6 +243,8 @@ namespace Evtavo.Play
     {
         NOVAPLAYERERROR_OK = 0,
         NOVAPLAYERERROR_FAILED = 1,
+        Success = NOVAPLAYERERROR_OK,       // the names 003's PreviewBLL reports with
+        Failed = NOVAPLAYERERROR_FAILED,
     };
 
     /// <summary>
@@ -262,7 +264,10 @@ namespace Evtavo.Play
     public enum EnPlayType
     {
         Preview,    // 预览
-        Normal      // 播放
+        Normal,     // 播放
+        PlayLocal = Normal,  // 本地播放: the callers' names of normal play (PreviewBLL, VPlayer language, play log)
+        VPLAYER = Normal,
+        Camyu = Normal
     }
 
     /// <summary>
