@@ -1,5 +1,4 @@
 using Evtavo.Platform.ViewModel;
-using Evtavo.Platform.Converters.Common;
 
 namespace Evtavo.Platform.Configs
 {

@@ -1,6 +1,4 @@
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Utils;
-using Evtavo.Platform.Utils.Net;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Pub;
 using System;
 using System.Collections.Generic;
 using System.Management;
