@@ -8,7 +8,7 @@ namespace Evtavo.Platform.Behavior
     /// Any attempt to check the button is immediately undone. Click handlers still run, but
     /// IsChecked always ends false.
     /// </summary>
-    public class NoCheckableToggleButtonBehavior : Behavior<ToggleButton>
+    public class NoCheckableToggleButtonBehavior : System.Windows.Interactivity.Behavior<ToggleButton>
     {
         protected override void OnAttached()
         {

@@ -7,7 +7,7 @@ namespace Evtavo.Platform.Behavior
     ///  使ViewModel可以访问验证异常数目
     /// </summary>
 
-    public class ValidationExceptionBehavior : Behavior<FrameworkElement>
+    public class ValidationExceptionBehavior : System.Windows.Interactivity.Behavior<FrameworkElement>
     {
         /// <summary>
         /// Holds the number of binding errors that carry an exception. Errors without an exception

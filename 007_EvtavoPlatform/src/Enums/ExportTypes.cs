@@ -1,4 +1,3 @@
-using Evtavo.Platform.Helper.ResourceHelper;
 
 namespace Evtavo.Platform.Enums
 {

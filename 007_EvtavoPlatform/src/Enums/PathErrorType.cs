@@ -1,5 +1,4 @@
 using System.Data.Common;
-using Evtavo.Platform.Resource.Language;
 
 namespace Evtavo.Platform.Enums
 {

@@ -1,5 +1,4 @@
 using System;
-using Evtavo.Platform.Helper.ResourceHelper;
 
 namespace Evtavo.Platform.Enums
 {

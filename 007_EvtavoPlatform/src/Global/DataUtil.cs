@@ -12,9 +12,10 @@ namespace Evtavo.Platform.Global
 {
     /// <summary>
     /// Menu variant for terminal control. Internal is 100, not the next value in sequence, so keep
-    /// the existing numbers when adding entries.
+    /// the existing numbers when adding entries. (Renamed from TerminalControlMenuDisplay, the
+    /// name of the class of menu switches that callers read; nothing reads this enum.)
     /// </summary>
-    public enum TerminalControlMenuDisplay
+    public enum TerminalControlMenuVariant
     {
         Talrerex =0,
 

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.LogFile;
+using Evtavo.Platform.Helper.ThriftHelper;
 
 namespace Evtavo.Platform.Helper
 {

@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Data;
 using Evtavo.Platform.Enums;
 using System.Globalization;
-using Evtavo.Platform.Converters.Common;
 
 namespace Evtavo.Platform.Converters.ScreenMgmt
 {

@@ -1,7 +1,8 @@
 namespace Evtavo.Platform.Helper.ThriftHelper
 {
     /// <summary>
-    /// Explicit values 0 to 11; Other is 0 and the default.
+    /// Explicit values 0 to 13; Other is 0 and the default. MPEG1 and MPEG2 name the two parts of
+    /// MPEG1_2 where their limits differ.
     /// </summary>
     public enum En3566EncoderType
     {
@@ -17,5 +18,7 @@ namespace Evtavo.Platform.Helper.ThriftHelper
         VC1 = 9,
         MJPEG = 10,
         AVS = 11, 
+        MPEG1 = 12,
+        MPEG2 = 13,
     }
 }

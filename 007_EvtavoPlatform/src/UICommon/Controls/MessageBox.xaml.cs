@@ -1,5 +1,4 @@
 using Evtavo.Platform.Enums;
-using Evtavo.Platform.Resource.Language;
 using System;
 using System.Media;
 
@@ -10,4 +9,9 @@ namespace UICommon.Controls
     /// shape.
     /// </summary>
     public delegate void DragChangedEventHandler(Object Sender, DragChangedEventArgs e);
+
+    /// <summary>The data of a drag change; nothing raises one yet, so it carries none.</summary>
+    public class DragChangedEventArgs : EventArgs
+    {
+    }
 }

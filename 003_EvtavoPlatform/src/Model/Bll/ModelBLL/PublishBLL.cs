@@ -1802,7 +1802,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                         // A transcode is requested when the codec is unknown or when any clamped
                         // parameter differs from the source. A video that already fits every limit
                         // is not touched.
-                        if (videoData.type == En3566EncoderType.Unknown
+                        if (videoData.type == En3566EncoderType.Other
                             || videoData.encoder != sourceData.encoder
                             || videoData.format != sourceData.format
                             || videoData.fps != sourceData.fps
@@ -1836,13 +1836,13 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             {
                 switch (data.type)
                 {
-                    case En3566EncoderType.H264: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 80000); break;
-                    case En3566EncoderType.MPEG4: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
-                    case En3566EncoderType.H265: ClampVideoData(data, 48, 4096, 48, 2304, 30000f, 100000); break;
-                    case En3566EncoderType.VP9: ClampVideoData(data, 48, 4096, 48, 2304, 30000f, 100000); break;
-                    case En3566EncoderType.AVS2: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 100000); break;
+                    case En3566EncoderType.H264_AVC: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 80000); break;
+                    case En3566EncoderType.MPEG_4: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
+                    case En3566EncoderType.H265_HEVC: ClampVideoData(data, 48, 4096, 48, 2304, 30000f, 100000); break;
+                    case En3566EncoderType.GOOGLEVP9: ClampVideoData(data, 48, 4096, 48, 2304, 30000f, 100000); break;
+                    case En3566EncoderType.AVS: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 100000); break;
                     case En3566EncoderType.MPEG2: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
-                    case En3566EncoderType.VP8: ClampVideoData(data, 64, 4096, 64, 2304, 30000f, 80000); break;
+                    case En3566EncoderType.GOOGLEVP8: ClampVideoData(data, 64, 4096, 64, 2304, 30000f, 80000); break;
                     case En3566EncoderType.H263: ClampVideoData(data, 128, 128, 96, 96, 30000f, 38400); break;
                     case En3566EncoderType.VC1: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 45000); break;
                     case En3566EncoderType.MPEG1: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
@@ -1852,13 +1852,13 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             {
                 switch (data.type)
                 {
-                    case En3566EncoderType.H264: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 80000); break;
-                    case En3566EncoderType.MPEG4: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
-                    case En3566EncoderType.H265: ClampVideoData(data, 16, 4096, 16, 2304, 60000f, 80000); break;
-                    case En3566EncoderType.VP9: ClampVideoData(data, 16, 4096, 16, 2304, 60000f, 100000); break;
-                    case En3566EncoderType.AVS2: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 100000); break;
+                    case En3566EncoderType.H264_AVC: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 80000); break;
+                    case En3566EncoderType.MPEG_4: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
+                    case En3566EncoderType.H265_HEVC: ClampVideoData(data, 16, 4096, 16, 2304, 60000f, 80000); break;
+                    case En3566EncoderType.GOOGLEVP9: ClampVideoData(data, 16, 4096, 16, 2304, 60000f, 100000); break;
+                    case En3566EncoderType.AVS: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 100000); break;
                     case En3566EncoderType.MPEG2: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 38400); break;
-                    case En3566EncoderType.VP8: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 80000); break;
+                    case En3566EncoderType.GOOGLEVP8: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 80000); break;
                     case En3566EncoderType.H263: ClampVideoData(data, 128, 128, 96, 96, 30000f, 38400); break;
                     case En3566EncoderType.VC1: ClampVideoData(data, 48, 1920, 48, 1088, 30000f, 45000); break;
                     case En3566EncoderType.MPEG1: ClampVideoData(data, 48, 1920, 48, 1088, 60000f, 60000); break;
@@ -1868,11 +1868,11 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             {
                 switch (data.type)
                 {
-                    case En3566EncoderType.H264: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 80000); break;
-                    case En3566EncoderType.MPEG4: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 38400); break;
-                    case En3566EncoderType.H265: ClampVideoData(data, 48, 4096, 48, 2304, 25000f, 100000); break;
-                    case En3566EncoderType.VP9: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 384000); break;
-                    case En3566EncoderType.AVS2: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 100000); break;
+                    case En3566EncoderType.H264_AVC: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 80000); break;
+                    case En3566EncoderType.MPEG_4: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 38400); break;
+                    case En3566EncoderType.H265_HEVC: ClampVideoData(data, 48, 4096, 48, 2304, 25000f, 100000); break;
+                    case En3566EncoderType.GOOGLEVP9: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 384000); break;
+                    case En3566EncoderType.AVS: ClampVideoData(data, 64, 4096, 64, 2304, 60000f, 100000); break;
                     case En3566EncoderType.MPEG2: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 38400); break;
                     case En3566EncoderType.H263: ClampVideoData(data, 128, 128, 96, 96, 30000f, 38400); break;
                     case En3566EncoderType.VC1: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 45000); break;
@@ -1883,11 +1883,11 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             {
                 switch (data.type)
                 {
-                    case En3566EncoderType.H264: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 80000); break;
-                    case En3566EncoderType.MPEG4: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 38400); break;
-                    case En3566EncoderType.H265: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 38400); break;
-                    case En3566EncoderType.VP9: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 384000); break;
-                    case En3566EncoderType.AVS2: ClampVideoData(data, 64, 1920, 64, 1080, 60000f, 57200); break;
+                    case En3566EncoderType.H264_AVC: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 80000); break;
+                    case En3566EncoderType.MPEG_4: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 38400); break;
+                    case En3566EncoderType.H265_HEVC: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 38400); break;
+                    case En3566EncoderType.GOOGLEVP9: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 384000); break;
+                    case En3566EncoderType.AVS: ClampVideoData(data, 64, 1920, 64, 1080, 60000f, 57200); break;
                     case En3566EncoderType.MPEG2: ClampVideoData(data, 48, 1920, 48, 1080, 60000f, 38400); break;
                     case En3566EncoderType.H263: ClampVideoData(data, 128, 128, 96, 96, 30000f, 38400); break;
                     case En3566EncoderType.VC1: ClampVideoData(data, 48, 1920, 48, 1080, 30000f, 45000); break;
@@ -1898,11 +1898,11 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             {
                 switch (data.type)
                 {
-                    case En3566EncoderType.H264:
-                    case En3566EncoderType.MPEG4:
-                    case En3566EncoderType.H265:
+                    case En3566EncoderType.H264_AVC:
+                    case En3566EncoderType.MPEG_4:
+                    case En3566EncoderType.H265_HEVC:
                     case En3566EncoderType.MJPEG:
-                    case En3566EncoderType.AVS2:
+                    case En3566EncoderType.AVS:
                     case En3566EncoderType.MPEG2:
                     case En3566EncoderType.H263:
                     case En3566EncoderType.VC1:
