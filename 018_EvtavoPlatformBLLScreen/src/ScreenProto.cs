@@ -339,7 +339,7 @@ namespace Evtavo.Platform.BLL.Screen
     /// Builds a screen from a search reply and immediately writes it to the database, so
     /// constructing one has a storage side effect.
     /// </summary>
-    public ScreenProto(SearchResult searchResult, string user = "admin", string passwd = "123456", ScreenStateEnum state = ScreenStateEnum.Normal)
+    public ScreenProto(SearchResult searchResult, string user = "admin", string passwd = "123456", ScreenStateEnum state = ScreenStateEnum.LOGOUT)
     {
       this.sn = searchResult.Sn;
       this.ip = searchResult.IpAddress;
@@ -360,12 +360,12 @@ namespace Evtavo.Platform.BLL.Screen
       this.ftpPort = searchResult.FtpPort;
       this.unbindingFlag = 0;
       // UnbindingFlag is 1 only for the ExpressTouch app, 0 for every other app.
-      if (searchResult.APKName == ConnectAPKNameEnum.VIPLEX_ExpressTouch)
+      if (searchResult.APKName == ConnectAPKNameEnum.Player)
         this.unbindingFlag = 1;
       ScreenExtend screenExtend = new ScreenExtend();
       // The Privacy bit goes to IsSysPrivacy for the ExpressSys app and to IsPrivacy for all
       // others.
-      if (searchResult.APKName == ConnectAPKNameEnum.VIPLEX_ExpressSys)
+      if (searchResult.APKName == ConnectAPKNameEnum.SystemSetting)
         screenExtend.IsSysPrivacy = searchResult.Privacy;
       else
         screenExtend.IsPrivacy = searchResult.Privacy;

@@ -413,7 +413,7 @@ namespace Evtavo.Platform.BLL.Screen
                                 MoveToEnd(screenTemp, ScreenStateEnum.OFFLINE);
                             }
 
-                            if (screenTemp.State == ScreenStateEnum.NOLOGIN && !screenTemp.IsUserLogout)
+                            if (screenTemp.State == ScreenStateEnum.LOGOUT && !screenTemp.IsUserLogout)
                             {
                                 searchTryLogin(screenTemp, connectScreen);
                             }
@@ -421,8 +421,8 @@ namespace Evtavo.Platform.BLL.Screen
                         else if (DateTime.Now.Subtract(screenTemp.SearchTime).TotalSeconds < 6)
                         {
                             isSortForSys = true;
-                            screenTemp.State = ScreenStateEnum.NOLOGIN;
-                            screenTemp.SysScreenState = ScreenStateEnum.NOLOGIN;
+                            screenTemp.State = ScreenStateEnum.LOGOUT;
+                            screenTemp.SysScreenState = ScreenStateEnum.LOGOUT;
                             screenTemp.IsWeakPW = false;
                             screenTemp.IsConnectWeakPW = false;
                             screenTemp.IsAPWeakPW = false;
@@ -432,7 +432,7 @@ namespace Evtavo.Platform.BLL.Screen
                     // Re-counts and re-sorts only when some state changed in this pass.
                     if (isSortForSys)
                     {
-                        if (this._sortWay == SortEnum.DEFAULT)
+                        if (this._sortWay == SortEnum.Default)
                         {
                             DefaultSort();
                         }
@@ -456,7 +456,7 @@ namespace Evtavo.Platform.BLL.Screen
                 {
                     if (!GlobalVariable.IsMissingPassword)
                     {
-                        if (!screenTemp.IsLogging && screenTemp.State != ScreenStateEnum.LOGINSUCCESS)
+                        if (!screenTemp.IsLogging && screenTemp.State != ScreenStateEnum.LOGIN)
                         {
                             // IsLogging is set before the task starts, so the next search pass
                             // does not start a second login for the same terminal.
@@ -487,7 +487,7 @@ namespace Evtavo.Platform.BLL.Screen
             model.State = state;
             // Weak-password flags only mean anything while logged in, so any other state clears
             // them.
-            if (state != ScreenStateEnum.LOGINSUCCESS)
+            if (state != ScreenStateEnum.LOGIN)
             {
                 model.IsWeakPW = false;
                 model.IsConnectWeakPW = false;
@@ -519,12 +519,12 @@ namespace Evtavo.Platform.BLL.Screen
 
             model.State = state;
             // On port 16674 the system state follows the main state, except for not-logged-in.
-            if (model.TerminalEntrancePortHttps == 16674 && state != ScreenStateEnum.NOLOGIN)
+            if (model.TerminalEntrancePortHttps == 16674 && state != ScreenStateEnum.LOGOUT)
             {
                 model.SysScreenState = state;
             }
 
-            if (state != ScreenStateEnum.LOGINSUCCESS)
+            if (state != ScreenStateEnum.LOGIN)
             {
                 model.IsWeakPW = false;
                 model.IsConnectWeakPW = false;
@@ -536,7 +536,7 @@ namespace Evtavo.Platform.BLL.Screen
                 model.OperateStatus = "";
             }
 
-            if (_sortWay == SortEnum.DEFAULT && isSortForSys)
+            if (_sortWay == SortEnum.Default && isSortForSys)
             {
                 DefaultSort();
             }
@@ -555,7 +555,7 @@ namespace Evtavo.Platform.BLL.Screen
             System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
             {
                 model.SysScreenState = state;
-                if (_sortWay == SortEnum.DEFAULT && isSortForSys)
+                if (_sortWay == SortEnum.Default && isSortForSys)
                 {
                     DefaultSortForSys();
                 }
@@ -567,8 +567,8 @@ namespace Evtavo.Platform.BLL.Screen
         public void CountScreen()
         {
             this.Total = this.Screenlist.Count().ToString();
-            this.LoginNum = this.Screenlist.Where(x => x.State == ScreenStateEnum.LOGINSUCCESS).Count().ToString();
-            this.LogoutNum = this.Screenlist.Where(x => x.State == ScreenStateEnum.NOLOGIN).Count().ToString();
+            this.LoginNum = this.Screenlist.Where(x => x.State == ScreenStateEnum.LOGIN).Count().ToString();
+            this.LogoutNum = this.Screenlist.Where(x => x.State == ScreenStateEnum.LOGOUT).Count().ToString();
             this.OfflineNum = this.Screenlist.Where(x => x.State == ScreenStateEnum.OFFLINE).Count().ToString();
         }
 
@@ -577,17 +577,17 @@ namespace Evtavo.Platform.BLL.Screen
         /// </summary>
         /// <param name="sortWay"></param>
         /// <param name="property"></param>
-        public void SortScreen(SortEnum sortWay, ScreenSortPropertyEnum property = ScreenSortPropertyEnum.NAME)
+        public void SortScreen(SortEnum sortWay, ScreenSortPropertyEnum property = ScreenSortPropertyEnum.ScreenName)
         {
             _sortWay = sortWay;
-            if (sortWay == SortEnum.DEFAULT)
+            if (sortWay == SortEnum.Default)
             {
                 DefaultSort();
                 return;
             }
             switch (property)
             {
-                case ScreenSortPropertyEnum.NAME:
+                case ScreenSortPropertyEnum.ScreenName:
                     SortByName(sortWay);
                     break;
                 case ScreenSortPropertyEnum.IP:
@@ -657,7 +657,7 @@ namespace Evtavo.Platform.BLL.Screen
             {
                 case SortEnum.ASC: NameASC(); //从小到大
                     break;
-                case SortEnum.DESC: //从大到小
+                case SortEnum.DES: //从大到小
                     NameDES();
                     break;
                 default:
@@ -695,7 +695,7 @@ namespace Evtavo.Platform.BLL.Screen
             {
                 case SortEnum.ASC: IPASC(); //从小到大
                     break;
-                case SortEnum.DESC: //从大到小
+                case SortEnum.DES: //从大到小
                     IPDES();
                     break;
                 default:

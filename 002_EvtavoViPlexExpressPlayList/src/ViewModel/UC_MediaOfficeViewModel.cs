@@ -341,7 +341,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         IsDisplayStyleStatic = false;
                         _officeData.Type = SwitchingType.Scroll;
                         break;
-                    case OfficeDataType.Excle:
+                    case OfficeDataType.Excel:
                         FlushHeight = 48;
                         ViewType = 0;
                         switch (_officeData.Type)
@@ -363,7 +363,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                                 break;
                         }
                         break;
-                    case OfficeDataType.Powerpoint:
+                    case OfficeDataType.Ppt:
                         ViewType = 0;
                         IsDisplayStyleStatic = false;
                         _officeData.Type = SwitchingType.Scroll;
@@ -653,7 +653,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     // Excel pages are rendered on demand by GetImageByIndex(-1) after the index
                     // has been clamped, rather than being read from ImagePaths like the other
                     // types.
-                    case OfficeDataType.Excle:
+                    case OfficeDataType.Excel:
                         _officeData.ImageIndex += ValueOfType;
                         if (_officeData.ImageIndex < 0)
                         {

@@ -185,7 +185,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control
         {
             nodata.Visibility = Visibility.Collapsed;
             // Resets the store's alias sort before the list is copied.
-            ScreenProtoStore.GetInstance().SortScreen(SortEnum.None, ScreenSortPropertyEnum.Alias);
+            ScreenProtoStore.GetInstance().SortScreen(SortEnum.Default, ScreenSortPropertyEnum.ScreenName);
 
             // Every screen starts unselected. This local copy is what filtering and sorting later
             // show.
@@ -287,15 +287,15 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control
         {
             switch (e)
             {
-                case SortEnum.None:
+                case SortEnum.Default:
                     dataGrid.ItemsSource = _screenList;
 
                     break;
-                case SortEnum.MinToMax:
+                case SortEnum.ASC:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>(_screenList.OrderBy(x => x.Alias));
 
                     break;
-                case SortEnum.MaxToMin:
+                case SortEnum.DES:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>(_screenList.OrderByDescending(x => x.Alias));
 
                     break;
@@ -307,15 +307,15 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control
         {
             switch (e)
             {
-                case SortEnum.None:
+                case SortEnum.Default:
                     dataGrid.ItemsSource = _screenList;
 
                     break;
-                case SortEnum.MinToMax:
+                case SortEnum.ASC:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>(_screenList.OrderBy(x => x.Ip));
 
                     break;
-                case SortEnum.MaxToMin:
+                case SortEnum.DES:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>(_screenList.OrderByDescending(x => x.Ip));
 
                     break;

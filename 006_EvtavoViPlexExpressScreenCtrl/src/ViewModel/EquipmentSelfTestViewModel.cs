@@ -304,7 +304,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                     {
                         showDialogWindow(ResourceDictionaryManager.GetResource("Error_StartCommond", null));
                     });
-                    screen.State = ScreenStateEnum.Disabled;
+                    screen.State = ScreenStateEnum.OFFLINE;
                     return;
                 }
                 if (jsonResultte.Code == 0 || jsonResultte.Code == 16)
@@ -316,7 +316,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                     Application.Current.Dispatcher.Invoke(() =>
                     {
                         showDialogWindow(ResourceDictionaryManager.GetResource("Error_StartCommond", null));
-                        screen.State = ScreenStateEnum.Disabled;
+                        screen.State = ScreenStateEnum.OFFLINE;
                     });
                     return;
                 }
@@ -540,7 +540,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                             {
                                 showDialogWindow(ResourceDictionaryManager.GetResource("Error_TestingCommond", null));
                             });
-                            screen.State = ScreenStateEnum.Disabled;
+                            screen.State = ScreenStateEnum.OFFLINE;
                             return;
                         }
                         if (jsonResult?.Code == 0)

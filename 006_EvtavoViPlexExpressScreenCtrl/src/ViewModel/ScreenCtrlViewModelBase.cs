@@ -312,7 +312,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                         {
                             // A single offline terminal clears the clock and shows the Unconnected
                             // page instead of reading back.
-                            if (((ScreenProto)SelectScreenList[0]).State != ScreenStateEnum.Online)
+                            if (((ScreenProto)SelectScreenList[0]).State != ScreenStateEnum.LOGIN)
                             {
 
                                 DateTimeNow = "";
@@ -351,7 +351,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
             var asynchronousNumber = 0;
             var task1 = new Action(() =>
             {
-                SwitchView(CommonViewStatusEnum.Waiting);
+                SwitchView(CommonViewStatusEnum.Reading);
                 ReadBackDelegate?.BeginInvoke(((ScreenProto)SelectScreenList[0])?.Sn, (r) =>
                 {
                     Flag = 1;
@@ -363,7 +363,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                 var hasResult = WaitForFlag.WaitForSomeFlag(1, ref Flag, asynchronousWaitingStep, asynchronousWaitingTimes);
                 if (!hasResult)
                 {
-                    SwitchView(CommonViewStatusEnum.Error);
+                    SwitchView(CommonViewStatusEnum.ReadOvertime);
                 }
             });
             var task2 = new Action<string>((r) =>
@@ -380,17 +380,17 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                         ApplyIsEnabled = false;
                         if (!result.Value)
                         {
-                            SwitchView(CommonViewStatusEnum.Fail);
+                            SwitchView(CommonViewStatusEnum.ReadFailed);
                         }
                         else
                         {
-                            SwitchView(CommonViewStatusEnum.Default);
+                            SwitchView(CommonViewStatusEnum.Normal);
                         }
                     }));
                 }
                 else
                 {
-                    SwitchView(CommonViewStatusEnum.NotSupport);
+                    SwitchView(CommonViewStatusEnum.ModelUnSupport);
                 }
             });
 
@@ -403,7 +403,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
             Application.Current.Dispatcher.Invoke(new Action(() =>
             {
                 ClearViewAction?.Invoke();
-                SwitchView(CommonViewStatusEnum.Unconnected);
+                SwitchView(CommonViewStatusEnum.TerminalUnConnected);
             }));
         }
 
@@ -436,30 +436,30 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                 {
                     // Default keeps whatever PartContent was already set and only makes it
                     // visible.
-                    case CommonViewStatusEnum.Default: HasPartContent = true; break;
-                    case CommonViewStatusEnum.Unconnected: HasPartContent = false; IsReadBackEnabled = false; PartContent = new DefaultPage_Unconnected(); break;//取消按键
-                    case CommonViewStatusEnum.Error: HasPartContent = false; PartContent = new DefaultPage_ReadOvertime(); break;
-                    case CommonViewStatusEnum.Fail: HasPartContent = false; PartContent = new DefaultPage_Failed(); break;
+                    case CommonViewStatusEnum.Normal: HasPartContent = true; break;
+                    case CommonViewStatusEnum.TerminalUnConnected: HasPartContent = false; IsReadBackEnabled = false; PartContent = new DefaultPage_Unconnected(); break;//取消按键
+                    case CommonViewStatusEnum.ReadOvertime: HasPartContent = false; PartContent = new DefaultPage_ReadOvertime(); break;
+                    case CommonViewStatusEnum.ReadFailed: HasPartContent = false; PartContent = new DefaultPage_Failed(); break;
                     // Upgrade state becomes unknown (null) and the part page is removed while
                     // waiting.
-                    case CommonViewStatusEnum.Waiting:
+                    case CommonViewStatusEnum.Reading:
                         IsNeedUpgrade = null;
                         HasPartContent = false;
                         PartContent = null;
                         IsHasPartContent = false;
                         break;
-                    case CommonViewStatusEnum.NotSupport:
+                    case CommonViewStatusEnum.ModelUnSupport:
                         HasPartContent = false;
                         IsReadBackEnabled = false;
                         PartContent = new DefaultPage_NotSupport();
                         break;
                     // Empty replaces the whole page (AllContent) rather than the part page.
-                    case CommonViewStatusEnum.Empty:
+                    case CommonViewStatusEnum.EmptyTerminalList:
                         IsReadBackEnabled = false;
                         HasAllContent = false;
                         AllContent = new DefaultPage_EmptyTerminal();
                         break;
-                    case CommonViewStatusEnum.Multi:
+                    case CommonViewStatusEnum.NotMulti:
                         IsReadBackEnabled = false;
                         HasPartContent = false;
                         SelectScreenListName = "--";

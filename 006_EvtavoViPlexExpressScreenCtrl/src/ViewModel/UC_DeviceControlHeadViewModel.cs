@@ -111,7 +111,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
             // in TimeZoneList.
             LoadTimeZone(screen.Platform);
             // Only online terminals get times. Otherwise LocalTime and DeviceTime stay empty.
-            if ( screen.State == Evtavo.Platform.Enums.ScreenStateEnum.Online)
+            if ( screen.State == Evtavo.Platform.Enums.ScreenStateEnum.LOGIN)
             {
                 // The config is matched by Sn. With no match, IsGuideToUpgrade keeps its previous
                 // value.

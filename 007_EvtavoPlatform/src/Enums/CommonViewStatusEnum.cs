@@ -12,6 +12,8 @@ namespace Evtavo.Platform.Enums
 		Reading,
 		ModelUnSupport,
 		EmptyTerminalList,
-		NotMulti
+		NotMulti,
+		// Nothing to show in the part page.
+		NoContent
 	}
 }

@@ -28,6 +28,10 @@ namespace Evtavo.Platform.Enums
         /// <summary>
         /// 重新播放，将播放线程停止，通知监控重播所有监控节目，如果无监控节目，将强行更新播放列表
         /// </summary>
-        RePlay
+        RePlay,
+        /// <summary>
+        /// 播放数据经接口改变,刷新为播放状态
+        /// </summary>
+        ApiPlayDataChanged
     }
 }

@@ -1,7 +1,8 @@
 namespace Evtavo.Platform.Enums
 {
     /// <summary>
-    /// Implicit values 0 to 8 follow declaration order, so inserting shifts every later operation.
+    /// Implicit values 0 to 10 follow declaration order, so inserting shifts every later operation.
+    /// The view's buttons send 0 to 8; the red and green settings go through the brightness command.
     /// </summary>
     public enum RadioFrequencyOperationType
     {
@@ -13,6 +14,8 @@ namespace Evtavo.Platform.Enums
         PlayManager_PlaySomeone,
         BrightnessAdjust_Set,
         BrightnessAdjust_Add,
-        BrightnessAdjust_Reduce
+        BrightnessAdjust_Reduce,
+        BrightnessAdjust_SetRed,
+        BrightnessAdjust_SetGreen
     }
 }

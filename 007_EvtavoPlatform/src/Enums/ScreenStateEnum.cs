@@ -1,7 +1,7 @@
 namespace Evtavo.Platform.Enums
 {
 	/// <summary>
-	/// Explicit values 0 to 2; OFFLINE is 0 and so the default state.
+	/// Explicit values 0 to 3; OFFLINE is 0 and so the default state. CONNECTING marks a login under way.
 	/// </summary>
 	public enum ScreenStateEnum
 	{
@@ -16,6 +16,10 @@ namespace Evtavo.Platform.Enums
         /// <summary>
         /// 登录
         /// </summary>
-        LOGIN=2
+        LOGIN=2,
+        /// <summary>
+        /// 连接中
+        /// </summary>
+        CONNECTING=3
 	}
 }

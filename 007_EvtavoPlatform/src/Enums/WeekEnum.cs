@@ -15,5 +15,6 @@ namespace Evtavo.Platform.Enums
         Thursday = 16,
         Friday = 32,
         Saturday = 64,
+        EveryDay = 127,
     }
 }

@@ -178,7 +178,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                         foreach (var item in Enumerable.Range(Count, tempRepeats - Count))
                         {
                             Count++;
-                            RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(RadioFrequencyOperationType.LightPivot, Count, LightValue.ToString());
+                            RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(RadioFrequencyOperationType.BrightnessAdjust_Set, Count, LightValue.ToString());
                             SetTips("ScreenCtl_BrightnessAdjust");
                             // The sleep also runs after the last send, so each change holds this
                             // worker for (passes × interval) ms.
@@ -511,7 +511,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                     switch (type)
                     {
                         //关机
-                        case RadioFrequencyOperationType.TurnOffScreen:
+                        case RadioFrequencyOperationType.ScreenStatusControl_Black:
                             try
                             {
                                 RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
@@ -525,7 +525,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //开机
-                        case RadioFrequencyOperationType.OpenScreen:
+                        case RadioFrequencyOperationType.ScreenStatusControl_Normal:
                             try
                             {
                                 RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
@@ -539,7 +539,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //开始
-                        case RadioFrequencyOperationType.Play:
+                        case RadioFrequencyOperationType.PlayManager_Start:
                             try
                             {
                                 RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
@@ -557,7 +557,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //停止
-                        case RadioFrequencyOperationType.Stop:
+                        case RadioFrequencyOperationType.PlayManager_Stop:
                             try
                             {
                                 RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
@@ -572,7 +572,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //暂停
-                        case RadioFrequencyOperationType.Pause:
+                        case RadioFrequencyOperationType.PlayManager_Pause:
                             try
                             {
                                 RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
@@ -587,7 +587,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //切换节目
-                        case RadioFrequencyOperationType.SwitchSyllabus:
+                        case RadioFrequencyOperationType.PlayManager_PlaySomeone:
                             try
                             {
                                 if (string.IsNullOrWhiteSpace(PlayName))
@@ -609,7 +609,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //调亮
-                        case RadioFrequencyOperationType.BrightnessUp:
+                        case RadioFrequencyOperationType.BrightnessAdjust_Add:
                             // Each pass changes brightness by one step, and each LightValue change
                             // starts its own send task, so one click in multi mode changes
                             // brightness by repeats + 1.
@@ -618,7 +618,7 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             break;
 
                         //调暗
-                        case RadioFrequencyOperationType.BrightnessDown:
+                        case RadioFrequencyOperationType.BrightnessAdjust_Reduce:
                             int temp2 = LightValue - 1;
                             LightValue = temp2;
                             break;

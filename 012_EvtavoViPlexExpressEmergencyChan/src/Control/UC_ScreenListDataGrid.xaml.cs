@@ -27,16 +27,16 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.Control
             switch (e)
             {
                 // No sort restores the store's own order rather than reversing the previous sort.
-                case SortEnum.无:
+                case SortEnum.Default:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>
                             (ScreenProtoStore.GetInstance().Screenlist.ToList());
                     break;
                 // OrderBy is stable, so screens with equal aliases keep their store order.
-                case SortEnum.升序:
+                case SortEnum.ASC:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>
                         (ScreenProtoStore.GetInstance().Screenlist.ToList().OrderBy(x => x.Alias));
                     break;
-                case SortEnum.降序:
+                case SortEnum.DES:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>
                         (ScreenProtoStore.GetInstance().Screenlist.ToList().OrderByDescending(x => x.Alias));
                     break;
@@ -50,15 +50,15 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.Control
         {
             switch (e)
             {
-                case SortEnum.无:
+                case SortEnum.Default:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>
                         (ScreenProtoStore.GetInstance().Screenlist.ToList());
                     break;
-                case SortEnum.升序:
+                case SortEnum.ASC:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>
                         (ScreenProtoStore.GetInstance().Screenlist.ToList().OrderBy(x => x.Ip));
                     break;
-                case SortEnum.降序:
+                case SortEnum.DES:
                     dataGrid.ItemsSource = new ObservableCollection<ScreenProtoModel>
                         (ScreenProtoStore.GetInstance().Screenlist.ToList().OrderByDescending(x => x.Ip));
                     break;

@@ -65,7 +65,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
         /// </summary>
         private void OnSelectedScreenListChanged(ObservableCollection<ScreenProtoModel> obj, ScreenProtoModel sc)
         {
-            if (obj.Count > 0 && obj[obj.Count-1].SysScreenState == Platform.Enums.ScreenStateEnum.ActCtrl)
+            if (obj.Count > 0 && obj[obj.Count-1].SysScreenState == Platform.Enums.ScreenStateEnum.LOGIN)
             {
                 IsNoConnect = Visibility.Collapsed;
 

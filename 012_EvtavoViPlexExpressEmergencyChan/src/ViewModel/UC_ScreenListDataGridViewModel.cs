@@ -156,7 +156,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
                         int confInfo = 0;
                         // Only screens in BdCtrl state are connected; others in the selection are
                         // skipped.
-                        foreach (var item in SelectedScreenList.Where(x => x.SysScreenState == ScreenStateEnum.BdCtrl))
+                        foreach (var item in SelectedScreenList.Where(x => x.SysScreenState == ScreenStateEnum.LOGOUT))
                         {
                             confInfo++;
                             SystemConnecter sysCon = new SystemConnecter();
@@ -169,7 +169,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
                                  if (!isSuc)
                                  {
                                      var temp = SelectedScreenList.FirstOrDefault(x => x.Sn == sn);
-                                     screenSetResults.Add(new ScreenSetResult() { Name = temp?.Alias, Ip = temp?.Ip, State = ScreenStateEnum.BdCtrl, Reason = description });
+                                     screenSetResults.Add(new ScreenSetResult() { Name = temp?.Alias, Ip = temp?.Ip, State = ScreenStateEnum.LOGOUT, Reason = description });
                                  }
                              };
                             sysCon.Connect(item.Sn, userName, password, OnSysDisconnect);
@@ -207,7 +207,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
         /// </summary>
         private void OnSysDisconnect(string sn)
         {
-            ScreenProtoStore.GetInstance().ChangeSysScreenState(sn, ScreenStateEnum.BdCtrl);
+            ScreenProtoStore.GetInstance().ChangeSysScreenState(sn, ScreenStateEnum.LOGOUT);
         }
         #endregion
 
@@ -341,7 +341,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
             if (SelectedScreenList != null)
             {
                 // Connect is enabled only when at least one selected screen is in BdCtrl state.
-                IsConnectEnabled = _selectedScreenList.Where(x => x.SysScreenState == ScreenStateEnum.BdCtrl).Count() != 0;
+                IsConnectEnabled = _selectedScreenList.Where(x => x.SysScreenState == ScreenStateEnum.LOGOUT).Count() != 0;
                 SelectedScreenListChanged?.Invoke(SelectedScreenList, SelectedScreen);
             }
         }

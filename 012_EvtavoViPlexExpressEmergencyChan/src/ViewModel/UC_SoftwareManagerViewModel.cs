@@ -159,13 +159,13 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
             switch (obj.ToString())
             {
                 case "0":
-                    CommonMultiSet(EmergencySetTypeEnum.ADBOperate);
+                    CommonMultiSet(EmergencySetTypeEnum.ADB);
                     break;
                 case "1":
-                    CommonMultiSet(EmergencySetTypeEnum.PlayServiceOperateForAll);
+                    CommonMultiSet(EmergencySetTypeEnum.PlayService);
                     break;
                 case "2":
-                    CommonMultiSet(EmergencySetTypeEnum.Set485Port);
+                    CommonMultiSet(EmergencySetTypeEnum.Use485);
                     break;
             }
 
@@ -181,7 +181,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
 
         private void OnRestartTerminal(object obj)
         {
-            CommonMultiSet(EmergencySetTypeEnum.Restart);
+            CommonMultiSet(EmergencySetTypeEnum.Reboot);
         }
 
         public ICommand OpenFileDialog
@@ -212,7 +212,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
 
         private void OnInstallSoftWare(object obj)
         {
-            CommonMultiSet(EmergencySetTypeEnum.InstallSoftware);
+            CommonMultiSet(EmergencySetTypeEnum.Install);
         }
 
         public ICommand OperateSoftware
@@ -230,13 +230,13 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
             switch (obj.ToString())
             {
                 case "1":
-                    CommonMultiSet(EmergencySetTypeEnum.RunSoftware);
+                    CommonMultiSet(EmergencySetTypeEnum.RunAPK);
                     break;
                 case "2":
-                    CommonMultiSet(EmergencySetTypeEnum.StopSoftware);
+                    CommonMultiSet(EmergencySetTypeEnum.StopAPK);
                     break;
                 case "3":
-                    CommonMultiSet(EmergencySetTypeEnum.UnInstallSoftware);
+                    CommonMultiSet(EmergencySetTypeEnum.Uninstall);
                     break;
             }
 
@@ -259,7 +259,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
             if (SelectScreenList == null || SelectScreenList.Count == 0)
                 return;
 
-            if (SelectScreenList.Last().SysScreenState != ScreenStateEnum.Online)
+            if (SelectScreenList.Last().SysScreenState != ScreenStateEnum.LOGIN)
                 return;
             // Clears the displayed state first so values from a previously selected screen never
             // linger if a read fails.
@@ -319,7 +319,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
                 return;
             }
 
-            if (SelectScreenList.Count(x => x.SysScreenState == ScreenStateEnum.Online) == 0)
+            if (SelectScreenList.Count(x => x.SysScreenState == ScreenStateEnum.LOGIN) == 0)
             {
                 return;
             }
@@ -332,7 +332,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
 
             WaitingBox.Show(() =>
             {
-                foreach (ScreenProtoModel item in SelectScreenList.Where(x => x.SysScreenState == ScreenStateEnum.Online))
+                foreach (ScreenProtoModel item in SelectScreenList.Where(x => x.SysScreenState == ScreenStateEnum.LOGIN))
                 {
                     // The entry is added before the switch so that a callback firing synchronously
                     // can already find it.
@@ -340,7 +340,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
 
                     switch (type)
                     {
-                        case EmergencySetTypeEnum.PlayServiceOperateForAll:
+                        case EmergencySetTypeEnum.PlayService:
                             // Play service is set synchronously through SetPlayServiceState, so
                             // its result is marked complete here rather than by a callback.
                             var curResult = _resultList.Where(x => x.SN == item.Sn).FirstOrDefault();
@@ -355,28 +355,28 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
                                 curResult.IsComplete = true;
                             }
                             break;
-                        case EmergencySetTypeEnum.ADBOperate:
+                        case EmergencySetTypeEnum.ADB:
                             SetADBState(item, IsADBOpen);
                             break;
-                        case EmergencySetTypeEnum.Restart:
+                        case EmergencySetTypeEnum.Reboot:
                             Reboot(item);
                             break;
-                        case EmergencySetTypeEnum.InstallSoftware:
+                        case EmergencySetTypeEnum.Install:
                             //把密码更新到管理类中
                             FtpChannelInfoManager.Instance.Update(item.Sn, new FtpChannelInfoItem(item.Ip, item.FtpPort.ToString(), item.SyssetFtpPort.ToString(), GetFTPPassword(item),item.IsPrivacy));
 
                             InstallSoftware(item.Sn, FilePath,item.Ip,item.TerminalEntrancePortHttps,item.token);
                             break;
-                        case EmergencySetTypeEnum.UnInstallSoftware:
+                        case EmergencySetTypeEnum.Uninstall:
                             UnInstallSoftware(item.Sn, SelectedSoftWareInfo.PackageName);
                             break;
-                        case EmergencySetTypeEnum.RunSoftware:
+                        case EmergencySetTypeEnum.RunAPK:
                             RunSoftware(item.Sn, SelectedSoftWareInfo.PackageName);
                             break;
-                        case EmergencySetTypeEnum.StopSoftware:
+                        case EmergencySetTypeEnum.StopAPK:
                             StopSoftware(item.Sn, SelectedSoftWareInfo.PackageName);
                             break;
-                        case EmergencySetTypeEnum.Set485Port:
+                        case EmergencySetTypeEnum.Use485:
                             SetUse485Port(item.Sn, Use485);
                             break;
                     }
@@ -402,7 +402,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
             // failed results.
             if (_resultList.Where(x => !x.IsSuccess).Count() == 0)
             {
-                if (SelectScreenList.Where(x => x.SysScreenState != ScreenStateEnum.Online).Count() == 0)
+                if (SelectScreenList.Where(x => x.SysScreenState != ScreenStateEnum.LOGIN).Count() == 0)
                 {
                     //全部成功，并且所有屏幕在线
                     Application.Current.Dispatcher.Invoke(() =>
@@ -410,7 +410,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
                         WaitingBox.ShowResource("UC_Reastart_SetSuccess", true, 5, 5, true);
                         // After a restart the terminals are going down, so no readback is
                         // attempted.
-                        if (type != EmergencySetTypeEnum.Restart)
+                        if (type != EmergencySetTypeEnum.Reboot)
                             ReadBack(null);
                     });
 

@@ -55,7 +55,7 @@ namespace Evtavo.ViPlex.Express.Views.View
       win = new ImageDisplayWindow();
       // Only a screen in the PPP state gets a screenshot request; for any other state nothing is
       // requested or shown.
-      if (screenProtoModel.State == ScreenStateEnum.PPP)
+      if (screenProtoModel.State == ScreenStateEnum.LOGIN)
       {
         FtpChannelInfoManager.Instance.Update(screenProtoModel.Sn, new FtpChannelInfoItem(screenProtoModel.Ip, screenProtoModel.FtpPort.ToString(), screenProtoModel.SysSetPort.ToString(), win.GetFTPPassword(screenProtoModel), screenProtoModel.IsPrivacy));
         // Ends with a backslash because the success callback appends the file name directly.

@@ -114,11 +114,11 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
           if (errorCode == -1)
           {
             //1 logout  0 offline 
-            if (screenProtoInfo.State == ScreenStateEnum.Logout)
+            if (screenProtoInfo.State == ScreenStateEnum.LOGOUT)
             {
               reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalLogout");
             }
-            if (screenProtoInfo.State == ScreenStateEnum.Offline)
+            if (screenProtoInfo.State == ScreenStateEnum.OFFLINE)
             {
               reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalOffline");
             }
@@ -251,7 +251,7 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
           {
             if (mutiResult.Where(x=>x.Ip==item.Ip&&x.Name==item.Alias).FirstOrDefault()==null)
             {
-              if ((!isSetting&&item.State==ScreenStateEnum.Logout) || item.SysScreenState== ScreenStateEnum.Logout)
+              if ((!isSetting&&item.State==ScreenStateEnum.LOGOUT) || item.SysScreenState== ScreenStateEnum.LOGOUT)
                 mutiResult.Add(new ScreenSetResult
                 {
                   Name = item.Alias,
@@ -260,7 +260,7 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
                   Reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalLogout")
                 });
             }
-            if ((!isSetting&&item.State == ScreenStateEnum.Offline)|| item.SysScreenState == ScreenStateEnum.Offline)
+            if ((!isSetting&&item.State == ScreenStateEnum.OFFLINE)|| item.SysScreenState == ScreenStateEnum.OFFLINE)
               mutiResult.Add(new ScreenSetResult
               {
                 Name = item.Alias,

@@ -147,7 +147,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                     {
                         ScreenProtoModel model = ModelList[0];
                         // An already connected screen returns at once, without waiting on _per.
-                        if (model.State == ScreenStateEnum.Connected)
+                        if (model.State == ScreenStateEnum.LOGIN)
                         {
                             return;
                         }
@@ -170,7 +170,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                             }
                             switch (result)
                             {
-                                case ConnectFailedResultEnum.Succeed:
+                                case ConnectFailedResultEnum.AllSuccess:
                                     IsSsh1 = false;
                                     // Closing a window must run on the UI thread, so it goes
                                     // through the dispatcher.
@@ -181,7 +181,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                         });
 
                                     break;
-                                case ConnectFailedResultEnum.Offline:
+                                case ConnectFailedResultEnum.ConnectFailed:
                                     IsSsh1 = false;
                                     // In SSH mode the dialog just closes. Otherwise the stored
                                     // password is dropped and an error is shown.
@@ -199,7 +199,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                         Application.Current.Dispatcher.Invoke(() => WaitingBox.ShowResource("ConnectError", 5, 5));
                                     }
                                     break;
-                                case ConnectFailedResultEnum.Failed:
+                                case ConnectFailedResultEnum.PWError:
 
                                     _bll.ClearPassword(sn);
                                     string encryptCode1 = "";
@@ -217,7 +217,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                         WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("LoginFailed"), 5, 1, false);
                                     }
                                     break;
-                                case ConnectFailedResultEnum.PWFailedByRemainTime:
+                                case ConnectFailedResultEnum.LoginInRemainTime:
                                     _bll.ClearPassword(sn);
                                     string encryptCode2 = "";
                                     if (GlobalVariable.ECodeDic.TryGetValue(sn, out encryptCode2))
@@ -235,7 +235,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                     }
 
                                     break;
-                                case ConnectFailedResultEnum.HasOthersLogined:
+                                case ConnectFailedResultEnum.AlreadyLogined:
                                     IsSsh1 = false;
                                     if (obj != null && IsSsh)
                                         (obj as Window).Close();
@@ -245,7 +245,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                     }
 
                                     break;
-                                case ConnectFailedResultEnum.Exception:
+                                case ConnectFailedResultEnum.Unknow:
                                     IsSsh1 = false;
                                     if (obj != null && IsSsh)
                                         (obj as Window).Close();
@@ -268,7 +268,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                 if (ModelList.Count() > 1)
                 {
                     // ToList snapshots the offline screens before the loop starts connecting them.
-                    foreach (ScreenProtoModel model in ModelList.Where(x => x.State == ScreenStateEnum.Offline).ToList())
+                    foreach (ScreenProtoModel model in ModelList.Where(x => x.State == ScreenStateEnum.OFFLINE).ToList())
                     {
                         ScreenMgmtBLL _bll = new ScreenMgmtBLL();
                         model.IsSilence = false;
@@ -289,27 +289,27 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                             ScreenProtoModel screenModel = ScreenProtoStore.GetInstance().GetScreen(sn);
                             switch (result)
                             {
-                                case ConnectFailedResultEnum.Succeed:
+                                case ConnectFailedResultEnum.AllSuccess:
                                     _bll.HandleLoginSuc(screenModel);
                                     break;
-                                case ConnectFailedResultEnum.Offline:
+                                case ConnectFailedResultEnum.ConnectFailed:
                                     _bll.ClearPassword(sn);
                                     screenModel.OperateStatus = ResourceDictionaryManager.GetResource("ConnectError");
                                     break;
-                                case ConnectFailedResultEnum.Failed:
+                                case ConnectFailedResultEnum.PWError:
                                     _bll.ClearPassword(sn);
                                     screenModel.OperateStatus = ResourceDictionaryManager.GetResource("LoginFailed");
                                     break;
-                                case ConnectFailedResultEnum.PWFailedByRemainTime:
+                                case ConnectFailedResultEnum.LoginInRemainTime:
                                     _bll.ClearPassword(sn);
                                     // Unlike the single-screen text there is no separator:
                                     // remainTime 30 gives "<PW_RemainTimeTip>30s".
                                     screenModel.OperateStatus = ResourceDictionaryManager.GetResource("PW_RemainTimeTip") + remainTime + "s";
                                     break;
-                                case ConnectFailedResultEnum.HasOthersLogined:
+                                case ConnectFailedResultEnum.AlreadyLogined:
                                     screenModel.OperateStatus = ResourceDictionaryManager.GetResource("HasOthersLogined");
                                     break;
-                                case ConnectFailedResultEnum.Exception:
+                                case ConnectFailedResultEnum.Unknow:
                                     screenModel.OperateStatus = ResourceDictionaryManager.GetResource("ErrorCodeInfo11") + " " + description;
                                     break;
                             }

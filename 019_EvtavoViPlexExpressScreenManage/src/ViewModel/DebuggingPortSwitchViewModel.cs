@@ -107,7 +107,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
             ssh.ServiceStatuss = lst;
             foreach (ScreenProtoModel item in SelectedScreenList)
             {
-                if (item.State == ScreenStateEnum.Online)
+                if (item.State == ScreenStateEnum.LOGIN)
                 {
                     ScreenProtoModel att = ScreenProtoStore.GetInstance().GetScreen(item.Sn);
                     afm.SetSshAndMonitorWeb(item.Sn, ssh, () =>

@@ -151,7 +151,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
             ObservableCollection<ScreenProtoModel> _selectScreen = new ObservableCollection<ScreenProtoModel>();
             foreach (var item in temp)
             {
-                if (item.State != Platform.Enums.ScreenStateEnum.New)
+                if (item.State != Platform.Enums.ScreenStateEnum.OFFLINE)
                 {
                     _selectScreen.Add(item);
                 }

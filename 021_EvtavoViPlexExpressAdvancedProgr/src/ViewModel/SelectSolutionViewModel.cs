@@ -115,18 +115,18 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.ViewModel
                         // Desc sorts by update time here, not by size; Asc and DescAsc are the
                         // actual size orders. Every sort rebuilds the list from DataBaseList, so
                         // items listed from a schedule set are replaced.
-                        case SortEnum.Desc: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(a => a.desktop_updateTime)); break;
-                        case SortEnum.Asc: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderBy(x => Convert.ToInt64(x.OwnFileSize))); break;
-                        case SortEnum.DescAsc: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(x => Convert.ToInt64(x.OwnFileSize))); break;
+                        case SortEnum.Default: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(a => a.desktop_updateTime)); break;
+                        case SortEnum.ASC: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderBy(x => Convert.ToInt64(x.OwnFileSize))); break;
+                        case SortEnum.DES: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(x => Convert.ToInt64(x.OwnFileSize))); break;
                     }; break;
                 case nameof(NameSortWay):
                     switch (NameSortWay)
                     {
                         // As with file size, Desc restores the default update-time order rather
                         // than sorting by name.
-                        case SortEnum.Desc: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(a => a.desktop_updateTime)); break;
-                        case SortEnum.Asc: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderBy(x => x.name)); break;
-                        case SortEnum.DescAsc: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(x => x.name)); break;
+                        case SortEnum.Default: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(a => a.desktop_updateTime)); break;
+                        case SortEnum.ASC: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderBy(x => x.name)); break;
+                        case SortEnum.DES: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(x => x.name)); break;
                     }; break;
             }
         }

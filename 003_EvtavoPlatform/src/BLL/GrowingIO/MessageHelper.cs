@@ -464,7 +464,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var sn_lsts = new List<string>();
             var xxs = new List<object>();
             // Only players in the Connected state are reported, each as its own event.
-            foreach (var screen in ScreenProtoStore.GetInstance().Screenlist.Where(x => x.State == ScreenStateEnum.Connected))
+            foreach (var screen in ScreenProtoStore.GetInstance().Screenlist.Where(x => x.State == ScreenStateEnum.LOGIN))
             {
                 var info = new
                 {

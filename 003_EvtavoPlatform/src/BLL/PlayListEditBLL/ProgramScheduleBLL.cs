@@ -381,7 +381,7 @@ namespace Evtavo.Platform.BLL.PlayListEditBLL
 
             //将我们特有的 枚举 Enum 按照 周几 存储
             List<WeekEnum> everyWeekEnum = new List<WeekEnum>()
-            { WeekEnum.Sunday,WeekEnum.Monday,WeekEnum.Tuesday,WeekEnum.Wednesday,WeekEnum.Thursday,WeekEnum.Friday,WeekEnum.Saturday};
+            { WeekEnum.Sunday,WeekEnum.Monday,WeekEnum.Tuesday,WeekEnum.Wendnesday,WeekEnum.Thursday,WeekEnum.Friday,WeekEnum.Saturday};
 
             int dataCount = 7;
             //每一天的数据

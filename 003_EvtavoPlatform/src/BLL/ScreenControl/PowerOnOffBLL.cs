@@ -132,7 +132,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
             List<string> SuccessSnList = new List<string>();
             int flag = 0;
             //对于屏幕状态为正常屏的操作。
-            foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.NormalScreen))
+            foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.LOGIN))
             {
                 afm.SetPowerOnOff(item.Sn,
                     powerOnOffInfo,
@@ -157,7 +157,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
                     null);
             }
             //屏退出登录。
-            foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.LoginOutScreen))
+            foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.LOGOUT))
             {
                 SnList.Add(new ViPlex.Express.Views.ViewModel.Model.ScreenSetResult
                 {
@@ -169,7 +169,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
                 });
             }
             //屏幕离线。
-            foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.Offline))
+            foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.OFFLINE))
             {
                 SnList.Add(new ViPlex.Express.Views.ViewModel.Model.ScreenSetResult
                 {

@@ -119,7 +119,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
             HardwareInfoList data = new HardwareInfoList();
             foreach (var screenProto in _selectScreenList)
             {
-                if (screenProto.State == ScreenStateEnum.Enable)
+                if (screenProto.State == ScreenStateEnum.LOGIN)
                 {
                     // Terminals that fail to return hardware info are listed as unsupported.
                     // Terminals that are not Enable are never queried and are listed as logged
@@ -259,7 +259,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
             int num1 = 0;
             foreach (var screenProto in _selectScreenList)
             {
-                if (screenProto.State == ScreenStateEnum.Enable)
+                if (screenProto.State == ScreenStateEnum.LOGIN)
                 {
                     // Licences are matched to terminals by serial number. A selected terminal with
                     // no entry in the file is recorded as a failure. When the file has duplicate
@@ -349,7 +349,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
             {
                 int num = 0;
                 int num1 = 0;
-                if (SelectScreenList[0].State == ScreenStateEnum.Enable)
+                if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
                 {
                     // Reset before the query, so that a previous unsupported state is cleared when
                     // the new reply succeeds.
@@ -371,7 +371,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                 {
                     // A terminal that is not Enable is never queried. num stays 0 here, so the
                     // loop below runs its full 10 seconds and the result is reported as failed.
-                    SwitchView(CommonViewStatusEnum.Unconnected);
+                    SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                 }
                 // Only one reply is expected here, so the loop ends once num reaches 1 or after
                 // 100 polls of 100 ms.
@@ -411,7 +411,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                     case CommonViewStatusEnum.Normal:
                         HasPartContent = true;
                         break;
-                    case CommonViewStatusEnum.Unconnected:
+                    case CommonViewStatusEnum.TerminalUnConnected:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Unconnected();
                         break;
@@ -419,15 +419,15 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                         HasPartContent = false;
                         PartContent = new DefaultPage_ReadOvertime();
                         break;
-                    case CommonViewStatusEnum.Failed:
+                    case CommonViewStatusEnum.ReadFailed:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Failed();
                         break;
                     // HasPartContent is left unchanged in this case. Only the content is cleared.
-                    case CommonViewStatusEnum.ProgramNotExist:
+                    case CommonViewStatusEnum.NoContent:
                         PartContent = null;
                         break;
-                    case CommonViewStatusEnum.NotSupport:
+                    case CommonViewStatusEnum.ModelUnSupport:
                         HasPartContent = false;
                         PartContent = new DefaultPage_NotSupport();
                         break;
@@ -437,7 +437,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                         break;
                     // Only this case replaces the whole page. All the other cases swap only the
                     // partial area.
-                    case CommonViewStatusEnum.EmptyTerminal:
+                    case CommonViewStatusEnum.EmptyTerminalList:
                         HasAllContent = false;
                         AllContent = new DefaultPage_EmptyTerminal();
                         break;
@@ -462,7 +462,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                     {
                         IsReadEnabled = false;
                        
-                        SwitchView(CommonViewStatusEnum.EmptyTerminal);
+                        SwitchView(CommonViewStatusEnum.EmptyTerminalList);
                     }
                     else
                     {
@@ -474,7 +474,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                             // instead.
                             var deviceContorlHeader = _owerWindow?.deviceControlHeader.DataContext as UC_DeviceControlHeadViewModel;
                             deviceContorlHeader?.UpDeviceControlHeadView(SelectScreenList[0]);
-                            if (SelectScreenList[0].State == ScreenStateEnum.Enable)
+                            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
                             {
                               
                                 IsReadEnabled = true;
@@ -483,7 +483,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                             else
                             {
                                 IsReadEnabled = false;
-                                SwitchView(CommonViewStatusEnum.Unconnected);
+                                SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                                 AuthorizationInfo = "--";
 
                             }

@@ -209,7 +209,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
             // page is replaced by the empty-terminal placeholder.
             if (CheckIsEmpty(false))
             {
-                SwitchView(CommonViewStatusEnum.NoController);
+                SwitchView(CommonViewStatusEnum.EmptyTerminalList);
             }
         }
 
@@ -364,7 +364,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                 deviceControlHeader?.UpDeviceControlHeadView(SelectScreenList[0]);
                 // Online screens are counted only for the multi-screen branch. At least one online
                 // gets the defaults, and none online gets the Unconnected page.
-                int count = SelectScreenList.Where(x => x.State == ScreenStateEnum.OnLine).ToList().Count();
+                int count = SelectScreenList.Where(x => x.State == ScreenStateEnum.LOGIN).ToList().Count();
                 switch (SelectScreenList.Count)
                 {
                     case 1:
@@ -379,7 +379,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                             MaxAmount = (int)Math.Floor((double)(4096 / ScreenWidth));
                             MaxAmount = MaxAmount > 8 ? 8 : MaxAmount;
                             ScreenWarn = string.Format(ResourceDictionaryManager.GetResource("AutoSplice_ScreenWarn"), MaxAmount);
-                            if (SelectScreenList[0].State == ScreenStateEnum.OnLine)
+                            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
                             {
                                 // The feature flag comes from the local config matched by serial.
                                 // With no matching entry, neither a view switch nor a read
@@ -390,7 +390,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                                     if (!terminal.SFConfig.ConfigInfo.ScreenConfig.AutoSplice)
                                     {
                                         IsReadBack = false;
-                                        SwitchView(CommonViewStatusEnum.NotSupport);
+                                        SwitchView(CommonViewStatusEnum.ModelUnSupport);
                                     }
                                     else
                                     {
@@ -402,7 +402,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                             else
                             {
                                 IsReadBack = false;
-                                SwitchView(CommonViewStatusEnum.Unconnected);
+                                SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                             }
                             break;
                         }
@@ -417,7 +417,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                             }
                             else
                             {
-                                SwitchView(CommonViewStatusEnum.Unconnected);
+                                SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                             }
                             break;
                         }
@@ -428,7 +428,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                 Name = "";
                 Time = "";
                 IsReadBack = false;
-                SwitchView(CommonViewStatusEnum.NoController);
+                SwitchView(CommonViewStatusEnum.EmptyTerminalList);
             }
         }
 
@@ -477,7 +477,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                     case CommonViewStatusEnum.Normal:
                         HasPartContent = true;
                         break;
-                    case CommonViewStatusEnum.Unconnected:
+                    case CommonViewStatusEnum.TerminalUnConnected:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Unconnected();
                         break;
@@ -485,19 +485,19 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                         HasPartContent = false;
                         PartContent = new DefaultPage_ReadOvertime();
                         break;
-                    case CommonViewStatusEnum.Failed:
+                    case CommonViewStatusEnum.ReadFailed:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Failed();
                         break;
-                    case CommonViewStatusEnum.LoadingPart:
+                    case CommonViewStatusEnum.Reading:
                         HasPartContent = false;
                         PartContent = null;
                         break;
-                    case CommonViewStatusEnum.NotSupport:
+                    case CommonViewStatusEnum.ModelUnSupport:
                         HasPartContent = false;
                         PartContent = new DefaultPage_NotSupport();
                         break;
-                    case CommonViewStatusEnum.NoController:
+                    case CommonViewStatusEnum.EmptyTerminalList:
                         HasAllContent = false;
                         AllContent = new DefaultPage_EmptyTerminal();
                         break;
@@ -530,9 +530,9 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
         /// </summary>
         private void GetInterfaceInfo(bool IsActive = false)
         {
-            SwitchView(CommonViewStatusEnum.LoadingPart);
+            SwitchView(CommonViewStatusEnum.Reading);
             _sn = SelectScreenList[0].Sn;
-            if (SelectScreenList[0].State == ScreenStateEnum.OnLine)
+            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
             {
                 Application.Current.Dispatcher.Invoke(() =>
                 {

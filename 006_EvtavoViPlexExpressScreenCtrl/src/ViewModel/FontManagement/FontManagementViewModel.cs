@@ -194,7 +194,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                 if (_isCanSort)
                 {
                     _isCanSort = false;
-                    IpSortWay = SortEnum.Normal;
+                    IpSortWay = SortEnum.Default;
                     _isCanSort = true;
                 }
             }
@@ -220,7 +220,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                 if (_isCanSort)
                 {
                     _isCanSort = false;
-                    NameSortWay = SortEnum.Normal;
+                    NameSortWay = SortEnum.Default;
                     _isCanSort = true;
                 }
             }
@@ -283,7 +283,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                 {
                     switch (NameSortWay)
                     {
-                        case SortEnum.Normal:
+                        case SortEnum.Default:
                             DefaultSort();
                             break;
                         case SortEnum.ASC:
@@ -301,7 +301,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                 {
                     switch (IpSortWay)
                     {
-                        case SortEnum.Normal:
+                        case SortEnum.Default:
                             DefaultSort();
                             break;
                         case SortEnum.ASC:
@@ -466,7 +466,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
             foreach (FontManagementInfo fontManagementInfo in FontManagementInfoList)
             {
                 fontManagementInfo.IsChecked = IsCheckedAll;
-                if (fontManagementInfo.ScreenInfo.State == ScreenStateEnum.Online)
+                if (fontManagementInfo.ScreenInfo.State == ScreenStateEnum.LOGIN)
                 {
                     CanUpdate = IsCheckedAll;
                 }
@@ -642,21 +642,21 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
             ObservableCollection<FontManagementInfo> tempPSM = new ObservableCollection<FontManagementInfo>();
             foreach (FontManagementInfo fmin in FontManagementInfoList)
             {
-                if (fmin.State == ScreenStateEnum.Online)
+                if (fmin.State == ScreenStateEnum.LOGIN)
                 {
                     tempPSM.Add(fmin);
                 }
             }
             foreach (FontManagementInfo fmin in FontManagementInfoList)
             {
-                if (fmin.State == ScreenStateEnum.Hotspot)
+                if (fmin.State == ScreenStateEnum.LOGOUT)
                 {
                     tempPSM.Add(fmin);
                 }
             }
             foreach (FontManagementInfo fmin in FontManagementInfoList)
             {
-                if (fmin.State == ScreenStateEnum.Offline)
+                if (fmin.State == ScreenStateEnum.OFFLINE)
                 {
                     tempPSM.Add(fmin);
                 }
@@ -1157,7 +1157,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
 
 
 
-                if (FontManagementInfoList[i].IsChecked && FontManagementInfoList[i].ScreenInfo.State == ScreenStateEnum.Online)
+                if (FontManagementInfoList[i].IsChecked && FontManagementInfoList[i].ScreenInfo.State == ScreenStateEnum.LOGIN)
                 {
 
                     FontManagementBLL fontManagementBLL = new FontManagementBLL();
@@ -1203,7 +1203,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
 
                 if (FontManagementInfoList[i].IsChecked)
                 {
-                    if (FontManagementInfoList[i].ScreenInfo.State == ScreenStateEnum.Online)
+                    if (FontManagementInfoList[i].ScreenInfo.State == ScreenStateEnum.LOGIN)
                     {
                         // At most MAXUPDATENUM (5) pushes run at once. Returning here leaves
                         // _hasUpdateNum on this row, so the next UpdateEnd call starts again from
@@ -1298,7 +1298,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                 {
                     _id = false;
                 }
-                else if (item.ScreenInfo.State == ScreenStateEnum.Online)
+                else if (item.ScreenInfo.State == ScreenStateEnum.LOGIN)
                 {
                     cou++;
                 }

@@ -120,7 +120,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.RFManagement
                     {
                         // Only online screens are queried. Offline ones stay in the filter but
                         // never produce a row.
-                        if (spm.State == ScreenStateEnum.Online)
+                        if (spm.State == ScreenStateEnum.LOGIN)
                         {
                             // IsDoingVb marks the screen as busy while its RF info request is
                             // pending. It is cleared here when no request is sent, and in

@@ -253,7 +253,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
             //检查终端数量
             if (CheckIsEmpty(false))
             {
-                SwitchView(CommonViewStatusEnum.EmptyTerminalData);
+                SwitchView(CommonViewStatusEnum.EmptyTerminalList);
             }
         }
 
@@ -337,9 +337,9 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
         /// </summary>
         private void OnApplyInfo(object obj)
         {
-            SwitchView(CommonViewStatusEnum.Loading);
+            SwitchView(CommonViewStatusEnum.Reading);
             _sn = SelectScreenList[0].Sn;
-            if (SelectScreenList[0].State == ScreenStateEnum.online)
+            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
             {
                 WaitingBox.Show(() => { SetPlayInfo(); }, ResourceDictionaryManager.GetResource("mes") as string,
                           null, null, true, false, 10000, true);
@@ -465,13 +465,13 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                 dch?.UpDeviceControlHeadView(SelectScreenList[0]);
                 // Counted before branching. Only the multi-select branch uses it, to tell "some
                 // online" from "all offline".
-                int screenOnlineCount = SelectScreenList.ToList().Where(x => x.State == ScreenStateEnum.online).Count();
+                int screenOnlineCount = SelectScreenList.ToList().Where(x => x.State == ScreenStateEnum.LOGIN).Count();
                 if (SelectScreenList.Count == 1)
                 {
                     Name = SelectScreenList[0].Alias;
                     Time = DateTime.Now.ToString();
                     //在线
-                    if (SelectScreenList[0].State == ScreenStateEnum.online)
+                    if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
                     {
                         // The SN must have an entry in the cached configs. It tells whether the
                         // terminal supports USB playback.
@@ -482,7 +482,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                             if (!thisConfigInfo.SFConfig.ConfigInfo.PlayManager.SimpleUDiskProgram)
                             {
                                 IsReadBack = false;
-                                SwitchView(CommonViewStatusEnum.NotSupport);
+                                SwitchView(CommonViewStatusEnum.ModelUnSupport);
                             }
                             else
                             {
@@ -494,7 +494,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                     else
                     {
                         IsReadBack = false;
-                        SwitchView(CommonViewStatusEnum.Unconnected);
+                        SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                     }
                 }
                 else if (SelectScreenList.Count > 1)
@@ -508,7 +508,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                     }
                     else
                     {
-                        SwitchView(CommonViewStatusEnum.Unconnected);
+                        SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                     }
                 }
             }
@@ -517,7 +517,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                 Name = "";
                 Time = "";
                 IsReadBack = false;
-                SwitchView(CommonViewStatusEnum.EmptyTerminalData);
+                SwitchView(CommonViewStatusEnum.EmptyTerminalList);
             }
         }
 
@@ -562,7 +562,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                     case CommonViewStatusEnum.Normal:
                         HasPartContent = true;
                         break;
-                    case CommonViewStatusEnum.Unconnected:
+                    case CommonViewStatusEnum.TerminalUnConnected:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Unconnected();
                         break;
@@ -570,20 +570,20 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
                         HasPartContent = false;
                         PartContent = new DefaultPage_ReadOvertime();
                         break;
-                    case CommonViewStatusEnum.Failed:
+                    case CommonViewStatusEnum.ReadFailed:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Failed();
                         break;
-                    case CommonViewStatusEnum.Loading:
+                    case CommonViewStatusEnum.Reading:
                         HasPartContent = false;
                         // Loading shows no placeholder page and keeps the settings part hidden.
                         PartContent = null;
                         break;
-                    case CommonViewStatusEnum.NotSupport:
+                    case CommonViewStatusEnum.ModelUnSupport:
                         HasPartContent = false;
                         PartContent = new DefaultPage_NotSupport();
                         break;
-                    case CommonViewStatusEnum.EmptyTerminalData:
+                    case CommonViewStatusEnum.EmptyTerminalList:
                         HasAllContent = false;
                         AllContent = new DefaultPage_EmptyTerminal();
                         break;
@@ -623,9 +623,9 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
         /// </summary>
         private void GetPlayInfo(bool IsActive = false)
         {
-            SwitchView(CommonViewStatusEnum.Loading);
+            SwitchView(CommonViewStatusEnum.Reading);
             _sn = SelectScreenList[0].Sn;
-            if (SelectScreenList[0].State == ScreenStateEnum.online)
+            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
             {
                 // The box times out after 10000 ms. That is just above the 9 s polling limit in
                 // GetPlayInfo2.

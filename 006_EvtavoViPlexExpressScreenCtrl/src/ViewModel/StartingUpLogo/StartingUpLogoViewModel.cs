@@ -291,7 +291,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
             this.PropertyChanged += StartingUpLogoViewModel_PropertyChanged;
             if (CheckIsEmpty(false))
             {
-                SwitchView(CommonViewStatusEnum.TERMINAL_EMPTY);
+                SwitchView(CommonViewStatusEnum.EmptyTerminalList);
             }
         }
         /// <summary>
@@ -456,7 +456,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
         {
             IsChioseImg = false;
             _sn = SelectScreenList[0].Sn;
-            if (SelectScreenList[0].State == ScreenStateEnum.Online)
+            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
             {
                 WaitingBox.Show(() =>
                 {
@@ -477,7 +477,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
 
                 // Used only for a selection of several screens: the unlinked page is shown when
                 // none of them is online.
-                var count = SelectScreenList.Where(x => x.State == ScreenStateEnum.Online).ToList().Count;
+                var count = SelectScreenList.Where(x => x.State == ScreenStateEnum.LOGIN).ToList().Count;
                 //获取Sn码对应的开机画面配置文件
                 switch (SelectScreenList.Count)
                 {
@@ -485,7 +485,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                         Name = SelectScreenList[0].Alias;
                         Time = DateTime.Now.ToString();
 
-                        if (SelectScreenList[0].State == ScreenStateEnum.Online)
+                        if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
                         {
                             FtpInit(SelectScreenList[0]);
 
@@ -500,7 +500,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                                 if (!sfConfig.SFConfig.ConfigInfo.PowerManager.BootAnimation)
                                 {
                                     IsReadBack = false;
-                                    SwitchView(CommonViewStatusEnum.NOT_SUPPORT);
+                                    SwitchView(CommonViewStatusEnum.ModelUnSupport);
                                     return;
                                 }
                                 IsReadBack = true;
@@ -510,7 +510,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                         else
                         {
                             IsReadBack = false;
-                            SwitchView(CommonViewStatusEnum.SCREEN_UNLINKED);
+                            SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                         }
                         break;
                     default:
@@ -519,7 +519,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                         IsReadBack = false;
                         if (count == 0)
                         {
-                            SwitchView(CommonViewStatusEnum.SCREEN_UNLINKED);
+                            SwitchView(CommonViewStatusEnum.TerminalUnConnected);
                         }
                         break;
                 }
@@ -529,7 +529,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                 Name = "";
                 Time = "";
                 IsReadBack = false;
-                SwitchView(CommonViewStatusEnum.TERMINAL_EMPTY);
+                SwitchView(CommonViewStatusEnum.EmptyTerminalList);
             }
         }
 
@@ -565,30 +565,30 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                 HasAllContent = true;
                 switch (viewStatus)
                 {
-                    case CommonViewStatusEnum.VIEW_NORMAL:
+                    case CommonViewStatusEnum.Normal:
                         HasPartContent = true;
                         break;
-                    case CommonViewStatusEnum.SCREEN_UNLINKED:
+                    case CommonViewStatusEnum.TerminalUnConnected:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Unconnected();
                         break;
-                    case CommonViewStatusEnum.READ_BACK_TIMEOUT:
+                    case CommonViewStatusEnum.ReadOvertime:
                         HasPartContent = false;
                         PartContent = new DefaultPage_ReadOvertime();
                         break;
-                    case CommonViewStatusEnum.READ_BACK_FAILED:
+                    case CommonViewStatusEnum.ReadFailed:
                         HasPartContent = false;
                         PartContent = new DefaultPage_Failed();
                         break;
-                    case CommonViewStatusEnum.NON_CONTENT:
+                    case CommonViewStatusEnum.NoContent:
                         HasPartContent = false;
                         PartContent = null;
                         break;
-                    case CommonViewStatusEnum.NOT_SUPPORT:
+                    case CommonViewStatusEnum.ModelUnSupport:
                         HasPartContent = false;
                         PartContent = new DefaultPage_NotSupport();
                         break;
-                    case CommonViewStatusEnum.TERMINAL_EMPTY:
+                    case CommonViewStatusEnum.EmptyTerminalList:
                         // Only the empty-terminal state hides the whole content.
                         HasAllContent = false;
                         AllContent = new DefaultPage_EmptyTerminal();
@@ -625,7 +625,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
             // offline.
             _sn = SelectScreenList[0].Sn;
 
-            if (SelectScreenList[0].State == ScreenStateEnum.Online)
+            if (SelectScreenList[0].State == ScreenStateEnum.LOGIN)
             {
                 WaitingBox.Show(() =>
                 {
@@ -654,7 +654,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
 
             if (!_isBack)
             {
-                SwitchView(CommonViewStatusEnum.READ_BACK_TIMEOUT);
+                SwitchView(CommonViewStatusEnum.ReadOvertime);
             }
         }
 
@@ -708,7 +708,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                 }
             }
             // Shown even when ErrorCode is non-zero, with the fields left reset.
-            SwitchView(CommonViewStatusEnum.VIEW_NORMAL);
+            SwitchView(CommonViewStatusEnum.Normal);
         }
         /// <summary>
         /// 设置图片参数
@@ -778,7 +778,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
             // A failed read clears the staged paths and shows the failed page.
             _isBack = true;
             ResetData();
-            SwitchView(CommonViewStatusEnum.READ_BACK_FAILED);
+            SwitchView(CommonViewStatusEnum.ReadFailed);
         }
 
         private void ResetData()
@@ -808,10 +808,10 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
 
             if (!_isBack)
             {
-                SwitchView(CommonViewStatusEnum.READ_BACK_TIMEOUT);
+                SwitchView(CommonViewStatusEnum.ReadOvertime);
             }
             else
-                SwitchView(CommonViewStatusEnum.VIEW_NORMAL);
+                SwitchView(CommonViewStatusEnum.Normal);
         }
 
         private void onSetColorSuccess(ResultInfo<object> obj)
@@ -917,10 +917,10 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
 
             if (!_isBack)
             {
-                SwitchView(CommonViewStatusEnum.READ_BACK_TIMEOUT);
+                SwitchView(CommonViewStatusEnum.ReadOvertime);
             }
             else 
-                SwitchView(CommonViewStatusEnum.VIEW_NORMAL);
+                SwitchView(CommonViewStatusEnum.Normal);
         }
 
         /// <summary>

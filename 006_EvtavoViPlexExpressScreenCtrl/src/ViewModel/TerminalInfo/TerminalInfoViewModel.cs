@@ -221,7 +221,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.TerminalInfo
             // the previous values and enabled state unchanged.
             if (SelectScreenList.Count == 1)//选中一个屏
             {
-                if (SelectScreenList[0].State != ScreenStateEnum.Online)//选中的屏不在线
+                if (SelectScreenList[0].State != ScreenStateEnum.LOGIN)//选中的屏不在线
                 {
                     IsEnable = false;
                     DataReset();

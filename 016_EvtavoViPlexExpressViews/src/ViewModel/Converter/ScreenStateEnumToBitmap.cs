@@ -17,11 +17,11 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel.Converter
       var state = (ScreenStateEnum)value;
       switch (state)
       {
-        case ScreenStateEnum.Online:
+        case ScreenStateEnum.LOGIN:
           return new BitmapImage(new Uri("/Evtavo.ViPlex.Express.Views;component/Themes/Images/ScreenMngt/Online.png", UriKind.RelativeOrAbsolute));
-        case ScreenStateEnum.Logout:
+        case ScreenStateEnum.LOGOUT:
           return new BitmapImage(new Uri("/Evtavo.ViPlex.Express.Views;component/Themes/Images/ScreenMngt/Logout.png", UriKind.RelativeOrAbsolute));
-        case ScreenStateEnum.Offline:
+        case ScreenStateEnum.OFFLINE:
           return new BitmapImage(new Uri("/Evtavo.ViPlex.Express.Views;component/Themes/Images/ScreenMngt/Offline.png", UriKind.RelativeOrAbsolute));
         default:
           return new BitmapImage();

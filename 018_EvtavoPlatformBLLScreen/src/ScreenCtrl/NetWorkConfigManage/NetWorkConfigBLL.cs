@@ -192,7 +192,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage
                 var uploadPath = ModeFtp.updateFilePath;
                 // Only screens in the Online state are considered here, unlike the other methods,
                 // which call GetScreen.
-                var screen = ScreenProtoStore.GetInstance().Screenlist.Where(x => x.State == ScreenStateEnum.Online).ToList().FirstOrDefault(x => x.Sn == sn);
+                var screen = ScreenProtoStore.GetInstance().Screenlist.Where(x => x.State == ScreenStateEnum.LOGIN).ToList().FirstOrDefault(x => x.Sn == sn);
                 _percentAction = percentAction;
                 var fileInfo = new FileInfo(zipPath);
                 zipFileSize = fileInfo.Length;

@@ -105,7 +105,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             {
                 if (obj.IsSuccess)
                 {
-                    ScreenProtoStore.GetInstance().GetScreen(obj.SN).SysScreenState = ScreenStateEnum.SysLogined;
+                    ScreenProtoStore.GetInstance().GetScreen(obj.SN).SysScreenState = ScreenStateEnum.LOGIN;
                     if (this.CompleteEvent != null)
                     {
                         this.CompleteEvent(obj.SN, true, obj.Description);

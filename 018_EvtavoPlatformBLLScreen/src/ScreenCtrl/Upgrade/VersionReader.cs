@@ -46,7 +46,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             foreach (var sn in _screenList)
             {
                 ScreenProtoModel sp = ScreenProtoStore.GetInstance().GetScreen(sn.Sn);
-                if (sn.Screen.State == ScreenStateEnum.PlayerLogined)
+                if (sn.Screen.State == ScreenStateEnum.LOGIN)
                 {
                     flg = true;
                     VersionManager version = new VersionManager();

@@ -14,7 +14,7 @@ namespace Evtavo.Platform.Model.JsonModel
     {
         public AspectRatioModel()
         {
-            _type = AspectRatioEnum.FourToThree;
+            _type = AspectRatioEnum.As4_3;
             _isLocked = true;
             // Subscribes to its own event so that a change to Type can be forwarded to
             // PropertyChangedAction.

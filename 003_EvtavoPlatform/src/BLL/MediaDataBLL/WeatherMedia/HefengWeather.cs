@@ -81,7 +81,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
                 {
                     foreach (SrcValueOfWeatherItem obj in ConfigFileManager.SrcValueOfWeather.WSrcValueList)
                     {
-                        if (obj.WeatherSource == WeatherSourceEnum.HeFeng)
+                        if (obj.WeatherSource == WeatherSourceEnum.hefeng)
                         {
                             _weatherMediaInfo.Temperature = obj.SrcTemperature;
                             _weatherMediaInfo.CurTemperature = obj.SrcCurtempe;
@@ -206,7 +206,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
                 {
                     foreach (SrcValueOfWeatherItem obj1 in ConfigFileManager.SrcValueOfWeather.WSrcValueList)
                     {
-                        if (obj1.WeatherSource == WeatherSourceEnum.HeFeng)
+                        if (obj1.WeatherSource == WeatherSourceEnum.hefeng)
                         {
                             obj1.SrcTemperature = _weatherAboutVnnox.Weather.MinTemp + CEL + CONNECTOR + _weatherAboutVnnox.Weather.MaxTemp + CEL;
                             obj1.SrcCurtempe = _weatherAboutVnnox.Weather.Temperature + CEL;
@@ -217,7 +217,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
                     // unit is selected, unlike the update branch above, which stores raw Celsius.
                     ConfigFileManager.SrcValueOfWeather.WSrcValueList.Add(new SrcValueOfWeatherItem()
                     {
-                        WeatherSource = WeatherSourceEnum.HeFeng,
+                        WeatherSource = WeatherSourceEnum.hefeng,
                         SrcTemperature = _weatherMediaInfo.Temperature,
                         SrcCurtempe = _weatherMediaInfo.CurTemperature
                     });

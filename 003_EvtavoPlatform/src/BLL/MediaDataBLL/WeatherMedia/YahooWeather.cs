@@ -133,7 +133,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
                 {
                     foreach (SrcValueOfWeatherItem obj in ConfigFileManager.SrcValueOfWeather.WSrcValueList)
                     {
-                        if (obj.WeatherSource == WeatherSourceEnum.Yahoo)
+                        if (obj.WeatherSource == WeatherSourceEnum.yahoo)
                         {
                             _weatherMediaInfo.Temperature = obj.SrcTemperature;
                             _weatherMediaInfo.CurTemperature = obj.SrcCurtempe;
@@ -175,7 +175,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
             {
                 foreach (var obj in ConfigFileManager.SrcValueOfWeather.WSrcValueList)
                 {
-                    if (obj.WeatherSource == WeatherSourceEnum.Yahoo)
+                    if (obj.WeatherSource == WeatherSourceEnum.yahoo)
                     {
                         obj.SrcTemperature = _weatherInfo.Temperature;
                         obj.SrcCurtempe = _weatherInfo.CurrentTemperature;
@@ -184,7 +184,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
                 }
                 ConfigFileManager.SrcValueOfWeather.WSrcValueList.Add(new SrcValueOfWeatherItem()
                 {
-                    WeatherSource = WeatherSourceEnum.Yahoo,
+                    WeatherSource = WeatherSourceEnum.yahoo,
                     SrcTemperature = _weatherInfo.Temperature,
                     SrcCurtempe = _weatherInfo.CurrentTemperature
                 });

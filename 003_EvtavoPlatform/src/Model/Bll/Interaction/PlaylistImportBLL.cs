@@ -999,15 +999,15 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         switch (Path.GetExtension(myPath)) {
                             case ".doc":
                             case ".docx":
-                                officeData.OfficeType = OfficeDataType.WordFile;
+                                officeData.OfficeType = OfficeDataType.Word;
                                 break;
                             case ".xls":
                             case ".xlsx":
-                                officeData.OfficeType = OfficeDataType.ExcelFile;
+                                officeData.OfficeType = OfficeDataType.Excel;
                                 break;
                             case ".ppt":
                             case ".pptx":
-                                officeData.OfficeType = OfficeDataType.PowerPointFile;
+                                officeData.OfficeType = OfficeDataType.Ppt;
                                 break;
                         }
 
@@ -1021,7 +1021,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                  }
                   
                 //判断是否是老的文件夹 OfficeControl文件夹和对应id
-                if (officeData.OfficeType == OfficeDataType.PowerPointFile || officeData.OfficeType == OfficeDataType.WordFile) {
+                if (officeData.OfficeType == OfficeDataType.Ppt || officeData.OfficeType == OfficeDataType.Word) {
                     var officepath = Path.Combine(_mediaPath, "OfficeFile", officeData.Guid);
                     if (Directory.Exists(officepath)) {
                         DirectoryInfo Ppt_PdfJPGDirectoryInfo=new DirectoryInfo(officepath);

@@ -500,15 +500,15 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                             #region office类型
                             case ".doc":
                             case ".docx":
-                                OfficeD.OfficeType = OfficeDataType.WORD;
+                                OfficeD.OfficeType = OfficeDataType.Word;
                                 break;
                             case ".xls":
                             case ".xlsx":
-                                OfficeD.OfficeType = OfficeDataType.EXCEL;
+                                OfficeD.OfficeType = OfficeDataType.Excel;
                                 break;
                             case ".ppt":
                             case ".pptx":
-                                OfficeD.OfficeType = OfficeDataType.PPT;
+                                OfficeD.OfficeType = OfficeDataType.Ppt;
                                 break;
                                 #endregion
                         }
@@ -521,7 +521,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         return false;
                     }
                 }
-                if (OfficeD.OfficeType == OfficeDataType.PPT || OfficeD.OfficeType == OfficeDataType.WORD)
+                if (OfficeD.OfficeType == OfficeDataType.Ppt || OfficeD.OfficeType == OfficeDataType.Word)
                 {
                     string officeImageRoot = System.IO.Path.Combine(ConfigFileManager.ConfigPath, "OfficeWidgetImage");
                     if (!IsPathInFolder(officeImageRoot, System.IO.Path.Combine(officeImageRoot, OfficeD.Guid) + "\\"))

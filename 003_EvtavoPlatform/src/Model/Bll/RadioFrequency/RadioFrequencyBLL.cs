@@ -66,31 +66,31 @@ namespace Evtavo.Platform.Model.Bll.RadioFrequency
         {
             switch (type)
             {
-                case RadioFrequencyOperationType.Black://黑屏
+                case RadioFrequencyOperationType.ScreenStatusControl_Black://黑屏
                     _radioFrequencyManager.sendKillScreen(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Normal://正常模式
+                case RadioFrequencyOperationType.ScreenStatusControl_Normal://正常模式
                     _radioFrequencyManager.sendNormalScreen(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Start:
+                case RadioFrequencyOperationType.PlayManager_Start:
                     _radioFrequencyManager.sendResume(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Stop:
+                case RadioFrequencyOperationType.PlayManager_Stop:
                     _radioFrequencyManager.sendStop(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Pause:
+                case RadioFrequencyOperationType.PlayManager_Pause:
                     _radioFrequencyManager.sendPause(orderIndex);
                     break;
                 // Play needs a value; a null value sends nothing.
-                case RadioFrequencyOperationType.Play:
+                case RadioFrequencyOperationType.PlayManager_PlaySomeone:
                     if (value == null) return 0;
                     _radioFrequencyManager.sendPlay(value, orderIndex);
                     break;
                 // Red, green and overall brightness all go through sendBrightness with the same
                 // parsed number, so the type does not change the command sent here.
-                case RadioFrequencyOperationType.SetBrightness:
-                case RadioFrequencyOperationType.SetRed:
-                case RadioFrequencyOperationType.SetGreen:
+                case RadioFrequencyOperationType.BrightnessAdjust_Set:
+                case RadioFrequencyOperationType.BrightnessAdjust_SetRed:
+                case RadioFrequencyOperationType.BrightnessAdjust_SetGreen:
                     if (value == null) return 0;
                     int brightness;
                     // A non-numeric value such as "abc" is dropped silently and nothing is sent.
@@ -114,28 +114,28 @@ namespace Evtavo.Platform.Model.Bll.RadioFrequency
             _radioFrequencyManager._serialPortName = serialPortName;
             switch (type)
             {
-                case RadioFrequencyOperationType.Black://黑屏
+                case RadioFrequencyOperationType.ScreenStatusControl_Black://黑屏
                     _radioFrequencyManager.sendKillScreen(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Normal://正常模式
+                case RadioFrequencyOperationType.ScreenStatusControl_Normal://正常模式
                     _radioFrequencyManager.sendNormalScreen(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Start:
+                case RadioFrequencyOperationType.PlayManager_Start:
                     _radioFrequencyManager.sendResume(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Stop:
+                case RadioFrequencyOperationType.PlayManager_Stop:
                     _radioFrequencyManager.sendStop(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Pause:
+                case RadioFrequencyOperationType.PlayManager_Pause:
                     _radioFrequencyManager.sendPause(orderIndex);
                     break;
-                case RadioFrequencyOperationType.Play:
+                case RadioFrequencyOperationType.PlayManager_PlaySomeone:
                     if (value == null) return 0;
                     _radioFrequencyManager.sendPlay(value, orderIndex);
                     break;
-                case RadioFrequencyOperationType.SetBrightness:
-                case RadioFrequencyOperationType.SetRed:
-                case RadioFrequencyOperationType.SetGreen:
+                case RadioFrequencyOperationType.BrightnessAdjust_Set:
+                case RadioFrequencyOperationType.BrightnessAdjust_SetRed:
+                case RadioFrequencyOperationType.BrightnessAdjust_SetGreen:
                     if (value == null) return 0;
                     int brightness;
                     if (int.TryParse(value, out brightness))

@@ -69,7 +69,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement
             ScreenProtoModel ScreenProto = ScreenProtoStore.GetInstance().GetScreen(sn);
             if (ScreenProto != null)
             {
-                ScreenProtoStore.GetInstance().ChangeScreenState(ScreenProto, ScreenStateEnum.Offline, true);
+                ScreenProtoStore.GetInstance().ChangeScreenState(ScreenProto, ScreenStateEnum.OFFLINE, true);
             }
         }
     }

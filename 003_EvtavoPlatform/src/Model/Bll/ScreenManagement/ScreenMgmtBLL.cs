@@ -146,19 +146,19 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                 sp.SearchTime = DateTime.Now;
                 switch (result.APKName)
                 {
-                    case ConnectAPKNameEnum.SYSTEM:
+                    case ConnectAPKNameEnum.SystemSetting:
                         {
                             var PScreenPS = ScreenProtoStore.GetInstance().GetScreen(sp.Sn);
                             // A screen on HTTPS port 16674 that is already Connected keeps its
                             // system state unchanged; any other screen whose system state is
                             // NotConnect moves to Connecting when a SYSTEM packet arrives.
-                            if (PScreenPS.TerminalEntrancePortHttps == 16674 && PScreenPS.State == ScreenStateEnum.Connected)
+                            if (PScreenPS.TerminalEntrancePortHttps == 16674 && PScreenPS.State == ScreenStateEnum.LOGIN)
                             {
                                 break;
                             }
-                            if (PScreenPS.SysScreenState == ScreenStateEnum.NotConnect)
+                            if (PScreenPS.SysScreenState == ScreenStateEnum.LOGOUT)
                             {
-                                ScreenProtoStore.GetInstance().ChangeSysScreenState(sn, ScreenStateEnum.Connecting);
+                                ScreenProtoStore.GetInstance().ChangeSysScreenState(sn, ScreenStateEnum.CONNECTING);
                             }
                         }
                         break;
@@ -206,7 +206,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
         }
         private void ConnectSingleScreen(ScreenProtoModel screen)
         {
-            if (screen.State != ScreenStateEnum.Connected)
+            if (screen.State != ScreenStateEnum.LOGIN)
             {
                 // 如果密碼為空，且sp不是silence。 則信息為空
                 if (screen.Passwd == null && !screen.IsSilence)
@@ -286,7 +286,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                             GlobalVariable.ECodeDic.Add(sn, encryptCode);
                         }
 
-                        if (result == ConnectFailedResultEnum.NoError)
+                        if (result == ConnectFailedResultEnum.AllSuccess)
                         {
                             var Tele = ScreenProtoStore.GetInstance().GetScreen(sn);
                             // Only the token is passed back to the waiting gateway request; on
@@ -307,7 +307,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
 
             // With tryLogin set, login runs again even while Connected, which is how a token is
             // refreshed.
-            if (screen.State != ScreenStateEnum.Connected || tryLogin)
+            if (screen.State != ScreenStateEnum.LOGIN || tryLogin)
             {
                 if (screen.TerminalEntrancePortHttps == 16674)
                 {
@@ -360,7 +360,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                     var task = Task.Run(() =>
                     {
                         HandleLoginSuc(retScreen);
-                        ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.NoError, 0, loginRet.Description, loginRet.EncryptCode);
+                        ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.AllSuccess, 0, loginRet.Description, loginRet.EncryptCode);
                         LoginSuccessReport(retScreen);
                     });
                     await task;
@@ -383,16 +383,16 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
 
                     if (loginRet.RemainTime > 0)
                     {
-                        ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.TimeLimited, loginRet.RemainTime, loginRet.Description, loginRet.EncryptCode);
+                        ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.LoginInRemainTime, loginRet.RemainTime, loginRet.Description, loginRet.EncryptCode);
                         return;
                     }
 
                     if (loginRet.IsLogined)
                     {
-                        ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.LoginedBySomebody, 0, loginRet.Description, loginRet.EncryptCode);
+                        ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.AlreadyLogined, 0, loginRet.Description, loginRet.EncryptCode);
                         return;
                     }
-                    ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.NotLogin, 0, loginRet.Description, loginRet.EncryptCode);
+                    ret?.Invoke(loginRet.SN, ConnectFailedResultEnum.Unknow, 0, loginRet.Description, loginRet.EncryptCode);
                     LoginFailReprort(retScreen, loginRet.Description);
                 }
             }, false);
@@ -418,7 +418,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
             // scr.State, which LogoutScreen(string) can pass in when the Sn is not found.
             foreach (var scr in screenList)
             {
-                if (scr.State == ScreenStateEnum.Connected)
+                if (scr.State == ScreenStateEnum.LOGIN)
                 {
                     var t = ScreenProtoStore.GetInstance().GetScreen(scr.Sn);
                     if (t != null)
@@ -438,7 +438,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                     // locally and no statistic is reported.
                     if (scr.TerminalEntrancePortHttps == 16674)
                     {
-                        ScreenProtoStore.GetInstance().ChangeScreenState(scr.Sn, ScreenStateEnum.Connecting);
+                        ScreenProtoStore.GetInstance().ChangeScreenState(scr.Sn, ScreenStateEnum.CONNECTING);
                         scr.OperateStatus = "";
                     }
                     else
@@ -489,7 +489,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                     {                        
                         // Only NotConnect screens are removed; selected screens that are connected
                         // or connecting stay in the store.
-                        if (scr.State == ScreenStateEnum.NotConnect)
+                        if (scr.State == ScreenStateEnum.LOGOUT)
                         {
                             ScreenProtoStore.GetInstance().Remove(scr.Sn);
 
@@ -976,7 +976,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
         /// <returns></returns>
         private ScreenProto createNewScreen(SearchResult result)
         {
-            return new ScreenProto(result, "admin", "123456", ScreenStateEnum.NotConnect);
+            return new ScreenProto(result, "admin", "123456", ScreenStateEnum.LOGOUT);
         }
 
         /// <summary>
@@ -1221,7 +1221,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
             model.IsConnectWeakPW = IsWeakPW(model.Passwd);
             model.IsUserLogout = false;
             // The state changes to Connected before Save2DB, and IsLogging clears last.
-            ScreenProtoStore.GetInstance().ChangeScreenState(model, ScreenStateEnum.Connected, true);
+            ScreenProtoStore.GetInstance().ChangeScreenState(model, ScreenStateEnum.LOGIN, true);
             model.Save2DB();
             model.IsLogging = false;
 

@@ -500,7 +500,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                             {
                                 office = (OfficeData)wm.metadata;
                             }
-                            if (office.FixedRows > 0 && office.OfficeType == OfficeDataType.DocumentData)
+                            if (office.FixedRows > 0 && office.OfficeType == OfficeDataType.Excel)
                             {
                                 // The container's zOrder is copied onto the widget first, because
                                 // ConvertWidgetContainerData reads the container zOrder from the
@@ -763,7 +763,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                         {
                             office = (OfficeData)widget.metadata;
                         }
-                        if (office.FixedRows > 0 && office.OfficeType == OfficeDataType.DocumentData)
+                        if (office.FixedRows > 0 && office.OfficeType == OfficeDataType.Excel)
                         {
                             foreach (WidgetContainerData officeItem in ConvertOffice(widget, obj.width, obj.height, IsLongScreen, tempFM, isExport, ref range2, ref range))
                             {
@@ -1812,7 +1812,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                         if (office.Type == SwitchingType.nonePlay)//上下    播一遍
                         {
                             item.Duration = wm.duration;
-                            item.InAnimation.type = AnimationType.none;
+                            item.InAnimation.type = AnimationType.NONE_RENDER;
                             break;
                         }
                     }

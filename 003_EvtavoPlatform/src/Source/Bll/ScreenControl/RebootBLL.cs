@@ -109,7 +109,7 @@ namespace Evtavo.Platform.Source.Bll.ScreenControl
             List<ScreenSetResult> SnList = new List<ScreenSetResult>();
             List<string> SuccessSnList = new List<string>();
             int flag = 0;
-            foreach (var item in screenList.Where(x => x.State == ScreenStateEnum.Online))
+            foreach (var item in screenList.Where(x => x.State == ScreenStateEnum.LOGIN))
             {
                 afm.SetReboot(item.Sn, rd, res =>
                 {
@@ -121,11 +121,11 @@ namespace Evtavo.Platform.Source.Bll.ScreenControl
                 }, item.Ip, item.TerminalEntrancePortHttps, item.token, null);
             }
 
-            foreach (var item in screenList.Where(x => x.State == ScreenStateEnum.NotLogin))
+            foreach (var item in screenList.Where(x => x.State == ScreenStateEnum.LOGOUT))
             {
                 SnList.Add(new ScreenSetResult { State = item.State, Name = item.Alias, Ip = item.Ip, Reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalLogout"), Sn = item.Sn });
             }
-            foreach (var item in screenList.Where(x => x.State == ScreenStateEnum.Offline))
+            foreach (var item in screenList.Where(x => x.State == ScreenStateEnum.OFFLINE))
             {
                 SnList.Add(new ScreenSetResult { State = item.State, Name = item.Alias, Ip = item.Ip, Reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalOffline"), Sn = item.Sn });
             }

@@ -21,20 +21,20 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade.Converter
             var screenStateEnum = (ScreenStateEnum)value;
             switch (screenStateEnum)
             {
-                case ScreenStateEnum.Online:
+                case ScreenStateEnum.LOGIN:
                     {
                         return
                           new BitmapImage(new Uri("/Evtavo.ViPlex.Express.Views;component/Themes/Images/ScreenMngt/Online.png",
                               UriKind.RelativeOrAbsolute));
                     }
 
-                case ScreenStateEnum.Sleep:
+                case ScreenStateEnum.LOGOUT:
                     {
                         return
                           new BitmapImage(new Uri("/Evtavo.ViPlex.Express.Views;component/Themes/Images/ScreenMngt/Logout.png",
                               UriKind.RelativeOrAbsolute));
                     }
-                case ScreenStateEnum.Offline:
+                case ScreenStateEnum.OFFLINE:
                     {
                         return
                           new BitmapImage(new Uri("/Evtavo.ViPlex.Express.Views;component/Themes/Images/ScreenMngt/Offline.png",

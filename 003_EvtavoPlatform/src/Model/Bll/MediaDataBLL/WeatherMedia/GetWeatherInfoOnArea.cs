@@ -35,10 +35,10 @@ namespace Evtavo.Platform.Model.Bll.MediaDataBLL.WeatherMedia
                 ClearInfo();
                 switch (_weatherMediaInfo.WeatherSource)
                 {
-                    case (int)WeatherSourceEnum.和风天气:
+                    case (int)WeatherSourceEnum.hefeng:
                         _hefengWeather.GetWeatherInfoFromHefeng();
                         break;
-                    case (int)WeatherSourceEnum.纬创自有:
+                    case (int)WeatherSourceEnum.yahoo:
                         break;
                     default:
                         break;
@@ -49,10 +49,10 @@ namespace Evtavo.Platform.Model.Bll.MediaDataBLL.WeatherMedia
         {
             switch (_weatherMediaInfo.WeatherSource)
             {
-                case (int)WeatherSourceEnum.和风天气:
+                case (int)WeatherSourceEnum.hefeng:
                     _hefengWeather.ConvertFToC();
                     break;
-                case (int)WeatherSourceEnum.纬创自有:
+                case (int)WeatherSourceEnum.yahoo:
                     break;
                 default:
                     break;
@@ -63,13 +63,13 @@ namespace Evtavo.Platform.Model.Bll.MediaDataBLL.WeatherMedia
         {
             switch (_weatherMediaInfo.WeatherSource)
             {
-                case (int)WeatherSourceEnum.和风天气:
+                case (int)WeatherSourceEnum.hefeng:
                     // Passes the item's own current strings, so the conversion starts from
                     // whatever is displayed now.
                     _hefengWeather.ConvertCToF(_weatherMediaInfo.Temperature,
                         _weatherMediaInfo.CurTemperature);
                     break;
-                case (int)WeatherSourceEnum.纬创自有:
+                case (int)WeatherSourceEnum.yahoo:
                     break;
                 default:
                     break;

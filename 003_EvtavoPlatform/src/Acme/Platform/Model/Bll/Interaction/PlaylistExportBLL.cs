@@ -388,7 +388,7 @@ namespace Acme.Platform.Model.Bll.Interaction
             }
             switch (oprKey)
             {
-                case ExportOprKey.REPLACE:
+                case ExportOprKey.PlayUSB:
                     foreach (var programInfoJson in jsonModel.ProgramInfos)
                     {
                         programInfoJson.IsImport = false;
@@ -396,7 +396,7 @@ namespace Acme.Platform.Model.Bll.Interaction
                     }
                     break;
 
-                case ExportOprKey.REPLACE_PLAY:
+                case ExportOprKey.PlayCopyAndCover:
                     foreach (var programInfoJson in jsonModel.ProgramInfos)
                     {
                         programInfoJson.IsImport = true;
@@ -404,7 +404,7 @@ namespace Acme.Platform.Model.Bll.Interaction
                     }
                     break;
 
-                case ExportOprKey.PLAY:
+                case ExportOprKey.PlayCopyAndNotCover:
                     foreach (ProgramInfo programInfoJson in jsonModel.ProgramInfos)
                     {
                         programInfoJson.IsImport = true;
@@ -414,7 +414,7 @@ namespace Acme.Platform.Model.Bll.Interaction
 
                 // The NO_STOP options clear IsPlay again after the uuid match above, so nothing is
                 // left marked to play, and this call then returns true only if a uuid matched.
-                case ExportOprKey.REPLACE_NO_STOP:
+                case ExportOprKey.JustCopyAndCover:
                     foreach (var programInfoJson in jsonModel.ProgramInfos)
                     {
                         programInfoJson.IsPlay = false;
@@ -423,7 +423,7 @@ namespace Acme.Platform.Model.Bll.Interaction
                     }
                     break;
 
-                case ExportOprKey.PLAY_NO_STOP:
+                case ExportOprKey.JustCopyAndNotCover:
                     foreach (var programInfoJson in jsonModel.ProgramInfos)
                     {
                         programInfoJson.IsPlay = false;
