@@ -475,8 +475,8 @@ namespace Evtavo.Platform.Global
             bool retResult = false;
             socket.BeginConnect(endPoint, new AsyncCallback(ar =>
             {
-                signal.Set();
                 connected = socket.Connected;
+                signal.Set();
             }), null);
             signal.WaitOne(timeout);
             if (connected) retResult = true;
@@ -524,9 +524,14 @@ namespace Evtavo.Platform.Global
         public static List<string> SingleOperationOfEquipment = new List<string>(); //缓存单个设备执行的操作
 
         /// <summary>
-        /// 终端控制项打点
+        /// 终端控制项打点 (made on first use, so DataUtil also serves where WPF's types do not load)
         /// </summary>
-        public static TerminalControlMenuDisplay terminalControlMenuDisplay = new TerminalControlMenuDisplay();
+        public static TerminalControlMenuDisplay terminalControlMenuDisplay
+        {
+            get { return _terminalControlMenuDisplay ?? (_terminalControlMenuDisplay = new TerminalControlMenuDisplay()); }
+            set { _terminalControlMenuDisplay = value; }
+        }
+        private static TerminalControlMenuDisplay _terminalControlMenuDisplay;
 
         public static DateTime SelectTime { get; set; } = DateTime.Now;
 
