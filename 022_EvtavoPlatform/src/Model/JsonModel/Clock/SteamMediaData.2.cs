@@ -7,7 +7,7 @@ namespace Evtavo.Platform.Model.JsonModel.Clock
     {
         private void UpdateConfigValue()
         {
-            MediaConfigValue.SetMetadata(MediaTypeEnum.Streamer, this);
+            MediaConfigValue.SetMetadata(MediaTypeEnum.STREAM_MEDIA, this);
         }
     }
 }

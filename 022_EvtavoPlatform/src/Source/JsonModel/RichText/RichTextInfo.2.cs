@@ -7,7 +7,7 @@ namespace Evtavo.Platform.Source.JsonModel.RichText
     {
         private void UpdateConfigValue()
         {
-            MediaConfigValue.SetMetadata(MediaTypeEnum.RichText, this);
+            MediaConfigValue.SetMetadata(MediaTypeEnum.RICH_TEXT, this);
         }
     }
 }
