@@ -38,7 +38,8 @@ namespace Evtavo.Platform.DAL.Helper
         /// </summary>
         public static void CreateIfMissing(string dataBaseFilePath)
         {
-            FileInfo fi = new FileInfo(dataBaseFilePath);
+            // The callers write paths with backslashes; on Mono they become the local separator.
+            FileInfo fi = new FileInfo(dataBaseFilePath.Replace('\\', Path.DirectorySeparatorChar));
             if (fi.Exists && fi.Length > 0)
             {
                 return;
@@ -50,7 +51,7 @@ namespace Evtavo.Platform.DAL.Helper
                 schema = reader.ReadToEnd();
             }
             Directory.CreateDirectory(fi.DirectoryName);
-            using (var connection = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = dataBaseFilePath }.ToString()))
+            using (var connection = new SQLiteConnection(new SQLiteConnectionStringBuilder { DataSource = fi.FullName }.ToString()))
             {
                 connection.Open();
                 using (var command = new SQLiteCommand(schema, connection))
