@@ -1,5 +1,5 @@
 using System;
-using Evtavo.Public.IO; using System.IO;
+using System.IO;
 using Evtavo.Public.Util;
 
 namespace Evtavo.Public.Diagnostic
@@ -58,6 +58,21 @@ namespace Evtavo.Public.Diagnostic
         {
             System.Diagnostics.Trace.WriteLine(msg, "Warning");
             System.Diagnostics.Trace.TraceWarning(tag + ":" +msg);
+        }
+
+        public static void Debug(String tag, String msg)
+        {
+            d(tag, msg);
+        }
+
+        public static void Error(String tag, String msg)
+        {
+            e(tag, msg);
+        }
+
+        public static void Info(String tag, String msg)
+        {
+            i(tag, msg);
         }
 
         /**

@@ -1,4 +1,4 @@
-using ICSharpCode.SharpZipLib.Checksums;
+using ICSharpCode.SharpZipLib.Checksum;
 using ICSharpCode.SharpZipLib.Zip;
 using Nova.LCT.GigabitSystem.Log;
 using System;
@@ -9,7 +9,7 @@ using System.Threading;
 namespace Evtavo.Public.Zip
 {
     /// <summary>
-    /// Packs and unpacks zip archives either at once (BackConduct) or by queuing the job for one
+    /// Packs and unpacks zip archives either at once (Direct) or by queuing the job for one
     /// background worker thread (BackGround). All queued jobs and every synchronous call share one
     /// 4096-byte buffer and the _bResult field, so a synchronous call made while the worker is
     /// running can interleave with it on that buffer.
@@ -216,7 +216,7 @@ namespace Evtavo.Public.Zip
                                     sourceBytes = fs.Read(_buffer, 0, BUFSIZE);
                                     // The CRC is computed by hand and set on the entry after its
                                     // data has been written.
-                                    crc32.Update(_buffer, 0, sourceBytes);
+                                    crc32.Update(new ArraySegment<byte>(_buffer, 0, sourceBytes));
                                     s.Write(_buffer, 0, sourceBytes);
 
                                 }
@@ -772,7 +772,7 @@ namespace Evtavo.Public.Zip
                     SystemLogCtrl.Debug("压缩文件线程启用！");
                     return true;
 
-                case OperateType.BackConduct:
+                case OperateType.Direct:
                     // A directory is packed with ZipFolder and a file with Zipfile. ZipMoreFiles
                     // is used only by the list overload.
                     if (fileinfo.Attributes == FileAttributes.Directory)
@@ -853,7 +853,7 @@ namespace Evtavo.Public.Zip
                     SystemLogCtrl.Debug("压缩文件线程启用！");
                     return true;
 
-                case OperateType.BackConduct:
+                case OperateType.Direct:
                     _bResult = false;
                     _bResult = ZipMoreFiles(filePathList, strZip);
                     return _bResult;
@@ -921,7 +921,7 @@ namespace Evtavo.Public.Zip
                     _zipFileEvent.Set();
                     SystemLogCtrl.Debug("解压文件线程启用！");
                     return true;
-                case OperateType.BackConduct: 
+                case OperateType.Direct: 
                     _bResult = false;
                     _bResult = UnZipFiles(zipFile, fileDir, isCover);
                     return _bResult;
@@ -983,7 +983,7 @@ namespace Evtavo.Public.Zip
                     _zipFileEvent.Set();
                     SystemLogCtrl.Debug("解压文件线程启用！");
                     return true;
-                case OperateType.BackConduct: 
+                case OperateType.Direct: 
                     _bResult = false;
                     _bResult = UnZipBytes(bytes, fileDir, isCover);
                     return _bResult;
