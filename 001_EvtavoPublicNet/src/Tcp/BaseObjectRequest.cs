@@ -2,6 +2,7 @@ using System;
 
 using Nova.LCT.GigabitSystem.Log;
 using Evtavo.Public.Util;
+using Evtavo.Public.Net.WebSock.Entity.Proto;
 
 namespace Evtavo.Public.Net.Tcp
 {
@@ -40,6 +41,17 @@ namespace Evtavo.Public.Net.Tcp
             // run.
             _stringRequest = new StringRequest(what, action, type, arg, objStr, onSuccessResult, onErrorResult);
         }
+
+        /// <summary>
+        /// The websocket form: the request goes from source to the local service at destination.
+        /// </summary>
+        public BaseObjectRequest(int destination, ProtoVersion version, int source, short what, byte action, byte type, T obj, Action<S, int> onSuccess, Action<E, int> onError)
+            : this(what, action, type, 0, obj, onSuccess, onError)
+        {
+            Destination = destination;
+        }
+
+        public int Destination { get; }
 
         /// <summary>
         /// These members forward to the inner StringRequest, which holds the state.

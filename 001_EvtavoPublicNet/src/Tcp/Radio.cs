@@ -130,6 +130,16 @@ namespace Evtavo.Public.Net.Tcp
                 mUpdateAction = onUpdate;
             }
 
+            /// <summary>
+            /// A post that carries text (UTF-8) to channel (the destination address).
+            /// </summary>
+            public StringPost(int channel, short what, int arg, string text, Action<short, int, string> onUpdate)
+            {
+                byte[] data = text == null ? null : Encoding.UTF8.GetBytes(text);
+                mBasePost = new BasePost(channel, what, arg, data, data == null ? 0 : data.Length, OnUpdate);
+                mUpdateAction = onUpdate;
+            }
+
             private void OnUpdate(PostedInfo info)
             {
                 string text = null;
@@ -174,6 +184,16 @@ namespace Evtavo.Public.Net.Tcp
             public ObjectPost(Action<short, int, T> onUpdateAction)
             {
                 mStringPost = new StringPost(OnUpdate);
+                mUpdateAction = onUpdateAction;
+            }
+
+            /// <summary>
+            /// A post of obj as JSON to destination, arg packed as type (bits 24-31) and action
+            /// (bits 16-23), the layout NetworkResponse parses.
+            /// </summary>
+            public ObjectPost(int destination, short what, byte type, byte action, T obj, Action<short, int, T> onUpdateAction = null)
+            {
+                mStringPost = new StringPost(destination, what, (type << 24) | (action << 16), XBitConverter.ObjectToJsonString(obj), OnUpdate);
                 mUpdateAction = onUpdateAction;
             }
 

@@ -107,9 +107,13 @@ namespace Evtavo.Public.Net.WebSock.Login
         }
 
 
+        /// <summary>
+        /// Stops the login retries and checks this program out of the daemon, so it is not relaunched.
+        /// </summary>
         public void LogoutDaemon()
         {
-
+            timer.Stop();
+            LogoutDaemonService();
         }
 
 
