@@ -23,6 +23,10 @@ namespace Evtavo.Public.Net.Tcp
 
         public object Tag;
     
+        public ConnectionInfo(string ip, int port) : this(ip, port, null)
+        {
+        }
+
         public ConnectionInfo(string ip, int port,object tag)
         {
             this.Port = port;
@@ -119,6 +123,10 @@ namespace Evtavo.Public.Net.Tcp
         public string IpAddress { get; set; }
         public int Port { get; set; }
         public object Tag { get; set; }
+
+        public ConnectionInfo2(string ip, int port) : this(ip, port, null)
+        {
+        }
 
         public ConnectionInfo2(string ip, int port, object tag)
         {
