@@ -104,8 +104,9 @@ namespace Evtavo.Public.Net.Ftp
             string url = string.Format("ftp://{0}:{1}", ip, port);
             string userPwd = username + ":" + password;
             CurlCode cc;
-            cc = CurlForDll.curl_easy_setopt(curl, CurlOption.UserPwd, Encoding.UTF8.GetBytes(userPwd));
-            cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url));
+            // libcurl reads C strings, so each byte array carries its terminating zero.
+            cc = CurlForDll.curl_easy_setopt(curl, CurlOption.UserPwd, Encoding.UTF8.GetBytes(userPwd + "\0"));
+            cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url + "\0"));
             cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Verbose, 1L);
             cc = CurlForDll.curl_easy_setopt(curl, CurlOption.ConnectTimeout, connectTimeout);
             // Aborts a transfer that stays under 5 bytes per second for 10 seconds.
@@ -166,7 +167,7 @@ namespace Evtavo.Public.Net.Ftp
                     receivedProgressCallback = progressCallback;
                     this.curlCallback = curlCallback;
                     CurlCode cc;
-                    cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url));
+                    cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url + "\0"));
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.WriteData, pFile);
 
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.WriteFunction, _CurlWriteDataCallback);
@@ -225,7 +226,7 @@ namespace Evtavo.Public.Net.Ftp
                     this.curlCallback = curlCallback;
                     string url = string.Format("ftp://{0}:{1}/{2}", ip, port, romatePath).Replace("\\", "/");
                     CurlCode cc;
-                    cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url));
+                    cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url + "\0"));
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Upload, 1L);
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.ReadFunction, _CurlReadDataCallback);
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.ReadData, pFile);
@@ -266,7 +267,7 @@ namespace Evtavo.Public.Net.Ftp
             try
             {
                 CurlCode cc;
-                cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url));
+                cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url + "\0"));
                 // Asks for the file's details without transferring its contents, so the call
                 // succeeds only if the server finds the file.
                 cc = CurlForDll.curl_easy_setopt(curl, CurlOption.NoBody, 1L);
