@@ -11,7 +11,7 @@ namespace Evtavo.Public.Net.WebSock
 {
     /// <summary>
     /// The websocket link to the local daemon service (005), at ws://SimpleIP:SimplePort, the keys of
-    /// the daemon's own config, read from this program's config (default 127.0.0.1:16609).
+    /// the daemon's own config, read from this program's config (default 127.0.0.1:8899, as the daemon ships).
     /// Every message is one binary Beta frame, little-endian:
     /// 0 flag 0x4E56 (short), 2 total length (int), 6 header length 11 (short), 8 header type
     /// (byte, 1 common), 9 destination (int), 13 source (int), 17 type (short 0), 19 reserved (byte),
@@ -50,7 +50,7 @@ namespace Evtavo.Public.Net.WebSock
                 if (!IsConnected)
                 {
                     var ip = ConfigurationManager.AppSettings["SimpleIP"] ?? "127.0.0.1";
-                    var port = ConfigurationManager.AppSettings["SimplePort"] ?? "16609";
+                    var port = ConfigurationManager.AppSettings["SimplePort"] ?? "8899";
                     var ws = new ClientWebSocket();
                     ws.ConnectAsync(new Uri("ws://" + ip + ":" + port), CancellationToken.None).Wait(5000);
                     if (ws.State != WebSocketState.Open)
