@@ -8,6 +8,7 @@ using Xunit;
 namespace Evtavo.Tests.P005
 {
     // DMN: the program's own DaemonServiceRegister checks in to the daemon on loopback and out again, as its log shows.
+    [Collection("Daemon")]
     public class DaemonRegisterTests
     {
         private static readonly string Log = Path.Combine(
@@ -15,15 +16,19 @@ namespace Evtavo.Tests.P005
 
         private static bool LogGains(long from, string text)
         {
-            for (int i = 0; i < 50; i++)
+            for (int i = 0; i < 120; i++)
             {
-                if (File.Exists(Log))
+                try
                 {
                     using (var s = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
                     {
                         s.Position = Math.Min(from, s.Length);
                         if (new StreamReader(s).ReadToEnd().Contains(text)) return true;
                     }
+                }
+                catch (IOException)
+                {
+                    // absent, or the daemon is writing it just now
                 }
                 Thread.Sleep(100);
             }

@@ -10,6 +10,7 @@ namespace Evtavo.Tests.P005
 {
     // J05.2 / J05.3: an app checks in to the daemon over a loopback websocket (Beta frame, what @25, body @31);
     // the watchdog kills and relaunches it when its connection drops, and leaves it alone once it checked out.
+    [Collection("Daemon")]
     public class DaemonServerTests
     {
         private static byte[] Beta(int what, string json)
