@@ -17,6 +17,12 @@ namespace Evtavo.Platform.JsonConvert
             return Newtonsoft.Json.JsonConvert.SerializeObject(value, formatting);
         }
 
+        /// <summary>The form callers write with the Formatting's number (1 = indented).</summary>
+        public static string SerializeObject(object value, int formatting)
+        {
+            return SerializeObject(value, (Formatting)formatting);
+        }
+
         public static T DeserializeObject<T>(string value)
         {
             return Newtonsoft.Json.JsonConvert.DeserializeObject<T>(value);
