@@ -257,14 +257,14 @@ namespace Evtavo.Platform.Source.Data
                 var type = (MediaTypeEnum)Enum.Parse(typeof(MediaTypeEnum), DBWidget.type);
                 switch (type)
                 {
-                    case MediaTypeEnum.TEXT_INFO:   // 文字信息
+                    case MediaTypeEnum.ARCH_TEXT:   // 文字信息
                         break;
 
                     case MediaTypeEnum.VIDEO:
                         VideoMediaData videomediaData = iJsonConvert.DeserializeObject<VideoMediaData>(DBWidget.metadata);
                         metadata = videomediaData;
                         break;
-                    case MediaTypeEnum.RichText:
+                    case MediaTypeEnum.RICH_TEXT:
                         RichTextInfo textInfo = iJsonConvert.DeserializeObject<RichTextInfo>(DBWidget.metadata);
                         textInfo.IsLoadingInfo = false;
                         metadata = textInfo;
@@ -280,12 +280,12 @@ namespace Evtavo.Platform.Source.Data
                         metadata = digitalClockInfo;
                         break;
 
-                    case MediaTypeEnum.RSSFEED:
+                    case MediaTypeEnum.SIMPLE_RSS:
                         RssMediaInfo rssMediaInfo = iJsonConvert.DeserializeObject<RssMediaInfo>(DBWidget.metadata);
                         metadata = rssMediaInfo;
                         break;
 
-                    case MediaTypeEnum.WEATHER:
+                    case MediaTypeEnum.SIMPLE_WEATHER:
                         var weatherMediaInfo = iJsonConvert.DeserializeObject<WeatherMediaInfo>(DBWidget.metadata);
                         metadata = weatherMediaInfo;
                         var weatherTem = metadata as WeatherMediaInfo;
@@ -304,35 +304,35 @@ namespace Evtavo.Platform.Source.Data
                         }
                         break;
 
-                    case MediaTypeEnum.REALTIME:
+                    case MediaTypeEnum.RT_MEDIA:
                         RealTimeMediaInfo realTimeMediaInfo = iJsonConvert.DeserializeObject<RealTimeMediaInfo>(DBWidget.metadata);
                         metadata = realTimeMediaInfo;
                         break;
 
-                    case MediaTypeEnum.ColorfulTextMedia:
+                    case MediaTypeEnum.COLORFUL_TEXT:
                         ColorfulTextMediaInfo colorfulTextMediaInfo = iJsonConvert.DeserializeObject<ColorfulTextMediaInfo>(DBWidget.metadata);
                         metadata = colorfulTextMediaInfo;
                         break;
 
-                    case MediaTypeEnum.Table:
+                    case MediaTypeEnum.TABLE:
                         TableInfo tableInfo = iJsonConvert.DeserializeObject<TableInfo>(DBWidget.metadata);
                         metadata = tableInfo;
                         break;
 
-                    case MediaTypeEnum.OFFICE_WORD:
+                    case MediaTypeEnum.OfficeControl:
 
                         OfficeData officeData = iJsonConvert.DeserializeObject<OfficeData>(DBWidget.metadata);
                         metadata = officeData;
 
                         break;
 
-                    case MediaTypeEnum.Streamer:
+                    case MediaTypeEnum.STREAM_MEDIA:
                         SteamMediaData steamMediaData = iJsonConvert.DeserializeObject<SteamMediaData>(DBWidget.metadata);
                         metadata = steamMediaData;
                         break;
 
 
-                    case MediaTypeEnum.COUNTDOWN:
+                    case MediaTypeEnum.COUNT_TIMER:
 
                         CountdownMediaInfo countdownMedia = iJsonConvert.DeserializeObject<CountdownMediaInfo>(DBWidget.metadata);
                         metadata = countdownMedia;
