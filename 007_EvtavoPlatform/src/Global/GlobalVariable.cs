@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.NetworkInformation;
-using System.Net.Sockets;
 using System.Windows;
 using Evtavo.Platform.PCInfo;
 
@@ -63,15 +61,10 @@ namespace Evtavo.Platform.Global
         public static string DistinctID => UserKey;
 
         public static string OsName => Environment.OSVersion.VersionString;
-        /// <summary>The MACs of the network interfaces, as hex without dashes, joined by commas.</summary>
-        public static string MacList => string.Join(",", NetworkInterface.GetAllNetworkInterfaces()
-            .Select(n => n.GetPhysicalAddress().ToString()).Where(m => m != ""));
+        public static string MacList => string.Join(",", PCInfoHelper.GetMacList());
 
         /// <summary>The first IPv4 address of an interface that is up, other than loopback.</summary>
-        public static string LocalIp => NetworkInterface.GetAllNetworkInterfaces()
-            .Where(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
-            .SelectMany(n => n.GetIPProperties().UnicastAddresses).Select(a => a.Address)
-            .FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork)?.ToString() ?? "127.0.0.1";
+        public static string LocalIp => PCInfoHelper.GetIpList().FirstOrDefault(ip => !ip.StartsWith("127.")) ?? "127.0.0.1";
 
         /// <summary>Seconds since 1970-01-01 UTC.</summary>
         public static long TimeStamp => DateTimeOffset.UtcNow.ToUnixTimeSeconds();
