@@ -4,7 +4,6 @@ using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Gateway;
 using Evtavo.Platform.Hub;
-using Evtavo.Public.Log;
 using Evtavo.Public.Net.Tcp;
 
 namespace Evtavo.Platform.DAL.Player.Access

@@ -3,8 +3,6 @@ using Evtavo.Platform.DAL.Player.Access.FtpDeviceUpdate;
 using Evtavo.Platform.DAL.Player.Access.SyveTra.ScreenResolution;
 using Evtavo.Platform.DAL.Player.Access.SyveTra.SenderMode;
 using Evtavo.Public.Net.Tcp;
-using Evtavo.Public.Unitity;
-using Nova.LCT.GigabitSystem.SystemLogCtrl;
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Json;

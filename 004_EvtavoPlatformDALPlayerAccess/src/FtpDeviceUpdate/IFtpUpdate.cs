@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Public.Net.Tcp;
-using Evtavo.Public.Unitity;
 
 namespace Evtavo.Platform.DAL.Player.Access.FtpDeviceUpdate
 {

@@ -3,6 +3,7 @@ using System.Runtime.Serialization;
 
 namespace Evtavo.Platform.DAL.Player.Access.ScreenPower
 {
+    using Models = Common.Models;
     /// <summary>
     /// Power-mode payload sent and read with command 31, sub-type 3; type is fixed to
     /// "SCREENPOWER".

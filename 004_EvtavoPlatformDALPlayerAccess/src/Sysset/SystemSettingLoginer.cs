@@ -4,6 +4,7 @@ using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model.Data;
+using CommonSetResult = Evtavo.Platform.Model.Data.CommonSetResult;
 
 namespace Evtavo.Platform.DAL.Player.Access.Sysset
 {

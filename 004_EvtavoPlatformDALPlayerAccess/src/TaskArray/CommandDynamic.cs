@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Evtavo.Platform.DAL.Player.Access.Session;
-using Evtavo.Platform.ModelAccess.Model.TalreRexTerminal.TerminalControl;
 using Evtavo.Public.Net.Tcp;
 
 namespace Evtavo.Platform.DAL.Player.Access.TaskArray

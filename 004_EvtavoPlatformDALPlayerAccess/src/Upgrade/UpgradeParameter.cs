@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evtavo.Platform.DAL.Player.Access.Locale.Parameter;
 using Evtavo.Platform.DAL.Player.Access.Model;
 
 namespace Evtavo.Platform.DAL.Player.Access.Upgrade
