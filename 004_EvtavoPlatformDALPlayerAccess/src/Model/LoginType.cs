@@ -10,6 +10,14 @@ namespace Evtavo.Platform.DAL.Player.Access.Model
         BizLogic = 0,
         Sysset = 1,
         Diagnostic=2,
-        Lct=3
+        Lct=3,
+        /// <summary>
+        /// 主业务会话的另一叫法（终端会话）
+        /// </summary>
+        TELE = BizLogic,
+        /// <summary>
+        /// 系统设置会话的另一叫法
+        /// </summary>
+        SYS = Sysset
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.Session;
-using Evtavo.Platform.DAL.Player.Access.Protocol;
 using Evtavo.Public.Net.Tcp;
 using System.Collections.Generic;
 

@@ -16,6 +16,13 @@ namespace Evtavo.Platform.DAL.Player.Access.Session
         public ObjectRequest(short what, byte action, byte type, short arg, T obj, Action<S, int> onSuccess, Action<ErrorResult, int> onError) : base(what, action, type, arg, obj, onSuccess, onError)
         {
         }
+
+        /// <summary>
+        /// Same request with action and type given as short codes (the protocol enums cast to short).
+        /// </summary>
+        public ObjectRequest(short what, short action, short type, short arg, T obj, Action<S, int> onSuccess, Action<ErrorResult, int> onError) : base(what, (byte)action, (byte)type, arg, obj, onSuccess, onError)
+        {
+        }
     }
 
 }

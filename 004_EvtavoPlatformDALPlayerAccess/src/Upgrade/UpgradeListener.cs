@@ -21,7 +21,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
                              Action<FileInfo> OnAbort,
                              Action<ErrorInfo> OnFailed,
                              Action<FileInfo> OnCompleted,
-                             Action OnAllCompleted,
+                             Action<PublishResultInfo> OnAllCompleted,
                              Action<string, int> OnInstallResult)
             : base(OnTransfered, OnCheck, OnStarted, OnAbort, OnFailed, OnCompleted, OnAllCompleted)
         {

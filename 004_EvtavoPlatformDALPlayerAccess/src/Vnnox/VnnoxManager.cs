@@ -1,3 +1,5 @@
+using System;
+using Evtavo.Platform.Gateway;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Public.Net.Tcp;
@@ -63,5 +65,27 @@ namespace Evtavo.Platform.DAL.Player.Access.Vnnox
             }
         }
 
+        public IRequest BindServer(string sn, ServerInfo serverInfo, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj)
+        {
+            return BindServer(sn, serverInfo, onSuccess, onError, "", -1, "", obj);
+        }
+
+        /// <summary>
+        /// 绑定云服务器：TCP 32（WHAT_PLAYER_BINDING）4/1，网关 PUT /terminal/core/v1/vnnox/bind
+        /// </summary>
+        public IRequest BindServer(string sn, ServerInfo serverInfo, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<ServerInfo, object>(sn, Contract.WHAT_PLAYER_BINDING, Contract.ACTION_SET, 1, "PUT", Url.nvSetBindPlayer,
+                serverInfo, onSuccess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// 读终端的云服务器绑定：TCP 32/5/1，网关 GET /terminal/core/v1/vnnox/bind
+        /// </summary>
+        public IRequest GetVnnoxServerInfo(string sn, Action<ResultInfo<TerminalVnnoxConfig>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, TerminalVnnoxConfig>(sn, Contract.WHAT_PLAYER_BINDING, Contract.ACTION_GET, 1, "GET", Url.nvGetBindPlayer,
+                null, onSuccess, onError, obj, ip, port, token);
+        }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.SyveTra.CommonData;
-using Evtavo.Platform.DAL.Player.Access.Protocol;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Public.Net.Tcp;
 using System.Runtime.Serialization;
