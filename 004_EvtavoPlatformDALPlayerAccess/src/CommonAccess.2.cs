@@ -13,12 +13,6 @@ namespace Evtavo.Platform.DAL.Player.Access
         public List<TaskArrays> taskArray { get; set; }
     }
 
-    public class Source
-    {
-        public int type { get; set; }
-        public int platform { get; set; }
-    }
-
     public class TaskArrays
     {
         public string type { get; set; }

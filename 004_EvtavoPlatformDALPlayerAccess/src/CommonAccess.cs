@@ -8,6 +8,7 @@ using Evtavo.Public.Net.Tcp;
 
 namespace Evtavo.Platform.DAL.Player.Access
 {
+    using JsonConvert = Newtonsoft.Json.JsonConvert;
     public class CommonAccess : IHubDao
     {
         public string Action { get; set; } = "1";

@@ -24,6 +24,20 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         /// </summary>
         public string IpAddress;
         /// <summary>
+        /// 是否加密（TLS）
+        /// </summary>
+        public bool IsPrivacy;
+
+        public FtpChannelInfoItem(string ipAddress, string mainPort, string syssetPort, string password, bool isPrivacy)
+        {
+            IpAddress = ipAddress;
+            MainPort = mainPort;
+            SyssetPort = syssetPort;
+            Password = password;
+            IsPrivacy = isPrivacy;
+        }
+
+        /// <summary>
         /// FTP通道基础对象
         /// </summary>
         public FtpChannelInfoItem()

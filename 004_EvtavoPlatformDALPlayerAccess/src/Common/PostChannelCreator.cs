@@ -1,5 +1,4 @@
 using System;
-using Newtonsoft.Json;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Public.Net.Tcp;
 
@@ -23,8 +22,8 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
             PostChannel channel = queue.CreateChannel(what);
             channel.Bind(new StringPost((w, arg, text) =>
             {
-                string json = "{\"Sn\":" + JsonConvert.ToString(sn) + ",\"t\":" + (string.IsNullOrEmpty(text) ? "null" : text) + "}";
-                onUpdate?.Invoke(JsonConvert.DeserializeObject<T>(json));
+                string json = "{\"Sn\":" + Newtonsoft.Json.JsonConvert.ToString(sn) + ",\"t\":" + (string.IsNullOrEmpty(text) ? "null" : text) + "}";
+                onUpdate?.Invoke(Newtonsoft.Json.JsonConvert.DeserializeObject<T>(json));
             }));
             return channel;
         }

@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.Serialization;
+using Evtavo.Platform.DAL.Player.Access.Common;
 
-namespace Evtavo.Platform.DAL.Player.Access.Common
+namespace Evtavo.Platform.DAL.Player.Access
 {
     /// <summary>
     /// 指定数据来源

@@ -1,5 +1,4 @@
 using System;
-using Newtonsoft.Json;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Gateway;
@@ -31,9 +30,9 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
                     try
                     {
                         t = typeof(TOut) == typeof(string) || typeof(TOut) == typeof(object) ? (TOut)(object)response
-                            : JsonConvert.DeserializeObject<TOut>(string.IsNullOrEmpty(response) ? "null" : response);
+                            : Newtonsoft.Json.JsonConvert.DeserializeObject<TOut>(string.IsNullOrEmpty(response) ? "null" : response);
                     }
-                    catch (JsonException ex)
+                    catch (Newtonsoft.Json.JsonException ex)
                     {
                         fail(ex.Message, -1);
                         return;

@@ -6,6 +6,7 @@ using Evtavo.Public.Net.Tcp;
 
 namespace Evtavo.Platform.DAL.Player.Access.FtpDeviceUpdate
 {
+    using Log = global::SyveTra.GigabitSystem.Log;
     /// <summary>
     /// 在线升级帮助类
     /// </summary>

@@ -48,7 +48,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PickerReceiver
     }
 
     /// <summary>
-    /// 终端采集器管理（主业务会话，what 36 WHAT_PICKER_RECEIVER：action 2 添加、3 删除、5 查询）
+    /// 终端采集器管理（主业务会话，what 36 WHAT_PICKER_RECEIVER：type 1，action 2 添加、3 删除、5 查询）
     /// </summary>
     public class Pickerreceiver : IPickerReceiver
     {
@@ -75,7 +75,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PickerReceiver
         public IRequest Query(string sn, Action<ResultInfo<List<PickerDiscription>>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
             ResultInfo<object> error = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
-            var request = new ObjectRequest<object, PickerListData>(Contract.WHAT_PICKER_RECEIVER, Contract.ACTION_GET, 0, 0, null,
+            var request = new ObjectRequest<object, PickerListData>(Contract.WHAT_PICKER_RECEIVER, Contract.ACTION_GET, Contract.TYPE_PICKER, 0, null,
                 (o, c) => { onSuccess?.Invoke(new ResultInfo<List<PickerDiscription>>() { t = o?.pickers, obj = obj, Sn = sn }); },
                 (description, errorCode) => { error.ErrorCode = errorCode; error.Description = description?.errorDiscription; onError?.Invoke(error); });
             return Enqueue(sn, request, error, onError, "Query");
@@ -84,7 +84,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PickerReceiver
         private IRequest Send<T>(string sn, byte action, T data, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string name)
         {
             ResultInfo<object> result = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
-            var request = new ObjectRequest<T, object>(Contract.WHAT_PICKER_RECEIVER, action, 0, 0, data,
+            var request = new ObjectRequest<T, object>(Contract.WHAT_PICKER_RECEIVER, action, Contract.TYPE_PICKER, 0, data,
                 (o, c) => { onSuccess?.Invoke(result); },
                 (description, errorCode) => { result.ErrorCode = errorCode; result.Description = description?.errorDiscription; onError?.Invoke(result); });
             return Enqueue(sn, request, result, onError, name);

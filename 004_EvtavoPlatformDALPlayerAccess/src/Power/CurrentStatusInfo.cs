@@ -69,7 +69,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Power
     public class SolidPowerModel
     {
         [JsonProperty("source")]
-        public Common.Source Source
+        public Access.Source Source
         {
             get;
             set;

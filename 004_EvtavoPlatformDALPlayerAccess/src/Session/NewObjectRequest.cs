@@ -18,5 +18,13 @@ namespace Evtavo.Platform.DAL.Player.Access.Session
         {
 
         }
+
+        /// <summary>
+        /// what given as an unsigned code (the task-array CommandE codes).
+        /// </summary>
+        public NewObjectRequest(ushort what, byte action, byte type, short arg, T obj, Action<S, int> onSuccess, Action<S, int> onError)
+            : base((short)what, action, type, arg, obj, onSuccess, onError)
+        {
+        }
     }
 }

@@ -20,5 +20,16 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
         public string Key;
         public string IpAddress;
         public string platform;
+        public string ProductName;
+        public bool Privacy;
+        public int TerminalEntrancePortHttps; //网关端口（16674 时走网关）
+        public int TerminalEntrancePortWebSocket;
+        public Evtavo.Platform.Enums.ConnectAPKNameEnum APKName; //应答的服务
+
+        public string Platform
+        {
+            get { return platform; }
+            set { platform = value; }
+        }
     }
 }

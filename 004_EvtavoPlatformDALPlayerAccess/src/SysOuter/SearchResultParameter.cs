@@ -21,6 +21,9 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
 	    public bool logined;
 	    public string[] loginedUsernames;
 	    public bool privacy;
+        public int terminalEntrancePortHttps;
+        public int terminalEntrancePortWebSocket;
+        public string apkName;
 		public override string ToString()
 		{
 			return "sn:" + sn + "aliasname:" + aliasName+"logined:"+logined;

@@ -78,5 +78,14 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
             StartupAfterBoot = startupAfterBoot;
             SourcePath = sourcePath;
         }
+
+        /// <summary>
+        /// Same as above with the path before the start-after-boot flag (the form 004 Installer and 018 UpgradeHelper call).
+        /// </summary>
+        public Tasks(PackageType packageType, String version, ExecutionType executionType, long size,
+            String md5, UpdateType updataType, bool startupAfterInstalled, String sourcePath, bool startupAfterBoot)
+            : this(packageType, version, executionType, size, md5, updataType, startupAfterInstalled, startupAfterBoot, sourcePath)
+        {
+        }
     }
 }

@@ -128,6 +128,34 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
             return null;
         }
 
+        /// <summary>
+        /// 网关（16674）PUT /terminal/emergency/v1/upgrade（isTierDown 为降级，同一路径），体同 TCP 12/8/1；其他端口走上面的 TCP 形式。
+        /// </summary>
+        public IRequest UpgradeSoftware(string sn, bool isTierDown, UpgradeParameter param, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+            {
+                return UpgradeSoftware(sn, param, onSuccess, onError, obj);
+            }
+            UpgradeParameterData request = TransferData(param);
+            if (request == null)
+            {
+                onError?.Invoke(new ResultInfo<object>() { obj = obj, Sn = sn, ErrorCode = (int)CommonErrorCode.CEC_METHOD_FAILED, Description = "UpgradeParameter invalid" });
+                return null;
+            }
+            return TerminalRequest.Send<UpgradeParameterData, object>(sn, 12, 8, 1, "PUT", isTierDown ? Gateway.Url.TierDown : Gateway.Url.UpgradeSoftware,
+                request, onSuccess, onError, obj, ip, port, token, LoginType.Sysset);
+        }
+
+        /// <summary>
+        /// 校验升级包：TCP 12/19/0（系统设置会话），网关 POST /terminal/core/v1/upgrade/verify/feasibility（降级为 /terminal/emergency/v1/verifyFeasibilityOf/demote）
+        /// </summary>
+        public IRequest VerifyPackage(string sn, bool isTierDown, object data, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<object, object>(sn, 12, 19, 0, "POST", isTierDown ? Gateway.Url.TierDownVerifyPackage : Gateway.Url.VerifyPackage,
+                data, onSuccess, onError, obj, ip, port, token, LoginType.Sysset);
+        }
+
         private UpgradeParameterData TransferData(UpgradeParameter param)
         {
             UpgradeParameterData request = null;

@@ -23,6 +23,14 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
             this.Tasks = tasks;
             this.isLocal = islocal;
         }
+
+        /// <summary>
+        /// isLocal stays true (the package is on this computer).
+        /// </summary>
+        public UpgradeParameter(TaskSource source, List<Tasks> tasks)
+            : this(source, tasks, true)
+        {
+        }
     }
 
     /// <summary>
