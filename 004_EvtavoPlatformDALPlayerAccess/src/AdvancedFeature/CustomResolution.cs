@@ -14,6 +14,8 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         CUSTOMMODE = 1,
         AUTOMODE = 2,
+        CUSTOM = CUSTOMMODE,
+        AUTO = AUTOMODE,
     }
     /// <summary>
     /// 自定义分辨率对象

@@ -13,6 +13,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
 		DISPLAY_INTERFACE_VGA = 3,          // VGA
 		DISPLAY_INTERFACE_HDMI = 4,         // HDMI
 		DISPLAY_INTERFACE_LCD = 5,          // LCD
+		HDMI = DISPLAY_INTERFACE_HDMI,
 	};
 
 	/// <summary>

@@ -11,5 +11,8 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
         TYPE_TIMING = 1,
 
         TYPE_AUTO = 2,
+        // 调用方使用的名称：定时固定亮度、按分段自动调节
+        Const = TYPE_TIMING,
+        Segment = TYPE_AUTO,
 	};
 }

@@ -18,5 +18,6 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         /// 1:屏幕亮度
         /// </summary>
         SCREEN_BRIGHTNESS,
+        Screen = SCREEN_BRIGHTNESS,
     }
 }

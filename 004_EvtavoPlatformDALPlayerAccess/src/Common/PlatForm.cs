@@ -20,7 +20,8 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         /// <summary>
         /// web终端
         /// </summary>
-        WebTerminal = 4
+        WebTerminal = 4,
+        SampAppClient = ComputerTerminal
     }
 
     /// <summary>
@@ -33,6 +34,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         /// 第三方平台
         /// </summary>
         ThirdParty_PlatForm,
-        Nova_PlatForm
+        Nova_PlatForm,
+        Application = Nova_PlatForm
     }
 }

@@ -19,6 +19,16 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
         PasswordError = 6,
         OtherFailed = 7,
         Disconnected = 8,
-        Disconnecting = 9
+        Disconnecting = 9,
+        // 调用方使用的名称
+        None = Idle,
+        Saved = Configured,
+        Associating = Connecting,
+        Authenticating = Authoring,
+        Gettingipaddress = ObtainingIpAddress,
+        IncorrectPassword = PasswordError,
+        Failure = OtherFailed,
+        DisConnected = Disconnected,
+        DisConnecting = Disconnecting
     }
 }

@@ -29,6 +29,13 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         /// <summary>
         /// 历史计划对应关系文件
         /// </summary>
-        ScheduleFile = 5
+        ScheduleFile = 5,
+        // 调用方使用的名称
+        PlayList = PlaylistFile,
+        PlaySolution = PlaySolutionFile,
+        PlanList = PlanListFile,
+        PlaySolutionRelation = PlaySolutionRelationFile,
+        Constraints = ScheduleFile,
+        ADA_AUDIO_CFG = 6
     }
 }

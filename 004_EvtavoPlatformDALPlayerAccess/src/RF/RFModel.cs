@@ -18,5 +18,7 @@ namespace Evtavo.Platform.DAL.Player.Access.RF
         /// 发送端
         /// </summary>
         SLAVE,
+        master = MASTER,
+        Follow = SLAVE,
     }
 }

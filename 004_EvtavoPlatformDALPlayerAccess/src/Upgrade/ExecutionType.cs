@@ -16,6 +16,9 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         /// <summary>
         /// 按条件执行
         /// </summary>
-        BY_CONDITIONS
+        BY_CONDITIONS,
+        // 调用方使用的名称：立即安装、立即在设备上执行
+        Install = IMMEDIATELY,
+        Device = IMMEDIATELY
     }
 }

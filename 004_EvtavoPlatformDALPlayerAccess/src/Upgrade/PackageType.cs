@@ -21,6 +21,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         OS_DIF,
         FPGA,
         NUZIP,
-        AUTO
+        AUTO,
+        Pkg = AUTO
     }
 }

@@ -6,6 +6,8 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
     public enum PlantformType
     {
         ThirdPartPlantform,
-        NovaPlanform
+        NovaPlanform,
+        Np = NovaPlanform,
+        WinViplex = NovaPlanform
     }
 }

@@ -20,6 +20,8 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         /// <summary>
         /// Web终端
         /// </summary>
-        WebTerminal
+        WebTerminal,
+        Terminal = ComputerTerminal,
+        WirelessCard = ComputerTerminal
     }
 }

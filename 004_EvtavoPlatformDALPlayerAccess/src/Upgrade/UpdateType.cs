@@ -16,6 +16,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         /// <summary>
         /// 直接解压替换
         /// </summary>
-        REPLACE
+        REPLACE,
+        All = UPDATE
     }
 }
