@@ -16,7 +16,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
         /// 仅限Json传输使用
         /// </summary>
         [DataMemberAttribute(Name="type")]
-        public string Type { get; }
+        public string Type { get; set; }
         /// <summary>
         /// 生成Json数据来源
         /// 仅限Json传输使用
@@ -44,5 +44,20 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
             get { return _conditions; }
             set { _conditions = value; }
         } 
+
+        [DataMemberAttribute(Name = "segmentConfig")]
+        public SegmentConfig SegmentConfig { get; set; } = new SegmentConfig();
+
+        [DataMemberAttribute(Name = "timeStamp")]
+        public string TimeStamp { get; set; }
+
+        public BrightSolution(PlatFormType platFormType, PlatForm platForm)
+        {
+            Source = new Source(platFormType, platForm);
+        }
+
+        public BrightSolution()
+        {
+        }
     }
 }

@@ -16,5 +16,17 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
         /// 自动亮度调节模式
         /// </summary>
         public Common.Models Model { get; set; }
+
+        /// <summary>
+        /// The mode under the name callers use; it is Model (same members).
+        /// </summary>
+        [Newtonsoft.Json.JsonIgnore]
+        public BrightnessAdjustModel BrightnessAdjustModel
+        {
+            get { return (BrightnessAdjustModel)Model; }
+            set { Model = (Common.Models)value; }
+        }
+
+        public ModuleType ModuleType { get; set; }
     }
 }

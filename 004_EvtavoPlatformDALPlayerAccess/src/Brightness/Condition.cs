@@ -20,7 +20,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
         /// 实现Quartz.NET定时锁应用的七位定时器工作表达式
         /// </summary>
         [DataMemberAttribute(Name = "cron")]
-        public string[] Cron { get; set; }
+        public List<string> Cron { get; set; }
 
         /// <summary>
         /// 亮度线性变换参数
@@ -42,5 +42,34 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
         /// </summary>
         [DataMemberAttribute(Name="enable")]
         public bool IsConditionEnable { get; set; }
+
+        [DataMemberAttribute(Name = "startTime")]
+        public string StartTime { get; set; }
+
+        [DataMemberAttribute(Name = "endTime")]
+        public string EndTime { get; set; }
+
+        [DataMemberAttribute(Name = "opticalFailureInfo")]
+        public OpticalFailureInfo OpticalFailureInfo { get; set; }
+
+        /// <summary>
+        /// The name callers set the type under (FloatCondition's); it is Type.
+        /// </summary>
+        public ConditionType ConditionType
+        {
+            get { return Type; }
+            set { Type = value; }
+        }
+
+        /// <summary>
+        /// The lists start empty so callers can add to them, as in FloatCondition.
+        /// </summary>
+        public Condition()
+        {
+            Args = new List<float>();
+            Segments = new List<Segment>();
+            Cron = new List<string>();
+            OpticalFailureInfo = new OpticalFailureInfo();
+        }
     }
 }

@@ -59,6 +59,15 @@ namespace Evtavo.Platform.DAL.Player.Access.Version
         }
 
 
+        [DataMember(Name = "androidVersion")]
+        public string AndroidVersion { get; set; }
+
+        [DataMember(Name = "mcuVersion")]
+        public string McuVersion { get; set; }
+
+        [DataMember(Name = "wlanMac")]
+        public string WlanMac { get; set; }
+
         [DataMember(Name = "mac")]
         public string Mac
         {

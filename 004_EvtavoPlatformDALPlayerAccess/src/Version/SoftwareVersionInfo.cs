@@ -9,6 +9,17 @@ namespace Evtavo.Platform.DAL.Player.Access.Version
     [DataContract()]
     public class SoftwareVersionInfo
     {  
+        [DataMember(Name = "label")]
+        public string Label { get; set; }
+
+        [DataMember(Name = "networkPermission")]
+        public bool IsNetWorkPermission { get; set; }
+
+        /// <summary>
+        /// Set here (installed, running), not sent by the terminal.
+        /// </summary>
+        public Evtavo.Platform.Enums.SoftwareStatus Status { get; set; }
+
         [DataMember(Name= "packageName")]
         public string PackageName
         {
