@@ -402,5 +402,53 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
                 return null;
             }
         }
+
+        #region 网关形式（16674 走网关 /terminal/core/v1/brightness/*，其他端口走上面的 TCP 形式）
+        public IRequest SetModel(string sn, BrightnessModel model, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetModel(sn, model, onSucess, onError, obj);
+            return TerminalRequest.Send<BrightnessModel, object>(sn, 0, 0, 0, "PUT", Gateway.Url.nvSetBrightnessAdjustMode, model, onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetModel(string sn, Action<ResultInfo<BrightnessModel>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetModel(sn, onSucess, onError, obj);
+            return TerminalRequest.Send<object, BrightnessModel>(sn, 0, 0, 0, "GET", Gateway.Url.nvGetBrightnessAdjustMode, null, onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest SetAdjustSolution(string sn, BrightSolution policy, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetAdjustSolution(sn, policy, onSucess, onError, obj);
+            return TerminalRequest.Send<BrightSolution, object>(sn, 0, 0, 0, "PUT", Gateway.Url.nvSetBrightnessPolicy, policy, onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetAdjustSolution(string sn, Action<ResultInfo<BrightSolution>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetAdjustSolution(sn, onSucess, onError, obj);
+            return TerminalRequest.Send<object, BrightSolution>(sn, 0, 0, 0, "POST", Gateway.Url.nvGetBrightnessPolicy, null, onSucess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// 小数版亮度方案：与 BrightSolution 同一命令（TCP 24/4、24/5，type STATUS；网关同一路径）
+        /// </summary>
+        public IRequest SetAdjustSolution(string sn, FloatBrightSolution policy, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<FloatBrightSolution, object>(sn, SysServerMainManageType.AUTO_BRIGHT, SysServerTransferType.Set, (byte)SysServerAutoBright.STATUS,
+                "PUT", Gateway.Url.nvSetBrightnessPolicy, policy, onSucess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// param 告诉终端本端支持完整 cron（isSupportCompleteCron）
+        /// </summary>
+        public IRequest GetFloatAdjustSolution(string sn, Action<ResultInfo<FloatBrightSolution>> onSucess, Action<ResultInfo<object>> onError, BrSendData param, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<BrSendData, FloatBrightSolution>(sn, SysServerMainManageType.AUTO_BRIGHT, SysServerTransferType.Fetch, (byte)SysServerAutoBright.STATUS,
+                "POST", Gateway.Url.nvGetBrightnessPolicy, param, onSucess, onError, obj, ip, port, token);
+        }
+        #endregion
     }
 }

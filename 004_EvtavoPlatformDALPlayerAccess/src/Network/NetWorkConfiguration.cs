@@ -288,6 +288,40 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
                 return null;
             }
         }
+
+        #region 网关形式（16674 走网关，其他端口走上面的 TCP 34 命令）
+        public IRequest GetNetworkConfiguration(string sn, Action<ResultInfo<List<EthernetConfiguration>>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetNetworkConfiguration(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, EthernetListData>(sn, 34, 5, chkOperType.CHK_OPER_GET, "GET", Gateway.Url.nvGetEthernetInfo, null,
+                r => onSuccess?.Invoke(new ResultInfo<List<EthernetConfiguration>>() { t = r.t?.EthernetList, obj = obj, Sn = sn }), onError, obj, ip, port, token);
+        }
+
+        public IRequest SetNetworkConfiguration(string sn, List<EthernetConfiguration> networkList, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetNetworkConfiguration(sn, networkList, onSuccess, onError, obj);
+            return TerminalRequest.Send<EthernetListData, object>(sn, 34, 4, chkOperType.CHK_OPER_GET, "PUT", Gateway.Url.nvSetEthernetInfo,
+                new EthernetListData(networkList), onSuccess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// 网络类型（1 AP、2 STA …）：TCP 34/5/3，网关 GET /terminal/core/v1/net/type
+        /// </summary>
+        public IRequest GetNetworkType(string sn, Action<ResultInfo<NetworkType>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, NetworkType>(sn, 34, 5, 3, "GET", Gateway.Url.GetNetworkType, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// TCP 连接方式：TCP 34/5/4，网关 GET /terminal/core/v1/net/tcp/connection/type
+        /// </summary>
+        public IRequest GetNetworkTcpType(string sn, Action<ResultInfo<NetworkType>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, NetworkType>(sn, 34, 5, 4, "GET", Gateway.Url.GetNetworkTcpType, null, onSuccess, onError, obj, ip, port, token);
+        }
+        #endregion
     }
     #endregion
 }

@@ -736,7 +736,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                 {
                     // Only the first item's Date is posted. With an empty array on port 16674,
                     // onCompleted never fires.
-                    var datas = taskArrayModel.TaskArray[0].Date;
+                    object datas = taskArrayModel.TaskArray[0].Date;
                     Gateway.GatewayHttpRequest.HttpPostRequestAsync(path,
                      ip,
                      port,
@@ -925,6 +925,6 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
         /// 任务数据
         /// </summary>
         [Newtonsoft.Json.JsonProperty("data")]
-        public object Date { get; set; }
+        public dynamic Date { get; set; }
     }
 }
