@@ -12,8 +12,8 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
 {
     /// <summary>
     /// 终端高级功能。每个命令：网关端口（16674）走 HTTPS 网关的 Url 路径，其他端口走主业务会话的 TCP 命令：
-    /// what 22（WHAT_SYS_ADVANCED）：type 1 重启（5 读策略、4 设策略、9 立即执行）、2 恢复出厂、4 输出口、5 清媒体、6 OTG USB、7 485 串口、8 播放服务、9 SSH/监控网页；
-    /// what 39（WHAT_VIDEO_CONTROL）：type 1 当前分辨率、2 支持的分辨率、3 自定义分辨率、4 推荐分辨率、5 南向模式、6 切换信源、7 缩放、8 显示信息；
+    /// what 22（WHAT_SYS_ADVANCED）：type 1 重启（5 读策略、4 设策略、9 立即执行）、2 恢复出厂、4 输出口、5 清媒体、6 OTG USB、7 当前分辨率、8 支持的分辨率、10 485 串口、11 播放服务、12 SSH/监控网页；
+    /// what 39（WHAT_VIDEO_CONTROL）：type 3 自定义分辨率、4 推荐分辨率、5 南向模式、6 切换信源、7 缩放、8 显示信息；
     /// what 31（WHAT_SCREEN_POWER）type 2 定时开关屏；what 53（WHAT_LOG）type 2 运行日志、3 系统日志的 FTP 路径。
     /// action 5 读、4 设、9 执行。不带 ip/port/token 的形式走 TCP。
     /// </summary>
@@ -257,7 +257,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest GetEnable485Port(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<object, SensorBoard>(sn, WHAT_ADVANCED, GET, 7, "GET", Url.GetEnable485Port, null,
+            return Send<object, SensorBoard>(sn, WHAT_ADVANCED, GET, 10, "GET", Url.GetEnable485Port, null,
                 r => onSuccess?.Invoke(new ResultInfo<object>() { t = r.t, obj = r.t, Sn = sn }), onError, obj, ip, port, token);
         }
 
@@ -266,7 +266,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest SetEnable485Port(string sn, int portValue, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<ValueData, object>(sn, WHAT_ADVANCED, SET, 7, "PUT", Url.SetEnable485Port, new ValueData() { value = portValue }, onSuccess, onError, obj, ip, port, token);
+            return Send<ValueData, object>(sn, WHAT_ADVANCED, SET, 10, "PUT", Url.SetEnable485Port, new ValueData() { value = portValue }, onSuccess, onError, obj, ip, port, token);
         }
 
         /// <summary>
@@ -274,7 +274,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest GetPlayServiceState(string sn, Action<ResultInfo<Dictionary<string, bool>>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<object, Dictionary<string, bool>>(sn, WHAT_ADVANCED, GET, 8, "GET", Url.GetPlayServiceState, null, onSuccess, onError, obj, ip, port, token);
+            return Send<object, Dictionary<string, bool>>(sn, WHAT_ADVANCED, GET, 11, "GET", Url.GetPlayServiceState, null, onSuccess, onError, obj, ip, port, token);
         }
 
         /// <summary>
@@ -282,19 +282,19 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest SetPlayServiceState(string sn, string appName, bool operate, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<AppData, object>(sn, WHAT_ADVANCED, operate ? Contract.ACTION_START : Contract.ACTION_STOP, 8, "POST",
+            return Send<AppData, object>(sn, WHAT_ADVANCED, operate ? Contract.ACTION_START : Contract.ACTION_STOP, 11, "POST",
                 operate ? Url.SetPlayServiceStateStart : Url.SetPlayServiceStateStop, new AppData() { name = appName }, onSuccess, onError, obj, ip, port, token);
         }
 
         public IRequest GetSshAndMonitorWeb(string sn, GetServiceStatusData data, Action<ServiceStatusObj> onSuccess, Action<string, int> onError, string ip, int port, string token)
         {
-            return Send<GetServiceStatusData, ServiceStatusObj>(sn, WHAT_ADVANCED, GET, 9, "POST", Url.GetSshAndMonitorWeb, data,
+            return Send<GetServiceStatusData, ServiceStatusObj>(sn, WHAT_ADVANCED, GET, 12, "POST", Url.GetSshAndMonitorWeb, data,
                 r => onSuccess?.Invoke(r.t), e => onError?.Invoke(e.Description, e.ErrorCode), null, ip, port, token);
         }
 
         public IRequest SetSshAndMonitorWeb(string sn, ServiceStatusObj status, Action onSuccess, Action<string, int> onError, string ip, int port, string token)
         {
-            return Send<ServiceStatusObj, object>(sn, WHAT_ADVANCED, SET, 9, "PUT", Url.SetSshAndMonitorWeb, status,
+            return Send<ServiceStatusObj, object>(sn, WHAT_ADVANCED, SET, 12, "PUT", Url.SetSshAndMonitorWeb, status,
                 r => onSuccess?.Invoke(), e => onError?.Invoke(e.Description, e.ErrorCode), null, ip, port, token);
         }
         #endregion
@@ -359,18 +359,18 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         #region 分辨率与信源
         public IRequest GetResolution(string sn, DisPlayModels models, Action<ResultInfo<string>> onSucess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<DisplayModelData, string>(sn, WHAT_VIDEO, GET, 1, "GET", Url.GetResolution + "?displayModel=" + (int)models,
+            return Send<DisplayModelData, string>(sn, WHAT_ADVANCED, GET, Contract.TYPE_CURRENT_RESOLUTION, "GET", Url.GetResolution + "?displayModel=" + (int)models,
                 new DisplayModelData() { displayModel = models }, onSucess, onError, obj, ip, port, token);
         }
 
         public IRequest SetResolution(string sn, ResulutionData resolutionData, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<ResulutionData, object>(sn, WHAT_VIDEO, SET, 1, "PUT", Url.SetResolution, resolutionData, onSucess, onError, obj, ip, port, token);
+            return Send<ResulutionData, object>(sn, WHAT_ADVANCED, SET, Contract.TYPE_CURRENT_RESOLUTION, "PUT", Url.SetResolution, resolutionData, onSucess, onError, obj, ip, port, token);
         }
 
         public IRequest GetSupportedResolution(string sn, DisPlayModels model, Action<ResultInfo<List<string>>> onSucess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<DisplayModelData, List<string>>(sn, WHAT_VIDEO, GET, 2, "GET", Url.GetSupportedResolution + "?displayModel=" + (int)model,
+            return Send<DisplayModelData, List<string>>(sn, WHAT_ADVANCED, GET, Contract.TYPE_SUPPORTED_RESOLUTION, "GET", Url.GetSupportedResolution + "?displayModel=" + (int)model,
                 new DisplayModelData() { displayModel = model }, onSucess, onError, obj, ip, port, token);
         }
 

@@ -230,5 +230,63 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
                 return null;
             }
         }
+
+        #region 网关形式（16674 走网关，其他端口走 TCP 35：type 1 配置、2 模块存在、3 APN、4 飞行模式、5 模块状态、6 重启模块、7 网络状态）
+        public IRequest GetHardwareExisted(string sn, Action<ResultInfo<HardwareExisted>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetHardwareExisted(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, HardwareExisted>(sn, RequestObject.Network, RequestCommand.Get, MobileNetworkAction.HardwareExisted, "GET", Gateway.Url.nvIsMobileModuleExisted, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetConfiguration(string sn, Action<ResultInfo<MobileNetworkConfiguration>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetConfiguration(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, MobileNetworkConfiguration>(sn, RequestObject.Network, RequestCommand.Get, MobileNetworkAction.ClientMobileNetworkCfg, "GET", Gateway.Url.nvGetMobileNetwork, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest SetConfiguration(string sn, MobileNetworkConfiguration configuration, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetConfiguration(sn, configuration, onSuccess, onError, obj);
+            return TerminalRequest.Send<MobileNetworkConfiguration, object>(sn, RequestObject.Network, RequestCommand.Set, MobileNetworkAction.ClientMobileNetworkCfg, "PUT", Gateway.Url.nvSetMobileNetwork, configuration, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetAPNInfo(string sn, Action<ResultInfo<APNs>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<object, APNs>(sn, RequestObject.Network, RequestCommand.Get, 3, "GET", Gateway.Url.GetAPNInfo, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest SetAPNInfo(string sn, APNs apns, Action<ResultInfo<MobileNetworkConfiguration>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<APNs, MobileNetworkConfiguration>(sn, RequestObject.Network, RequestCommand.Set, 3, "PUT", Gateway.Url.SetAPNInfo, apns, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetFlightMode(string sn, Action<ResultInfo<FlightMode>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<object, FlightMode>(sn, RequestObject.Network, RequestCommand.Get, 4, "GET", Gateway.Url.GetFlightMode, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest SetFlightMode(string sn, FlightMode flightMode, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<FlightMode, object>(sn, RequestObject.Network, RequestCommand.Set, 4, "PUT", Gateway.Url.SetFlightMode, flightMode, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetHardwareState(string sn, Action<ResultInfo<HardwareState>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<object, HardwareState>(sn, RequestObject.Network, RequestCommand.Get, 5, "GET", Gateway.Url.GetHardwareState, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest RestartHardware(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<object, object>(sn, RequestObject.Network, Contract.ACTION_START, 6, "POST", Gateway.Url.RestartHardware, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetMobileNetStatus(string sn, Action<ResultInfo<MobileNetStatus>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            return TerminalRequest.Send<object, MobileNetStatus>(sn, RequestObject.Network, RequestCommand.Get, 7, "GET", Gateway.Url.GetMobileNetStatus, null, onSuccess, onError, obj, ip, port, token);
+        }
+        #endregion
     }
 }

@@ -10,5 +10,13 @@ namespace Evtavo.Platform.DAL.Player.Access.ScreenProperties
     {
         [DataMember(Name = "colorTemperature")]
         public int Value { get; set; }
+
+        /// <summary>
+        /// The value as text (callers read the temperature with Convert.ToInt32(t.ToString())).
+        /// </summary>
+        public override string ToString()
+        {
+            return Value.ToString();
+        }
     }
 }

@@ -999,5 +999,48 @@ namespace Evtavo.Platform.DAL.Player.Access.ScreenProperties
                  return null;
              }
          }
+
+        #region 网关形式（16674 走网关，其他端口走上面的 TCP 形式）
+        public IRequest GetScreenUserInfo(string sn, Action<ResultInfo<ScreenUserInfo>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetScreenUserInfo(sn, onSucess, onError, obj);
+            return TerminalRequest.Send<object, ScreenUserInfo>(sn, 0, 0, 0, "GET", Gateway.Url.GetScreenUserInfo, null, onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest ModifyScreenUserInfo(string sn, ScreenUserInfo userInfo, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return ModifyScreenUserInfo(sn, userInfo, onSuccess, onError, obj);
+            RegisterAddress address = new RegisterAddress();
+            address.address = userInfo.RegisterAddress.Address;
+            address.city = userInfo.RegisterAddress.City;
+            address.country = userInfo.RegisterAddress.Country;
+            address.county = userInfo.RegisterAddress.County;
+            address.province = userInfo.RegisterAddress.Province;
+            return TerminalRequest.Send<ScreenInfo, object>(sn, 0, 0, 0, "PUT", Gateway.Url.nvModifyUserInfo, new ScreenInfo(userInfo.AliasName, address), onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest ModifyScreenPassword(string sn, string userName, string oldPassword, string newpassword, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return ModifyScreenPassword(sn, userName, oldPassword, newpassword, onSucess, onError, obj);
+            return TerminalRequest.Send<UserInfo, object>(sn, 0, 0, 0, "PUT", Gateway.Url.nvSetUserInfo, new UserInfo(userName, oldPassword, newpassword), onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest SetColorTemperature(string sn, int colorTemp, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetColorTemperature(sn, colorTemp, onSuccess, onError, obj);
+            return TerminalRequest.Send<ModelColorTemperature, object>(sn, 0, 0, 0, "PUT", Gateway.Url.nvSetColorTemperature, new ModelColorTemperature() { Value = colorTemp }, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetColorTemperature(string sn, Action<ResultInfo<ModelColorTemperature>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetColorTemperature(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, ModelColorTemperature>(sn, 0, 0, 0, "GET", Gateway.Url.nvGetColorTemperature, null, onSuccess, onError, obj, ip, port, token);
+        }
+        #endregion
     }
 }

@@ -100,6 +100,25 @@ namespace Evtavo.Platform.DAL.Player.Access.Sysset
         }
 
         /// <summary>
+        /// 网关形式（16674）：POST /terminal/core/v1/screen/shot/get 得到图片在终端上的路径，再经网关的文件下载保存到 ImageSavePath；其他端口走上面的 TCP 23/5/0 加 FTP。
+        /// </summary>
+        public void GetScreenShot(string sn, ImageInfo imageInfo, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+            {
+                GetScreenShot(sn, imageInfo, onSucess, onError, obj);
+                return;
+            }
+            TerminalRequest.Send<ImageInfo, Path>(sn, 23, 5, 0, "POST", Gateway.Url.GetScreenShot, imageInfo, r =>
+            {
+                var result = new ResultInfo<object>() { obj = obj, Sn = sn };
+                Gateway.GatewayHttpRequest.HttpDownloadFileAsync(Gateway.Url.DownloadFile, ip, port, token, imageInfo.ImageSavePath, r.t?.ImageFtpPath,
+                    (localPath, percent) => { if (percent >= 100) onSucess?.Invoke(result); },
+                    (description, code) => { result.ErrorCode = code; result.Description = description?.ToString(); onError?.Invoke(result); }, null);
+            }, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
         /// 将图片保存到本地
         /// </summary>
         /// <param name="ftpPath"></param>

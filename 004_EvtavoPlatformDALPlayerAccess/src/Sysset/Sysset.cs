@@ -353,5 +353,14 @@ namespace Evtavo.Platform.DAL.Player.Access.Sysset
             
             return null;
         }
+
+        /// <summary>
+        /// 读终端时间与时区（整个 TimeAndZone）：网关（16674）GET /terminal/core/v1/time，其他端口 TCP 16/5/0。
+        /// </summary>
+        public IRequest GetZone(string sn, string ip, int port, string token, Action<Access.Sysset.TimeAndZone> onSuccess, Action<string, int> onError)
+        {
+            return Common.TerminalRequest.Send<object, Access.Sysset.TimeAndZone>(sn, RequestPID.SYSSET, RequestType.Get, 0, "GET", Gateway.Url.GetZone, null,
+                r => onSuccess?.Invoke(r.t), e => onError?.Invoke(e.Description, e.ErrorCode), null, ip, port, token);
+        }
     }
 }

@@ -366,5 +366,19 @@ namespace Evtavo.Platform.DAL.Player.Access.TerminalMonitor
             onError?.Invoke(result);
             return null;
         }
+
+        #region 网关形式（16674 走网关 POST /terminal/core/v1/media/clear/*，其他端口走 TCP 22/4/5 全部、22/4/13 未用的）
+        public Public.Net.Tcp.IRequest ClearAllMedias(string sn, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return ClearAllMedias(sn, onSucess, onError, obj);
+            return TerminalRequest.Send<object, object>(sn, Contract.WHAT_SYS_ADVANCED, Contract.ACTION_SET, Contract.TYPE_CLEAR_ALL_MEDIAS, "POST", Gateway.Url.nvClearAllMedias, null, onSucess, onError, obj, ip, port, token);
+        }
+
+        public Public.Net.Tcp.IRequest ClearSomeMedias(string sn, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, object>(sn, Contract.WHAT_SYS_ADVANCED, Contract.ACTION_SET, 13, "POST", Gateway.Url.nvClearSomeMedias, null, onSucess, onError, obj, ip, port, token);
+        }
+        #endregion
     }
 }

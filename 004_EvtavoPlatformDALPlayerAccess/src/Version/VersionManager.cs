@@ -179,5 +179,38 @@ namespace Evtavo.Platform.DAL.Player.Access.Version
 
             return null;
         }
+
+        #region 网关形式（16674 走网关，其他端口走 TCP what 1：type 1 软件包、2 固件、3 设备信息；内存 what 33 type 5）
+        public IRequest GetSoftwareVersion(string sn, List<string> packageNames, Action<ResultInfo<List<SoftwareVersionInfo>>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetSoftwareVersion(sn, packageNames, onSuccess, onError, obj);
+            PackageNames param = new PackageNames();
+            param.Names = packageNames;
+            return TerminalRequest.Send<PackageNames, SoftwareVersionInfoData>(sn, 1, 5, 1, "POST", Gateway.Url.GetSoftwareVersion, param,
+                r => onSuccess?.Invoke(new ResultInfo<List<SoftwareVersionInfo>>() { t = r.t?.VersionList, obj = obj, Sn = sn }), onError, obj, ip, port, token);
+        }
+
+        public IRequest GetFirmwareVersion(string sn, Action<ResultInfo<FirmwareVersionInfo>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetFirmwareVersion(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, FirmwareVersionInfo>(sn, 1, 5, 2, "GET", Gateway.Url.GetFirmwareVersion, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetDeviceInfo(string sn, Action<ResultInfo<DeviceInfo>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, DeviceInfo>(sn, 1, 5, 3, "GET", Gateway.Url.get_Device_Path, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// 存储空间：t 为 DeviceStorageInfo
+        /// </summary>
+        public IRequest GetSoftwareMenory(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, TerminalMonitor.DeviceStorageInfo>(sn, Contract.WHAT_MONITOR, 5, 5, "GET", Gateway.Url.GetSoftwareMenory, null,
+                r => onSuccess?.Invoke(new ResultInfo<object>() { t = r.t, obj = obj, Sn = sn }), onError, obj, ip, port, token);
+        }
+        #endregion
     }
 }
