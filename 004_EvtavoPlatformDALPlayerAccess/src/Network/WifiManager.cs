@@ -725,5 +725,111 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
 
             return false;
         }
+
+        #region 网关形式（16674 走网关 /terminal/core/v1/wifi/*，其他端口走上面的 TCP 19/17 命令）
+        private class WifiConnectData
+        {
+            public string ssid;
+            public string password;
+            public bool hiddenSSID;
+            public string security;
+        }
+
+        public IRequest GetWifiEnabled(string sn, Action<ResultInfo<WifiState>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetWifiEnabled(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, WifiStateData>(sn, RequestObject.Wifi, RequestCommand.Get, WifiAction.WIFI_STATE, "GET", Gateway.Url.nvGetWifiEnabled, null,
+                r => onSuccess?.Invoke(new ResultInfo<WifiState>() { t = new WifiState() { OpenState = r.t != null && r.t.State == 1 }, obj = obj, Sn = sn }), onError, obj, ip, port, token);
+        }
+
+        public IRequest SetWifiEnabled(string sn, bool enable, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetWifiEnabled(sn, enable, onSuccess, onError, obj);
+            return TerminalRequest.Send<WifiStateData, object>(sn, RequestObject.Wifi, RequestCommand.Set, WifiAction.WIFI_STATE, "PUT", Gateway.Url.nvSetWifiEnabled, new WifiStateData(enable ? 1 : 0), onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetWifiList(string sn, Action<ResultInfo<List<WifiDescription>>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetWifiList(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, WifiDescriptionList>(sn, RequestObject.Wifi, RequestCommand.Get, WifiAction.WIFI_SCANRESULT, "GET", Gateway.Url.nvGetWifiList, null,
+                r => onSuccess?.Invoke(new ResultInfo<List<WifiDescription>>() { t = r.t?.WifiList, obj = obj, Sn = sn }), onError, obj, ip, port, token);
+        }
+
+        public IRequest GetWifiApAccount(string sn, Action<ResultInfo<WifiApDescription>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetWifiApAccount(sn, onSuccess, onError, obj);
+            return TerminalRequest.Send<object, WifiApDescription>(sn, RequestObject.WifiAp, RequestCommand.Get, WifiApAction.WIFIAP_ACCOUNT, "GET", Gateway.Url.nvGetAPNetwork, null, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest ModifyWifiApAccount(string sn, WifiApDescription account, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return ModifyWifiApAccount(sn, account, onSuccess, onError, obj);
+            return TerminalRequest.Send<WifiApDescription, object>(sn, RequestObject.WifiAp, RequestCommand.Add, WifiApAction.WIFIAP_ACCOUNT, "PUT", Gateway.Url.nvSetAPNetwork, account, onSuccess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// 连接 WiFi（含隐藏 SSID 与加密方式）：TCP 19/4/3，网关 POST /terminal/core/v1/wifi/station/connect
+        /// </summary>
+        public IRequest TryConnect(string sn, string ssid, string password, bool hiddenSSID, string security, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            var data = new WifiConnectData() { ssid = ssid, password = password, hiddenSSID = hiddenSSID, security = security };
+            return TerminalRequest.Send<WifiConnectData, object>(sn, RequestObject.Wifi, RequestCommand.Set, WifiAction.WIFI_CONNECT, "POST", Gateway.Url.nvConnectWifiNetwork, data, onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest Disconnect(string sn, string ssid, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return Disconnect(sn, ssid, onSuccess, onError, obj);
+            return TerminalRequest.Send<WifissidData, object>(sn, RequestObject.Wifi, RequestCommand.Set, WifiAction.WIFI_DISCONNECT, "POST", Gateway.Url.nvDisconnectWifiNetwork, new WifissidData(ssid), onSuccess, onError, obj, ip, port, token);
+        }
+
+        public IRequest Forget(string sn, string ssid, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return Forget(sn, ssid, onSuccess, onError, obj);
+            return TerminalRequest.Send<WifissidData, object>(sn, RequestObject.Wifi, RequestCommand.Set, WifiAction.WIFI_FORGET_NETWORK, "POST", Gateway.Url.nvSendForgetWifiCommand, new WifissidData(ssid), onSuccess, onError, obj, ip, port, token);
+        }
+
+        /// <summary>
+        /// 监视 WiFi 列表：登记采集器后在 0x301 开推送通道，每次推送以（列表, 通道, sn）回调；通道交给 DestroyMonitor 关闭。
+        /// </summary>
+        public void MonitorWifiList(string sn, Action<List<WifiDescription>, PostChannel, string> onUpdate)
+        {
+            ReceiverDiscription receiverDescription = new ReceiverDiscription() { Destination = OutputDestination.TCP_NET_WORK, IsPersistent = true };
+            PickerDiscription pickerDescription = new PickerDiscription(PickerType.WIFI_STATE_CHANGED, PickActionType.AUTO, 1000, new List<ReceiverDiscription>() { receiverDescription });
+            new Pickerreceiver().Add(sn, new List<PickerDiscription>() { pickerDescription }, added =>
+            {
+                PostChannel channel = null;
+                channel = new PostChannelCreator().CreateAutoPost<ResultInfo<WifiDescriptionList>>(sn, LoginType.BizLogic, Contract.WHAT_WIFI_STATE_CHANGE,
+                    r => onUpdate?.Invoke(r.t?.WifiList, channel, sn));
+            }, null);
+        }
+
+        /// <summary>
+        /// 添加（保存）WiFi 账户：TCP 19/2/7
+        /// </summary>
+        public IRequest AddWifiAccount(string sn, WifiAccountInfo account, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, object obj = null)
+        {
+            return TerminalRequest.Send<WifiAccountInfo, object>(sn, RequestObject.Wifi, RequestCommand.Add, 7, "POST", "", account, onSuccess, onError, obj, "", -1, "");
+        }
+
+        /// <summary>
+        /// WiFi 的 IP 配置：TCP 19/5/8 读、19/4/8 设
+        /// </summary>
+        public IRequest GetWifiIPConfig(string sn, Action<ResultInfo<WifiIPConfigInfo>> onSuccess, Action<ResultInfo<Object>> onError, object obj = null)
+        {
+            return TerminalRequest.Send<object, WifiIPConfigInfo>(sn, RequestObject.Wifi, RequestCommand.Get, 8, "GET", "", null, onSuccess, onError, obj, "", -1, "");
+        }
+
+        public IRequest SetWifiIPConfig(string sn, WifiIPConfigInfo config, Action<ResultInfo<Object>> onSuccess, Action<ResultInfo<Object>> onError, object obj = null)
+        {
+            return TerminalRequest.Send<WifiIPConfigInfo, object>(sn, RequestObject.Wifi, RequestCommand.Set, 8, "PUT", "", config, onSuccess, onError, obj, "", -1, "");
+        }
+        #endregion
     }
 }
