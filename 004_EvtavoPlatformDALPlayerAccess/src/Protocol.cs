@@ -316,3 +316,15 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
         接口等待类型 = 1,
     }
 }
+
+namespace Evtavo.Platform.DAL.Player.Access.RF
+{
+    /// <summary>
+    /// LORA_SYNC 任务的 action：5 读配置、4 下发配置
+    /// </summary>
+    public enum SyncAction : byte
+    {
+        UpdateConfig = Contract.ACTION_SET,
+        GetConfig = Contract.ACTION_GET,
+    }
+}

@@ -50,11 +50,11 @@ namespace Evtavo.Platform.DAL.Player.Access.Sysset
         /// <summary>
         /// 连接到系统设置
         /// </summary>
-        public void ConnectSys(string sn, string ip, int port, Action<CommonSetResult> result, bool isPrivacy, Action<string> onSysDisconnected = null)
+        public void ConnectSys(string sn, string ip, int port, Action<CommonSetResult> result, bool isPrivacy, Action<string> onSysDisconnect = null)
         {
             _result = result;
             _sn = sn;
-            _onSysDisconnected = onSysDisconnected;
+            _onSysDisconnected = onSysDisconnect;
             // The result comes later through OnSysConnected or OnSysConnectError; _user and
             // _password are not set here.
             SessionGroupManager.Instance.SyssetSessionManager.ConnectAsync(sn, new ConnectionInfo(ip, port, null), isPrivacy);
