@@ -124,10 +124,12 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         }
 
         /// <summary>
-        /// 旋转与显示信息（/terminal/core/v1/rotation/display/info 的应答，整体转交调用方）
+        /// 旋转与显示信息（/terminal/core/v1/rotation/display/info 的应答，字段原样转交调用方）
         /// </summary>
         public class DisplayInfo
         {
+            [JsonExtensionData]
+            public IDictionary<string, Newtonsoft.Json.Linq.JToken> Fields { get; set; }
         }
 
         public class VideoSouthMode
