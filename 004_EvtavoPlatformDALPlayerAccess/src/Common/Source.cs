@@ -41,6 +41,15 @@ namespace Evtavo.Platform.DAL.Player.Access
         }
 
         /// <summary>
+        /// PlatForm under the name callers read (not serialized twice).
+        /// </summary>
+        public PlatForm Platform
+        {
+            get { return PlatForm; }
+            set { PlatForm = value; }
+        }
+
+        /// <summary>
         /// 构造数据来源对象
         /// </summary>
         /// <param name="type">平台变种类型</param>
