@@ -21,15 +21,17 @@ namespace Evtavo.Platform.DAL.Player.Access
     }
 
     /// <summary>
-    /// type（TW 是 HDMI 自动拼接的 what，取两个字母 "TW" 的 ASCII，如 WHAT_POST 0x504F "PO"）
+    /// type（TW 是 HDMI 自动拼接的 what，取两个字母 "TW" 的 ASCII，如 WHAT_POST 0x504F "PO"）。
+    /// 接收卡：2 屏参（TYPE_SCREEN_PROPERTY）、4 接收卡文件（TYPE_TYPE_RECV_CRAD_FILE）；
+    /// 系统高级设置 22 下 1–13 已用，Vnnox 与 VPN 取 14、15。
     /// </summary>
     public static class CommandType
     {
         public const short TW = 0x5457;
-        public const short ScreenConfig = 1;
-        public const short FileName = 2;
-        public const short VnnoxConfig = 6;
-        public const short VpnConfig = 7;
+        public const short ScreenConfig = Contract.TYPE_SCREEN_PROPERTY;
+        public const short FileName = Contract.TYPE_TYPE_RECV_CRAD_FILE;
+        public const short VnnoxConfig = 14;
+        public const short VpnConfig = 15;
     }
 }
 

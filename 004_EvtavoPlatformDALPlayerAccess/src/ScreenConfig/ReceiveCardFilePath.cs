@@ -4,7 +4,7 @@ using Newtonsoft.Json;
 namespace Evtavo.Platform.DAL.Player.Access.ScreenConfig
 {
     /// <summary>
-    /// 终端存放接收卡配置文件的目录（46/5/2 的应答）
+    /// 终端存放接收卡配置文件的目录（46/5/4 的应答）
     /// </summary>
     public class ReceiveCardFilePath
     {
@@ -13,7 +13,7 @@ namespace Evtavo.Platform.DAL.Player.Access.ScreenConfig
     }
 
     /// <summary>
-    /// 已上传的接收卡配置文件名（46/4/2）
+    /// 已上传的接收卡配置文件名（46/4/4）
     /// </summary>
     public class ReceiveCardFileName
     {
@@ -45,7 +45,7 @@ namespace Evtavo.Platform.DAL.Player.Access.ScreenConfig.Model
     }
 
     /// <summary>
-    /// 发送卡配置（46/4/1）：各扫描板信息
+    /// 发送卡配置（46/4/2）：各扫描板信息
     /// </summary>
     public class ScreenConfigPara
     {
