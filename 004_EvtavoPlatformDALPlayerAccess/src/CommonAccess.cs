@@ -4,11 +4,11 @@ using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Gateway;
 using Evtavo.Platform.Hub;
-using Evtavo.Public.Log;
 using Evtavo.Public.Net.Tcp;
 
 namespace Evtavo.Platform.DAL.Player.Access
 {
+    using JsonConvert = Newtonsoft.Json.JsonConvert;
     public class CommonAccess : IHubDao
     {
         public string Action { get; set; } = "1";
@@ -20,6 +20,15 @@ namespace Evtavo.Platform.DAL.Player.Access
             // SendMessage before earlier replies return makes those replies carry the newer key.
             _key = tProtocol.Key;
             StringRequestAction(tProtocol,modelDate, callBack);
+        }
+
+        /// <summary>
+        /// The hub's form: without the terminal's data (ip, port, token) the transactions go by their
+        /// TCP sessions.
+        /// </summary>
+        public void SendMessage(TProtocols tProtocol, System.Action<TProtocols> callBack)
+        {
+            SendMessage(tProtocol, "{}", callBack);
         }
 
         public IRequest StringRequestAction(TProtocols tProtocolList,string modelDate, System.Action<TProtocols> callBack)

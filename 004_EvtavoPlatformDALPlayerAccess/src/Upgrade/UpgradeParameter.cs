@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Evtavo.Platform.DAL.Player.Access.Locale.Parameter;
 using Evtavo.Platform.DAL.Player.Access.Model;
 
 namespace Evtavo.Platform.DAL.Player.Access.Upgrade
@@ -23,6 +22,14 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
             this.Source = source;
             this.Tasks = tasks;
             this.isLocal = islocal;
+        }
+
+        /// <summary>
+        /// isLocal stays true (the package is on this computer).
+        /// </summary>
+        public UpgradeParameter(TaskSource source, List<Tasks> tasks)
+            : this(source, tasks, true)
+        {
         }
     }
 
