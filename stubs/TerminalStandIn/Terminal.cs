@@ -1,0 +1,125 @@
+// Plain stand-in for the LED terminal: what it keeps (values set, files, account, logins), shared by TCP and gateway.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace TerminalStandIn
+{
+    /// <summary>
+    /// Every value the program sets is kept as the JSON text it sent, under its key (TCP "what/type", gateway path),
+    /// and a read of that key returns it; nothing is answered that was not sent.
+    /// </summary>
+    internal class Terminal
+    {
+        public string Sn, Name, User, Password, Product, Platform;
+        public int Width, Height, TcpPort, SyssetPort, GatewayPort;
+
+        private readonly Dictionary<string, string> values = new Dictionary<string, string>();
+        private readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
+        private readonly HashSet<string> tokens = new HashSet<string>();
+        private readonly List<string> logins = new List<string>();
+        private readonly object gate = new object();
+
+        public string Read(string key)
+        {
+            lock (gate) return values.TryGetValue(key, out var v) ? v : null;
+        }
+
+        public void Write(string key, string value)
+        {
+            lock (gate) values[key] = value;
+        }
+
+        public byte[] ReadFile(string path)
+        {
+            lock (gate) return path != null && files.TryGetValue(path, out var v) ? v : null;
+        }
+
+        public void WriteFile(string path, byte[] data)
+        {
+            lock (gate) files[path] = data;
+        }
+
+        /// <summary>
+        /// Login body {username, password, ...} (HttpLoginParameter); the reply is read as LoginResultParameter
+        /// {sn, username, validition, logined, loginedUsernames}, plus the gateway's token when asked.
+        /// </summary>
+        public JObject Login(string body, bool withToken)
+        {
+            var request = Parse(body);
+            var username = (string)request["username"];
+            lock (gate)
+            {
+                bool valid = username == User && (string)request["password"] == Password;
+                if (valid) logins.Add(username);
+                var reply = new JObject
+                {
+                    ["sn"] = Sn, ["username"] = username, ["validition"] = valid, ["logined"] = valid,
+                    ["loginedUsernames"] = new JArray(logins.Distinct().ToArray())
+                };
+                if (valid && withToken)
+                {
+                    var token = Guid.NewGuid().ToString("N");
+                    tokens.Add(token);
+                    reply["token"] = token;
+                }
+                return reply;
+            }
+        }
+
+        public void Logout(string username)
+        {
+            lock (gate) logins.Remove(username);
+        }
+
+        public bool IsToken(string token)
+        {
+            lock (gate) return token != null && tokens.Contains(token);
+        }
+
+        /// <summary>
+        /// UserInfo {username, password (old), newPassword}: the new password holds from the next login on.
+        /// </summary>
+        public bool ChangePassword(string body)
+        {
+            var request = Parse(body);
+            lock (gate)
+            {
+                if ((string)request["username"] != User || (string)request["password"] != Password) return false;
+                Password = (string)request["newPassword"];
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// The discovery reply (004's SearchResultParameter).
+        /// </summary>
+        public string SearchReply(bool syssetOnly)
+        {
+            lock (gate)
+            {
+                return new JObject
+                {
+                    ["sn"] = Sn, ["productName"] = Product, ["platform"] = Platform, ["width"] = Width, ["height"] = Height,
+                    ["aliasName"] = Name, ["key"] = "", ["tcpPort"] = TcpPort, ["ftpPort"] = 0, ["syssetTcpPort"] = SyssetPort,
+                    ["syssetFtpPort"] = 0, ["logined"] = logins.Count > 0, ["loginedUsernames"] = new JArray(logins.Distinct().ToArray()),
+                    ["privacy"] = false, ["terminalEntrancePortHttps"] = GatewayPort, ["terminalEntrancePortWebSocket"] = 0,
+                    ["apkName"] = syssetOnly ? "SystemSetting" : "ScreenService"
+                }.ToString(Newtonsoft.Json.Formatting.None);
+            }
+        }
+
+        private static JObject Parse(string body)
+        {
+            try
+            {
+                return JObject.Parse(string.IsNullOrEmpty(body) ? "{}" : body);
+            }
+            catch (Newtonsoft.Json.JsonException)
+            {
+                return new JObject();
+            }
+        }
+    }
+}
