@@ -41,9 +41,10 @@ namespace Evtavo.Tests.P001
 
             var body = Encoding.UTF8.GetBytes("{\"search\":1}");
             UdpSession.BroadcastPacketToSingleIP(((IPEndPoint)terminal.Client.LocalEndPoint).Port, 9, 0x5251, 1, 0, body, body.Length, "127.0.0.1");
+            // The packet goes out from every open search socket (the static list); take the one from this searcher.
             IPEndPoint from = null;
-            var packet = terminal.Receive(ref from);
-            Assert.Equal(listenPort, from.Port);
+            byte[] packet;
+            do packet = terminal.Receive(ref from); while (from.Port != listenPort);
             Assert.Equal(24 + body.Length, packet.Length);
             Assert.Equal(0x4E4F5641, BitConverter.ToInt32(packet, 0));
             Assert.Equal(9, BitConverter.ToInt32(packet, 4));
