@@ -1,7 +1,8 @@
 using System;
 using System.Runtime.Serialization;
+using Evtavo.Platform.DAL.Player.Access.Common;
 
-namespace Evtavo.Platform.DAL.Player.Access.Common
+namespace Evtavo.Platform.DAL.Player.Access
 {
     /// <summary>
     /// 指定数据来源
@@ -37,6 +38,15 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         {
             get { return _platForm; }
             set { _platForm = value; }
+        }
+
+        /// <summary>
+        /// PlatForm under the name callers read (not serialized twice).
+        /// </summary>
+        public PlatForm Platform
+        {
+            get { return PlatForm; }
+            set { PlatForm = value; }
         }
 
         /// <summary>
