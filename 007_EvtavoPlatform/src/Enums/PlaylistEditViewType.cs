@@ -33,6 +33,15 @@ namespace Evtavo.Platform.Enums
         /// </summary>
         SALongScreen = 5,
 
-        EditLongScreenForT = 6
+        EditLongScreenForT = 6,
+
+        // The views 003's PublishBLL and PlaylistExportBLL name: the publish wizard's steps, the
+        // schedule editor, the program list and a play list exported as it is.
+        Step1 = 7,
+        Step4 = 8,
+        Step5 = 9,
+        ScheduleEdit = 10,
+        PlayListManager = 11,
+        Playlist = 12
     }
 }

@@ -12,7 +12,6 @@ using Evtavo.Platform.Model.Bll.PowerBLL;
 using Evtavo.Platform.Model.Data.ScreenContrl;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.Source.DBModel;
-using Evtavo.Platform.TimeStamp;
 using System;
 using System.Collections.Generic;
 using System.Linq;

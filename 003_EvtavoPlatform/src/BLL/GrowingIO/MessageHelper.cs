@@ -5,7 +5,6 @@ using Evtavo.Platform.HTTP;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.PCInfo;
 using Evtavo.Platform.Source.Data;
-using Evtavo.Platform.TimeStamp;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -12,7 +12,6 @@ using Playlist = Evtavo.Platform.Source.DBModel.Playlist;
 using PlaylistDataAccess = Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess.PlaylistDataAccess;
 using System.Windows;
 using System.Windows.Forms;
-using Evtavo.ViPlex.Express.SystemInitial;
 using Evtavo.Platform.Model.Bll.PlayListEditBLL;
 using Evtavo.Platform.Model.Data;
 using Evtavo.Platform.Source.Data;

@@ -1,6 +1,5 @@
 using Evtavo.Platform.BLL.RelationBLL;
 using Evtavo.Platform.Helper;
-using Evtavo.Platform.Model.StandAlone;
 using Evtavo.Platform.Source.DBModel;
 using Evtavo.Public.Net.Tcp;
 using System.Net.Sockets;

@@ -13,7 +13,6 @@ using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.Source.DBModel;
 using Evtavo.Platform.Source.DBModel.Model;
 using Evtavo.Platform.Source.JsonModel;
-using Evtavo.ViPlex.Express.Screen.UserController;
 using Evtavo.ViPlex.Express.Views.Enum;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;

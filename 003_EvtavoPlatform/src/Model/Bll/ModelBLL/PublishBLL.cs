@@ -1,6 +1,5 @@
 using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.BLL.Screen;
-using Evtavo.Platform.BLL.ViewModels;
 using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;

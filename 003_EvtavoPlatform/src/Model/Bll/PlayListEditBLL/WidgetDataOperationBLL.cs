@@ -1,4 +1,3 @@
-using Nova.Net.NetGetWeather;
 using Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia;
 using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.Converters;

@@ -3,7 +3,6 @@ using System.Linq;
 using Evtavo.Platform.Configs;
 using Newtonsoft.Json.Linq;
 using Evtavo.Platform.BLL.Screen;
-using Evtavo.Platform.BLL.Terminal;
 using Evtavo.Platform.DAL.Player.Access.Power;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;
 using Evtavo.Platform.DAL.Player.Access.FunctionListConfig;

@@ -5,7 +5,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Windows;
 using Evtavo.Platform.DAL.Player.Access.ScreenControl;
-using Evtavo.Platform.Model.JsonModel.VideoSource;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Helper;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;

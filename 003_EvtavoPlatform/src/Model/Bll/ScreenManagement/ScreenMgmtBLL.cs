@@ -19,6 +19,7 @@ using Evtavo.Platform.Helper;
 using Evtavo.Platform.HTTP;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Platform.Model.Data;
+using CommonSetResult = Evtavo.Platform.Model.Data.CommonSetResult;
 using Evtavo.ViPlex.Express.Views.Enum;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;

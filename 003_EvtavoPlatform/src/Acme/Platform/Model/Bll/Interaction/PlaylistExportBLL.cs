@@ -1,21 +1,20 @@
 using Newtonsoft.Json;
-using Acme.Platform;
-using Acme.Platform.BLL.Screen;
-using Acme.Platform.Enums;
-using Acme.Platform.Global;
-using Acme.Platform.JsonConvert;
-using Acme.Platform.Model.Bll;
-using Acme.Platform.Model.Bll.Interaction;
-using Acme.Platform.Model.Bll.PlayListEditBLL;
-using Acme.Platform.Model.Bll.ScreenControl;
-using Acme.Platform.Model.Bll.SyncPlayer;
-using Acme.Platform.Model.Data;
-using Acme.Platform.Model.JsonModel;
-using Acme.Platform.Model.JsonModel.ColorfulText;
-using Acme.Platform.Model.JsonModel.USBProgram;
-using Acme.Platform.Source.Data;
-using Acme.Platform.Source.DBModel;
-using Acme.Platform.Source.JsonModel;
+using Evtavo.Platform;
+using Evtavo.Platform.BLL.Screen;
+using Evtavo.Platform.Enums;
+using Evtavo.Platform.Global;
+using Evtavo.Platform.JsonConvert;
+using Evtavo.Platform.Model.Bll;
+using Evtavo.Platform.Model.Bll.Interaction;
+using Evtavo.Platform.Model.Bll.PlayListEditBLL;
+using Evtavo.Platform.Model.Bll.ScreenControl;
+using Evtavo.Platform.Model.Data;
+using Evtavo.Platform.Model.JsonModel;
+using Evtavo.Platform.Model.JsonModel.ColorfulText;
+using Evtavo.Platform.Model.JsonModel.USBProgram;
+using Evtavo.Platform.Source.Data;
+using Evtavo.Platform.Source.DBModel;
+using Evtavo.Platform.Source.JsonModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -24,12 +23,12 @@ using System.Linq;
 using System.Text;
 using System.Windows;
 using System.Xml;
-using Acme.Platform.Source.Bll.Convert;
-using Acme.ViPlex.Express.Views.Enum;
-using Acme.ViPlex.Express.Views.View;
-using Acme.ViPlex.Express.Views.ViewModel;
+using Evtavo.Platform.Source.Bll.Convert;
+using Evtavo.ViPlex.Express.Views.Enum;
+using Evtavo.ViPlex.Express.Views.View;
+using Evtavo.ViPlex.Express.Views.ViewModel;
 
-namespace Acme.Platform.Model.Bll.Interaction
+namespace Evtavo.Platform.Model.Bll.Interaction
 {
     public class PlaylistExportBLL
     {
