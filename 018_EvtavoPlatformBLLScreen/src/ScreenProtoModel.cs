@@ -3,7 +3,6 @@ using Evtavo.Platform.Global;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Model;
 using Evtavo.Platform.Model.JsonModel.OnlineUG;
-using Evtavo.Platform.Util;
 using System;
 using System.Collections.Generic;
 using System.Windows;

@@ -13,7 +13,6 @@ using System.Web;
 using System.Windows;
 using System.Threading;
 using System.Threading.Tasks;
-using Evtavo.Platform.Model.Config;
 using System.Text.RegularExpressions;
 
 namespace Evtavo.Platform.BLL.Screen

@@ -10,5 +10,10 @@ namespace Evtavo.Platform.Hub
         /// with its own target Key.
         /// </summary>
         void SendMessage(TProtocols tProtocols, Action<TProtocols> callBack);
+        /// <summary>
+        /// The form the hub calls: modelDate is the stored data (ip, port, token) of the terminal
+        /// named by the first transaction's Sn, empty when there is none.
+        /// </summary>
+        void SendMessage(TProtocols tProtocols, string modelDate, Action<TProtocols> callBack);
     }
 }

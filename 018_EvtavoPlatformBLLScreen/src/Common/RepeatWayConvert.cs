@@ -1,6 +1,5 @@
 using System;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Log.LogPlat;
 
 
 namespace Evtavo.Platform.BLL.Screen.Common

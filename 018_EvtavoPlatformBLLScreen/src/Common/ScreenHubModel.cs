@@ -3,9 +3,7 @@ using System.Security.Cryptography;
 using Evtavo.Platform.Configs;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.IdentityAuthentication;
 using Evtavo.Platform.Hub;
-using Evtavo.Platform.Model.Common;
 
 namespace Evtavo.Platform.BLL.Screen.Common
 {

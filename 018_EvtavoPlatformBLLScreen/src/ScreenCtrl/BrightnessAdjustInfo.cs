@@ -1,4 +1,3 @@
-using Evtavo.Platform.Model.Schedule;
 using Evtavo.Platform.ViewModel;
 
 

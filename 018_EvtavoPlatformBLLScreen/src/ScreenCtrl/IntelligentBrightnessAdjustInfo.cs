@@ -1,5 +1,5 @@
 #region ------------------------- 命名空间 -------------------------
-using Evtavo.Platform.BLL.Screen.Common.CommonDate;
+using static Evtavo.Platform.BLL.Screen.Common.CommonDate;
 using Evtavo.Platform.ViewModel;
 #endregion
 

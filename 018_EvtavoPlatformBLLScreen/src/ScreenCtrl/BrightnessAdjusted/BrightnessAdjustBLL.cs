@@ -1,7 +1,7 @@
 using Evtavo.Platform.DAL.Player.Access.Brightness;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.ConfigFileManager;
+using static Evtavo.Platform.Global.ConfigFileManager;
 using Evtavo.Platform.Hub;
 using Evtavo.Platform.ViewModel;
 using System;

@@ -1,9 +1,7 @@
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.PublicnetConfig.Model;
 using Evtavo.Platform.DAL.Player.Access.Common;
-using Evtavo.Platform.DAL.Player.Access.PublicnetConfig;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;
-using Evtavo.Platform.DAL.Player.Access.TaskArray.Parameter;
 using Evtavo.Platform.Model;
 
 namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.PublicnetConfig

@@ -1,4 +1,3 @@
-using Evtavo.Platform.Base.Common;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.RF;
 using Evtavo.Platform.DAL.Player.Access.Session;

@@ -59,7 +59,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.TerminalInfo
             PkgList.Add(TRACEPKGNAME);
 
             VersionManager vm = new VersionManager();
-            Evtavo.Platform.Model.ScreenProtoModel proto = Evtavo.Platform.BLL.Screen.ScreenCtrl.ScreenProtoStore.GetInstance().GetScreen(model.Sn);
+            Evtavo.Platform.BLL.Screen.ScreenProtoModel proto = Evtavo.Platform.BLL.Screen.ScreenProtoStore.GetInstance().GetScreen(model.Sn);
 
             vm.GetFirmwareVersion(model.Sn, GetFirmwareVersiOnonSuccess, GetFirmwareVersionOnError,null,proto.Ip, proto.TerminalEntrancePortHttps, proto.token);
             vm.GetSoftwareVersion(model.Sn, PkgList, GetSoftwareVersionOnSuccess, GetSoftwareVersionOnError,null, proto.Ip, proto.TerminalEntrancePortHttps, proto.token);
@@ -87,7 +87,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.TerminalInfo
             // The region callback sets this flag; when ten seconds pass without it,
             // _receiveCardRegionInfo keeps its earlier value, possibly from a previous call.
             _isReceiveCardRegionInfoComplete = false;
-            Evtavo.Platform.Model.ScreenProtoModel proto = Evtavo.Platform.BLL.Screen.ScreenCtrl.ScreenProtoStore.GetInstance().GetScreen(_modelExtr.Sn);
+            Evtavo.Platform.BLL.Screen.ScreenProtoModel proto = Evtavo.Platform.BLL.Screen.ScreenProtoStore.GetInstance().GetScreen(_modelExtr.Sn);
 
             _monitorInfoDAL.GetReceiveCardRegionInfo(proto.Sn, GetReceiveCardRegionInfoOnSuccess, GetReceiveCardRegionInfoOnError,
                  proto.Ip, proto.TerminalEntrancePortHttps, proto.token);
@@ -136,7 +136,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.TerminalInfo
         /// Returns -1 when no model id has been read yet; a failed read returns the id from the
         /// last successful read, because _modelId is never reset.
         /// </summary>
-        public void GetDeviceModelId(Evtavo.Platform.Model.ScreenProtoModel model,out int modleId)
+        public void GetDeviceModelId(Evtavo.Platform.BLL.Screen.ScreenProtoModel model,out int modleId)
         {
             int Flag = 0;
             VersionManager vm = new VersionManager();

@@ -188,7 +188,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             System.Windows.Application.Current.Dispatcher.InvokeAsync(
                 () =>
                 {
-                    _screen.UpgradeState = Evtavo.Platform.BLL.Screen.ScreenCtrl.UpgradeStateEnum.FileTransfer;
+                    _screen.UpgradeState = Evtavo.Platform.BLL.Screen.UpgradeStateEnum.FileTransfer;
                 });
             FileManager.WriteToFileAppend(UpgradeLogPath, _screen.Sn + " 开始传输升级包");
         }
@@ -228,7 +228,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             {
                 _screen.IsProgressBarVisible = true;
             }
-            _screen.UpgradeState = Evtavo.Platform.BLL.Screen.ScreenCtrl.UpgradeStateEnum.FileTransCompleted;
+            _screen.UpgradeState = Evtavo.Platform.BLL.Screen.UpgradeStateEnum.FileTransCompleted;
             _screen.Percent = 100;
             FileManager.WriteToFileAppend(UpgradeLogPath, _screen.Sn + " 启动计时器，10分钟后提示超时");
             // One-shot timer that fires after 20 minutes (1000*60*20 ms) and does not repeat,
@@ -285,7 +285,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             _screen.IsUpgradeCheckErrorInfo = false;
             _screen.IsProgressBarVisible = true;
             _screen.IsErrorInfoVisible = true;
-            _screen.UpgradeState = Evtavo.Platform.BLL.Screen.ScreenCtrl.UpgradeStateEnum.UpgradeFailed;
+            _screen.UpgradeState = Evtavo.Platform.BLL.Screen.UpgradeStateEnum.UpgradeFailed;
             // Code -2 keeps the existing ErrorInfo. The transfer-failed resource text always
             // overrides the converted message.
             if (code != -2)

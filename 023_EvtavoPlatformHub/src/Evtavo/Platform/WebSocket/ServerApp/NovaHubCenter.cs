@@ -13,8 +13,9 @@ namespace Evtavo.Platform.WebSocket.ServerApp
         /// <param name="JsonString">传输的JSON数据</param>
         /// <param name="key">连接ID</param>
         /// <param name="callBack">回调JSON数据</param>
+        /// <param name="modelDate">终端数据（ip、port、token）</param>
         /// <returns></returns>
-        public string NovaDistribute(string JsonString, string key, Action<string, string> callBack)
+        public string NovaDistribute(string JsonString, string key, Action<string, string> callBack, string modelDate = "")
         {
             string _jsonBack = "";
             try
@@ -28,7 +29,7 @@ namespace Evtavo.Platform.WebSocket.ServerApp
                 // The connection ID overwrites any Key sent by the client, so a handler starts
                 // from the sender's connection.
                 _tProtocols.Key = key;
-                _Dao.SendMessage(_tProtocols, (tP) =>
+                _Dao.SendMessage(_tProtocols, modelDate, (tP) =>
                 {
                     // The original request is parsed again for each reply, so GId and Action echo
                     // the request and only Data is replaced.
