@@ -8,6 +8,13 @@ namespace Evtavo.ViPlex.Express.Views.Enum
         Notice,
         Warning,
         Error,
-        UserDefined
+        UserDefined,
+        // Other names callers use for the same four kinds: a question with two buttons, a message
+        // with one button, an error, or a dialog whose icon, title and buttons the caller sets.
+        Question = Notice, QUESTION = Notice, None = Notice, NoneHand = Notice, YESNO = UserDefined,
+        OKCancelMessage = Notice, HaveTwoButton = Notice, DialogBorthType = Notice, Width320Height170 = Notice,
+        HaveOneButton = Warning, SingleButton = Warning, DialogTypeWait = Warning, TIP = Warning, No = Warning,
+        ERROR = Error, SystemError = Error, Image = Error,
+        ImageAndButtons = UserDefined, RELOGON_TIP = UserDefined
     }
 }

@@ -101,6 +101,9 @@ namespace Evtavo.ViPlex.Express.Views.Guide
         /// <summary>
         /// 右下
         /// </summary>
-        RightBottom
+        RightBottom,
+        // Names some callers use: the arrow at the left bottom, or at the right top.
+        LeftDown = LeftBottom,
+        Right = RightTop
     }
 }

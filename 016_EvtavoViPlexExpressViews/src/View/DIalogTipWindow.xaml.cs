@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Message;
 using Evtavo.Platform.Log;
 using Evtavo.ViPlex.Express.Views.Controls;
 

@@ -1,5 +1,4 @@
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Message;
 using Evtavo.Platform.Helper;
 using Evtavo.ViPlex.Express.Views.Enum;
 using Evtavo.ViPlex.Express.Views.ViewModel;

@@ -1,7 +1,4 @@
-using Evtavo.Platform.Architecture;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Message;
-using Evtavo.Platform.Global.MVVM;
 using Evtavo.Platform.Log;
 using Evtavo.Platform.Model.Data;
 using Evtavo.ViPlex.Express.Views.ViewModel;
