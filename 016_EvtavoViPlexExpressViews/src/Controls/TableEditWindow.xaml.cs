@@ -128,10 +128,10 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             // The saved window bounds are restored only after InitTable. If nothing is stored yet,
             // the current bounds are saved as the first value.
             string WindowsStartupLocation = ConfigFileManager.GetValueByKey("WindowsStartupLocation");
-            TableWindowsStartupLocation locationObj = null;
+            StrokeableText.WindowsStartupLocation locationObj = null;
             if (string.IsNullOrWhiteSpace(WindowsStartupLocation))
             {
-                locationObj = new TableWindowsStartupLocation
+                locationObj = new StrokeableText.WindowsStartupLocation
                 {
                     x = Left,
                     y = Top,
@@ -142,7 +142,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             }
             else
             {
-                locationObj = iJsonConvert.DeserializeObject<TableWindowsStartupLocation>(WindowsStartupLocation);
+                locationObj = iJsonConvert.DeserializeObject<StrokeableText.WindowsStartupLocation>(WindowsStartupLocation);
                 // With a single screen, stored bounds that reach past its width or height would
                 // put the window off screen, so they are replaced by the current bounds and saved
                 // again instead of applied. With more than one screen the stored bounds are always
@@ -155,7 +155,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                         )
                     {
                         //主屏幕只有一个，宽度小于当前窗体位置。说明副屏幕已经更改了位置
-                        locationObj = new TableWindowsStartupLocation
+                        locationObj = new StrokeableText.WindowsStartupLocation
                         {
                             x = Left,
                             y = Top,
@@ -1159,7 +1159,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         private void userControl_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             //============保存Windows位置==========
-            TableWindowsStartupLocation locationObj = new TableWindowsStartupLocation
+            StrokeableText.WindowsStartupLocation locationObj = new StrokeableText.WindowsStartupLocation
             {
                 x = Left,
                 y = Top,
