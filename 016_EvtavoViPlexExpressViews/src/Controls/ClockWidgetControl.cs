@@ -37,7 +37,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// Visibility's zero value, Visible, so the lines show until IsMultiLine changes.
         /// </summary>
         public static readonly DependencyProperty IsOneThreeLineVisibleProperty =
-            DependencyProperty.Register("IsOneThreeLineVisible", typeof(Visibility), typeof(ClockWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("IsOneThreeLineVisible", typeof(Visibility), typeof(ClockWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public Visibility IsOneThreeLineVisible
         {

@@ -41,7 +41,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// <summary>
         /// 右边按钮显示或隐藏是否隐藏的属性
         /// </summary>
-        public static readonly DependencyProperty ImageButtomVisibleValueProperty = DependencyProperty.Register("ImageButtomVisibleValue", typeof(Visibility), typeof(ListBoxAndImageButton), new PropertyMetadata(null));
+        public static readonly DependencyProperty ImageButtomVisibleValueProperty = DependencyProperty.Register("ImageButtomVisibleValue", typeof(Visibility), typeof(ListBoxAndImageButton), new PropertyMetadata(Visibility.Visible));
         public Visibility ImageButtomVisibleValue
         {
             get { return (Visibility)GetValue(ImageButtomVisibleValueProperty); }

@@ -53,7 +53,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty TitleFontSizeProperty =
-                    DependencyProperty.Register("TitleFontSize", typeof(double), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("TitleFontSize", typeof(double), typeof(RSSWidgetControl), new PropertyMetadata(12.0));
 
         /// <summary>
         /// 标题字体粗细
@@ -65,7 +65,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty TitleFontWeightProperty =
-                    DependencyProperty.Register("TitleFontWeight", typeof(FontWeight), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("TitleFontWeight", typeof(FontWeight), typeof(RSSWidgetControl), new PropertyMetadata(FontWeights.Normal));
 
         /// <summary>
         /// 标题字体样式
@@ -77,7 +77,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty TitleFontStyleProperty =
-                    DependencyProperty.Register("TitleFontStyle", typeof(FontStyle), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("TitleFontStyle", typeof(FontStyle), typeof(RSSWidgetControl), new PropertyMetadata(FontStyles.Normal));
 
         /// <summary>
         /// 标题下划线
@@ -160,7 +160,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// next changes.
         /// </summary>
         public static readonly DependencyProperty TitleVisibilityProperty =
-                    DependencyProperty.Register("TitleVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("TitleVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         /// <summary>
         /// 是否显示标题
@@ -225,7 +225,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty PubTimeFontSizeProperty =
-                    DependencyProperty.Register("PubTimeFontSize", typeof(double), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("PubTimeFontSize", typeof(double), typeof(RSSWidgetControl), new PropertyMetadata(12.0));
 
         /// <summary>
         /// 时间字体粗细
@@ -237,7 +237,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty PubTimeFontWeightProperty =
-                    DependencyProperty.Register("PubTimeFontWeight", typeof(FontWeight), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("PubTimeFontWeight", typeof(FontWeight), typeof(RSSWidgetControl), new PropertyMetadata(FontWeights.Normal));
 
         /// <summary>
         /// 时间字体样式
@@ -249,7 +249,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty PubTimeFontStyleProperty =
-                    DependencyProperty.Register("PubTimeFontStyle", typeof(FontStyle), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("PubTimeFontStyle", typeof(FontStyle), typeof(RSSWidgetControl), new PropertyMetadata(FontStyles.Normal));
 
         /// <summary>
         /// 时间下划线
@@ -320,7 +320,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// IsPubTimeDisplay next changes.
         /// </summary>
         public static readonly DependencyProperty PubTimeVisibilityProperty =
-                    DependencyProperty.Register("PubTimeVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("PubTimeVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         /// <summary>
         /// 是否显示时间
@@ -466,7 +466,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty ErrorTipVisibilityProperty =
-                    DependencyProperty.Register("ErrorTipVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("ErrorTipVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(Visibility.Visible));
         #endregion
 
         /// <summary>
@@ -479,6 +479,6 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty InfoVisibilityProperty =
-                    DependencyProperty.Register("InfoVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(null));
+                    DependencyProperty.Register("InfoVisibility", typeof(Visibility), typeof(RSSWidgetControl), new PropertyMetadata(Visibility.Visible));
     }
 }

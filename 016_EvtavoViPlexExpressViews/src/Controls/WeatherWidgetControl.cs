@@ -196,25 +196,25 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// Visibility type.
         /// </summary>
         public static readonly DependencyProperty FixedTextVisibilityProperty =
-            DependencyProperty.Register("FixedTextVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("FixedTextVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty WeatherVisibilityProperty =
-            DependencyProperty.Register("WeatherVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("WeatherVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty TempVisibilityProperty =
-            DependencyProperty.Register("TempVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("TempVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty WindPowerVisibilityProperty =
-            DependencyProperty.Register("WindPowerVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("WindPowerVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty CurTempVisibilityProperty =
-            DependencyProperty.Register("CurTempVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("CurTempVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty HumidityVisibilityProperty =
-            DependencyProperty.Register("HumidityVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("HumidityVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty SingleLineVisibilityProperty =
-            DependencyProperty.Register("SingleLineVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(null));
+            DependencyProperty.Register("SingleLineVisibility", typeof(Visibility), typeof(WeatherWidgetControl), new PropertyMetadata(Visibility.Visible));
 
         public static readonly DependencyProperty WeatherLableProperty =
             DependencyProperty.Register("WeatherLable", typeof(string), typeof(WeatherWidgetControl), new PropertyMetadata(null));
