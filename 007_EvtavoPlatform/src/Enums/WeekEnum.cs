@@ -1,5 +1,4 @@
 using System;
-using Evtavo.Platform.Helper.ResourceHelper;
 
 namespace Evtavo.Platform.Enums
 {
@@ -16,5 +15,6 @@ namespace Evtavo.Platform.Enums
         Thursday = 16,
         Friday = 32,
         Saturday = 64,
+        EveryDay = 127,
     }
 }
