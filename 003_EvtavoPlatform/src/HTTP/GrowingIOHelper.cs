@@ -49,7 +49,7 @@ namespace Evtavo.Platform.HTTP
                 {
                     return;
                 }
-                kept = JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(CachePath)) ?? new List<string>();
+                kept = Newtonsoft.Json.JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(CachePath)) ?? new List<string>();
                 File.Delete(CachePath);
             }
             foreach (string message in kept)
@@ -65,7 +65,7 @@ namespace Evtavo.Platform.HTTP
             {
                 return;
             }
-            string message = JsonConvert.SerializeObject(new
+            string message = Newtonsoft.Json.JsonConvert.SerializeObject(new
             {
                 @event = eventName,
                 distinct_id = GlobalVariable.DistinctID,
@@ -95,10 +95,10 @@ namespace Evtavo.Platform.HTTP
             {
                 lock (_lock)
                 {
-                    var kept = File.Exists(CachePath) ? JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(CachePath)) : null;
+                    var kept = File.Exists(CachePath) ? Newtonsoft.Json.JsonConvert.DeserializeObject<List<string>>(File.ReadAllText(CachePath)) : null;
                     kept = kept ?? new List<string>();
                     kept.Add(message);
-                    File.WriteAllText(CachePath, JsonConvert.SerializeObject(kept));
+                    File.WriteAllText(CachePath, Newtonsoft.Json.JsonConvert.SerializeObject(kept));
                 }
             }
         }

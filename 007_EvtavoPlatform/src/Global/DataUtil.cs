@@ -72,7 +72,7 @@ namespace Evtavo.Platform.Global
         /// Joins with split between items. A null or empty list gives "". For example, ["a","b"]
         /// with "," gives "a,b".
         /// </summary>
-        public static string ListToString(List<string> strs,string split)
+        public static string ListToString(List<string> strs,string split = ",")
         {
             string strResult = string.Empty;
             if(strs != null &&strs.Count != 0)

@@ -119,7 +119,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 var info = new
                 {
                     UserKey = GlobalVariable.UserKey,
-                    TimeStamp = TimeStampHelper.GetTimeStamp(),
+                    TimeStamp = GlobalVariable.TimeStamp,
                     state = "success",
                     updateSrc = "auto",
                     version = version,
@@ -132,7 +132,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 var info = new
                 {
                     UserKey = GlobalVariable.UserKey,
-                    TimeStamp = TimeStampHelper.GetTimeStamp(),
+                    TimeStamp = GlobalVariable.TimeStamp,
                     state = "fail",
                     updateSrc = "auto",
                     version = version,
@@ -162,7 +162,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var info = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 info_type = softWareType ?? "UnKnow",
             };
             GrowingIOHelper.SendMessageBySC("express_switch_worktype", new List<dynamic>() { info });
@@ -174,7 +174,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var info = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 deviceKey = deviceKey,
                 sn = sn,
             };
@@ -196,7 +196,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var infoMation = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 ifmanual = (!isAuto).ToString(),
                 isSucceed = res,
                 sn = screen.Sn,
@@ -224,7 +224,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var infoMation = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 time = timespan,
                 res = res,
                 sn = sn,
@@ -314,7 +314,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var info = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 sn = sn,
                 state = res,
                 fail_desc = fail_desc
@@ -410,7 +410,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 mac = pcInfo.Mac,
                 OEMName = pcInfo.OEMName,
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp()
+                TimeStamp = GlobalVariable.TimeStamp
             };
 
             GrowingIOHelper.SendMessageBySC("express_pc_info", new List<dynamic>() { info });
@@ -451,7 +451,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 mac = pcInfo.Mac,
                 gpuType = gpu,
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp()
+                TimeStamp = GlobalVariable.TimeStamp
             };
 
             GrowingIOHelper.SendMessageBySC("express_newinfo", new List<dynamic>() { info });

@@ -128,7 +128,7 @@ namespace Evtavo.Platform.BLL.OnlineUG
 
 
             ZipFile t = new ZipFile();
-            bool r = t.UnZipFiles(pkgPath, unPkgPath, OperateType.Cover, true);
+            bool r = t.UnZipFiles(pkgPath, unPkgPath, OperateType.Direct, true);
             if (r)
             {
 

@@ -109,9 +109,9 @@ namespace Evtavo.Platform.BLL.ReportData
                 {
                     var scn = list[i];
                     alias.Add(scn.Alias);
-                    if (scn.State == ScreenStateEnum.上线)
+                    if (scn.State == ScreenStateEnum.LOGIN)
                         state.Add("在线");
-                    else if (scn.State == ScreenStateEnum.未注册)
+                    else if (scn.State == ScreenStateEnum.LOGOUT)
                         state.Add("未登录");
                     else
                         state.Add("离线");
@@ -236,7 +236,7 @@ namespace Evtavo.Platform.BLL.ReportData
             List<ScreenProtoModel> modelList = new List<ScreenProtoModel>();
             foreach (var scn in screenlist)
             {
-                if (scn.State == ScreenStateEnum.上线)
+                if (scn.State == ScreenStateEnum.LOGIN)
                 {
                     modelList.Add(scn);
                 }
@@ -347,7 +347,7 @@ namespace Evtavo.Platform.BLL.ReportData
             List<ScreenProtoModel> modelList = new List<ScreenProtoModel>();
             foreach (var scn in screenlist)
             {
-                if (scn.State == ScreenStateEnum.上线)
+                if (scn.State == ScreenStateEnum.LOGIN)
                 {
                     modelList.Add(scn);
                 }
@@ -453,7 +453,7 @@ namespace Evtavo.Platform.BLL.ReportData
             List<ScreenProtoModel> modelList = new List<ScreenProtoModel>();
             foreach (var scn in screenlist)
             {
-                if (scn.State == ScreenStateEnum.上线)
+                if (scn.State == ScreenStateEnum.LOGIN)
                 {
                     modelList.Add(scn);
                 }

@@ -72,7 +72,7 @@ namespace Evtavo.Platform.BLL.StandAlone
 
                     // The file is written before any UpdateLanguage call so the agent reads the
                     // new text.
-                    string json = JsonConvert.SerializeObject(t);
+                    string json = Newtonsoft.Json.JsonConvert.SerializeObject(t);
                     FileManager.WriteToFilePathNoEx(ConfigFileManager.VplayerMultilingualFile, json);
                     PlayFactory.getAgent(EnPlayType.VPLAYER)
                         .UpdateLanguage(ConfigFileManager.VplayerMultilingualFile, "PreviewWindowTitle");

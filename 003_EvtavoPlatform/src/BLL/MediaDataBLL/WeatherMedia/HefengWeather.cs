@@ -75,7 +75,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
             // Restores the cached Celsius strings stored by OnGetResultFromhf instead of
             // converting back, which avoids compounding rounding. Without a HeFeng cache entry
             // nothing changes.
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.ToCelcius)//将华氏度转换成摄氏度
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Celsius)//将华氏度转换成摄氏度
             {
                 if (ConfigFileManager.SrcValueOfWeather.WSrcValueList != null)
                 {
@@ -99,7 +99,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
         /// </summary>
         public void ConvertCToF(string temperature, string curtemp)
         {
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.ToFahrenheit)//将摄氏度转换成华氏度
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Fahrenheit)//将摄氏度转换成华氏度
             {
                 string[] _aTemperature = temperature.Split(CONNECTOR);
                 string weatherTemperature1;
@@ -194,7 +194,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
 
                 // Fields are first filled in Celsius, then converted in place, so ConvertCToF
                 // always receives the "℃" forms.
-                if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.ToFahrenheit)//将摄氏度转换成华氏度
+                if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Fahrenheit)//将摄氏度转换成华氏度
                 {
                     ConvertCToF(_weatherMediaInfo.Temperature, _weatherMediaInfo.CurTemperature);
                 }

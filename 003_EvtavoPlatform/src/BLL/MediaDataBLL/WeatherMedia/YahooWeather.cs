@@ -50,7 +50,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
         /// </summary>
         public void ConvertFToC(string temperature, string curtemp)
         {
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.ToCelcius)//将华氏度转换成摄氏度
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Celsius)//将华氏度转换成摄氏度
             {
                 string[] _aTemperature = temperature.Split(CONNECTOR);
                 string weatherTemperature1;
@@ -127,7 +127,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
         {
             // Restores the original Fahrenheit strings cached by SetWeatherInfo rather than
             // converting Celsius back. Without a Yahoo entry nothing changes.
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.ToFahrenheit)//将摄氏度转换成华氏度
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Fahrenheit)//将摄氏度转换成华氏度
             {
                 if (ConfigFileManager.SrcValueOfWeather.WSrcValueList != null)
                 {
@@ -163,7 +163,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
 
             // Fields are copied raw first; conversion then overwrites only the two temperature
             // fields.
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.ToCelcius)
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Celsius)
             {
                 ConvertFToC(_weatherInfo.Temperature, _weatherInfo.CurrentTemperature);
             }

@@ -1133,7 +1133,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             }
             catch (Exception ex)
             {
-                LogHelper.log.Info("PublishPlaylist Exception " + ex.Message);
+                Logger.log.Info("PublishPlaylist Exception " + ex.Message);
                 ConstraintsFilePath = null;
                 PlaylistFilePath = null;
                 PlaySolutionFilePath = null;

@@ -373,7 +373,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
             _ftpHelper = new FtpClientHelper(screenProtoModel.Ip,
                 screenProtoModel.FtpPort.ToString(),
                 "admin",
-                Evtavo.Platform.Global.Helper.GetFTPPassword(screenProtoModel.Sn, screenProtoModel.Key)
+                Evtavo.Platform.Global.DataUtil.GetFTPPassword(screenProtoModel.Sn, screenProtoModel.Key)
                 , screenProtoModel.IsPrivacy);
 
             return _ftpHelper;

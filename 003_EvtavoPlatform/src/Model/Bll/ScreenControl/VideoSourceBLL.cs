@@ -552,7 +552,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
                 // share references with the reply object.
                 resultOutModel.Conditions = new ObservableCollection<TimingCondition>(ResultModel.Conditions);
                 resultOutModel.Type = ResultModel.Type;
-                resultOutModel.Source = new Source { Platform = ResultModel.Source.Platform, Type = ResultModel.Source.Type };
+                resultOutModel.Source = new DAL.Player.Access.Source { Platform = ResultModel.Source.Platform, Type = ResultModel.Source.Type };
                 resultOutModel.VideoMode = ResultModel.VideoMode;
                 resultOutModel.VideoSource = ResultModel.VideoSource;
                 resultOutModel.IsScale = ResultModel.IsScale;

@@ -52,7 +52,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement
         /// <param name="sn"></param>
         private void OnBizConnectError(string sn, ConnectionInfo arg2, DetailDescription description)
         {
-            LogHelper.log.Info("SN:" + sn + ",业务通道TCP连接失败,原因:" + description.Message);
+            Logger.log.Info("SN:" + sn + ",业务通道TCP连接失败,原因:" + description.Message);
             // IsSuccess is left at its default and only the reason is filled in.
             _result?.Invoke(new CommonSetResult(sn) { Description = description.Message });
         }

@@ -110,7 +110,7 @@ namespace Evtavo.Platform.Model.Bll.MediaDataBLL.WeatherMedia
             _weatherMediaInfo.Humidity = weatherInfo.CurrentHumidity;
             // Sources report Celsius; with Fahrenheit selected the values are converted before
             // storing, passing isNotClick so the unit check inside is bypassed.
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.FAHRENHEIT)
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Fahrenheit)
             {
                 ConvertCToF(weatherInfo.Temperature, weatherInfo.CurrentTemperature, true);
             }
@@ -129,7 +129,7 @@ namespace Evtavo.Platform.Model.Bll.MediaDataBLL.WeatherMedia
         /// </summary>
         private void ConvertCToF(string temperature, string curTemperature, bool isNotClick)
         {
-            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.CELSIUS || isNotClick)
+            if (_weatherMediaInfo.TemperatureUnit == TemperatureUnit.Celsius || isNotClick)
             {
                 string[] temp = temperature.Split('～');
                 string tmp1, tmp2;
