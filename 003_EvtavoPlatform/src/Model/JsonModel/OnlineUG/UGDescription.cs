@@ -12,7 +12,7 @@ namespace Evtavo.Platform.Model.JsonModel.OnlineUG
     {
         public override string ToString()
         {
-            string lang = GlobalVariable.CurrentLanguage;
+            string lang = ConfigFileManager.GetValueByKey("CurrentLanguage");
             if (lang != null && TryGetValue(lang, out var text))
             {
                 return text;
