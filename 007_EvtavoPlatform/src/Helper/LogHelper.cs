@@ -10,6 +10,11 @@ namespace Evtavo.Platform.Helper
     public static class LogHelper
     {
         /// <summary>
+        /// The program's log4net logger (set by Logger.Init), under the name its callers read.
+        /// </summary>
+        public static log4net.ILog log => Evtavo.Platform.Log.LogForNet.Logger.log;
+
+        /// <summary>
         /// 记录日志..
         /// </summary>
         /// <param name="tempExString">The temp ex string.</param>

@@ -10,6 +10,7 @@ using System.Reflection;
 
 namespace Evtavo.Platform.WebSocket.ServerApp
 {
+    using JsonConvert = Newtonsoft.Json.JsonConvert;
     /// <summary>
     /// One Listener per connection: Startup creates a new instance for each socket, so the hub
     /// instance and socket list are not shared between clients.

@@ -289,7 +289,7 @@ namespace  Evtavo.Platform.BLL.Screen.ScreenCtrl
                         IsSupport = false,
                         ProgramListManager = false,
                     },
-                    ScreenConfig = new ScreenConfig()
+                    ScreenConfig = new Evtavo.Platform.Configs.ScreenConfig()
                     {
                         IsSupport = false,
                         AutoSplice = false

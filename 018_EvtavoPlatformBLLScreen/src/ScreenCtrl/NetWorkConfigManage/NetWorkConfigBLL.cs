@@ -4,6 +4,7 @@ using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;
+using TaskItem = Evtavo.Platform.DAL.Player.Access.Session.TaskItem;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Helper;

@@ -2,6 +2,7 @@ using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.RF;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;
+using TaskItem = Evtavo.Platform.DAL.Player.Access.Session.TaskItem;
 
 using System;
 

@@ -1,3 +1,4 @@
+using Evtavo.Platform.Helper;
 using System;
 using System.Windows;
 using System.Collections.ObjectModel;

@@ -86,7 +86,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                 {
                     // On a failed connect the session is dropped before listeners are told, so
                     // they never see a half-open session.
-                    SessionGroupManager.Instance.SyssetSessionManager.DisSessionConnected(obj.SN);
+                    SessionGroupManager.Instance.SyssetSessionManager.Close(obj.SN);
                     if (this.CompleteEvent != null)
                     {
                         this.CompleteEvent(obj.SN, false, obj.Description);
@@ -113,7 +113,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                 }
                 else
                 {
-                    SessionGroupManager.Instance.SyssetSessionManager.DisSessionConnected(obj.SN);
+                    SessionGroupManager.Instance.SyssetSessionManager.Close(obj.SN);
                     if (this.CompleteEvent != null)
                     {
                         this.CompleteEvent(obj.SN, false, obj.Description);

@@ -5,6 +5,7 @@ using System;
 
 namespace Evtavo.Platform.WebSocket.ServerApp
 {
+    using JsonConvert = Newtonsoft.Json.JsonConvert;
     public class NovaHubCenter : HubBaseModel
     {
         /// <summary>
