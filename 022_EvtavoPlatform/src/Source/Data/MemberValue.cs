@@ -794,7 +794,7 @@ new MemberValue(){ Member = "HH:MM:SS",Mvalue = 0},
         {
             // Member holds the time-zone ID and Svalue holds the text shown, which is the reverse
             // of most lists. A binding must show Svalue and store Member.
-            List<Model.Data.TimeZone.CustomeTimeZone> timeZoneList= Model.Data.TimeZone.TimeZoneTool.GetTimeZoneList();       
+            List<BLL.Screen.ScreenCtrl.TimeManage.Model.CustomeTimeZone> timeZoneList= BLL.Screen.ScreenCtrl.TimeManage.TimeZoneTool.GetTimeZoneList();       
 
             ObservableCollection<MemberValue> members = new ObservableCollection<MemberValue>();
             // Only "ZH" and "JP" get localized names. Any other value, including a missing one,

@@ -110,8 +110,9 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.TimeManage.Model
             {
                 try
                 {
-                    // java.util.Date counts months from zero, hence Month - 1.
-                    Date date = new Date(Global.DataUtil.SelectTime.Year, Global.DataUtil.SelectTime.Month - 1, Global.DataUtil.SelectTime.Day,
+                    // java.util.Date counts years from 1900 and months from zero, hence the
+                    // subtractions.
+                    Date date = new Date(Global.DataUtil.SelectTime.Year - 1900, Global.DataUtil.SelectTime.Month - 1, Global.DataUtil.SelectTime.Day,
                      Global.DataUtil.SelectTime.Hour,
                     Global.DataUtil.SelectTime.Minute, Global.DataUtil.SelectTime.Second);
                     java.util.TimeZone timezone = java.util.TimeZone.getTimeZone(TimeZoneID);
