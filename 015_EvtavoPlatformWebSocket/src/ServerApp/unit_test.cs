@@ -89,7 +89,8 @@ namespace Evtavo.Platform.WebSocket.ServerApp
         {
             FleckLog.Level = LogLevel.Debug;
             List<IWebSocketConnection> allSockets = new List<IWebSocketConnection>();
-            var server = new WebSocketServer("ws://10.10.10.147:17700");
+            // The address comes from the ServiceUri setting; the fixed one is its fallback.
+            var server = new WebSocketServer(ServerURI ?? "ws://10.10.10.147:17700");
             server.Start(socket =>
             {
                 socket.OnOpen = () =>
