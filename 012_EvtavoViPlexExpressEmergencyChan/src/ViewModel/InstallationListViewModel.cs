@@ -1,6 +1,5 @@
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Evtavo.Platform.ViewModel;
-using Evtavo.ViPlex.Express.Global;
 using System.Windows;
 using System.Windows.Input;
 

@@ -1,7 +1,6 @@
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.EmergencyChannel.Control;
-using Evtavo.ViPlex.Express.ViewModelLibrary;
 using System;
 using System.Collections.ObjectModel;
 using System.Windows;

@@ -3,6 +3,7 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
 using Evtavo.Platform.DAL.Player.Access.App;
 using Evtavo.Platform.DAL.Player.Access.Common;
+using CommonSetResult = Evtavo.Platform.DAL.Player.Access.Common.CommonSetResult;
 using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 using Evtavo.Platform.DAL.Player.Access.Upgrade;
 using Evtavo.Platform.DAL.Player.Access.Version;

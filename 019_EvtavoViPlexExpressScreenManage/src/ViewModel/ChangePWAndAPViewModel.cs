@@ -1,6 +1,4 @@
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Evtavo.Platform.BLL.Player;
-using Evtavo.Platform.BLL.Project;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;

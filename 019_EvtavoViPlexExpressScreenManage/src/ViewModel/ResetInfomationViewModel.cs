@@ -2,7 +2,6 @@ using Microsoft.Practices.Composite.Presentation.Commands;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.ViewModel;
-using Evtavo.ViPlex.Express.Views.Language;
 using Evtavo.ViPlex.Express.Views.View;
 using System;
 using System.Collections.Generic;
