@@ -5,7 +5,6 @@ using System.Dynamic;
 using System.Linq;
 using System.Windows;
 using Evtavo.Platform.DAL.Player.Access.ScreenControl;
-using Evtavo.Platform.Model.JsonModel.VideoSource;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Helper;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;
@@ -553,7 +552,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
                 // share references with the reply object.
                 resultOutModel.Conditions = new ObservableCollection<TimingCondition>(ResultModel.Conditions);
                 resultOutModel.Type = ResultModel.Type;
-                resultOutModel.Source = new Source { Platform = ResultModel.Source.Platform, Type = ResultModel.Source.Type };
+                resultOutModel.Source = new DAL.Player.Access.Source { Platform = ResultModel.Source.Platform, Type = ResultModel.Source.Type };
                 resultOutModel.VideoMode = ResultModel.VideoMode;
                 resultOutModel.VideoSource = ResultModel.VideoSource;
                 resultOutModel.IsScale = ResultModel.IsScale;
