@@ -146,7 +146,7 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
       catch(Exception ex)
       {
 #if DEBUG
-        Warn("AddFailedInfo:" + ex.Message + ex.StackTrace);                  //由线程访问导致的错误处理日志打印
+        Nova.LCT.GigabitSystem.Log.SystemLogCtrl.Warn("AddFailedInfo:" + ex.Message + ex.StackTrace);                  //由线程访问导致的错误处理日志打印
 #endif
       }
 
