@@ -16,6 +16,8 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.Control
         public UC_ScreenListDataGrid()
         {
             InitializeComponent();
+            // The list loads (and searches) when the control is shown.
+            Loaded += (s, e) => (DataContext as EmergencyChannel.ViewModel.UC_ScreenListDataGridViewModel)?.Loaded.Execute(null);
         }
 
         /// <summary>

@@ -356,7 +356,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                 // Every matching screen opens its own WaitingBox.
                 foreach (var model in ScreenModelList)
                 {
-                    if(((ScreenProto)model).State == ScreenStateEnum.在线)
+                    if(((ScreenProto)model).State == ScreenStateEnum.LOGIN)
                     {
                         if(((ScreenProto)model).Passwd == OldPasswd)
                         {
