@@ -27,6 +27,7 @@ namespace TerminalStandIn
     {
         private const int TOKEN_INVALID = 39, ERR_PERMISSION_DENIED = 11, ERR_NOT_EXISTED = 19;
         private const string Tools = "/terminal/tools/v1/file";
+        private const string Emergency = "/terminal/emergency/v1/";
         private readonly Terminal terminal;
         private X509Certificate2 certificate;
 
@@ -134,6 +135,19 @@ namespace TerminalStandIn
                 }
                 type = "application/octet-stream";
                 return file;
+            }
+
+            if (path == "/terminal/core/v1/screen/name/address" || path == "/terminal/core/v1/version/userinfo/modify")
+            {
+                return Reply(0, "", terminal.UserInfo(path.EndsWith("/modify") ? text : null));
+            }
+            if (path.StartsWith(Emergency))
+            {
+                var app = terminal.App(path.Substring(Emergency.Length), text, out bool handled);
+                if (handled)
+                {
+                    return app == null ? Reply(ERR_NOT_EXISTED, "no such app or file", null) : Reply(0, "", app);
+                }
             }
 
             var key = "gw" + Regex.Replace(Regex.Replace(path, "/+", "/"), "/(get|set)$", "");

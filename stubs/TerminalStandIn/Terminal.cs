@@ -19,6 +19,8 @@ namespace TerminalStandIn
         private readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
         private readonly HashSet<string> tokens = new HashSet<string>();
         private readonly List<string> logins = new List<string>();
+        private JObject address = new JObject();
+        private readonly Dictionary<string, bool> apps = new Dictionary<string, bool>();
         private readonly object gate = new object();
 
         public string Read(string key)
@@ -90,6 +92,68 @@ namespace TerminalStandIn
                 Password = (string)request["newPassword"];
                 return true;
             }
+        }
+
+        /// <summary>
+        /// User info {aliasName, registerAddress}: read with no body; a body renames the terminal (the discovery
+        /// reply then carries the new name) and keeps its address.
+        /// </summary>
+        public JObject UserInfo(string body)
+        {
+            lock (gate)
+            {
+                if (body != null)
+                {
+                    var request = Parse(body);
+                    Name = (string)request["aliasName"] ?? Name;
+                    address = request["registerAddress"] as JObject ?? address;
+                    return null;
+                }
+                return new JObject { ["aliasName"] = Name, ["registerAddress"] = address.DeepClone() };
+            }
+        }
+
+        /// <summary>
+        /// Apps (gateway /terminal/emergency/v1/...): "upgrade" installs each task's uploaded file (found by the end of its path, "/cache/app.apk") as the package named
+        /// by the file (running when startupAfterInstalled); "sys/advance/app/all" and "running/app" list them
+        /// ({appInfos:[{packageName, label}]}); "start/app", "stop/app" and "uninstallApp/app" take {packageName}.
+        /// Other paths are not handled; null answers a missing file or app.
+        /// </summary>
+        public JToken App(string op, string body, out bool handled)
+        {
+            var request = Parse(body);
+            handled = true;
+            lock (gate)
+            {
+                switch (op)
+                {
+                    case "upgrade":
+                        foreach (var task in request["tasks"] ?? new JArray())
+                        {
+                            var source = (string)task["source"];
+                            if (source == null || !files.Keys.Any(f => f.EndsWith(source))) return null;
+                            apps[System.IO.Path.GetFileNameWithoutExtension(source)] = (bool?)task["startupAfterInstalled"] ?? false;
+                        }
+                        return new JObject();
+                    case "sys/advance/app/all":
+                    case "running/app":
+                        return new JObject
+                        {
+                            ["appInfos"] = new JArray(apps.Where(a => op == "sys/advance/app/all" || a.Value)
+                                .Select(a => new JObject { ["packageName"] = a.Key, ["label"] = a.Key }))
+                        };
+                    case "start/app":
+                    case "stop/app":
+                    case "uninstallApp/app":
+                        var name = (string)request["packageName"];
+                        if (name == null || !apps.ContainsKey(name)) return null;
+                        if (op == "uninstallApp/app") apps.Remove(name);
+                        else apps[name] = op == "start/app";
+                        return new JObject();
+                }
+            }
+            handled = false;
+            return null;
         }
 
         /// <summary>
