@@ -2,6 +2,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using Evtavo.Platform.Global;
+using Evtavo.Platform.DHCPServerControl.ViewModel;
 using Evtavo.ViPlex.Express.Views.Controls;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;
@@ -16,6 +17,7 @@ namespace Evtavo.Platform.DHCPServerControl.View
         public DHCPManagerView()
         {
             InitializeComponent();
+            this.DataContext = new DHCPManagerViewModel();
             this.Owner = GlobalVariable.MainWindow;
             // Returns focus to the owning window whenever this one closes.
             this.Closing += (sender, e) =>
@@ -99,6 +101,12 @@ namespace Evtavo.Platform.DHCPServerControl.View
         private void UserWindow_Loaded(object sender, RoutedEventArgs e)
         {
 
+        }
+
+        // The click has selected the row by now; the view model enables the switch for an address row.
+        private void treeView_PreviewMouseLeftButtonUp(object sender, System.Windows.Input.MouseButtonEventArgs e)
+        {
+            (DataContext as DHCPManagerViewModel)?.MouseLeftButtonUpCommand.Execute(null);
         }
     }
 }
