@@ -10,6 +10,7 @@ using System.Reflection;
 
 namespace Evtavo.Platform.WebSocket.ServerApp
 {
+    using JsonConvert = Newtonsoft.Json.JsonConvert;
     /// <summary>
     /// One Listener per connection: Startup creates a new instance for each socket, so the hub
     /// instance and socket list are not shared between clients.
@@ -88,7 +89,8 @@ namespace Evtavo.Platform.WebSocket.ServerApp
         {
             FleckLog.Level = LogLevel.Debug;
             List<IWebSocketConnection> allSockets = new List<IWebSocketConnection>();
-            var server = new WebSocketServer("ws://10.10.10.147:17700");
+            // The address comes from the ServiceUri setting; the fixed one is its fallback.
+            var server = new WebSocketServer(ServerURI ?? "ws://10.10.10.147:17700");
             server.Start(socket =>
             {
                 socket.OnOpen = () =>

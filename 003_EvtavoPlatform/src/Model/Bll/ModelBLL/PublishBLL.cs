@@ -1,6 +1,5 @@
 using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.BLL.Screen;
-using Evtavo.Platform.BLL.ViewModels;
 using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
@@ -1134,7 +1133,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             }
             catch (Exception ex)
             {
-                LogHelper.log.Info("PublishPlaylist Exception " + ex.Message);
+                Logger.log.Info("PublishPlaylist Exception " + ex.Message);
                 ConstraintsFilePath = null;
                 PlaylistFilePath = null;
                 PlaySolutionFilePath = null;
