@@ -106,6 +106,22 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         NotConnected = Evtavo.Public.Net.Common.StatusCode.ERR_NO_SESSION,
     }
 
+    /// <summary>
+    /// 结果原因码（ErrorCodeInfo 资源按此取文字）：与会话层的 StatusCode 同号
+    /// </summary>
+    public enum ErrorCodeEnum
+    {
+        TimeOut = Evtavo.Public.Net.Common.StatusCode.ERR_TIMEOUT,
+    }
+
+    /// <summary>
+    /// 任务列表（CommandT）任务项的 action：手动固态电源配置按读（5）取
+    /// </summary>
+    public enum CommandModel : byte
+    {
+        MANUAL_SolidPower = Contract.ACTION_GET,
+    }
+
     public enum ERROR_NO
     {
         NO_SESSION = Evtavo.Public.Net.Common.StatusCode.ERR_NO_SESSION,

@@ -181,6 +181,17 @@ namespace Evtavo.Public.Net.Tcp
             return false;
         }
 
+        /// <summary>
+        /// Closes every tracked session (as Close does for one).
+        /// </summary>
+        public void CloseAll()
+        {
+            foreach (string sn in new List<string>(mSnSessionDictionary.Keys))
+            {
+                Close(sn);
+            }
+        }
+
         public bool IsSessionAlive(string sn)
         {
             lock (lockIsSessionAlive)

@@ -33,7 +33,8 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
                         Password = password,
                         AccountValid = r.t != null && r.t.validition,
                         TrySuccess = r.t != null && r.t.logined,
-                        AlreadyLoginedUsernames = r.t?.loginedUsernames
+                        AlreadyLoginedUsernames = r.t?.loginedUsernames,
+                        Token = r.t?.token
                     },
                     obj = obj,
                     Sn = sn

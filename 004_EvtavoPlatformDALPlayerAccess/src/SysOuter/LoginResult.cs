@@ -11,5 +11,6 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
         public bool AccountValid;
         public bool TrySuccess;
         public string[] AlreadyLoginedUsernames; //调用Sys端已经登陆的账户
+        public string Token; //网关（16674）登录得到的令牌，TCP 登录时为空
     }
 }

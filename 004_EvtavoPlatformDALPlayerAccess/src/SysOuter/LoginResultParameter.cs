@@ -11,5 +11,6 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
 	    public bool validition { get; set; }
 	    public bool logined { get; set; }
 	    public string[] loginedUsernames;
+	    public string token { get; set; } //网关登录应答的令牌
 	}
 }

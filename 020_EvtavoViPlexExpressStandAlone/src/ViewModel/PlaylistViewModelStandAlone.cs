@@ -456,7 +456,7 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                         Verb = "runas"
                     };
                     Process.Start(ps);
-                    ReportUserData.StartAndExitReport(EXPRESSSTATUSENUM.Exit);
+                    ReportUserData.StartAndExitReport(EXPRESSSTATUSENUM.EXIT);
                     Environment.Exit(0);
                 }
             });

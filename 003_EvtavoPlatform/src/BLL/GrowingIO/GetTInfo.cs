@@ -90,7 +90,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 var obj = new
                 {
                     UserKey = Evtavo.Platform.Global.GlobalVariable.UserKey,
-                    TimeStamp = TimeStampHelper.GetTimeStamp(),
+                    TimeStamp = Evtavo.Platform.Global.GlobalVariable.TimeStamp,
                     powerCount = powerCount,
                     hardware = hardWareExsit.ToString(),
                     sensor = sensor,
@@ -412,11 +412,11 @@ namespace Evtavo.Platform.BLL.GrowingIO
                     var filesize = item.filesize;
                     switch (mediaType)
                     {
-                        case MediaTypeEnum.MT_VIDEO:
-                        case MediaTypeEnum.MT_IMG:
-                        case MediaTypeEnum.MT_TXT:
-                        case MediaTypeEnum.MT_WEB:
-                        case MediaTypeEnum.MT_YOUTUBE:
+                        case MediaTypeEnum.VIDEO:
+                        case MediaTypeEnum.PICTURE:
+                        case MediaTypeEnum.RICH_TEXT:
+                        case MediaTypeEnum.HTML:
+                        case MediaTypeEnum.STREAM_VIDEO:
 
                             break;
                         // Only file-backed and URL media keep their size; every other type reports
@@ -428,7 +428,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                     reslust.Add(new
                     {
                         UserKey = Evtavo.Platform.Global.GlobalVariable.UserKey,
-                        TimeStamp = TimeStampHelper.GetTimeStamp(),
+                        TimeStamp = Evtavo.Platform.Global.GlobalVariable.TimeStamp,
                         sn = sn,
                         filesize = filesize,
                         url = item.originalDataSource,

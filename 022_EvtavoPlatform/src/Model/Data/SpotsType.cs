@@ -16,6 +16,18 @@ namespace Evtavo.Platform.Model.Data
         /// <summary>
         /// 延时插播(倒计时插播)
         /// </summary>
-        DELAYED
+        DELAYED,
+        /// <summary>
+        /// 永久播放
+        /// </summary>
+        forever,
+        /// <summary>
+        /// 指定时段播放
+        /// </summary>
+        specifyTime,
+        /// <summary>
+        /// 插播（永久）
+        /// </summary>
+        insetSpots
     }
 }

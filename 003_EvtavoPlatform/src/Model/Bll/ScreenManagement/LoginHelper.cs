@@ -23,6 +23,10 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement
                 {
                     var login = ok.t;
                     bool success = login != null && login.AccountValid && login.TrySuccess;
+                    if (success && !string.IsNullOrEmpty(login.Token))
+                    {
+                        model.token = login.Token;
+                    }
                     result?.Invoke(new CommonSetResult(sn, success)
                     {
                         IsLogined = login != null && login.AccountValid && !login.TrySuccess,

@@ -249,6 +249,15 @@ namespace Evtavo.Platform.Model.JsonModel.WeatherMedia
             set { SetProperty(ref _isTextUnderLine, value); }
         }
 
+        /// <summary>
+        /// 温度（带单位符号）换算或取回之后刷新显示
+        /// </summary>
+        public void UpdateSign()
+        {
+            RaisePropertyChanged(nameof(Temperature));
+            RaisePropertyChanged(nameof(CurTemperature));
+        }
+
         private bool _isLoadingInfo;
         [JsonIgnore]
         public bool IsLoadingInfo
