@@ -8,7 +8,7 @@ namespace Evtavo.ViPlex.Express.StandAlone
     public partial class App : Application
     {
         /// <summary>
-        /// Startup work is left to MainWindow, which StartupUri in App.xaml opens.
+        /// Not the program's application: 008 starts the program and opens V mode's VModeMainWindow.
         /// </summary>
         public App()
         {

@@ -42,6 +42,15 @@ namespace Evtavo.Platform.Enums
         Step5 = 9,
         ScheduleEdit = 10,
         PlayListManager = 11,
-        Playlist = 12
+        Playlist = 12,
+
+        // The views 020 and 021 name: a play list edited alone (combined programs), a folded screen's play
+        // list, and V mode's play window kinds.
+        OnlyPlaylist = 13,
+        FoldScreen = 14,
+        TempPlaylist = 15,
+        DynamicPlay = 16,
+        StaticPlay = 17,
+        SecondPlaylist = 18
     }
 }

@@ -14,7 +14,6 @@ using log = Evtavo.Platform.BLL.Preview.PreviewBLL;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using Evtavo.Platform.Log.LogForNet;
-using Evtavo.ViPlex.Express.Views.ViewModel.Monitories;
 using System.Threading;
 
 namespace Evtavo.ViPlex.Express.StandAlone.ViewModel

@@ -379,11 +379,15 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
 
         public ICommand CheckUpdataCommand { get; set; }
 
+        /// <summary>
+        /// Shows the program's update check window (CheckUpdateView, in the program's assembly) for the update
+        /// found at start; the program sets it when it starts.
+        /// </summary>
+        public static Action<ProductInfo> ShowCheckUpdateView { get; set; }
+
         public void OnCheckUpdataCommand(object obj)
         {
-            CheckUpdateView window = new CheckUpdateView();
-            window.UGInfo = selfUGInfo;
-            window.ShowDialog();
+            ShowCheckUpdateView?.Invoke(selfUGInfo);
         }
 
         #endregion

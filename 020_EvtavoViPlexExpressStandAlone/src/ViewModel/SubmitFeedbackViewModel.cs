@@ -1,6 +1,5 @@
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.StandAlone.Class;
-using Evtavo.ViPlex.Express.StandAlone.Properties;
 using System.Windows.Input;
 
 namespace Evtavo.ViPlex.Express.StandAlone.ViewModel

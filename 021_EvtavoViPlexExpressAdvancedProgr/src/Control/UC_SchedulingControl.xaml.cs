@@ -38,6 +38,10 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
                 if (_viewModel == null)
                 {
                     _viewModel = DataContext as UC_AdvancedSolutionViewModel;
+                    if (_viewModel != null)
+                    {
+                        _viewModel.SchedulingControl = this;
+                    }
                 }
                 return _viewModel;
             }

@@ -22,6 +22,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.View
             InitializeComponent();
             // Parenting to the main window keeps this dialog above it and closes it with it.
             Owner = GlobalVariable.MainWindow;
+            Loaded += (sender, e) => ((ViewModel.AddProgramViewModel)DataContext).Loaded.Execute(this);
         }
 
         private void height_KeyDown(object sender, KeyEventArgs e)

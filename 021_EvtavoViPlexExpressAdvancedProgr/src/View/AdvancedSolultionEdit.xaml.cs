@@ -13,6 +13,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.View
         {
             InitializeComponent();
             Owner = GlobalVariable.MainWindow;
+            Loaded += (sender, e) => ((ViewModel.AdvancedSolutionEditViewModel)DataContext).Loaded.Execute(this);
         }
 
         private void dataGrid_LoadingRow(object sender, DataGridRowEventArgs e)

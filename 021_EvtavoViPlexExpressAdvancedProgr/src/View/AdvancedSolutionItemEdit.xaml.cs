@@ -20,6 +20,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.View
             repeatWayGrid.SizeChanged += RepeatWayGrid_SizeChanged;
             effectDate.SizeChanged += EffectDate_SizeChanged;
             Loaded += AdvancedSolutionItemEdit_Loaded;
+            Loaded += (sender, e) => ((ViewModel.AdvancedSolutionItemEditViewModel)DataContext).Loaded.Execute(this);
         }
 
         private void AdvancedSolutionItemEdit_Loaded(object sender, RoutedEventArgs e)

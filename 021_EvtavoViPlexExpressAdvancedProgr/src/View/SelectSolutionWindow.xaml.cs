@@ -14,6 +14,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.View
             InitializeComponent();
             // Owning by the main window keeps this dialog in front of it.
             Owner = GlobalVariable.MainWindow;
+            Loaded += (sender, e) => ((ViewModel.SelectSolutionViewModel)DataContext).Loaded.Execute(this);
         }
     }
 }

@@ -1,13 +1,8 @@
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Evtavo.Platform.Contracts.Interface.Plugins.StandardPlayList.Parameter.Constraints;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Log;
-using Evtavo.Platform.Global.Theme;
 using Evtavo.Platform.Helper;
 using Evtavo.Platform.Model;
 using Evtavo.Platform.Model.Data;
-using Evtavo.Platform.Model.Service.Interface;
-using Evtavo.Platform.Service;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.AdvancedProgram.Utilities;

@@ -3,6 +3,7 @@ using Evtavo.Platform.ViewModel;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Windows;
 
 namespace Evtavo.Platform.Model.Data
 {
@@ -191,6 +192,30 @@ namespace Evtavo.Platform.Model.Data
         {
             get { return _fileSize; }
             set { SetProperty(ref _fileSize, value); }
+        }
+
+        private bool _isSelected;
+        /// <summary>
+        /// 列表中是否勾选
+        /// </summary>
+        public bool IsSelected
+        {
+            get { return _isSelected; }
+            set { SetProperty(ref _isSelected, value); }
+        }
+
+        private Visibility _publishBtn = Visibility.Collapsed;
+        public Visibility PublishBtnVisibility
+        {
+            get { return _publishBtn; }
+            set { SetProperty(ref _publishBtn, value); }
+        }
+
+        private Visibility _exportBtn = Visibility.Collapsed;
+        public Visibility ExportBtnVisibility
+        {
+            get { return _exportBtn; }
+            set { SetProperty(ref _exportBtn, value); }
         }
     }
 }
