@@ -5,7 +5,6 @@ using Evtavo.Platform.HTTP;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.PCInfo;
 using Evtavo.Platform.Source.Data;
-using Evtavo.Platform.TimeStamp;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -120,7 +119,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 var info = new
                 {
                     UserKey = GlobalVariable.UserKey,
-                    TimeStamp = TimeStampHelper.GetTimeStamp(),
+                    TimeStamp = GlobalVariable.TimeStamp,
                     state = "success",
                     updateSrc = "auto",
                     version = version,
@@ -133,7 +132,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 var info = new
                 {
                     UserKey = GlobalVariable.UserKey,
-                    TimeStamp = TimeStampHelper.GetTimeStamp(),
+                    TimeStamp = GlobalVariable.TimeStamp,
                     state = "fail",
                     updateSrc = "auto",
                     version = version,
@@ -163,7 +162,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var info = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 info_type = softWareType ?? "UnKnow",
             };
             GrowingIOHelper.SendMessageBySC("express_switch_worktype", new List<dynamic>() { info });
@@ -175,7 +174,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var info = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 deviceKey = deviceKey,
                 sn = sn,
             };
@@ -197,7 +196,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var infoMation = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 ifmanual = (!isAuto).ToString(),
                 isSucceed = res,
                 sn = screen.Sn,
@@ -225,7 +224,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var infoMation = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 time = timespan,
                 res = res,
                 sn = sn,
@@ -315,7 +314,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
             var info = new
             {
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp(),
+                TimeStamp = GlobalVariable.TimeStamp,
                 sn = sn,
                 state = res,
                 fail_desc = fail_desc
@@ -411,7 +410,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 mac = pcInfo.Mac,
                 OEMName = pcInfo.OEMName,
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp()
+                TimeStamp = GlobalVariable.TimeStamp
             };
 
             GrowingIOHelper.SendMessageBySC("express_pc_info", new List<dynamic>() { info });
@@ -452,7 +451,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 mac = pcInfo.Mac,
                 gpuType = gpu,
                 UserKey = GlobalVariable.UserKey,
-                TimeStamp = TimeStampHelper.GetTimeStamp()
+                TimeStamp = GlobalVariable.TimeStamp
             };
 
             GrowingIOHelper.SendMessageBySC("express_newinfo", new List<dynamic>() { info });
