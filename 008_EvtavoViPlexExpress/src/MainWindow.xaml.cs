@@ -1,6 +1,6 @@
 using log4net;
 using Evtavo.ViPlex.Express.AdvancedProgram.ViewModel;
-using Evtavo.ViPlex.Express.Custom.RadioFrequency.Window;
+using Evtavo.ViPlex.Express.Custom.RadioFrequency.View;
 using Evtavo.ViPlex.Express.ViewModel;
 using Evtavo.ViPlex.Express.View;
 using Evtavo.ViPlex.Express.Views.Controls;

@@ -22,7 +22,7 @@ namespace Evtavo.Public.Net.Ftp
         /// <param name="onError">下载文件 失败 回调函数 (错误原因,能区分是http错误码还是其他错误标记的int)</param>
         /// <param name="isCancel">true:下载文件中途中断</param>
         /// <returns></returns>
-        public static Task<string> DownloadFile(string path, string ip, int port, string token, string localPath, string romatePath, Action<string, double> onSuccess, Action<object, int> onError, bool isCancel)
+        public static Task<string> DownloadFile(string path, string ip, int port, string token, string localPath, string romatePath, Action<string, double> onSuccess, Action<object, int> onError, bool isCancel = false)
         {
             // A fresh source per call, so cancelling one transfer never affects another; with
             // isCancel true the token is already cancelled before the request starts.
@@ -51,7 +51,7 @@ namespace Evtavo.Public.Net.Ftp
         /// <param name="isCancel">true:上传文件中途中断</param>
         /// <param name="onTransferTransferred">进度委托(transferredBytes已传输文件大小,进度)</param>
         /// <returns></returns>
-        public static Task<string> UploadOneFile2(string path, string ip, int port, string token, string localPath, string targetPath, string targetFileName, Action onSuccess, Action<object, int> onError, bool isCancel, Action<long, double> onTransferTransferred)
+        public static Task<string> UploadOneFile2(string path, string ip, int port, string token, string localPath, string targetPath, string targetFileName, Action onSuccess, Action<object, int> onError, bool isCancel = false, Action<long, double> onTransferTransferred = null)
         {
             // Same rule as DownloadFile: isCancel true passes an already cancelled token into the
             // upload.

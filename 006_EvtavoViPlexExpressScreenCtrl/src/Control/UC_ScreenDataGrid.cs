@@ -16,6 +16,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Newtonsoft.Json.Linq;
+using JsonConvert = Evtavo.Platform.JsonConvert;
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.Control
 {

@@ -1,5 +1,4 @@
 using Evtavo.Platform.BLL;
-using Evtavo.Platform.BLL.Global;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Helper;
@@ -7,14 +6,10 @@ using System;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
-using Evtavo.ViPlex.Express.Views.Language;
-using Evtavo.Platform.Log4net;
 using Evtavo.ViPlex.Express.ScreenCtrl.View.Upgrade;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;
-using Evtavo.Platform.Screen.UserControlCallback;
-using Evtavo.Platform.BLL.API;
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.View {
     /// <summary>

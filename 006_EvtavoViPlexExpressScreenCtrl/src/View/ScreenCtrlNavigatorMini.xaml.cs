@@ -1,6 +1,5 @@
 using Evtavo.Platform.BLL;
 using Evtavo.Platform.Global;
-using Evtavo.ViPlex.Express.Views.Resources.CustomResource;
 using System;
 using System.Windows;
 using System.Windows.Controls;

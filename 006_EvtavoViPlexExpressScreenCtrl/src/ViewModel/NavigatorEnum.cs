@@ -8,36 +8,37 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
     public enum NavigatorEnum
     {
         /// <summary>
-        /// These numbers are used directly as SelectedViewIndex through Convert.ToInt32. For
-        /// example, TerminalUpgrade gives 10. Renumbering an entry changes which page the
-        /// hyperlinks open.
+        /// These numbers are used directly as SelectedViewIndex through Convert.ToInt32, and equal
+        /// the Tags of ScreenCtrlNavigatorMini's buttons (0–21); pages without a button follow
+        /// (22–25). For example, TerminalUpgrade gives 13. Renumbering an entry changes which page
+        /// the hyperlinks open.
         /// </summary>
         PlayManagement = 0,
-        ServerConfiguration = 1,
-        NetworkConfiguration = 2,
-        BrightnessAdjust = 3,
-        ColorTemperature = 4,
-        ScreenOnOffCtrl = 5,
-        TimingConfiguration = 6,
-        RestartConfiguration = 7,
-        ScreenConfiguration = 8,
-        VideoSource =9,
-        TerminalUpgrade=10,
-        TerminalMonitor=11,
-        TerminalInformation=12,
-        MediaLog = 13,
-        FontManagement = 14,
-        ThirdPartySoftwareManager = 15,
-        FireWall = 16,
-        PowerControl=17,
-        RadiofrequencyControl=18,
-        Sensor=19,
-        PublicNetConfig=20,
-        Authorization=21,
-        OnOffManager = 22,
-        StandAlonePlay = 23,
-        StartingUpLogo =24,
-        AutoSplice =25
+        ServerConfiguration = 12,
+        NetworkConfiguration = 11,
+        BrightnessAdjust = 1,
+        ColorTemperature = 7,
+        ScreenOnOffCtrl = 3,
+        TimingConfiguration = 5,
+        RestartConfiguration = 6,
+        ScreenConfiguration = 22,
+        VideoSource =2,
+        TerminalUpgrade=13,
+        TerminalMonitor=8,
+        TerminalInformation=17,
+        MediaLog = 9,
+        FontManagement = 10,
+        ThirdPartySoftwareManager = 23,
+        FireWall = 24,
+        PowerControl=14,
+        RadiofrequencyControl=15,
+        Sensor=16,
+        PublicNetConfig=21,
+        Authorization=25,
+        OnOffManager = 4,
+        StandAlonePlay = 18,
+        StartingUpLogo =19,
+        AutoSplice =20
 
     }
 }

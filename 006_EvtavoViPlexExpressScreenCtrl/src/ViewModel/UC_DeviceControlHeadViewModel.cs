@@ -17,7 +17,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
     /// terminal time, which is built from the terminal's UTC milliseconds plus the offset of its
     /// time zone.
     /// </summary>
-    class UC_DeviceControlHeadViewModel : ViewModelBase
+    public class UC_DeviceControlHeadViewModel : ViewModelBase
     {
         private List<CustomeTimeZone> _originalTimeZoneList;
         private string _name;

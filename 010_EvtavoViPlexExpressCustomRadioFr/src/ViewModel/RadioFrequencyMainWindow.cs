@@ -337,9 +337,8 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
             // of the two resource strings.
             if (BtnContent == ResourceDictionaryManager.GetResource("TD_Open"))
             {
-                if (SelectedItem != null)
+                if (SelectedItem != null && OpenSerialPort(SelectedItem))
                 {
-                    OpenSerialPort(SelectedItem);
                     IsComBoxEnabled = false;
                 }
             }
@@ -363,8 +362,19 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
         /// <returns>打开成功返回true,打开失败返回false</returns>
         private bool OpenSerialPort(string serialName)
         {
-            // Only marks the port as open and loads settings; no SerialPort is opened here, and it
-            // always returns true.
+            // Opens the chosen port through the BLL's manager (false when it cannot be opened), then
+            // marks it open and loads the settings.
+            try
+            {
+                var manager = RadioFrequencyBLL.GetInstance(GroupID).BLLRadioFrequencyManager;
+                manager._serialPortName = serialName;
+                manager.OpenSerialPort();
+            }
+            catch (Exception)
+            {
+                SetTips("TD_Open", false);
+                return false;
+            }
             BtnContent = ResourceDictionaryManager.GetResource("Close");
             //从配置文件中获取订单重试次数和重试间隔时间
             //多包发送

@@ -1,6 +1,5 @@
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model;
-using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.RFManagement.FollowDeviceList;
 using System.Windows;
 using System.Windows.Controls;
 

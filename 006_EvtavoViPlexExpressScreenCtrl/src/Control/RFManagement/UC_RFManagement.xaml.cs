@@ -40,7 +40,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control.RFManagement
                     // CtrlMainBoardViewModel. Otherwise the cast throws and the catch swallows it.
                     CtrlMainBoard Window = (CtrlMainBoard)item;
                     CtrlMainBoardViewModel CtrlMainBoardViewModelWindow = (CtrlMainBoardViewModel)Window.DataContext;
-                    // Switches the main board to the page at index 10 (TerminalUpgrade).
+                    // Switches the main board to the page at index 13 (TerminalUpgrade).
                     CtrlMainBoardViewModelWindow.SelectedViewIndex = Convert.ToInt32(NavigatorEnum.TerminalUpgrade);
                 }
             }

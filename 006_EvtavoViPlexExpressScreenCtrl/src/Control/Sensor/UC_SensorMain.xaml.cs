@@ -43,7 +43,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control.Sensor
                     CtrlMainBoard Window = (CtrlMainBoard)item;
                     CtrlMainBoardViewModel CtrlMainBoardViewModelWindow = (CtrlMainBoardViewModel)Window.DataContext;
                     // The view index is the enum's numeric value, so TerminalUpgrade sets it to
-                    // 10.
+                    // 13.
                     CtrlMainBoardViewModelWindow.SelectedViewIndex = Convert.ToInt32(NavigatorEnum.TerminalUpgrade);
                 }
             }

@@ -1,5 +1,3 @@
-using Evtavo.ViPlex.Express.ScreenCtrl.Control.LayerRequestFormulatingControl;
-using Evtavo.ViPlex.Express.ScreenCtrl.Control.LayerRequestFormulatingControl.Offline.Util.Utils;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel;
 using System.Windows.Controls;
 

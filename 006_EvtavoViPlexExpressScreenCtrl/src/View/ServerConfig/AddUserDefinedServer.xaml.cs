@@ -6,9 +6,7 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Log;
 using Evtavo.Platform.Model;
-using Evtavo.ViPlex.Express.Protocol.ProtoType;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel;
-using Evtavo.ViPlex.Express.Views.LangResource;
 
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ServerConfig;
 namespace Evtavo.ViPlex.Express.ScreenCtrl.View.ServerConfig

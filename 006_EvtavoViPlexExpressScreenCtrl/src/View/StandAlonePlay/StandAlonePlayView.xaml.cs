@@ -1,10 +1,5 @@
-using Evtavo.Platform.Common;
 using Evtavo.Platform.Global;
-using Evtavo.ViPlex.Express.CustomControls;
 using Evtavo.ViPlex.Express.ScreenCtrl.Control;
-using Evtavo.ViPlex.Express.ScreenManage.Controls;
-using Evtavo.ViPlex.Express.ScreenManage.Models;
-using Evtavo.ViPlex.Express.ScreenManage.ViewModels.Enums;
 using Evtavo.ViPlex.Express.Views.Controls;
 using Evtavo.ViPlex.Express.EmergencyChannel.Control;
 using Evtavo.ViPlex.Express.Views;

@@ -1,9 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Evtavo.Platform.Common;
 using Evtavo.Platform.Global;
-using Evtavo.ViPlex.Express.CustomControls;
-using Evtavo.ViPlex.Express.Protocol.TerminalInfo;
 using Evtavo.ViPlex.Express.ScreenCtrl.Control;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.TerminalInfo;

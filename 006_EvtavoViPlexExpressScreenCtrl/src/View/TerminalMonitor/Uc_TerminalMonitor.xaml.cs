@@ -16,3 +16,17 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.View.TerminalMonitor
         void CloseWindow();
     }
 }
+
+namespace Evtavo.ViPlex.Express.ScreenCtrl.View.TerminalMonitor
+{
+    /// <summary>
+    /// Terminal monitor page (navigator Tag 8); its view model is TerminalMonitorViewModel.
+    /// </summary>
+    public partial class Uc_TerminalMonitor : UserControl
+    {
+        public Uc_TerminalMonitor()
+        {
+            InitializeComponent();
+        }
+    }
+}

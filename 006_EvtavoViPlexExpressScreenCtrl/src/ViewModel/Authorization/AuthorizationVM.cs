@@ -7,13 +7,6 @@ using System.Linq;
 using System.Text;
 using System.Threading;
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Evtavo.ViPlex.Express.ScreenCtrl.Models.ProgramManage;
-using Evtavo.ViPlex.Express.ScreenCtrl.Models.ScreenManage;
-using Evtavo.ViPlex.Express.ScreenCtrl.Models.TerminalManagement;
-using Evtavo.ViPlex.Express.ScreenCtrl.Utils.ProgramManage;
-using ScreenProtoViewModel = Evtavo.ViPlex.Express.ScreenCtrl.Models.ScreenManage.ScreenProtoViewModel;
-using Evtavo.ViPlex.Express.ScreenCtrl.CommonCtrl;
-using Evtavo.ViPlex.Express.ScreenCtrl.Utils;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.ViPlex.Express.Views.View;
@@ -27,9 +20,7 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.RF;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.RFManager;
-using Evtavo.Platform.Proto;
 using System.Windows.Input;
-using Evtavo.Platform.Util;
 
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization

@@ -155,6 +155,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
             wifiVM.Sn = this.Sn;
             wifiVM.Security = this.Security;
             wifiVM.Ssid = this.Name;
+            wifiVM.Loaded.Execute(null);
             // The dialog is modal and this call blocks until it closes.
             wifiIP.ShowDialog();
         }

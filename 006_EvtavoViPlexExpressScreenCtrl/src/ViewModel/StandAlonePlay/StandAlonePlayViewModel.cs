@@ -20,6 +20,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Evtavo.ViPlex.Express.Views.Controls.Common;
 using System.ComponentModel;
+using InAnimationValue = Evtavo.Platform.Source.Data.MemberValue;
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StandAlonePlay
 {

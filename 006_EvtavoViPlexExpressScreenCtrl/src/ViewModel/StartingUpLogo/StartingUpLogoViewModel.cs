@@ -546,7 +546,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.StartingUpLogo
                 // first so only one is held.
                 _curlHelper?.CloseCurl();
                 _curlHelper = null;
-                _curlHelper = new CurlHelper(screenProtoModel.Ip, screenProtoModel.FtpPort, "admin", Helper.GetFTPPassword(screenProtoModel.Sn, screenProtoModel.Key));
+                _curlHelper = new CurlHelper(screenProtoModel.Ip, screenProtoModel.FtpPort, "admin", DataUtil.GetFTPPassword(screenProtoModel.Sn, screenProtoModel.Key));
                 //初始化
                 _curlHelper.InitCurl();
                 _curlHelper.ConnectCurl(20, 6000);

@@ -12,7 +12,6 @@ using Evtavo.Platform.Global;
 using Evtavo.Platform.Helper;
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.ScreenCtrl.View.TerminalInfo;
-using Evtavo.ViPlex.Express.UC.DeviceControlHeader;
 using Evtavo.ViPlex.Express.Views.View;
 
 using System;

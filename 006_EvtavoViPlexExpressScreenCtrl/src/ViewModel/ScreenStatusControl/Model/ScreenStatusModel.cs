@@ -1,6 +1,5 @@
 using Evtavo.Platform.Model;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl.Model;
-using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.TerminalMonitor.Model;
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl.Model
 {

@@ -1,4 +1,3 @@
-using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.TerminalMonitor.Model;
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time.Model
 {

@@ -69,21 +69,21 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade.Converter
                 // good result.
                 return new SolidColorBrush(Color.FromRgb(0x60, 0xC6, 0x5D));
             }
-            else if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeSuccess)//升级成功
+            else if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeSuccessed)//升级成功
             {
                 return new SolidColorBrush(Color.FromRgb(0x60, 0xC6, 0x5D));
             }
-            else if ((UpgradeStateEnum)value == UpgradeStateEnum.BurnFail)//烧录失败
+            else if ((UpgradeStateEnum)value == UpgradeStateEnum.BurnFailed)//烧录失败
             {
                 // All three failure kinds (burn, upgrade, download) share this red; changing one
                 // without the others makes failures look different.
                 return new SolidColorBrush(Color.FromRgb(240, 70, 70));
             }
-            else if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeFail)//升级失败
+            else if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeFailed)//升级失败
             {
                 return new SolidColorBrush(Color.FromRgb(240, 70, 70));
             }
-            else if ((UpgradeStateEnum)value == UpgradeStateEnum.DownLoadFail)//下载失败
+            else if ((UpgradeStateEnum)value == UpgradeStateEnum.DownLoadFailed)//下载失败
             {
                 return new SolidColorBrush(Color.FromRgb(240, 70, 70));
             }
@@ -105,11 +105,11 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade.Converter
             // Each branch looks up a resource key in the active resource dictionary, so the text
             // follows the current UI language; a key absent there makes ToString fail on a null
             // result.
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeSuccess)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeSuccessed)
             {
                 return ResourceDictionaryManager.GetResource("UG_UpgradeSuccessed").ToString();
             }
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.Downloading)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.DownLoading)
             {
                 return ResourceDictionaryManager.GetResource("TD_Downloading").ToString();
             }
@@ -117,11 +117,11 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade.Converter
             {
                 return ResourceDictionaryManager.GetResource("UG_Upgrading").ToString();
             }
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.NotifyScreen)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.FileTransfer)
             {
                 return ResourceDictionaryManager.GetResource("UG_FileTransfer").ToString();
             }
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.DownLoadCompleted)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.FileTransCompleted)
             {
                 return ResourceDictionaryManager.GetResource("UG_FileTransCompleted").ToString();
             }
@@ -129,11 +129,11 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade.Converter
             {
                 return ResourceDictionaryManager.GetResource("UG_AboutToRestart").ToString();
             }
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.DownLoadFail)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.DownLoadFailed)
             {
                 return ResourceDictionaryManager.GetResource("UG_DownLoadFail").ToString();
             }
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeFail)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.UpgradeFailed)
             {
                 return ResourceDictionaryManager.GetResource("UG_UpgradeFailed").ToString();
             }
@@ -141,7 +141,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade.Converter
             {
                 return ResourceDictionaryManager.GetResource("UG_Burnning").ToString();
             }
-            if ((UpgradeStateEnum)value == UpgradeStateEnum.BurnFail)
+            if ((UpgradeStateEnum)value == UpgradeStateEnum.BurnFailed)
             {
                 return ResourceDictionaryManager.GetResource("UG_BurnFailed").ToString();
             }

@@ -42,6 +42,17 @@ namespace Evtavo.Platform.DAL.Player.Access.RadioFrequency
             }
         }
 
+        /// <summary>
+        /// Opens _serialPortName now (the remote's Open button), so a missing or busy port fails at
+        /// once; the commands then send on it.
+        /// </summary>
+        public void OpenSerialPort()
+        {
+            CloseSerialPort();
+            SerialPort = new SerialPort(_serialPortName, 9600, Parity.None, 8, StopBits.One);
+            SerialPort.Open();
+        }
+
         public void sendKillScreen(int orderIndex) => Send(KILL_SCREEN, orderIndex, "");
 
         public void sendNormalScreen(int orderIndex) => Send(NORMAL_SCREEN, orderIndex, "");

@@ -1,19 +1,11 @@
 using Evtavo.Platform.BLL;
-using Evtavo.Platform.BLL.Global;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Model.DBModel.Constants;
-using Evtavo.Platform.Model.Screen;
 using System.Windows;
 using System.Windows.Controls;
-using Evtavo.ViPlex.Express.Views.Language;
-using Evtavo.Platform.WebSocket.Entity;
-using Evtavo.Platform.WebSocket.Entity.Enum;
-using Evtavo.Platform.WebSocket.Entity.IP;
 using Evtavo.Platform.DAL.Player.Access;
 using Evtavo.ViPlex.Express.ScreenCtrl.ModelBLL;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Helper;
-using Evtavo.Platform.Screen.UserControlCallback;
 
 namespace Evtavo.ViPlex.Express.Views.View
 {

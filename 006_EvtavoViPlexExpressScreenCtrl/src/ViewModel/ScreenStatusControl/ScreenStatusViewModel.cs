@@ -1,0 +1,49 @@
+using Evtavo.Platform.DAL.Player.Access.ScreenPower;
+using Evtavo.Platform.Helper;
+using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl.Model;
+
+namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl
+{
+    /// <summary>
+    /// Screen on/off page (navigator Tag 3): turns the selected terminal's screen on or off now
+    /// (ScreenPower manual state) and reads its state back.
+    /// </summary>
+    public class ScreenStatusViewModel : ScreenCtrlViewModelBase
+    {
+        private readonly ScreenPower _screenPower = new ScreenPower();
+        private bool _isScreenOn = true;
+
+        public ScreenStatusViewModel()
+        {
+            ReadBackDelegate = sn =>
+            {
+                int flag = 0;
+                string state = null;
+                _screenPower.GetManualScreenState(sn, r => { state = r.t; flag = 1; }, e => flag = 1);
+                if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || state == null)
+                    return false;
+                IsScreenOn = state == ScreenState.OPEN.ToString();
+                return true;
+            };
+            ApplyDelegate = sn =>
+            {
+                int flag = 0;
+                bool ok = false;
+                _screenPower.SetManualScreenState(sn, IsScreenOn ? ScreenState.OPEN : ScreenState.CLOSE, r => { ok = true; flag = 1; }, e => flag = 1);
+                WaitForFlag.WaitForSomeFlag(1, ref flag);
+                return ok;
+            };
+        }
+
+        /// <summary>
+        /// How the screen is driven here: by hand (on/off now).
+        /// </summary>
+        public ScreenStatusType StatusType { get; } = ScreenStatusType.Manual;
+
+        public bool IsScreenOn
+        {
+            get { return _isScreenOn; }
+            set { SetProperty(ref _isScreenOn, value, "IsScreenOn"); ApplyIsEnabled = true; }
+        }
+    }
+}
