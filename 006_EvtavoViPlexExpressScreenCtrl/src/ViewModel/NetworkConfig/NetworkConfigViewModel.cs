@@ -38,8 +38,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
         }
 
         /// <summary>
-        /// The first Ethernet port's settings (DHCPEnabled, IpAddress, SubnetMask, DefaultGateway,
-        /// Dns).
+        /// The first Ethernet port's settings (Address: static or DHCP, IP and mask; Gateway, DNS).
         /// </summary>
         public EthernetConfiguration Ethernet
         {
