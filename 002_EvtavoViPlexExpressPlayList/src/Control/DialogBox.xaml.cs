@@ -1,6 +1,5 @@
 using System.Windows;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Messager;
 using Evtavo.ViPlex.Express.PlayList.ViewModel;
 
 namespace Evtavo.ViPlex.Express.PlayList.Control

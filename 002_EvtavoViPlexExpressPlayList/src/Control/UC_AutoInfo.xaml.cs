@@ -1,15 +1,3 @@
-using Evtavo.ViPlex.Express.LayoutViews.Command;
-using Evtavo.ViPlex.Express.Models;
-using Evtavo.ViPlex.Express.PlayList.Business;
-using Evtavo.ViPlex.Express.PlayList.Common;
-using Evtavo.ViPlex.Express.PlayList.Controls.Command;
-using Evtavo.ViPlex.Express.PlayList.Controls.Models;
-using Evtavo.ViPlex.Express.PlayList.Controls.ViewModels;
-using Evtavo.ViPlex.Express.PlayList.Models;
-using Evtavo.ViPlex.Express.PlayList.ViewModels;
-using CustomControlLibrary.UserControls;
-using Evtavo.ViPlex.Express.Views.Command;
-using Evtavo.ViPlex.Express.Views.Contracts;
 using System.Windows;
 using System.Windows.Controls;
 

@@ -1,6 +1,3 @@
-using Evtavo.ViPlex.Express.Models;
-using Evtavo.ViPlex.Express.PlayList.ViewModels;
-using Evtavo.ViPlex.Express.Properties;
 using System;
 using System.Linq;
 using System.Windows;

@@ -1,6 +1,3 @@
-using Evtavo.ViPlex.Express.PlayList.Controls.ViewModels;
-using Evtavo.ViPlex.Express.PlayList.Models;
-using Evtavo.ViPlex.Express.PlayList.ViewModels;
 using System.Windows;
 using System.Windows.Controls;
 

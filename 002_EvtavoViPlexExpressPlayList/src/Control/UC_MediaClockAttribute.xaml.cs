@@ -1,7 +1,3 @@
-using Evtavo.ViPlex.Express.Models;
-using Evtavo.ViPlex.Express.PlayList.Models;
-using Evtavo.ViPlex.Express.PlayList.ViewModels;
-using Evtavo.ViPlex.Express.Properties;
 using System.Windows;
 using System.Windows.Controls;
 

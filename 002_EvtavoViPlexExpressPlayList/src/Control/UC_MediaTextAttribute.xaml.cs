@@ -1,11 +1,5 @@
-using Evtavo.ViPlex.Express.Event;
-using Evtavo.Platform.BLL.Interface;
-using Evtavo.Platform.Model.Contract.Regulation;
-using Evtavo.Platform.Model.Enum;
 using Evtavo.Platform.Source;
 using Evtavo.Platform.Source.Data;
-using Evtavo.Platform.UI.Element.WPF.Screen;
-using Evtavo.Platform.UI.Element.WPF.Tools;
 using Evtavo.ViPlex.Express.Views;
 using System.Net.Mime;
 using System.Text.RegularExpressions;

@@ -2,17 +2,10 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Evtavo.Platform.Model.Enum;
 using Evtavo.Platform.Source.Data;
-using Evtavo.Platform.Source.Event;
-using Evtavo.Platform.Source.Event.DataGrid;
 using Evtavo.Play;
 using Evtavo.ViPlex.Express.Views;
-using Evtavo.ViPlex.Express.Event;
 using Evtavo.Platform.BLL;
-using Evtavo.Platform.Model.Contract.PlayList;
-using Evtavo.Platform.UI.Element.WPF.Screen;
-using Evtavo.Platform.Model.Enum.Tools;
 
 namespace Evtavo.ViPlex.Express.PlayList.Control
 {

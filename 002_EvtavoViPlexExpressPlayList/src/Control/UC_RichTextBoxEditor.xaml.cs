@@ -473,13 +473,13 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
             }
             // Vertical alignment belongs to the whole item and not to the selection, so it is
             // taken from VerTextAlignment. Any value other than Bottom or Center shows as Top.
-            if (VerTextAlignment== VTextAlignment.Bottom.ToString())
+            if (VerTextAlignment== VTextAlignment.BOTTOM.ToString())
             {
                 tbAlignVTop.IsChecked = false;
                 tbAlignVCenter.IsChecked = false;
                 tbAlignVBottom.IsChecked = true;
             }
-            else if(VerTextAlignment == VTextAlignment.Center.ToString())
+            else if(VerTextAlignment == VTextAlignment.CENTER.ToString())
             {
                 tbAlignVTop.IsChecked = false;
                 tbAlignVCenter.IsChecked = true;
@@ -1348,17 +1348,17 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
             if ((bool)tbAlignVTop.IsChecked)
             {
             }
-            VerTextAlignment = VTextAlignment.Top.ToString();
+            VerTextAlignment = VTextAlignment.TOP.ToString();
         }
 
         private void tbAlignVCenter_Click(object sender, RoutedEventArgs e)
         {
-            VerTextAlignment = VTextAlignment.Center.ToString();
+            VerTextAlignment = VTextAlignment.CENTER.ToString();
         }
 
         private void tbAlignVBottom_Click(object sender, RoutedEventArgs e)
         {
-            VerTextAlignment = VTextAlignment.Bottom.ToString();
+            VerTextAlignment = VTextAlignment.BOTTOM.ToString();
         }
         #endregion
 

@@ -1,7 +1,5 @@
 using Newtonsoft.Json;
-using Evtavo.Platform.Model.Common;
 using Evtavo.Platform.Model.JsonModel;
-using Evtavo.Platform.Public.Emnus;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.Source.JsonModel;
 using System;

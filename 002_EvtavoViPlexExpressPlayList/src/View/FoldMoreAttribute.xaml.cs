@@ -10,5 +10,9 @@ namespace Evtavo.ViPlex.Express.PlayList.View
     /// </summary>
     public partial class FoldMoreAttribute : Window
     {
+        public FoldMoreAttribute()
+        {
+            InitializeComponent();
+        }
     }
 }

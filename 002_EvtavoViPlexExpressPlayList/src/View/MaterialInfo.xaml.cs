@@ -1,4 +1,3 @@
-using Evtavo.Play.Util;
 
 namespace Evtavo.ViPlex.Express.PlayList.View
 {

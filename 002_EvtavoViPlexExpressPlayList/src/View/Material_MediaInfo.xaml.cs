@@ -1,6 +1,4 @@
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Model.RequestAnalyze;
-using Evtavo.Platform.Model.Response;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model;
-using Evtavo.Platform.Model.RequestAnalyze;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;
 

@@ -1,16 +1,9 @@
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model;
-using Evtavo.Platform.Model.Device;
-using Evtavo.Platform.Model.Media;
-using Evtavo.Platform.Model.Screen;
 using Evtavo.Platform.Source.DBModel;
-using Evtavo.Platform.Source.Model.MediaInfo;
-using Evtavo.Platform.Source.Model.WidgtModel;
-using Evtavo.ViPlex.Express.Common.Media;
 using Evtavo.ViPlex.Express.PlayList.ViewModel;
 using Evtavo.ViPlex.Express.Views.Enum;
 using Evtavo.ViPlex.Express.Views.ViewModel;
-using Evtavo.ViPlex.Express.Views.ViewModel.ServiceMenu;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -18,9 +11,9 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using Evtavo.ViPlex.Express.Views.View;
-using Evtavo.Dal;
 using Evtavo.Platform.Helper;
 using Evtavo.Public.Net.WebSock.Login;
+using Utilities;
 
 namespace Evtavo.ViPlex.Express.PlayList.View
 {

@@ -88,7 +88,7 @@ namespace Evtavo.ViPlex.Express.PlayList.View
                     // Screen views show the fold's real size once, without a binding; a missing
                     // scene item, page, border or fold is caught as an exception and leaves both
                     // text blocks unchanged.
-                    case Evtavo.Platform.Enums.PlaylistEditViewType.Screen:
+                    case Evtavo.Platform.Enums.PlaylistEditViewType.FoldScreen:
                         FoldModel foldModel = null;
                         try
                         {

@@ -3,7 +3,6 @@ using Evtavo.ViPlex.Express.PlayList.ViewModel;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;
 using System.ComponentModel;
-using Evtavo.ViPlex.Express.Views.Tools;
 
 namespace Evtavo.ViPlex.Express.PlayList.View
 {

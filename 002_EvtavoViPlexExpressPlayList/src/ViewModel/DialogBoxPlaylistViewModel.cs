@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Forms;
 using System.Windows.Input;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Helpers;
 using Evtavo.Platform.ViewModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Evtavo.Platform.Source.DBModel;

@@ -6,7 +6,6 @@ using Evtavo.Platform.Global;
 using Evtavo.Platform.Log;
 using Newtonsoft.Json;
 using System.ComponentModel;
-using Evtavo.Platform.Model.Process;
 using Evtavo.Platform.Model;
 using Evtavo.ViPlex.Express.PlayList.View;
 using System.Windows.Interop;

@@ -102,7 +102,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                                 int width = (int)VIDEOimg.Source.Width;
                                 int height = (int)VIDEOimg.Source.Height;
                                 //如果是新打开的节目单，采用默认尺寸
-                                if (ViewType == PlaylistEditViewType.NewOpen||ViewType==PlaylistEditViewType.NormalOpen||ViewType==PlaylistEditViewType.OpenTemplate)
+                                if (ViewType == PlaylistEditViewType.NewOpen||ViewType==PlaylistEditViewType.Normal||ViewType==PlaylistEditViewType.OpenTemplate)
                                 {
                                     InitMediaStartPoint(widgetData.layout, false, false);//初始化坐标
                                     // The size is clamped to the space left from the start point
@@ -154,7 +154,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     Evtavo.ViPlex.Express.Views.Controls.GifImage img2 = new Evtavo.ViPlex.Express.Views.Controls.GifImage();
                     img2.Source = filePath;
                     //如果是新打开的节目单，采用默认尺寸
-                    if (ViewType == PlaylistEditViewType.NewOpen||ViewType == PlaylistEditViewType.NormalOpen || ViewType == PlaylistEditViewType.OpenTemplate)
+                    if (ViewType == PlaylistEditViewType.NewOpen||ViewType == PlaylistEditViewType.Normal || ViewType == PlaylistEditViewType.OpenTemplate)
                     {
                         InitMediaStartPoint(widgetData.layout, false, false);//初始化坐标
 

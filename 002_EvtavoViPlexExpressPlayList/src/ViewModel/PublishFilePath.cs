@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Evtavo.Platform.Common.FlowSetting;
 using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 
 namespace Evtavo.ViPlex.Express.PlayList.ViewModel

@@ -1,9 +1,7 @@
-using Evtavo.Platform.Db;
 using Evtavo.Platform.ViewModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Evtavo.Platform.Source.JsonModel;
 using System.Collections.ObjectModel;
-using Evtavo.ViPlex.Express.Views.FlowLayout;
 using System.Windows;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;

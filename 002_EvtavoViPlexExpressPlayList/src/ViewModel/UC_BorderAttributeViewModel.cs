@@ -1,6 +1,4 @@
 using Evtavo.Platform.Global;
-using Evtavo.ViPlex.Express.PlayList.ViewModel.BaseModel;
-using Evtavo.ViPlex.Express.PlayList.ViewModel.SourceModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System;
 using System.Linq;

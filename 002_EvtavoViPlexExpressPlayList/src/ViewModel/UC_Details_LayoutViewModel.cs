@@ -1,6 +1,4 @@
-using Evtavo.Platform.Db;
 using Evtavo.Platform.Global;
-using Evtavo.ViPlex.Express.PlayList.ViewModel.BaseModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using Evtavo.Platform.Source.JsonModel;
 using System;
@@ -53,7 +51,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             else
             {
                 ShowMediaType = true;
-                if (mediaType == MediaTypeEnum.ColorfulText)
+                if (mediaType == MediaTypeEnum.COLORFUL_TEXT)
                 {
                     StrMediaType = ResourceDictionaryManager.GetResource("CololfulText");
                 }
@@ -102,7 +100,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             {
                 case nameof(Ilayout)://坐标改变
                     break;
-                case nameof(SelectedItems):
+                case "SelectedItems":
                     break;
                 // The value is passed on to whoever registered the delegate; if none is set,
                 // nothing happens.

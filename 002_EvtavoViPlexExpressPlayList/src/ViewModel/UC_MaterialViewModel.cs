@@ -247,7 +247,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         {
             // The direct cast throws on a non-DataGrid argument rather than returning null. The
             // null check only covers a null argument.
-            Microsoft.Windows.Controls.DataGrid dg = ((Microsoft.Windows.Controls.DataGrid)obj);
+            System.Windows.Controls.DataGrid dg = ((System.Windows.Controls.DataGrid)obj);
             if (dg == null)
                 return;
             if (dg.SelectedItems.Count > 0)

@@ -293,10 +293,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             if (BoldFSCheck)
             {
                 // Bold is written first and then replaced by BoldItalic when italic is also on.
-                _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.Bold;
+                _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.BOLD;
                 if (ItalicFSCheck)
                 {
-                    _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.BoldItalic;
+                    _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.BOLD_ITALIC;
                     _countdownMediaInfo.FontStyle = FontStyles.Oblique;
                 }
                 else
@@ -312,12 +312,12 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 if (ItalicFSCheck)
                 {
                     _countdownMediaInfo.FontStyle = FontStyles.Oblique;
-                    _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.Italic;
+                    _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.ITALIC;
                 }
                 else
                 {
                     _countdownMediaInfo.FontStyle = FontStyles.Normal;
-                    _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.Regular; ;
+                    _countdownMediaInfo.TextInfo.Font.Style = Evtavo.Platform.Source.JsonModel.CustomFontStyle.NORMAL; ;
                 }
                 _countdownMediaInfo.FontWeight = FontWeights.Normal;
             }

@@ -280,7 +280,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     IsDisplayStyleScroll = true;
                     IsDisplayStyleStatic = false;
                     _officeData.Type = SwitchingType.Flat;
-                    _officeData.ScrollAttributes.Effect.MoveType = MoveType.Up;
+                    _officeData.ScrollAttributes.Effect.MoveType = MoveType.MARQUEE_UP;
                     break;
                 // Static paging cannot keep a header, so the fixed rows, the header image and the
                 // page move type are all reset together.
@@ -288,10 +288,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     IsDisplayStyleScroll = false;
                     IsDisplayStyleStatic = true;
                     FixedRows = 0;
-                    _officeData.Type = SwitchingType.Static;
+                    _officeData.Type = SwitchingType.STATIC;
                     _officeData.HeadImagePath = null;
                     _officeData.FixedRows = 0;
-                    _officeData.ScrollAttributes.Effect.MoveType = MoveType.Page;
+                    _officeData.ScrollAttributes.Effect.MoveType = MoveType.NONE;
                     break;
             }
             // Every mode switch restarts the preview at the first image before it is converted
@@ -339,7 +339,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     case OfficeDataType.Word:
                         ViewType = 106;
                         IsDisplayStyleStatic = false;
-                        _officeData.Type = SwitchingType.Scroll;
+                        _officeData.Type = SwitchingType.SCROLL;
                         break;
                     case OfficeDataType.Excel:
                         FlushHeight = 48;
@@ -348,16 +348,16 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         {
                             // A spreadsheet stored with Scroll is shown and saved as Static,
                             // because the spreadsheet view offers only Flat and Static.
-                            case SwitchingType.Scroll:
+                            case SwitchingType.SCROLL:
                                 IsDisplayStyleScroll = false;
                                 IsDisplayStyleStatic = true;
-                                _officeData.Type = SwitchingType.Static;
+                                _officeData.Type = SwitchingType.STATIC;
                                 break;
                             case SwitchingType.Flat:
                                 IsDisplayStyleScroll = true;
                                 IsDisplayStyleStatic = false;
                                 break;
-                            case SwitchingType.Static:
+                            case SwitchingType.STATIC:
                                 IsDisplayStyleScroll = false;
                                 IsDisplayStyleStatic = true;
                                 break;
@@ -366,7 +366,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     case OfficeDataType.Ppt:
                         ViewType = 0;
                         IsDisplayStyleStatic = false;
-                        _officeData.Type = SwitchingType.Scroll;
+                        _officeData.Type = SwitchingType.SCROLL;
                         break;
                 }
                 // This restores the image colour mode and checks the matching radio button.

@@ -1,11 +1,9 @@
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Evtavo.Platform.Config;
 using Evtavo.Platform.Model.JsonModel.Table;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.Source.JsonModel;
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.PlayList.Control;
-using Evtavo.ViPlex.Express.Views.PlayListView;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -201,13 +199,13 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     IsDisplayStylePageUp = false;
                     _tableInfo.Content.displayStyle.Type = SwitchingType.SCROLL;
                     // Choosing scroll always resets the move type to top to bottom.
-                    _tableInfo.Content.displayStyle.ScrollAttributes.Effect.MoveType = MoveType.Top_ToBottom;
+                    _tableInfo.Content.displayStyle.ScrollAttributes.Effect.MoveType = MoveType.MARQUEE_DOWN;
                     break;
                 case "5":
                     IsDisplayStyleScroll = false;
                     IsDisplayStyleStatic = true;
                     IsDisplayStylePageUp = false;
-                    _tableInfo.Content.displayStyle.Type = SwitchingType.PAGE_UP;
+                    _tableInfo.Content.displayStyle.Type = SwitchingType.PAGE_SWITCH;
                     break;
                 default:
                     break;

@@ -42,6 +42,15 @@ namespace Evtavo.Platform.Enums
         Step5 = 9,
         ScheduleEdit = 10,
         PlayListManager = 11,
-        Playlist = 12
+        Playlist = 12,
+        // The editor's own views (002): a program opened new, opened from a template, the views that
+        // show its size, and a fold screen.
+        NewOpen = 13,
+        OpenTemplate = 14,
+        ContentList = 15,
+        PageMain = 16,
+        MainSound = 17,
+        ImageTextList = 18,
+        FoldScreen = 19
     }
 }

@@ -1,4 +1,3 @@
-using Evtavo.Platform.BLL.Interaction;
 using Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.Views.ViewModel;

@@ -1,6 +1,5 @@
 using Evtavo.Platform.BLL;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.Global.Model;
 using Evtavo.Platform.Log;
 using Evtavo.ViPlex.Express.Views;
 using System.Runtime.CompilerServices;

@@ -78,7 +78,11 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// STATIC has no counterpart in CopyOfSwitchingType, so converting a STATIC value to that
         /// enum by name fails.
         /// </summary>
-        STATIC
+        STATIC,
+        /// <summary>
+        /// 平铺滚动：a spreadsheet rendered as one strip that scrolls up (the office widget's Excel view)
+        /// </summary>
+        Flat
     }
     /// <summary>
     /// 控件类型枚举
