@@ -69,6 +69,14 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
         /// </summary>
         private Action<ObservableCollection<ScreenProtoModel>> _selectOnPage;
 
+        /// <summary>
+        /// The window opens on the first page (play management).
+        /// </summary>
+        public CtrlMainBoardViewModel()
+        {
+            SelectedViewIndex = (int)NavigatorEnum.PlayManagement;
+        }
+
         public ObservableCollection<ScreenProtoModel> ScreenList
         {
             get { return ScreenProtoStore.GetInstance().Screenlist; }
