@@ -12,6 +12,7 @@ using Evtavo.Platform.Helper;
 using Evtavo.Platform.Model.Data;
 using Evtavo.Platform.Source.Data;
 using Evtavo.ViPlex.Express.AdvancedProgram.ViewModel;
+using Evtavo.ViPlex.Express.PlayList.ViewModel;
 
 using static Evtavo.Platform.Global.ResourceDictionaryManager;
 

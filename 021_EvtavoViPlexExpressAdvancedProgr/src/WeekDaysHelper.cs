@@ -10,12 +10,12 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram
     /// <summary>
     /// The days of the week calendar (Sunday first) and the play times of a combined program that fall on them.
     /// </summary>
-    internal static class WeekDaysHelper
+    public static class WeekDaysHelper
     {
         /// <summary>
         /// The seven dates, Sunday to Saturday, of the week that holds the given day.
         /// </summary>
-        internal static List<DateTime> GetCurrentWeekDaysFromSundayToSaturday(DateTime day)
+        public static List<DateTime> GetCurrentWeekDaysFromSundayToSaturday(DateTime day)
         {
             DateTime sunday = day.Date.AddDays(-(int)day.DayOfWeek);
             return Enumerable.Range(0, 7).Select(i => sunday.AddDays(i)).ToList();
@@ -25,7 +25,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram
         /// Each play time (constraint) of the schedules with the index (0 Sunday .. 6 Saturday) of every day of the
         /// week it plays on: the day lies within its effective dates and its cron names that weekday (1 Sunday .. 7).
         /// </summary>
-        internal static List<(ScheduleConstraintData, int)> GetWeekScheduleConstraintDatas(IEnumerable<ScheduleData> schedules, List<DateTime> weekDays)
+        public static List<(ScheduleConstraintData, int)> GetWeekScheduleConstraintDatas(IEnumerable<ScheduleData> schedules, List<DateTime> weekDays)
         {
             var result = new List<(ScheduleConstraintData, int)>();
             foreach (ScheduleConstraintData constraint in schedules.Where(x => x.Constraints != null).SelectMany(x => x.Constraints))

@@ -3,7 +3,7 @@ using System.Windows;
 namespace Evtavo.ViPlex.Express.StandAlone.View
 {
     /// <summary>
-    /// Asks whether closing exits or hides to the tray (CloseChooseWinVM).
+    /// Asks whether closing exits or goes back to the start page (CloseChooseWinVM).
     /// </summary>
     public partial class CloseChooseWin : Window
     {

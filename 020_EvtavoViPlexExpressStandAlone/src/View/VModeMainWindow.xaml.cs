@@ -1,5 +1,6 @@
 using Evtavo.Platform.BLL.Preview;
 using Evtavo.Platform.BLL.ReportData;
+using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Play;

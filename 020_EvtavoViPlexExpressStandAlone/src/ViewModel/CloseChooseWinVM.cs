@@ -76,8 +76,8 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
         {
             if (obj != null)
             {
-                // Same flow as closing, but records that the app should go to the tray instead.
-                CloseType = CloseTypeEnum.HideToTray;
+                // Same flow as closing, but records that the start page should open after it.
+                CloseType = CloseTypeEnum.CloseAndOpenStartupPage;
                 HasCloseAction = true;
                 ((Window)obj).Close();
                 Callback?.Invoke("1");

@@ -1,5 +1,6 @@
 using Evtavo.Platform.BLL.StandAlone;
 using Evtavo.Platform.Global;
+using Evtavo.Platform.Helper;
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.StandAlone.Class;
 using Evtavo.ViPlex.Express.StandAlone.View;

@@ -493,7 +493,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.ViewModel
 
                 // Only groups that have at least one time entry are kept; groups with a null or
                 // empty TimeList are dropped.
-                ScheduleDataList = new ObservableCollection<ScheduleData>(ModelBLL.ScheduleBLL.GetInstance().GetModelByName(AdvancedPalyListName).Where(x => x.TimeList?.Count > 0).ToList());
+                ScheduleDataList = new ObservableCollection<ScheduleData>(ScheduleBLL.GetInstance().GetModelByName(AdvancedPalyListName).Where(x => x.TimeList?.Count > 0).ToList());
 
             }
             else if (Title == ResourceDictionaryManager.GetResource("AS_AddCombineProgram", null))
