@@ -5,7 +5,6 @@ using Evtavo.ViPlex.Express.ViewModel;
 using Evtavo.ViPlex.Express.View;
 using Evtavo.ViPlex.Express.Views.Controls;
 using Evtavo.ViPlex.Express.Views.Guide;
-using Evtavo.ViPlex.Express.Views.ScreenCtrl.Window;
 using Renci.SshNet;
 using System;
 using System.Collections.Generic;
@@ -22,7 +21,6 @@ using System.CodeDom.Compiler;
 using System.Windows.Interop;
 using System.Windows.Media;
 using Evtavo.ViPlex.Express.ScreenManage;
-using Evtavo.ViPlex.Express.ScreenManage.FunctionClass;
 using Evtavo.ViPlex.Express.ScreenManage.View;
 using Evtavo.ViPlex.Express.ScreenManage.ViewModel;
 using Evtavo.ViPlex.Express.PlayList.Control;
@@ -542,6 +540,8 @@ namespace Evtavo.ViPlex.Express {
         }
 
         private void handybutton_MouseEnter(object sender, MouseEventArgs e) {
+            handyQrView = new Evtavo.ViPlex.Express.View.HandyQrView();
+            handyQrView.Show();
         }
 
         private void handybutton_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
@@ -549,6 +549,8 @@ namespace Evtavo.ViPlex.Express {
         }
 
         private void feedbackbutton_MouseEnter(object sender, MouseEventArgs e) {
+            feedbackQrView = new Evtavo.ViPlex.Express.View.FeedbackQrView();
+            feedbackQrView.Show();
         }
 
         private void feedbackbutton_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {

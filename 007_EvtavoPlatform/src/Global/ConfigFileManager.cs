@@ -145,6 +145,11 @@ namespace Evtavo.Platform.Global
             {
                 string path = GetFilePath(type);
                 file = ReadFile(type == 0 && !File.Exists(path) ? GetFilePath((int)ConfigFileType.SysConfig) : path);
+                // The personal folder (database, media) is the user's config folder unless set.
+                if (type == 0 && !file.Items.Any(i => i.ItemNameKey == "PersonalFolder"))
+                {
+                    file.Items.Add(new ConfigFileItem { ItemNameKey = "PersonalFolder", ItemValue = ConfigPath });
+                }
                 _files[type] = file;
             }
             return file;

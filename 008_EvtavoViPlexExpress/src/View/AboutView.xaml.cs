@@ -1,9 +1,5 @@
 using Evtavo.Platform.BLL.OnlineUG;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.ResourceFix.Solution;
-using Evtavo.Public.Net.WebSock.Transmitter.Upgrade;
-using Evtavo.ViPlex.Express.Application;
-using Evtavo.ViPlex.Express.Custom.QRCodeHelper;
 using Evtavo.ViPlex.Express.ViewModel;
 using System;
 using System.Diagnostics;

@@ -2,7 +2,6 @@ using Evtavo.Platform.BLL.OnlineUG;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Model.JsonModel.OnlineUG;
-using Evtavo.ViPlex.Express.Application;
 using Evtavo.ViPlex.Express.Views.View;
 using Evtavo.ViPlex.Express.ViewModel;
 using System.Net.NetworkInformation;

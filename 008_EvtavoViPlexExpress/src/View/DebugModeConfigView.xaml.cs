@@ -1,14 +1,8 @@
-using Evtavo.Platform.BLL.ShortCut;
-using Evtavo.Platform.BLL.TestCenter;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.HTTP;
 using Evtavo.Platform.Language;
-using Evtavo.Platform.LocalWebServer;
 using Evtavo.Platform.Model.Data;
 using Evtavo.Platform.WebSocket;
-using Evtavo.ViPlex.Express.Application;
-using Evtavo.ViPlex.Express.DataCenter;
-using Evtavo.ViPlex.Express.Global;
 using System.Windows;
 using System.Windows.Controls;
 

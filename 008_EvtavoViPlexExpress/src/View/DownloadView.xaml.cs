@@ -4,7 +4,6 @@ using Evtavo.Platform.Global;
 using Evtavo.ViPlex.Express.ViewModel;
 using Evtavo.Platform.PCInfo;
 using System.ComponentModel;
-using Evtavo.Platform.Model.Data.OnlineUG;
 using Newtonsoft.Json;
 using Evtavo.Platform.Model.JsonModel.OnlineUG;
 using Evtavo.Platform.HTTP;

@@ -1,11 +1,7 @@
-using Evtavo.Platform.BLL.Hem;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.HTTP;
 using Evtavo.Platform.Model;
 using Evtavo.Platform.Model.Data;
-using Evtavo.ViPlex.Express.Application;
-using Evtavo.ViPlex.Express.Custom.QRCodeHelper;
-using Evtavo.ViPlex.Express.Global;
 using System;
 using System.Windows;
 

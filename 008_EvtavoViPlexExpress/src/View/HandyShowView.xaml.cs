@@ -1,12 +1,6 @@
-using Evtavo.Platform.BLL.PcInfo;
 using Evtavo.Platform.DHCPServerControl;
-using Evtavo.Platform.DHCPServerControl.Model;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model.Data;
-using Evtavo.Platform.Model.SyncSocket;
-using Evtavo.ViPlex.Express.Application;
-using Evtavo.ViPlex.Express.Custom.QRCodeHelper;
-using Evtavo.ViPlex.Express.DataCenter;
 using Evtavo.ViPlex.Express.View;
 using Evtavo.ViPlex.Express.ViewModel;
 using System.Windows;

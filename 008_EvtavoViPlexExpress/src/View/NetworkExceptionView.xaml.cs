@@ -1,6 +1,4 @@
-using Evtavo.Platform.BLL.PcInfo;
 using Evtavo.Platform.Global;
-using Evtavo.ViPlex.Express.Application;
 using System.Windows;
 
 namespace Evtavo.ViPlex.Express.View

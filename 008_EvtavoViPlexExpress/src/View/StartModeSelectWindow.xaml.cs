@@ -1,26 +1,15 @@
 using Evtavo.Platform.BLL.GrowingIO;
-using Evtavo.Platform.BLL.PcInfo;
-using Evtavo.Platform.BLL.ProgramCenter;
-using Evtavo.Platform.DAL.ProgramCenter;
-using Evtavo.Platform.DalFactory;
 using Evtavo.Platform.DHCPServerControl;
-using Evtavo.Platform.DHCPServerControl.Model;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.HTTP;
-using Evtavo.Platform.IDAL.ProgramCenter;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Language;
 using Evtavo.Platform.Model.Data;
 using Evtavo.Platform.Model.Dal.Helper.UpgradeDB;
-using Evtavo.Platform.Model.DbEnum;
-using Evtavo.Platform.Model.SyncSocket;
 using Evtavo.Platform.PCInfo;
 using Evtavo.Public.Net;
 using Evtavo.Public.Net.WebSock.Login;
-using Evtavo.ViPlex.Express.Custom.QRCodeHelper;
-using Evtavo.ViPlex.Express.DataCenter;
-using Evtavo.ViPlex.Express.Global;
 using Evtavo.ViPlex.Express.View;
 using Evtavo.ViPlex.Express.ViewModel;
 using Evtavo.ViPlex.Express.StandAlone.View;
@@ -31,9 +20,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using Evtavo.ViPlex.Express.Communication;
-using Evtavo.Public.Configuration;
-using Evtavo.Platform.BLL.SyncSystemTime;
 
 namespace Evtavo.ViPlex.Express.View
 {

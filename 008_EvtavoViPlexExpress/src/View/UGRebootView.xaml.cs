@@ -1,8 +1,6 @@
 using Evtavo.Platform.BLL.OnlineUG;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Language;
-using Evtavo.ViPlex.Express.Application;
-using Evtavo.ViPlex.Express.Global;
 using Evtavo.ViPlex.Express.Views.View;
 using System.Windows;
 

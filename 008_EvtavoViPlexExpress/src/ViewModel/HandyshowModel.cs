@@ -1,5 +1,4 @@
 using Evtavo.Platform.PCInfo;
-using Evtavo.Platform.Service;
 using Evtavo.Platform.ViewModel;
 
 namespace Evtavo.ViPlex.Express.ViewModel

@@ -72,18 +72,18 @@ namespace Evtavo.ViPlex.Express.ViewModel
             if (para == "1")
             {
                 
-                if (WorkMode == null || WorkMode != WorkModeEnum.Smart)
+                if (WorkMode == null || WorkMode != WorkModeEnum.VMode)
                 {
-                    WorkMode = WorkModeEnum.Smart;
+                    WorkMode = WorkModeEnum.VMode;
                 }
             }
             if (para == "2")
             {
                 // Set as soon as the advanced button is pressed, even if Smart is confirmed later.
                 _isFirstStartUp = true;
-                if (WorkMode == null || WorkMode != WorkModeEnum.Advanced)
+                if (WorkMode == null || WorkMode != WorkModeEnum.TMode)
                 {
-                    WorkMode = WorkModeEnum.Advanced;
+                    WorkMode = WorkModeEnum.TMode;
                 }
             }
         }
@@ -113,7 +113,7 @@ namespace Evtavo.ViPlex.Express.ViewModel
 
             switch (WorkMode)
             {
-                case WorkModeEnum.Advanced:
+                case WorkModeEnum.TMode:
                         //写入入口标志
                         ConfigFileManager.SetKeyAndValue("SoftwareMode", "T");
                         var mainwin = new MainWindow();
@@ -121,7 +121,7 @@ namespace Evtavo.ViPlex.Express.ViewModel
                         //关闭相应窗体
                         _window.Close();
                     break;
-                case WorkModeEnum.Smart:
+                case WorkModeEnum.VMode:
                         //写入入口标志
                         ConfigFileManager.SetKeyAndValue("SoftwareMode", "V");
                         var win = new VModeMainWindow();

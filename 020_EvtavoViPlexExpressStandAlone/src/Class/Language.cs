@@ -1,5 +1,6 @@
 using Evtavo.Platform.Global;
 using Evtavo.Platform.ViewModel;
+using Microsoft.Win32;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -45,6 +46,54 @@ namespace Evtavo.Platform.Language
             _items = new ObservableCollection<LanguageItem>(files.Select(x => Path.GetFileNameWithoutExtension(x).ToUpper()).OrderBy(x => x)
                 .Select(x => new LanguageItem { Header = x, Command = command, IsChecked = x == current }));
             return _items;
+        }
+
+        /// <summary>
+        /// Loads the UI language at start (StartModeSelectWindow; StartModeSelctWindowViewModel holds a copy).
+        /// </summary>
+        public void LoadLanguageSwitch()
+        {
+            SwitchLanguageCheck(ChooseStartLanguage());
+        }
+
+        /// <summary>
+        /// The start language: the installer's choice (read once, then cleared), else CurrentLanguage, else ZH;
+        /// a code without its file in the Language folder falls back to ZH.
+        /// </summary>
+        public string ChooseStartLanguage()
+        {
+            string code = (ReadInstallLang() ?? ConfigFileManager.GetValueByKey("CurrentLanguage") ?? "ZH").ToUpper();
+            return File.Exists(LanguageFolder + code + ".xaml") ? code : "ZH";
+        }
+
+        /// <summary>The language the installer left in the registry (zh-CN, es-es, fr, ja, en, kr; others upper-cased).</summary>
+        private static string ReadInstallLang()
+        {
+            string lang = null;
+            try
+            {
+                string langCode = Registry.LocalMachine.OpenSubKey(@"SYSTEM\TalreRex\ViPlexExpress\Lang", false)?.GetValue("Lang")?.ToString();
+                if (string.IsNullOrWhiteSpace(langCode))
+                {
+                    return null;
+                }
+                switch (langCode)
+                {
+                    case "zh-CN": lang = "ZH"; break;
+                    case "es-es": lang = "ES"; break;
+                    case "fr": lang = "FR"; break;
+                    case "ja": lang = "JP"; break;
+                    case "en": lang = "EN"; break;
+                    case "kr": lang = "KR"; break;
+                    default: lang = langCode.ToUpper(); break;
+                }
+                // Read once: cleared, so that later starts use CurrentLanguage (kept by SwitchLanguageCheck).
+                Registry.LocalMachine.OpenSubKey(@"SYSTEM\TalreRex\ViPlexExpress\Lang", true).SetValue("Lang", "");
+            }
+            catch (Exception)
+            {
+            }
+            return lang;
         }
 
         /// <summary>
