@@ -1,0 +1,137 @@
+using System;
+using System.Configuration;
+using System.IO;
+using Dapper;
+using Evtavo.Platform.DAL.Helper;
+using Evtavo.Platform.Global;
+using Evtavo.Platform.Language;
+using Evtavo.Platform.Model.Dal.Helper.UpgradeDB;
+using Evtavo.ViPlex.Express;
+using Xunit;
+using Keys = System.Windows.Forms.Keys;
+
+namespace Evtavo.Tests.P008
+{
+    // J08.1 / J08.3 / J08.7: what runs below the windows when the program starts, with the files the
+    // program ships beside it (its .exe.config, File\ConfigFile, Language). Each start is a fresh
+    // AppDomain with the program's config file and a new user folder.
+    [Collection("P022 local database")]
+    public class StartTests
+    {
+        private static readonly string Startup = AppDomain.CurrentDomain.BaseDirectory;
+
+        [Fact]
+        public void StartMigratesTheSettingsAndUpgradesTheDatabase()
+        {
+            string scripts = Path.Combine(System.Windows.Forms.Application.StartupPath, "db");
+            Directory.CreateDirectory(scripts);
+            File.WriteAllText(Path.Combine(scripts, "V1.2.0.S3.M11.sql"), "CREATE TABLE p008_probe (id INTEGER);");
+            try
+            {
+                Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", Run(UpgradeAnEarlierUser));
+            }
+            finally
+            {
+                Directory.Delete(scripts, true);
+            }
+        }
+
+        private static void UpgradeAnEarlierUser()
+        {
+            // A user of an earlier version: older settings and database.
+            ConfigFileManager.SetKeyAndValue("ConfigFileVersion", "V0.9.0");
+            ConfigFileManager.SetKeyAndValue("CurrentLanguage", "EN");
+            ConfigFileManager.SetKeyAndValue("DatabaseVersion", "V1.2.0.S3.M10");
+            string db = Path.Combine(ConfigFileManager.ConfigPath, "DB.SQLite");
+            Db.CreateIfMissing(db);
+
+            // StartModeSelectWindow.PublicLoad's steps.
+            if (ConfigFileManager.GetValueByKey("ConfigFileVersion") != ConfigurationManager.AppSettings["ConfigFileVersion"])
+            {
+                ConfigFileManager.CompareConfigFile(ConfigFileType.SysConfig);
+            }
+            DBUpgradeManager.Upgrade();
+            DBUpgradeManager.UpgradeForSql();
+
+            string probe;
+            using (var connection = Db.GetInstance().Context())
+            {
+                probe = connection.QueryFirstOrDefault<string>("SELECT name FROM sqlite_master WHERE name = 'p008_probe'") == null ? "no probe" : "probe";
+            }
+            Result(ConfigFileManager.GetValueByKey("ConfigFileVersion") + " " + ConfigFileManager.GetValueByKey("CurrentLanguage") + "|"
+                + ConfigFileManager.GetValueByKey("DatabaseVersion") + " " + probe + " "
+                + (File.Exists(Path.Combine(ConfigFileManager.ConfigPath, "DB.bak")) ? "bak" : "no bak"));
+        }
+
+        [Fact]
+        public void StartLanguageIsTheSavedOneWhenShippedElseChinese()
+        {
+            // The program's Language folder, beside the program (here the test host).
+            string folder = Path.Combine(System.Windows.Forms.Application.StartupPath, "Language");
+            Directory.CreateDirectory(folder);
+            foreach (string file in Directory.GetFiles(Path.Combine(Startup, "Language")))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
+            try
+            {
+                Assert.Equal("ZH FR ZH", Run(ChooseLanguages));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        private static void ChooseLanguages()
+        {
+            string none = new Language().ChooseStartLanguage();
+            ConfigFileManager.SetKeyAndValue("CurrentLanguage", "fr");
+            string fr = new Language().ChooseStartLanguage();
+            ConfigFileManager.SetKeyAndValue("CurrentLanguage", "DE");
+            Result(none + " " + fr + " " + new Language().ChooseStartLanguage());
+        }
+
+        [Fact]
+        public void HiddenWordIsReportedOnceTypedInOrder()
+        {
+            var monitor = new KeyboardIncantationMonitor();
+            var inc = (KeyboardIncantationMonitor.KeysIncantation)monitor.NewIncantation();
+            foreach (char c in "DEBUGMODE")
+                inc.AddKey((Keys)c);
+            int reports = 0;
+            inc.IncantationCantillatedReport += _ => reports++;
+            monitor.AddIncantation(inc);
+
+            foreach (char c in "DEBUGMOXDEBUGMODEDEBUG")
+                monitor.Append((Keys)c);
+            Assert.Equal(1, reports);
+        }
+
+        private static void Result(string value)
+        {
+            AppDomain.CurrentDomain.SetData("result", value);
+        }
+
+        private static string Run(CrossAppDomainDelegate action)
+        {
+            string home = Path.Combine(Path.GetTempPath(), "p008-" + Guid.NewGuid().ToString("N"));
+            string before = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
+            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
+            setup.ShadowCopyFiles = "false";
+            setup.ConfigurationFile = Path.Combine(Startup, "Evtavo.ViPlex.Express.exe.config");
+            // Not unloaded: Mono crashes unloading a domain that has used System.Data.SQLite.
+            AppDomain domain = AppDomain.CreateDomain("start", null, setup);
+            try
+            {
+                domain.DoCallBack(action);
+                return domain.GetData("result") as string;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_DATA_HOME", before);
+                if (Directory.Exists(home))
+                    Directory.Delete(home, true);
+            }
+        }
+    }
+}
