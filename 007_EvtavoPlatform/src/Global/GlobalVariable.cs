@@ -18,10 +18,13 @@ namespace Evtavo.Platform.Global
         public static int AsynchronousWaitingTimes = 300;
         public static int AsynchronousWaitingStep = 100;
 
-        public static Window MainWindow;
-        public static Window ctrlWindow;
-        public static Window PlayListEditWindow;
-        public static Window EquipmentSelfTestWindow;
+        // The windows are kept as object, so that this class also loads where WPF does not (the logic below the
+        // views runs under Mono in the tests).
+        private static object mainWindow, ctrlWindowValue, playListEditWindow, equipmentSelfTestWindow;
+        public static Window MainWindow { get { return (Window)mainWindow; } set { mainWindow = value; } }
+        public static Window ctrlWindow { get { return (Window)ctrlWindowValue; } set { ctrlWindowValue = value; } }
+        public static Window PlayListEditWindow { get { return (Window)playListEditWindow; } set { playListEditWindow = value; } }
+        public static Window EquipmentSelfTestWindow { get { return (Window)equipmentSelfTestWindow; } set { equipmentSelfTestWindow = value; } }
 
         public static ExpressInfo G_ExpressInfo = new ExpressInfo();
 
