@@ -38,6 +38,21 @@ namespace Evtavo.Platform.Enums
         //播放窗口已关闭
         Close = 8,
         //所有的manifest传输完成
-        ScheduleAllComplete = 9
+        ScheduleAllComplete = 9,
+        //导入导出与发布的进度、结果
+        Progress = 10,
+        Schedule = 11,
+        Reset = 12,
+        ERROR = 13,
+        CompleteOne = 14,
+        Compress = 15,
+        BEGIN_EXPORT = 16,
+        EXPORT_FAIL = 17,
+        Export = 18,
+        Gohome = 19,
+        OPERATION_DONE = 20,
+        PROGRESS_CHANGED = 21,
+        ProgramFailed = 22,
+        Restart = 23
     }
 }

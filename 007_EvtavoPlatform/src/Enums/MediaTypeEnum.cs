@@ -103,6 +103,25 @@ namespace Evtavo.Platform.Enums
         /// like value &gt; 28.
         /// </summary>
         All = 100,
+
+        //所属 003 调用者的类型名（无对应成员者；值接在 28 之后）
+        Text = 29,
+        TEXT = 30,
+        IMAGETEXT = 31,
+        COLORCHINESETEXT = 32,
+        LOCAL_CLOCKHOUR = 33,
+        PLAYLIST_REFERENCE = 34,
+        PUSH_LIVE_VEDIO = 35,
+        YingSi = 36,
+        DaHua = 37,
+        Unknown = 38,
+        Unknown1 = 39,
+        Unknown2 = 40,
+        Overall = 41,
+        ACTIVE = 42,
+        EXTERNALAPP = 43,
+        UNDEFINED = 44,
+        ADA_AUDIO_CFG = 45,
     }
     #endregion
 }

@@ -45,7 +45,26 @@ namespace Evtavo.Platform.Enums
         /// <summary>
         /// 没有日程信息
         /// </summary>
-        NoProgramInfos
+        NoProgramInfos,
+        //U盘导入导出的结果
+        NoError,
+        Right,
+        Unknown,
+        Existence,
+        Space,
+        NoHardDiskSpace,
+        CommandError,
+        CommandJsonError,
+        ImportFlie,
+        ImportFlies,
+        ImportSchedulingNull,
+        MediaFileIsNull,
+        MediaIsNoExist,
+        PlaylistNameIsRelicated,
+        IS_NOT_EXIST_FILE,
+        HARD_DISK_HAVE_NOT_ENOUGH_SPACE,
+        PLAYLIST_IS_EXIST,
+        OTHER_ERROR
     }
     #endregion
 }

@@ -122,5 +122,11 @@ namespace Evtavo.Platform.Helper.ThriftHelper
         {
             return VideoConvertHelperClient.GetInstance().ConvertImage(sourceFile, imgpath, videoLength, imageSize) ? imgpath : "";
         }
+
+        /// <summary>Stops the conversion that is running (the editor closes while a video is converted).</summary>
+        public void StopProcss()
+        {
+            VideoConvertHelperClient.killProcess();
+        }
     }
 }

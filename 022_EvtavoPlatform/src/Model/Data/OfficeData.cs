@@ -218,5 +218,43 @@ namespace Evtavo.Platform.Model.Data
             get { return ImagePaths == null ? 0 : ImagePaths.Count; }
 
         }
+
+        /// <summary>
+        /// 把办公文档转成页图（路径按页序）：PPT 走 PPTHelper，表格和文档走 excelTools（载入、按控件宽高排版、取全部页图）。
+        /// errorCode 为转换给出的错误码（0 无错）。
+        /// </summary>
+        public List<string> OfficeCoverter(string path, string guid, ref int errorCode, int height, int width)
+        {
+            string imageDirectory = System.IO.Path.Combine(Evtavo.Platform.Global.ConfigFileManager.TempFilePath, guid);
+            if (OfficeType == OfficeDataType.Ppt)
+            {
+                return Evtavo.Platform.Helper.OfficeHelper.PPTHelper.ConvertPptToImages(path, ref errorCode, imageDirectory) ?? new List<string>();
+            }
+            var images = new List<string>();
+            int code = 0;
+            using (var done = new System.Threading.AutoResetEvent(false))
+            {
+                Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP.getImageCallback callback = (res, json) =>
+                {
+                    code = res;
+                    if (res == 0 && !string.IsNullOrEmpty(json))
+                        images = Newtonsoft.Json.JsonConvert.DeserializeObject<Evtavo.Platform.Helper.OfficeBLL.ImagePathLsit>(json)?.imageList ?? images;
+                    done.Set();
+                };
+                Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._loadExcel(path, guid, imageDirectory, callback);
+                if (done.WaitOne(60000) && code == 0)
+                {
+                    Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._setExcelSize(guid, width, height, callback);
+                    if (done.WaitOne(60000) && code == 0)
+                    {
+                        Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._getAllImage(guid, callback);
+                        done.WaitOne(60000);
+                    }
+                }
+                System.GC.KeepAlive(callback);
+            }
+            errorCode = code;
+            return images;
+        }
     }
 }

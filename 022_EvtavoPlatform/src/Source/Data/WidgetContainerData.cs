@@ -133,6 +133,16 @@ namespace Evtavo.Platform.Source.Data
             set { _contents = value; }
         }
 
+        string _pickPolicy;
+        /// <summary>
+        /// 窗口内组件的取用顺序（如 "ORDER" 依次）
+        /// </summary>
+        public string pickPolicy
+        {
+            get { return _pickPolicy; }
+            set { _pickPolicy = value; }
+        }
+
         int _type;
         public int PCType
         {

@@ -152,6 +152,16 @@ namespace Evtavo.Platform.Source.Data
             set { SetProperty<string>(ref _showPic, value, "ShowPic"); }
         }
 
+        string _displayRatio;
+        /// <summary>
+        /// 显示比例（如 "FULL" 铺满）
+        /// </summary>
+        public string displayRatio
+        {
+            get { return _displayRatio; }
+            set { _displayRatio = value; }
+        }
+
         string _audioGroup;
         public string AudioGroup
         {

@@ -82,7 +82,11 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// <summary>
         /// 平铺滚动：a spreadsheet rendered as one strip that scrolls up (the office widget's Excel view)
         /// </summary>
-        Flat
+        Flat,
+        /// <summary>
+        /// 不播放（办公文档上下滚动只播一遍）
+        /// </summary>
+        nonePlay
     }
     /// <summary>
     /// 控件类型枚举
@@ -302,7 +306,11 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// <summary>
         /// 纹理
         /// </summary>
-        TEXTURE
+        TEXTURE,
+        /// <summary>
+        /// 动态纹理（异形字）
+        /// </summary>
+        Dynamic_Texture
     }
     /// <summary>
     /// 温度单位

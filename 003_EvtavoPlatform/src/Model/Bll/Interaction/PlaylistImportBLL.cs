@@ -104,9 +104,8 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     _ImportPath = ImportPath + "\\nova";
                 }
             }
-            // PassWord is filled from screenModel.User and UserName from screenModel.Passwd.
             CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo() { Identifier = screenModel.Sn,
-                PassWord = screenModel.User, UserName = screenModel.Passwd });
+                PassWord = screenModel.Passwd, UserName = screenModel.User });
         }
 
 
@@ -365,7 +364,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         }
                         CompleteCount++;
                         if (CompleteCount == CommandFileJson.ProgramInfos.Count) {
-                            _interactionListener?._callBack(new CallBackResult<FileTransfered>() { Type = CallBackTypeEnum.CompleteAll });
+                            _interactionListener?._callBack(new CallBackResult<FileTransfered>() { Type = CallBackTypeEnum.AllComplete });
                              if (CommandFileJson.ProgramInfos.Count > 0) {
                                 SaveJsonFile(CommandFileJson);
                             }
@@ -751,7 +750,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                             try {
                                 int i = 0;
                                 TempList = OfficeDataModel.OfficeCoverter(itemWidget.originalDataSource,
-                                    OfficeDataModel.Guid.ToString(), out i, Convert.ToInt32(itemWidget.layout.height),
+                                    OfficeDataModel.Guid.ToString(), ref i, Convert.ToInt32(itemWidget.layout.height),
                                     Convert.ToInt32(itemWidget.layout.width));
                             }
                             catch (Exception e) {

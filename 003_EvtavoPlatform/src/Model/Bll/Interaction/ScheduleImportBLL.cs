@@ -563,7 +563,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         /// <returns></returns>
         private bool CopyColorfulTextPic(WidgetData WidgetItem)
         {
-            if (WidgetItem.type == MediaTypeEnum.ColorfulText.ToString())
+            if (WidgetItem.type == MediaTypeEnum.COLORFUL_TEXT.ToString())
             {
                 //现有的彩色文本的转换 针对彩色文本的字体设置为位图方式，提取位图路径
                 ColorfulTextMediaInfo colorData = new ColorfulTextMediaInfo();
@@ -575,7 +575,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 {
                     colorData = (ColorfulTextMediaInfo)WidgetItem.metadata;
                 }
-                if (colorData.ContentInfo.TextProperty.EffectTypeInfo.EffectType == ColorfulTextEffectType.位图效果)
+                if (colorData.ContentInfo.TextProperty.EffectTypeInfo.EffectType == ColorfulTextEffectType.TEXTURE)
                 {
                     string TempBitmapEffectPicPath = colorData.ContentInfo.TextProperty.EffectTypeInfo.TempTexturePath;
                     string BitmapEffectPicPath = colorData.ContentInfo.TextProperty.EffectTypeInfo.TexturePath;

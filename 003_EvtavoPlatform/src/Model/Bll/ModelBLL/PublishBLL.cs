@@ -7,6 +7,7 @@ using Evtavo.Platform.Helper.ThriftHelper;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Log.LogForNet;
 using Evtavo.Platform.Model.Data;
+using Evtavo.Platform.Model.JsonModel;
 using Evtavo.Platform.Model.JsonModel.ColorfulText;
 using Evtavo.Platform.Model.JsonModel.Table;
 using Evtavo.Platform.Source;
@@ -298,16 +299,16 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                     #endregion
                     #region 炫彩字播放单处理
                     //该场景是否有炫彩字素材
-                    WidgetData colorful = scene.page.widgets.FirstOrDefault(x => x.type == MediaTypeEnum.COLOR_TEXT.ToString());
+                    WidgetData colorful = scene.page.widgets.FirstOrDefault(x => x.type == MediaTypeEnum.COLORFUL_TEXT.ToString());
                     WidgetData colorful2 = null;
                     foreach (WidgetContainerData w in scene.page.widgetContainers)
                     {
-                        colorful2 = w.contents.Widgets.FirstOrDefault(x => x.type == MediaTypeEnum.COLOR_TEXT.ToString());
+                        colorful2 = w.contents.Widgets.FirstOrDefault(x => x.type == MediaTypeEnum.COLORFUL_TEXT.ToString());
                         if (colorful2 != null) break;
                     }
                     if (colorful != null || colorful2 != null)
                     {
-                        foreach (WidgetData item in scene.page.widgets.Where(x => x.type == MediaTypeEnum.COLOR_TEXT.ToString()))
+                        foreach (WidgetData item in scene.page.widgets.Where(x => x.type == MediaTypeEnum.COLORFUL_TEXT.ToString()))
                         {
                             WidgetData colorfulWidget = item;
                             ConvertColorfulTextToPicGroup(ref colorfulWidget);
@@ -317,7 +318,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                             // Styled lettering inside folded containers is never converted, even
                             // on long screens.
                             if (cont.Fold != null) continue;
-                            foreach (WidgetData item in cont.contents.Widgets.Where(x => x.type == MediaTypeEnum.COLOR_TEXT.ToString()))
+                            foreach (WidgetData item in cont.contents.Widgets.Where(x => x.type == MediaTypeEnum.COLORFUL_TEXT.ToString()))
                             {
                                 WidgetData colorfulWidget = item;
                                 ConvertColorfulTextToPicGroup(ref colorfulWidget);
@@ -378,7 +379,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             line.Segs.Add(seg);
             paragraph.Lines.Add(line);
             rText.Content.Paragraphs.Add(paragraph);
-            rText.Content.DisplayStyle.Type = SwitchingType.CLING;
+            rText.Content.DisplayStyle.Type = SwitchingType.STATIC;
             TextAttribute textAttribute = new TextAttribute();
             textAttribute.Key = 0;
             TextProperty property = new TextProperty();
@@ -508,7 +509,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             line.Segs.Add(seg);
             paragraph.Lines.Add(line);
             rText.Content.Paragraphs.Add(paragraph);
-            rText.Content.DisplayStyle.Type = SwitchingType.CLING;
+            rText.Content.DisplayStyle.Type = SwitchingType.STATIC;
             TextAttribute textAttribute = new TextAttribute();
             textAttribute.Key = 0;
             TextProperty property = new TextProperty();
@@ -605,7 +606,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                 rData = iJsonConvert.DeserializeObject<RichTextInfo>(textWidgetData.metadata.ToString());
             else
                 rData = (RichTextInfo)textWidgetData.metadata;
-            if (rData.Content.DisplayStyle.Type == SwitchingType.SCORLL)
+            if (rData.Content.DisplayStyle.Type == SwitchingType.SCROLL)
             {
                 return false;
             }
@@ -617,7 +618,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                 return false;
             }
 
-            if (rData.Content.DisplayStyle.Type == SwitchingType.REPLACE_PAGE)
+            if (rData.Content.DisplayStyle.Type == SwitchingType.PAGE_SWITCH)
             {
                 // Page-switch text takes its per-page time and entry animation from the page
                 // switch settings. Cling text uses the widget duration.
@@ -625,7 +626,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                 ret.InAnimationDuration = rData.Content.DisplayStyle.PageSwitchAttributes.InAnimation.duration;
                 ret.InAnimationType = rData.Content.DisplayStyle.PageSwitchAttributes.InAnimation.type;
             }
-            if (rData.Content.DisplayStyle.Type == SwitchingType.CLING)
+            if (rData.Content.DisplayStyle.Type == SwitchingType.STATIC)
             {
                 ret.OnePageDuration = textWidgetData.duration;
             }
@@ -848,7 +849,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                 filesnum++;
                             }
                         }
-                        else if (item.type == MediaTypeEnum.COLOR_TEXT.ToString())
+                        else if (item.type == MediaTypeEnum.COLORFUL_TEXT.ToString())
                         {
                             
                             ColorfulTextMediaInfo cData = new ColorfulTextMediaInfo();
@@ -872,7 +873,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                     FileManager.CopyFile(sTexturePath, destPhoneMade + "\\" + sTexturePath2);
                                     string fileName = System.IO.Path.GetFileNameWithoutExtension(sTexturePath2);
                                     long size = FileManager.GetFileSizeByFilePath(sTexturePath);
-                                    duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLOR_TEXT.ToString() });
+                                    duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLORFUL_TEXT.ToString() });
                                     mediaList.Add(new FileInfo(sTexturePath, sTexturePath2, size.ToString()));
                                     filesnum++;
                                 }
@@ -1035,7 +1036,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                             }
                             else
                             {
-                                if (item.type == MediaTypeEnum.COLOR_TEXT.ToString())
+                                if (item.type == MediaTypeEnum.COLORFUL_TEXT.ToString())
                                 {
                                     ColorfulTextMediaInfo cData = new ColorfulTextMediaInfo();
                                     if (!(item.metadata is ColorfulTextMediaInfo))
@@ -1051,7 +1052,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                             FileManager.CopyFile(sTexturePath, destPhoneMade + "\\" + sTexturePath2);
                                             string fileName = System.IO.Path.GetFileNameWithoutExtension(sTexturePath2);
                                             long size = FileManager.GetFileSizeByFilePath(sTexturePath);
-                                            duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLOR_TEXT.ToString() });
+                                            duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLORFUL_TEXT.ToString() });
                                             mediaList.Add(new FileInfo(sTexturePath, sTexturePath2, size.ToString()));
                                             filesnum++;
                                         }
@@ -1279,7 +1280,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                 }
                                 return null;
                             }
-                            else if (z.type == MediaTypeEnum.COLOR_TEXT.ToString())
+                            else if (z.type == MediaTypeEnum.COLORFUL_TEXT.ToString())
                             {
                                 ColorfulTextMediaInfo cData = new ColorfulTextMediaInfo();
                                 if (!(z.metadata is ColorfulTextMediaInfo))
@@ -1300,7 +1301,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                     if (File.Exists(sTexturePath))
                                     {
                                         FileManager.CopyFile(sTexturePath, destPhoneMade + "\\" + sTexturePath2);
-                                        duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLOR_TEXT.ToString() });
+                                        duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLORFUL_TEXT.ToString() });
                                         TempFileInfoList.Add(new FileInfo(sTexturePath, sTexturePath2, size.ToString()));
                                         filesnum++;
                                     }
@@ -1417,7 +1418,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                     }
                                     return null;
                                 }
-                                else if (z.type == MediaTypeEnum.COLOR_TEXT.ToString())
+                                else if (z.type == MediaTypeEnum.COLORFUL_TEXT.ToString())
                                 {
                                     ColorfulTextMediaInfo cData = new ColorfulTextMediaInfo();
                                     if (!(z.metadata is ColorfulTextMediaInfo))
@@ -1438,7 +1439,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                         if (File.Exists(sTexturePath))
                                         {
                                             FileManager.CopyFile(sTexturePath, destPhoneMade + "\\" + sTexturePath2);
-                                            duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLOR_TEXT.ToString() });
+                                            duList.Add(new DesUnit { fileName = sTexturePath2, md5 = fileName, size = size, type = MediaTypeEnum.COLORFUL_TEXT.ToString() });
                                             TempFileInfoList.Add(new FileInfo(sTexturePath, sTexturePath2, size.ToString()));
                                             filesnum++;
                                         }

@@ -28,6 +28,8 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows.Media;
 using UICommon.Controls;
+using Evtavo.Platform.BLL.MediaDataBLL.RSS;
+using Border = System.Windows.Controls.Border;
 
 namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
 {
@@ -895,19 +897,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             // CustomFontStyle is combined as flags, and Bold|Italic is its own case. Any other
             // combination falls to default and leaves the previous weight and style in place.
             switch (clockInfo.Date.TextAttributes.Font.Style) {
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 clockInfo.DateTextFontWeight = "Normal";
                 clockInfo.DateTextFontStyle = "Normal";
                 break;
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 clockInfo.DateTextFontWeight = "Bold";
                 clockInfo.DateTextFontStyle = "Normal";
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 clockInfo.DateTextFontWeight = "Normal";
                 clockInfo.DateTextFontStyle = "Oblique";
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 clockInfo.DateTextFontWeight = "Bold";
                 clockInfo.DateTextFontStyle = "Oblique";
                 break;
@@ -915,19 +917,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
                 break;
             }
             switch (clockInfo.Text.TextAttributes.Font.Style) {
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 clockInfo.TextFontWeight = "Normal";
                 clockInfo.TextInfoFontStyle = "Normal";
                 break;
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 clockInfo.TextFontWeight = "Bold";
                 clockInfo.TextInfoFontStyle = "Normal";
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 clockInfo.TextFontWeight = "Normal";
                 clockInfo.TextInfoFontStyle = "Oblique";
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 clockInfo.TextFontWeight = "Bold";
                 clockInfo.TextInfoFontStyle = "Oblique";
                 break;
@@ -1025,19 +1027,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             // loaded state rather than from defaults.
             clockInfo.GetRegular ();
             switch (clockInfo.TextAttributes.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 clockInfo.FontWeight = FontWeights.Bold;
                 clockInfo.FontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 clockInfo.FontWeight = FontWeights.Normal;
                 clockInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 clockInfo.FontWeight = FontWeights.Bold;
                 clockInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 clockInfo.FontWeight = FontWeights.Normal;
                 clockInfo.FontStyle = FontStyles.Normal;
                 break;
@@ -1391,19 +1393,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             // This uses the same flag mapping as the clock. Other style values leave FontWeight
             // and FontStyle unchanged.
             switch (weatherMediaInfo.TextInfo.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 weatherMediaInfo.FontWeight = FontWeights.Bold;
                 weatherMediaInfo.FontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 weatherMediaInfo.FontWeight = FontWeights.Normal;
                 weatherMediaInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 weatherMediaInfo.FontWeight = FontWeights.Bold;
                 weatherMediaInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 weatherMediaInfo.FontWeight = FontWeights.Normal;
                 weatherMediaInfo.FontStyle = FontStyles.Normal;
                 break;
@@ -1417,8 +1419,8 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
         public void BindingWeatherProperty (WidgetData wm, WeatherWidgetControl weatherWC)
         {
             WeatherMediaInfo model = null;
-            TextProperty textStyle = null;
-            CustomFont customFont = null;
+            TextAttributesContent textStyle = null;
+            FontContent customFont = null;
             if (wm.metadata is WeatherMediaInfo) {
                 model = (WeatherMediaInfo)wm.metadata;
                 textStyle = model.TextInfo;
@@ -1635,19 +1637,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             FontWeight tempTitleFW = FontWeights.Normal;
             FontStyle tempTitleFS = FontStyles.Normal;
             switch (rssModel.TextAttributes.Title.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 tempTitleFW = rssModel.TitleFontWeight = FontWeights.Bold;
                 tempTitleFS = rssModel.TitleFontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 tempTitleFW = rssModel.TitleFontWeight = FontWeights.Normal;
                 tempTitleFS = rssModel.TitleFontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 tempTitleFW = rssModel.TitleFontWeight = FontWeights.Bold;
                 tempTitleFS = rssModel.TitleFontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 tempTitleFW = rssModel.TitleFontWeight = FontWeights.Normal;
                 tempTitleFS = rssModel.TitleFontStyle = FontStyles.Normal;
                 break;
@@ -1661,19 +1663,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             FontWeight tempPunTimeFW = FontWeights.Normal;
             FontStyle tempPunTimeFS = FontStyles.Normal;
             switch (rssModel.TextAttributes.PubTime.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 tempPunTimeFW = rssModel.PubTimeFontWeight = FontWeights.Bold;
                 tempPunTimeFS = rssModel.PubTimeFontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 tempPunTimeFW = rssModel.PubTimeFontWeight = FontWeights.Normal;
                 tempPunTimeFS = rssModel.PubTimeFontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 tempPunTimeFW = rssModel.PubTimeFontWeight = FontWeights.Bold;
                 tempPunTimeFS = rssModel.PubTimeFontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 tempPunTimeFW = rssModel.PubTimeFontWeight = FontWeights.Normal;
                 tempPunTimeFS = rssModel.PubTimeFontStyle = FontStyles.Normal;
                 break;
@@ -1685,19 +1687,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             FontWeight tempContentFW = FontWeights.Normal;
             FontStyle tempContentFS = FontStyles.Normal;
             switch (rssModel.TextAttributes.Body.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 tempContentFW = rssModel.ContentFontWeight = FontWeights.Bold;
                 tempContentFS = rssModel.ContentFontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 tempContentFW = rssModel.ContentFontWeight = FontWeights.Normal;
                 tempContentFS = rssModel.ContentFontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 tempContentFW = rssModel.ContentFontWeight = FontWeights.Bold;
                 tempContentFS = rssModel.ContentFontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 tempContentFW = rssModel.ContentFontWeight = FontWeights.Normal;
                 tempContentFS = rssModel.ContentFontStyle = FontStyles.Normal;
                 break;
@@ -1837,19 +1839,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
                 rtmInfo.CO2Visibility = IsStrInList ("$CO2", regulars) ? Visibility.Visible : Visibility.Collapsed;
             }
             switch (rtmInfo.TextInfo.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 rtmInfo.FontWeight = FontWeights.Bold;
                 rtmInfo.FontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 rtmInfo.FontWeight = FontWeights.Normal;
                 rtmInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 rtmInfo.FontWeight = FontWeights.Bold;
                 rtmInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 rtmInfo.FontWeight = FontWeights.Normal;
                 rtmInfo.FontStyle = FontStyles.Normal;
                 break;
@@ -1865,8 +1867,8 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
         public void BindingRTMediaProperty (WidgetData wm, RealTimeMediaControl rtmControl)
         {
             RealTimeMediaInfo model = null;
-            TextProperty textStyle = null;
-            CustomFont customFont = null;
+            TextAttributesContent textStyle = null;
+            FontContent customFont = null;
             if (wm.metadata is RealTimeMediaInfo) {
                 model = (RealTimeMediaInfo)wm.metadata;
                 textStyle = model.TextInfo;
@@ -2060,7 +2062,7 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             // The cast assumes ContentInfo.TextProperty is a TextProperty instance. Any other type
             // throws an InvalidCastException.
             Binding binding_textSize = new Binding ("Size") {
-                Source = ((TextProperty)model.ContentInfo.TextProperty).Font,
+                Source = model.ContentInfo.TextProperty.Font,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
@@ -2072,7 +2074,7 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             };
             ctmControl.SetBinding (ColorfulTextMediaControl.TextColorProperty, binding_textforColor);
             Binding binding_isUnderLine = new Binding ("IsUnderline") {
-                Source = ((TextProperty)model.ContentInfo.TextProperty).Font,
+                Source = model.ContentInfo.TextProperty.Font,
                 Mode = BindingMode.TwoWay,
                 UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged
             };
@@ -2176,19 +2178,19 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             cmInfo.ChangeCountdownDisplay ();
             cmInfo.FixedText = cmInfo.FixedTextInfo.FixedText;
             switch (cmInfo.TextInfo.Font.Style) {
-            case CustomFontStyle.Bold:
+            case CustomFontStyle.BOLD:
                 cmInfo.FontWeight = FontWeights.Bold;
                 cmInfo.FontStyle = FontStyles.Normal;
                 break;
-            case CustomFontStyle.Italic:
+            case CustomFontStyle.ITALIC:
                 cmInfo.FontWeight = FontWeights.Normal;
                 cmInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Bold | CustomFontStyle.Italic:
+            case CustomFontStyle.BOLD | CustomFontStyle.ITALIC:
                 cmInfo.FontWeight = FontWeights.Bold;
                 cmInfo.FontStyle = FontStyles.Oblique;
                 break;
-            case CustomFontStyle.Regular:
+            case CustomFontStyle.NORMAL:
                 cmInfo.FontWeight = FontWeights.Normal;
                 cmInfo.FontStyle = FontStyles.Normal;
                 break;
@@ -2370,7 +2372,7 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
             }
             switch (type)
             {
-                case MediaTypeEnum.RTF://文本
+                case MediaTypeEnum.RICH_TEXT://文本
 					widget.dataSource = FileManager.GetMD5WithFilePath(filePath)+"."+ filesend;
 					widget.duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration"));
 					widget.filesize = FileManager.GetFileSizeByFilePath(filePath);
@@ -2428,14 +2430,14 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
                         widget.ShowPic = videopic;
                     }
                     break;
-                case MediaTypeEnum.IMAGE://图片
+                case MediaTypeEnum.PICTURE://图片
                     widget.dataSource = FileManager.GetMD5WithFilePath(filePath) + "." + filesend;
                     widget.filesize = FileManager.GetFileSizeByFilePath(filePath);
                     widget.duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration"));
                     widget.repeatCount = 1;
                     FileManager.CopyFile(filePath, ownfile + "\\" + widget.dataSource);
                     break;
-                case MediaTypeEnum.OFFICE://office文档
+                case MediaTypeEnum.OfficeControl://office文档
 					widget.dataSource = FileManager.GetMD5WithFilePath(filePath) + "." + filesend;
 					widget.filesize = FileManager.GetFileSizeByFilePath(filePath);
 					widget.duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration"));
@@ -2444,7 +2446,7 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
 					// media folder here.
 					widget.metadata = new OfficeData();
 					break;
-                case MediaTypeEnum.RSS://RSS
+                case MediaTypeEnum.SIMPLE_RSS://RSS
 					// Widgets without a local file get a transparent background and a nominal size
 					// of 1 KB. GetOwnFileSize therefore counts them once per distinct source.
 					widget.backgroundColor = "#00000000";
@@ -2453,25 +2455,25 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
 					widget.ShowPic = ConfigFileManager.PlaceholderHtml;
 					widget.ShowPic = GetShowPic(widget);
 					break;
-                case MediaTypeEnum.REAL_TIME_MEDIA://实时媒体
+                case MediaTypeEnum.RT_MEDIA://实时媒体
                     break;
                 case MediaTypeEnum.COLORFUL_TEXT://自动变色文本
                     break;
-                case MediaTypeEnum.Countdown://倒计时
+                case MediaTypeEnum.COUNT_TIMER://倒计时
                     break;
-                case MediaTypeEnum.WEATHER://天气
+                case MediaTypeEnum.SIMPLE_WEATHER://天气
                     break;
-                case MediaTypeEnum.CLOCK://时钟
+                case MediaTypeEnum.DIGITAL_CLOCK://时钟
                     break;
                 case MediaTypeEnum.LOCAL_CLOCKHOUR://时分秒
                     break;
                 case MediaTypeEnum.PLAYLIST_REFERENCE://播放列表引用
                     break;
-                case MediaTypeEnum.IMAGE_GROUP://自制播放列表
+                case MediaTypeEnum.PICTURE_GROUP://自制播放列表
                     break;
                 case MediaTypeEnum.ANALOG_CLOCK:
                     break;
-                case MediaTypeEnum.STEAMING_MEDIA://流媒体视频
+                case MediaTypeEnum.STREAM_MEDIA://流媒体视频
 					widget.dataSource = FileManager.GetMD5WithFilePath(filePath) + "." + filesend;
 					widget.duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration"));
 					widget.filesize = FileManager.GetFileSizeByFilePath(filePath);
@@ -2482,7 +2484,7 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
 					widget.metadata = steammodel;
 					FileManager.CopyFile(filePath, ownfile + "\\" + widget.dataSource);
 					break;
-                case MediaTypeEnum.HDMI_IN://采集卡
+                case MediaTypeEnum.HDMI://采集卡
 					widget.dataSource = FileManager.GetMD5WithFilePath(filePath) + "." + filesend;
 					widget.backgroundColor = "#00000000";
 					widget.repeatCount = 1;
@@ -2492,7 +2494,7 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
 					break;
                 case MediaTypeEnum.PUSH_LIVE_VEDIO://流媒体推送
                     break;
-                case MediaTypeEnum.Widget_Container://组件容器
+                case MediaTypeEnum.WidgetContainer://组件容器
                     break;
                 case MediaTypeEnum.YingSi:
                     break;
@@ -2539,46 +2541,46 @@ namespace Evtavo.Platform.Model.Bll.PlayListEditBLL
                 widget.repeatCount = 1;
                 widget.filesize = 1 * 1024;
                 switch (mediaType) {
-                case MediaTypeEnum.RTF:
+                case MediaTypeEnum.RICH_TEXT:
                     break;
                 case MediaTypeEnum.VIDEO:
                     break;
-                case MediaTypeEnum.IMAGE:
+                case MediaTypeEnum.PICTURE:
                     break;
-                case MediaTypeEnum.OFFICE:
+                case MediaTypeEnum.OfficeControl:
                     break;
-                case MediaTypeEnum.RSS:
+                case MediaTypeEnum.SIMPLE_RSS:
                     break;
-                case MediaTypeEnum.REAL_TIME_MEDIA:
+                case MediaTypeEnum.RT_MEDIA:
                     break;
                 case MediaTypeEnum.COLORFUL_TEXT:
                     break;
-                case MediaTypeEnum.Countdown:
+                case MediaTypeEnum.COUNT_TIMER:
                     break;
-                case MediaTypeEnum.WEATHER:
+                case MediaTypeEnum.SIMPLE_WEATHER:
                     break;
-                case MediaTypeEnum.CLOCK:
+                case MediaTypeEnum.DIGITAL_CLOCK:
                     break;
                 case MediaTypeEnum.LOCAL_CLOCKHOUR:
                     break;
                 case MediaTypeEnum.PLAYLIST_REFERENCE:
                     break;
-                case MediaTypeEnum.IMAGE_GROUP:
+                case MediaTypeEnum.PICTURE_GROUP:
                     break;
                 case MediaTypeEnum.ANALOG_CLOCK:
                     break;
-                case MediaTypeEnum.STEAMING_MEDIA:
+                case MediaTypeEnum.STREAM_MEDIA:
                     // The streaming widget's name comes from the resource dictionary, so it
                     // follows the UI language.
                     widget.name = ResourceDictionaryManager.GetResource ("Widget_Steaming").ToString ();
                     Evtavo.Platform.Model.JsonModel.Clock.SteamMediaData steammodel = new Evtavo.Platform.Model.JsonModel.Clock.SteamMediaData ();
                     widget.metadata = steammodel;
                     break;
-                case MediaTypeEnum.HDMI_IN:
+                case MediaTypeEnum.HDMI:
                     break;
                 case MediaTypeEnum.PUSH_LIVE_VEDIO:
                     break;
-                case MediaTypeEnum.Widget_Container:
+                case MediaTypeEnum.WidgetContainer:
                     break;
                 case MediaTypeEnum.YingSi:
                     break;

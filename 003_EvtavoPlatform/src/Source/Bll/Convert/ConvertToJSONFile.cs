@@ -690,7 +690,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                         //媒体布局与容器保持一致
                         widget.layout = new layout();
                         widget.layout.Setxyzwh("0%", "0%", "100%", "100%");
-                        widget.border = new Border() { Name = "border", BorderThickness = "0px,0px,0px,0px", CornerRadius = "2%", BackgroundColor = "#FF000000", Effects = new ScrollEffect() { MoveType = MoveType.scrollFromRight, Speed = 3 }, Style = 0 };
+                        widget.border = new Border() { Name = "border", BorderThickness = "0px,0px,0px,0px", CornerRadius = "2%", BackgroundColor = "#FF000000", Effects = new ScrollEffect() { MoveType = MoveType.MARQUEE_LEFT, Speed = 3 }, Style = 0 };
                         widget.outAnimation = new outAnimation { type = 0, duration = 1000 };
                         widget.constraints = new List<constraints>()
                         {
@@ -1089,7 +1089,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
             }
             // The container gets a fresh default border. Only the aspect-ratio settings are kept
             // from the widget.
-            wcData.border = new Border() { Name = "border", BorderThickness = "0px,0px,0px,0px", CornerRadius = "2%", BackgroundColor = "#FF000000", Effects = new ScrollEffect() { MoveType = MoveType.scrollFromRight, Speed = 3 }, Style = 0 };
+            wcData.border = new Border() { Name = "border", BorderThickness = "0px,0px,0px,0px", CornerRadius = "2%", BackgroundColor = "#FF000000", Effects = new ScrollEffect() { MoveType = MoveType.MARQUEE_LEFT, Speed = 3 }, Style = 0 };
             wcData.border.AspectRatio.IsLocked = item.border.AspectRatio.IsLocked;
             wcData.border.AspectRatio.Type = item.border.AspectRatio.Type;
             if (item.backgroundColor == null)
@@ -1127,7 +1127,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
             }
             item.layout = new layout();
             item.layout.Setxyzwh("0%", "0%", "100%", "100%");
-            item.border = new Border() { Name = "border", BorderThickness = "0px,0px,0px,0px", CornerRadius = "2%", BackgroundColor = "#FF000000", Effects = new ScrollEffect() { MoveType = MoveType.scrollFromRight, Speed = 3 }, Style = 0 };
+            item.border = new Border() { Name = "border", BorderThickness = "0px,0px,0px,0px", CornerRadius = "2%", BackgroundColor = "#FF000000", Effects = new ScrollEffect() { MoveType = MoveType.MARQUEE_LEFT, Speed = 3 }, Style = 0 };
             item.outAnimation = new outAnimation { type = 0, duration = 1000 };
             // Widget constraints are always the open-ended default. Scheduling is done at scene
             // level.
@@ -1595,13 +1595,13 @@ namespace Evtavo.Platform.Source.Bll.Convert
             ta.TextInfo.Font = new CustomFont { Family = new System.Collections.ObjectModel.ObservableCollection<string> { tempFontFamily }, Size = System.Convert.ToInt32(item.FontSize), Style = (CustomFontStyle)Enum.Parse(typeof(CustomFontStyle), item.FontStyle.ToString().ToUpper()), IsUnderline = temp };
             string tempFontWeight = "";
             tempFontWeight = item.FontWeight.ToString();
-            if (item.FontWeight.ToString() == "Bold" && ta.TextInfo.Font.Style == CustomFontStyle.FONT_NORMAL)
+            if (item.FontWeight.ToString() == "Bold" && ta.TextInfo.Font.Style == CustomFontStyle.NORMAL)
             {
-                ta.TextInfo.Font.Style = CustomFontStyle.FONT_BOLD;
+                ta.TextInfo.Font.Style = CustomFontStyle.BOLD;
             }
-            if (item.FontWeight.ToString() == "Bold" && ta.TextInfo.Font.Style == CustomFontStyle.FONT_ITALIC)
+            if (item.FontWeight.ToString() == "Bold" && ta.TextInfo.Font.Style == CustomFontStyle.ITALIC)
             {
-                ta.TextInfo.Font.Style = CustomFontStyle.FONT_BOLD_ITALIC;
+                ta.TextInfo.Font.Style = CustomFontStyle.BOLD_ITALIC;
             }
 
         }
@@ -1632,15 +1632,15 @@ namespace Evtavo.Platform.Source.Bll.Convert
             }
             switch (taxtInfo.TextInfo.Font.Style)
             {
-                case CustomFontStyle.FONT_BOLD:
+                case CustomFontStyle.BOLD:
                     run.FontWeight = FontWeights.Bold;
                     break;
-                case CustomFontStyle.FONT_NORMAL:
+                case CustomFontStyle.NORMAL:
                     break;
-                case CustomFontStyle.FONT_ITALIC:
+                case CustomFontStyle.ITALIC:
                     run.FontStyle = FontStyles.Italic;
                     break;
-                case CustomFontStyle.FONT_BOLD_ITALIC:
+                case CustomFontStyle.BOLD_ITALIC:
                     run.FontWeight = FontWeights.Bold;
                     run.FontStyle = FontStyles.Italic;
                     break;
@@ -1788,7 +1788,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                     result.ScrollAttributes = office.ScrollAttributes;
                     result.TwinkleAttributes = office.TwinkleAttributes;
                     // Office pages always scroll from the bottom, head to tail with no gap.
-                    result.ScrollAttributes.Effect.MoveType = MoveType.scrollFromBottom;
+                    result.ScrollAttributes.Effect.MoveType = MoveType.MARQUEE_UP;
                     result.ScrollAttributes.Effect.IsHeadTail = true;
                     result.ScrollAttributes.Effect.HeadTailSpacing = "0";
                     int k = 0;
@@ -1812,7 +1812,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                         if (office.Type == SwitchingType.nonePlay)//上下    播一遍
                         {
                             item.Duration = wm.duration;
-                            item.InAnimation.type = AnimationType.NONE_RENDER;
+                            item.InAnimation.type = (int)Evtavo.Platform.BusinessModel.AnimationType.NONE_RENDER;
                             break;
                         }
                     }
@@ -2089,7 +2089,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
 
                                         case MediaTypeEnum.ARCH_TEXT:
                                         case MediaTypeEnum.PICTURE:
-                                        case MediaTypeEnum.GIFPICTURE://坐标 高宽 转换
+                                        case MediaTypeEnum.GIF://坐标 高宽 转换
                                         case MediaTypeEnum.VIDEO:
                                         case MediaTypeEnum.DIGITAL_CLOCK:
                                         case MediaTypeEnum.ANALOG_CLOCK:
@@ -2206,7 +2206,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
 
                                             case MediaTypeEnum.ARCH_TEXT:
                                             case MediaTypeEnum.PICTURE:
-                                            case MediaTypeEnum.GIFPICTURE:
+                                            case MediaTypeEnum.GIF:
                                             case MediaTypeEnum.VIDEO:
                                             case MediaTypeEnum.DIGITAL_CLOCK:
                                             case MediaTypeEnum.ANALOG_CLOCK:

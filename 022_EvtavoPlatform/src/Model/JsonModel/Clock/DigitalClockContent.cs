@@ -44,9 +44,9 @@ namespace Evtavo.Platform.Model.JsonModel.Clock
             set { SetProperty(ref _regular, value); }
         }
 
-        private TextProperty _textAttributes = new TextProperty();
+        private TextAttributesContent _textAttributes = new TextAttributesContent();
         [JsonProperty("textAttributes")]
-        public TextProperty TextAttributes
+        public TextAttributesContent TextAttributes
         {
             get { return _textAttributes; }
             set { SetProperty(ref _textAttributes, value); }
@@ -317,5 +317,13 @@ namespace Evtavo.Platform.Model.JsonModel.Clock
             get { return _isLoadingInfo; }
             set { SetProperty(ref _isLoadingInfo, value); }
         }
-    }
+    
+        /// <summary>
+        /// 勾选项从 Regular 读回之后刷新预览（Regular 本身不改）
+        /// </summary>
+        public void GetRegular()
+        {
+            RaisePropertyChanged(nameof(Regular));
+        }
+}
 }

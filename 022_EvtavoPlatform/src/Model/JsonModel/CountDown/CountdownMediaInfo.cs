@@ -138,5 +138,13 @@ namespace Evtavo.Platform.Model.JsonModel.CountDown
             get { return _isLoadingInfo; }
             set { SetProperty(ref _isLoadingInfo, value); }
         }
+
+        /// <summary>
+        /// 勾选项（天、时、分、秒、多行）读回之后刷新预览
+        /// </summary>
+        public void ChangeCountdownDisplay()
+        {
+            RaisePropertyChanged(nameof(Regular));
+        }
     }
 }

@@ -1,4 +1,5 @@
 using Evtavo.Platform.Model.JsonModel.Clock;
+using Evtavo.Platform.Source.JsonModel;
 using Evtavo.Platform.ViewModel;
 using Newtonsoft.Json;
 using System.Windows;
@@ -155,6 +156,42 @@ namespace Evtavo.Platform.Model.JsonModel.RealTimeMedia
         {
             get { return _isLoadingInfo; }
             set { SetProperty(ref _isLoadingInfo, value); }
+        }
+
+        /// <summary>
+        /// 控件高度（像素），CalcRTVisible 按它算能放下几行
+        /// </summary>
+        [JsonIgnore]
+        public int _height;
+
+        /// <summary>
+        /// 每项数据占一行（行高取字号）；按显示顺序数，放不下的行收起
+        /// </summary>
+        public void CalcRTVisible()
+        {
+            int lineHeight = TextInfo?.Font?.Size > 0 ? TextInfo.Font.Size : 1;
+            int lines = _height / lineHeight;
+            if (TempVisibility == Visibility.Visible && lines-- <= 0) TempVisibility = Visibility.Collapsed;
+            if (HumidityVisibility == Visibility.Visible && lines-- <= 0) HumidityVisibility = Visibility.Collapsed;
+            if (NoiseVisibility == Visibility.Visible && lines-- <= 0) NoiseVisibility = Visibility.Collapsed;
+            if (PM25Visibility == Visibility.Visible && lines-- <= 0) PM25Visibility = Visibility.Collapsed;
+            if (PM10Visibility == Visibility.Visible && lines-- <= 0) PM10Visibility = Visibility.Collapsed;
+            if (CO2Visibility == Visibility.Visible && lines-- <= 0) CO2Visibility = Visibility.Collapsed;
+            if (WSVisibility == Visibility.Visible && lines-- <= 0) WSVisibility = Visibility.Collapsed;
+            if (WDVisibility == Visibility.Visible && lines-- <= 0) WDVisibility = Visibility.Collapsed;
+            if (AirTempVisibility == Visibility.Visible && lines-- <= 0) AirTempVisibility = Visibility.Collapsed;
+            if (AirPressureVisibility == Visibility.Visible && lines-- <= 0) AirPressureVisibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// 把预览用的 FontWeight/FontStyle 写回 TextInfo.Font.Style
+        /// </summary>
+        public void StyleConvertBack()
+        {
+            if (TextInfo?.Font == null)
+                return;
+            TextInfo.Font.Style = (FontWeight == FontWeights.Bold ? CustomFontStyle.BOLD : CustomFontStyle.NORMAL)
+                | (FontStyle == FontStyles.Normal ? CustomFontStyle.NORMAL : CustomFontStyle.ITALIC);
         }
     }
 }

@@ -355,5 +355,101 @@ namespace Evtavo.Platform.Model.JsonModel.Rss
             get { return _pubTimeVisible; }
             set { SetProperty(ref _pubTimeVisible, value); }
         }
+
+        private int _titleFontSize;
+        [JsonIgnore]
+        public int TitleFontSize
+        {
+            get { return _titleFontSize; }
+            set { SetProperty(ref _titleFontSize, value); }
+        }
+
+        private FontWeight _titleFontWeight = FontWeights.Normal;
+        [JsonIgnore]
+        public FontWeight TitleFontWeight
+        {
+            get { return _titleFontWeight; }
+            set { SetProperty(ref _titleFontWeight, value); }
+        }
+
+        private FontStyle _titleFontStyle = FontStyles.Normal;
+        [JsonIgnore]
+        public FontStyle TitleFontStyle
+        {
+            get { return _titleFontStyle; }
+            set { SetProperty(ref _titleFontStyle, value); }
+        }
+
+        private string _titleForColor;
+        [JsonIgnore]
+        public string TitleForColor
+        {
+            get { return _titleForColor; }
+            set { SetProperty(ref _titleForColor, value); }
+        }
+
+        private int _pubTimeFontSize;
+        [JsonIgnore]
+        public int PubTimeFontSize
+        {
+            get { return _pubTimeFontSize; }
+            set { SetProperty(ref _pubTimeFontSize, value); }
+        }
+
+        private FontWeight _pubTimeFontWeight = FontWeights.Normal;
+        [JsonIgnore]
+        public FontWeight PubTimeFontWeight
+        {
+            get { return _pubTimeFontWeight; }
+            set { SetProperty(ref _pubTimeFontWeight, value); }
+        }
+
+        private FontStyle _pubTimeFontStyle = FontStyles.Normal;
+        [JsonIgnore]
+        public FontStyle PubTimeFontStyle
+        {
+            get { return _pubTimeFontStyle; }
+            set { SetProperty(ref _pubTimeFontStyle, value); }
+        }
+
+        private string _pubTimeForColor;
+        [JsonIgnore]
+        public string PubTimeForColor
+        {
+            get { return _pubTimeForColor; }
+            set { SetProperty(ref _pubTimeForColor, value); }
+        }
+
+        private int _contentFontSize;
+        [JsonIgnore]
+        public int ContentFontSize
+        {
+            get { return _contentFontSize; }
+            set { SetProperty(ref _contentFontSize, value); }
+        }
+
+        private FontWeight _contentFontWeight = FontWeights.Normal;
+        [JsonIgnore]
+        public FontWeight ContentFontWeight
+        {
+            get { return _contentFontWeight; }
+            set { SetProperty(ref _contentFontWeight, value); }
+        }
+
+        private FontStyle _contentFontStyle = FontStyles.Normal;
+        [JsonIgnore]
+        public FontStyle ContentFontStyle
+        {
+            get { return _contentFontStyle; }
+            set { SetProperty(ref _contentFontStyle, value); }
+        }
+
+        private string _contentForColor;
+        [JsonIgnore]
+        public string ContentForColor
+        {
+            get { return _contentForColor; }
+            set { SetProperty(ref _contentForColor, value); }
+        }
     }
 }

@@ -10,6 +10,24 @@ namespace Evtavo.Platform.Model.JsonModel.USBProgram
     {
         [JsonProperty("programInfos")]
         public List<ProgramInfo> ProgramInfos { get; set; } = new List<ProgramInfo>();
+
+        /// <summary>
+        /// 可备份/导入节目的终端账户
+        /// </summary>
+        [JsonProperty("authenticUserInfos")]
+        public List<AuthenticUserInfo> AuthenticUserInfos { get; set; } = new List<AuthenticUserInfo>();
+    }
+
+    public class AuthenticUserInfo
+    {
+        [JsonProperty("identifier")]
+        public string Identifier { get; set; }
+
+        [JsonProperty("userName")]
+        public string UserName { get; set; }
+
+        [JsonProperty("passWord")]
+        public string PassWord { get; set; }
     }
 
     /// <summary>

@@ -265,6 +265,15 @@ namespace Evtavo.Platform.Model.JsonModel.WeatherMedia
             get { return _isLoadingInfo; }
             set { SetProperty(ref _isLoadingInfo, value); }
         }
+
+        /// <summary>
+        /// 旧协议只存了 areaAttribute.cityCode：没有 cityNewCode 时取它
+        /// </summary>
+        public void SetCodeValue()
+        {
+            if (string.IsNullOrEmpty(CityNewCode))
+                CityNewCode = AreaAttribute?.CityCode;
+        }
     }
 
     /// <summary>

@@ -112,8 +112,8 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo()     //添加节目备份权限
             {
                 Identifier = screenModel.Sn,
-                PassWord = screenModel.User,
-                UserName = screenModel.Passwd
+                PassWord = screenModel.Passwd,
+                UserName = screenModel.User
             });
         }
 
@@ -194,7 +194,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     }
                 }
             }
-            return PathErrorType.SUCCESS;
+            return PathErrorType.Success;
         }
 
         /// <summary>
@@ -245,7 +245,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 var errorType = IsStart(playListDataList, ref filesName);
                 switch (errorType)
                 {
-                    case PathErrorType.SUCCESS:
+                    case PathErrorType.Success:
                         break;
 
                     case PathErrorType.PLAYLIST_IS_EXIST:
@@ -532,7 +532,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                             }
                             _interactionListener?._callBack(new CallBackResult<FileTransfered>
                             {
-                                Type = CallBackTypeEnum.COMPLETE,
+                                Type = CallBackTypeEnum.Complete,
                             });
                         }
                     });
@@ -1084,7 +1084,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 metaData = (ColorfulTextMediaInfo)WidgetItem.metadata;
             }
             var effectTypeInfo = metaData.ContentInfo.TextProperty.EffectTypeInfo;
-            if (effectTypeInfo.EffectType == ColorfulTextEffectType.Texture)             //需要拷贝异形字对应的图片源
+            if (effectTypeInfo.EffectType == ColorfulTextEffectType.TEXTURE)             //需要拷贝异形字对应的图片源
             {
                 var orgPath = effectTypeInfo.TempTexturePath;
                 var texturePath = effectTypeInfo.TexturePath;
@@ -1330,7 +1330,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     metaData = (ColorfulTextMediaInfo)WidgetItem.metadata;
                 }
                 var effectTypeInfo = metaData.ContentInfo.TextProperty.EffectTypeInfo;
-                if (effectTypeInfo.EffectType == ColorfulTextEffectType.Texture)             //需要拷贝异形字对应的图片源
+                if (effectTypeInfo.EffectType == ColorfulTextEffectType.TEXTURE)             //需要拷贝异形字对应的图片源
                 {
                     var orgPath = effectTypeInfo.TempTexturePath;
                     var texturePath = effectTypeInfo.TexturePath;
