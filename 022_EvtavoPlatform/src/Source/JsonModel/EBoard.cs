@@ -78,7 +78,15 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// STATIC has no counterpart in CopyOfSwitchingType, so converting a STATIC value to that
         /// enum by name fails.
         /// </summary>
-        STATIC
+        STATIC,
+        /// <summary>
+        /// 平铺滚动：a spreadsheet rendered as one strip that scrolls up (the office widget's Excel view)
+        /// </summary>
+        Flat,
+        /// <summary>
+        /// 不播放（办公文档上下滚动只播一遍）
+        /// </summary>
+        nonePlay
     }
     /// <summary>
     /// 控件类型枚举
@@ -298,7 +306,11 @@ namespace Evtavo.Platform.Source.JsonModel {
         /// <summary>
         /// 纹理
         /// </summary>
-        TEXTURE
+        TEXTURE,
+        /// <summary>
+        /// 动态纹理（异形字）
+        /// </summary>
+        Dynamic_Texture
     }
     /// <summary>
     /// 温度单位

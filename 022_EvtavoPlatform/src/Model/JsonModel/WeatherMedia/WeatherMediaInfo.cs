@@ -249,12 +249,30 @@ namespace Evtavo.Platform.Model.JsonModel.WeatherMedia
             set { SetProperty(ref _isTextUnderLine, value); }
         }
 
+        /// <summary>
+        /// 温度（带单位符号）换算或取回之后刷新显示
+        /// </summary>
+        public void UpdateSign()
+        {
+            RaisePropertyChanged(nameof(Temperature));
+            RaisePropertyChanged(nameof(CurTemperature));
+        }
+
         private bool _isLoadingInfo;
         [JsonIgnore]
         public bool IsLoadingInfo
         {
             get { return _isLoadingInfo; }
             set { SetProperty(ref _isLoadingInfo, value); }
+        }
+
+        /// <summary>
+        /// 旧协议只存了 areaAttribute.cityCode：没有 cityNewCode 时取它
+        /// </summary>
+        public void SetCodeValue()
+        {
+            if (string.IsNullOrEmpty(CityNewCode))
+                CityNewCode = AreaAttribute?.CityCode;
         }
     }
 
