@@ -1,6 +1,4 @@
 using Microsoft.Practices.Composite.Presentation.Commands;
-using Evtavo.Platform.BLL.Player;
-using Evtavo.Platform.BLL.Project;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
@@ -358,7 +356,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                 // Every matching screen opens its own WaitingBox.
                 foreach (var model in ScreenModelList)
                 {
-                    if(((ScreenProto)model).State == ScreenStateEnum.在线)
+                    if(((ScreenProto)model).State == ScreenStateEnum.LOGIN)
                     {
                         if(((ScreenProto)model).Passwd == OldPasswd)
                         {
