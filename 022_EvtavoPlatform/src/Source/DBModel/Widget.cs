@@ -65,10 +65,11 @@ namespace Evtavo.Platform.Source.DBModel
         }
 
         /// <summary>
-        /// True while a widget is being filled from its record; no column (the mapper ignores it).
+        /// True while a widget is being filled (from its record, or by the editor until it sets it false), as the
+        /// other media models start; no column (the mapper ignores it).
         /// </summary>
         [JsonIgnore]
-        public bool IsLoadingInfo { get; set; }
+        public bool IsLoadingInfo { get; set; } = true;
 
         public string name
         {
