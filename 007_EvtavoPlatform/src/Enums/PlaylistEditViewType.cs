@@ -43,14 +43,22 @@ namespace Evtavo.Platform.Enums
         ScheduleEdit = 10,
         PlayListManager = 11,
         Playlist = 12,
+        // The editor's own views (002): a program opened new, opened from a template, the views that
+        // show its size, and a fold screen.
+        NewOpen = 13,
+        OpenTemplate = 14,
+        ContentList = 15,
+        PageMain = 16,
+        MainSound = 17,
+        ImageTextList = 18,
+        FoldScreen = 19,
 
-        // The views 020 and 021 name: a play list edited alone (combined programs), a folded screen's play
-        // list, and V mode's play window kinds.
-        OnlyPlaylist = 13,
-        FoldScreen = 14,
-        TempPlaylist = 15,
-        DynamicPlay = 16,
-        StaticPlay = 17,
-        SecondPlaylist = 18
+        // The views 020 and 021 name: a play list edited alone (combined programs) and V mode's play window
+        // kinds.
+        OnlyPlaylist = 20,
+        TempPlaylist = 21,
+        DynamicPlay = 22,
+        StaticPlay = 23,
+        SecondPlaylist = 24
     }
 }
