@@ -43,24 +43,6 @@ namespace Evtavo.Platform.Enums
         ScheduleEdit = 10,
         PlayListManager = 11,
         Playlist = 12,
-<<<<<<< HEAD
-        // The views 020 and 021 name: a play list edited alone (combined programs), a folded screen's play
-        // list, and V mode's play window kinds.
-        OnlyPlaylist = 13,
-        FoldScreen = 14,
-        TempPlaylist = 15,
-        DynamicPlay = 16,
-        StaticPlay = 17,
-        SecondPlaylist = 18,
-        // The editor's own views (002): a program opened new, opened from a template, the views that
-        // show its size (a fold screen is FoldScreen above).
-        NewOpen = 19,
-        OpenTemplate = 20,
-        ContentList = 21,
-        PageMain = 22,
-        MainSound = 23,
-        ImageTextList = 24
-=======
         // The editor's own views (002): a program opened new, opened from a template, the views that
         // show its size, and a fold screen.
         NewOpen = 13,
@@ -78,6 +60,5 @@ namespace Evtavo.Platform.Enums
         DynamicPlay = 22,
         StaticPlay = 23,
         SecondPlaylist = 24
->>>>>>> p020
     }
 }
