@@ -38,6 +38,7 @@ using System.Threading.Tasks;
 using Evtavo.Platform.DHCPServerControl;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Platform.BLL.Preview;
+using Evtavo.Platform.Enums;
 
 namespace Evtavo.ViPlex.Express {
     public partial class MainWindow : Window {
