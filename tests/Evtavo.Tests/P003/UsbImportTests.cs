@@ -1,0 +1,68 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Evtavo.Platform.Enums;
+using Evtavo.Platform.Model.Bll.Interaction;
+using Evtavo.Platform.Model.JsonModel.USBProgram;
+using Evtavo.Tests.P022;
+using Newtonsoft.Json;
+using Xunit;
+
+namespace Evtavo.Tests.P003
+{
+    // J02.20 / J02.21: a USB drive (here a folder) holds nova\command.json (Base64 JSON) and a folder per program
+    // under nova\program. The export settings pick the program that plays and how the terminal takes it (copy and
+    // overwrite, with the terminal's password); the import screen lists the programs (1.x; 2.x are schedules).
+    // (Importing the programs themselves loads PlayListData/SceneData, whose WPF fields Mono cannot load.)
+    [Collection("P022 local database")]
+    public class UsbImportTests
+    {
+        [Fact]
+        public void ProgramsListedAndThePlayingOneSwitched()
+        {
+            string drive = LayOut(new ProgramInfo { Name = "Lobby", Identifier = "u-1", Url = "Lobby", Version = "1.0" },
+                new ProgramInfo { Name = "Hall", Identifier = "u-2", Url = "Hall", Version = "1.0", IsPlay = true },
+                new ProgramInfo { Name = "Week", Identifier = "u-3", Url = "Week", Version = "2.0" });
+            Environment.SetEnvironmentVariable("P003_DRIVE", drive);
+            try
+            {
+                Assert.Equal("Lobby:False Hall:True|True|Lobby:True Hall:False|True True admin pw-3|Week", LocalDatabaseRun.Run(ListAndSwitch));
+            }
+            finally
+            {
+                Directory.Delete(drive, true);
+            }
+        }
+
+        private static string LayOut(params ProgramInfo[] programs)
+        {
+            string drive = Path.Combine(Path.GetTempPath(), "p003-usb-" + Guid.NewGuid().ToString("N"));
+            foreach (var program in programs)
+                Directory.CreateDirectory(Path.Combine(drive, "nova", "program", program.Url));
+            var command = new USBProgramJsonModel { ProgramInfos = programs.ToList() };
+            File.WriteAllText(Path.Combine(drive, "nova", "command.json"),
+                Convert.ToBase64String(Encoding.UTF8.GetBytes(JsonConvert.SerializeObject(command))));
+            return drive;
+        }
+
+        private static string Listed(PlaylistImportBLL import)
+        {
+            return string.Join(" ", import.GetProgramDataListByJsonFile().Select(p => p.ProgramName + ":" + p.IsSelected));
+        }
+
+        private static void ListAndSwitch()
+        {
+            string drive = Environment.GetEnvironmentVariable("P003_DRIVE");
+            var import = new PlaylistImportBLL(drive);
+            string before = Listed(import);
+            bool switched = new PlaylistExportBLL(drive).SetPlayingProgram("u-1", ExportOprKey.PlayCopyAndCover, "pw-3");
+            var command = JsonConvert.DeserializeObject<USBProgramJsonModel>(Encoding.UTF8.GetString(
+                Convert.FromBase64String(File.ReadAllText(Path.Combine(drive, "nova", "command.json")))));
+            var lobby = command.ProgramInfos.First(p => p.Identifier == "u-1");
+            var user = command.AuthenticUserInfos.Single();
+            LocalDatabaseRun.Result(before + "|" + switched + "|" + Listed(import) + $"|{lobby.IsImport} {lobby.IsOverride} {user.UserName} {user.PassWord}"
+                + "|" + string.Join(" ", new ScheduleImportBLL(drive).GetJsonFileData().ProgramInfos.Select(p => p.Name)));
+        }
+    }
+}
