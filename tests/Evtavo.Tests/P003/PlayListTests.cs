@@ -1,0 +1,45 @@
+using System;
+using System.IO;
+using System.Linq;
+using Evtavo.Platform.BLL.ModelBLL;
+using Evtavo.Platform.Enums;
+using Evtavo.Platform.Global;
+using Evtavo.Platform.Model.Bll.PlayListEditBLL;
+using Evtavo.Platform.Source.Data;
+using Evtavo.Tests.P022;
+using Xunit;
+
+namespace Evtavo.Tests.P003
+{
+    // J02.1 / J02.3 / J02.17: a new program (one page, as the new-program dialog makes it) gets a picture from disk
+    // through WidgetDataOperationBLL (copied into the media folder under its MD5 name), is saved through
+    // PlayListModelBLL and read back from the database with its size.
+    [Collection("P022 local database")]
+    public class PlayListTests
+    {
+        [Fact]
+        public void ProgramWithAPictureIsSavedAndLoaded()
+        {
+            Assert.Equal("1 Lobby 1920x1080 PICTURE True True 8", LocalDatabaseRun.Run(BuildSaveLoad));
+        }
+
+        private static void BuildSaveLoad()
+        {
+            // The folder the user picks at the first start (StartModeSelectWindow).
+            ConfigFileManager.SetKeyAndValue("PersonalFolder", ConfigFileManager.ConfigPath);
+            string picture = Path.Combine(Path.GetTempPath(), "p003-" + Guid.NewGuid().ToString("N") + ".png");
+            File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3, 4 });
+            var playList = new PlayListData { name = "Lobby", width = 1920, height = 1080, pickPolicy = "ORDER" };
+            var scene = new SceneData { name = "Page1", orderNumber = 1, page = new PageData { name = "Page1" } };
+            playList.sceneItems.Add(scene);
+            var widget = WidgetDataOperationBLL.GetInstance().InitWidgetDataByFilePath(picture, MediaTypeEnum.PICTURE);
+            scene.page.widgets.Add(widget);
+            int saved = PlayListModelBLL.GetInstance().AddOrUpdate(ref playList);
+            var loaded = PlayListModelBLL.GetInstance().GetModelByGuid(playList.uuid);
+            var w = loaded.sceneItems.Single().page.widgets.Single();
+            bool copied = File.Exists(Path.Combine(ConfigFileManager.GetValueByKey("PersonalFolder"), "Media", w.dataSource));
+            LocalDatabaseRun.Result($"{saved} {loaded.name} {loaded.width}x{loaded.height} {w.type} {w.dataSource == widget.dataSource} {copied} {loaded.OwnFileSize}");
+            File.Delete(picture);
+        }
+    }
+}
