@@ -42,7 +42,7 @@ LongScreenTip(obj);
 //先判断是否选中窗口
 if (SelectedSceneListItem == null)
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistEdit_NoSelected").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistEdit_NoSelected").ToString(), 5, 5);
 return;
 }
 
@@ -50,7 +50,7 @@ return;
 // is refused before any state is changed.
 if (GetWidgetsResidues() <= 0)
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 return;
 }
 
@@ -58,7 +58,7 @@ return;
 // failure, this branch is reached only if the count changed in between.
 if (GetWidgetsResidues() <= 0)
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 return;
 }
 
@@ -72,7 +72,7 @@ var mediaType = (MediaTypeEnum)Convert.ToByte(m);
 
 switch (mediaType)
 {
-case MediaTypeEnum.ImageGroup:
+case MediaTypeEnum.PICTURE_GROUP:
 //权重，获取当前所有区域的zOrder得到一个list，从此list中获取最高的一个数字+1
 var wcData = new WidgetContainerData();
 wcData.WCtype = mediaType.ToString();
@@ -100,7 +100,7 @@ wcData.DuritionType = DuritionType;
 //判断区域数据是否添加成功
 if (AddWidgetContanerData(wcData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 // This adds the container to iCanvas, while the single-widget cases below add to
@@ -139,7 +139,7 @@ wcData.layout = layout;
 //判断区域数据是否添加成功
 if (AddWidgetContanerData(wcData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 contaier = AddWidgetContainer(wcData, iCanvas);
@@ -171,7 +171,7 @@ wcData.layout = layout;
 //判断区域数据是否添加成功
 if (AddWidgetContanerData(wcData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 contaier = AddWidgetContainer(wcData, iCanvas);
@@ -187,12 +187,12 @@ CurrentFilter = OfficeFilter;
 isContainerWc = true;
 break;
 //屏蔽主动插入图片
-case MediaTypeEnum.Picture:
+case MediaTypeEnum.PICTURE:
 // Picture and VideoDvb add nothing; they only hide the resource panel.
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.Link:
+case MediaTypeEnum.HTML:
 //窗体增加一张图片，图片被点击后显示该图片对应的属性设置
 var widgetData = new WidgetData();
 var htmlTmp = new System.Windows.Controls.Image();
@@ -214,11 +214,11 @@ UriKind.RelativeOrAbsolute));
 }
 catch (Exception ex)
 {
-View.WaitingBox.ShowResource("UnsupportedFormat", 5, 5);
+Views.View.WaitingBox.ShowResource("UnsupportedFormat", 5, 5);
 return;
 }
 widgetData.name = ResourceDictionaryManager.GetResource("PlayList_Edit_html");
-widgetData.type = MediaTypeEnum.Link.ToString();
+widgetData.type = MediaTypeEnum.HTML.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.repeatCount = 1;
 // A fixed nominal size of 1024 is given to generated widgets that have no real file. The same
@@ -240,7 +240,7 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 AddImageBorder(htmlTmp, ref widgetData);
@@ -254,7 +254,7 @@ case MediaTypeEnum.VideoDvb:
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.Text:
+case MediaTypeEnum.RICH_TEXT:
 widgetData = new WidgetData();
 
 if (layout == null)
@@ -273,7 +273,7 @@ widgetData.layout.WMax = Convert.ToInt32(widgetData.layout.screenWidth - 0);
 widgetData.layout.HMax = Convert.ToInt32(widgetData.layout.screenHeight - 0);
 }
 widgetData.name = ResourceDictionaryManager.GetResource("UC_MediaTextAttribute_Text").ToString();
-widgetData.type = MediaTypeEnum.Text.ToString();
+widgetData.type = MediaTypeEnum.RICH_TEXT.ToString();
 RichTextInfo metadataTmp = new RichTextInfo(ResourceDictionaryManager.GetResource("UC_PlaylistEdit_TextDefault").ToString());
 widgetData.metadata = metadataTmp;
 widgetData.zOrder = GetZorderList(1) + 1;
@@ -297,13 +297,13 @@ CheckRichTextInputStatus(textTmp.Child as FormatedText);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.Clock:
+case MediaTypeEnum.ANALOG_CLOCK:
 widgetData = new WidgetData();
 // Clock and the generated media below always use the default layout; the layout argument is
 // ignored for them.
 SetMediaLayout(widgetData.layout, true, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("Media_AnalogClock").ToString();
-widgetData.type = MediaTypeEnum.Clock.ToString();
+widgetData.type = MediaTypeEnum.ANALOG_CLOCK.ToString();
 AnalogClock widgetModelTmp = new AnalogClock();
 widgetData.metadata = widgetModelTmp;
 widgetModelTmp.Date.TextAttributes.Font.Family = new System.Collections.ObjectModel.ObservableCollection<string>() { "Arial" };
@@ -329,18 +329,18 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var clockTmp = AddAnalogClock(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(clockTmp);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.DigitalClock:
+case MediaTypeEnum.DIGITAL_CLOCK:
 widgetData = new WidgetData();
 SetMediaLayout(widgetData.layout, true, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("CK_ClockMedia");
-widgetData.type = MediaTypeEnum.DigitalClock.ToString();
+widgetData.type = MediaTypeEnum.DIGITAL_CLOCK.ToString();
 DigitalClockContent widgetModelTmTmp = new DigitalClockContent();
 widgetData.metadata = widgetModelTmTmp;
 widgetModelTmTmp.WeekTemplates = new System.Collections.ObjectModel.ObservableCollection<string>()
@@ -368,18 +368,18 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var clockTmps = AddDigitalClock(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(clockTmps);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.SimpleRSS:
+case MediaTypeEnum.SIMPLE_RSS:
 widgetData = new WidgetData();
 SetMediaLayout(widgetData.layout, true, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("PLMRSS_Name");
-widgetData.type = MediaTypeEnum.SimpleRSS.ToString();
+widgetData.type = MediaTypeEnum.SIMPLE_RSS.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.dataSource = "http://tech.qq.com/web/it/telerss.xml";
 widgetData.metadata = new Evtavo.Platform.Model.JsonModel.Rss.RssMediaInfo();
@@ -392,18 +392,18 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var rssTmp = AddSimpleRSS(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(rssTmp);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.Weather:
+case MediaTypeEnum.SIMPLE_WEATHER:
 widgetData = new WidgetData();
 SetMediaLayout(widgetData.layout, true, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("PlayList_Edit_weather");
-widgetData.type = MediaTypeEnum.Weather.ToString();
+widgetData.type = MediaTypeEnum.SIMPLE_WEATHER.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.metadata = new Evtavo.Platform.Model.JsonModel.WeatherMedia.WeatherMediaInfo();
 widgetData.zOrder = GetZorderList(1) + 1;
@@ -415,7 +415,7 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var SimpleWeatherTmp = AddSimpleWeather(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(SimpleWeatherTmp);
@@ -423,11 +423,11 @@ IsHiddenResources = true;
 IsHiddenButton = true;
 break;
 
-case MediaTypeEnum.RealTime:
+case MediaTypeEnum.RT_MEDIA:
 widgetData = new WidgetData();
 SetMediaLayout(widgetData.layout, true, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("RT_MediaName");
-widgetData.type = MediaTypeEnum.RealTime.ToString();
+widgetData.type = MediaTypeEnum.RT_MEDIA.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.metadata = new Evtavo.Platform.Model.JsonModel.RealTimeMedia.RealTimeMediaInfo();
 ((Evtavo.Platform.Model.JsonModel.RealTimeMedia.RealTimeMediaInfo)widgetData.metadata).initRegularContents();
@@ -440,18 +440,18 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var realTimeTmp = AddRealTimeMedia(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(realTimeTmp);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.ColorfulText:
+case MediaTypeEnum.COLORFUL_TEXT:
 widgetData = new WidgetData();
 SetMediaLayout(widgetData.layout, false, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("CololfulText");
-widgetData.type = MediaTypeEnum.ColorfulText.ToString();
+widgetData.type = MediaTypeEnum.COLORFUL_TEXT.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.metadata = new Evtavo.Platform.Model.JsonModel.ColorfulText.ColorfulTextMediaInfo();
 var metadata = widgetData.metadata as Evtavo.Platform.Model.JsonModel.ColorfulText.ColorfulTextMediaInfo;
@@ -467,18 +467,18 @@ widgetData.IsLoadingInfo = false;
 widgetData.filesize = 1024;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var colofulText = AddColorfulTextMedia(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(colofulText);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.Timer:
+case MediaTypeEnum.COUNT_TIMER:
 widgetData = new WidgetData();
 SetMediaLayout(widgetData.layout, true, isNew, !isNew);
 widgetData.name = ResourceDictionaryManager.GetResource("Timer");
-widgetData.type = MediaTypeEnum.Timer.ToString();
+widgetData.type = MediaTypeEnum.COUNT_TIMER.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.metadata = new Evtavo.Platform.Model.JsonModel.CountDown.CountdownMediaInfo();
 Evtavo.Platform.Model.JsonModel.CountDown.CountdownMediaInfo countdownMediaInfo = (Evtavo.Platform.Model.JsonModel.CountDown.CountdownMediaInfo)widgetData.metadata;
@@ -524,14 +524,14 @@ Evtavo.ViPlex.Express.PlayList.ViewModel.MediaViewModels.MediaInitialValue.SetMe
 widgetData.IsLoadingInfo = false;
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);      break;
 }
 var timerTmp = AddCountdownMedia(widgetData, selectedSceneListItem.OwnCanvas);
 ClickSomeWidget(timerTmp);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.GroupWindow:
+case MediaTypeEnum.WidgetContainer:
 //权重，获取当前所有区域的zOrder得到一个list，从此list中获取最高的一个数字+1
 wcData = new WidgetContainerData();
 wcData.WCtype = mediaType.ToString();
@@ -548,7 +548,7 @@ wcData.layout = layout;
 //判断区域数据是否添加成功
 if (AddWidgetContanerData(wcData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 contaier = AddWidgetContainer(wcData, iCanvas);
@@ -572,7 +572,7 @@ CurrentFilter = AllFilter;
 }
 isContainerWc = true;
 break;
-case MediaTypeEnum.FoldMedia:
+case MediaTypeEnum.WidgetContainerFold:
 FoldModel foldModel = new FoldModel();
 // A stored default fold model is reused with a fresh uuid so that two fold windows never share an
 // id. If there is none, a two-part horizontal split is built and saved as the default for later
@@ -611,7 +611,7 @@ ClickSomeWidget(container);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.Streaming:
+case MediaTypeEnum.STREAM_MEDIA:
 widgetData = new WidgetData();
 var streamTmp = new System.Windows.Controls.Image();
 try
@@ -631,7 +631,7 @@ streamTmp.Source = new System.Windows.Media.Imaging.BitmapImage(new Uri(ConfigFi
 }
 catch (Exception ex)
 {
-View.WaitingBox.ShowResource("UnsupportedFormat", 5, 5);
+Views.View.WaitingBox.ShowResource("UnsupportedFormat", 5, 5);
 return;
 }
 //将数据组合进添加项，
@@ -642,7 +642,7 @@ widgetData.IsLoadingInfo = false;
 widgetData.name = ResourceDictionaryManager.GetResource("Widget_Steaming");
 if (AddWidgetData(widgetData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 //查看当前是否在区域下的代码，是的话则和container绑定数据，否则直接给画布set数据
@@ -651,12 +651,12 @@ ClickSomeWidget(streamTmp);
 IsHiddenResources = true;
 IsHiddenButton = true;
 break;
-case MediaTypeEnum.HDMIIN:
+case MediaTypeEnum.HDMI:
  // A page may hold only one HDMI input, counting both loose widgets and widgets inside windows. A
  // second one is refused with a tip and nothing is added.
  if (SelectedSceneListItem.page.widgets.Any(x => x.type == "HDMI") || SelectedSceneListItem.page.widgetContainers.Any(x => x.contents.Widgets.Any(y => y.type == "HDMI")))
             {
-                View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("TipText_HDMI_IN_tip").ToString(), 5, 5);
+                Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("TipText_HDMI_IN_tip").ToString(), 5, 5);
                 return;
             }
 
@@ -677,7 +677,7 @@ case MediaTypeEnum.HDMIIN:
             }
             catch (Exception ex)
             {
-                View.WaitingBox.ShowResource("UnsupportedFormat", 5, 5);
+                Views.View.WaitingBox.ShowResource("UnsupportedFormat", 5, 5);
                 return;
             }
             //将数据组合进添加项，
@@ -690,7 +690,7 @@ case MediaTypeEnum.HDMIIN:
             //判断媒体数据是否添加成功
             if (AddWidgetData(widgetData))
             {
-                View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);             break;
+                Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);             break;
             }
             //查看当前是否在区域下的代码，是的话则和container绑定数据，否则直接给画布set数据
             AddImageBorder(HDMITemp, ref widgetData);
@@ -698,10 +698,10 @@ case MediaTypeEnum.HDMIIN:
             IsHiddenResources = true;
             IsHiddenButton = true;
             break;
-case MediaTypeEnum.CrossWindow:
+case MediaTypeEnum.CrossLineWidgetContainer:
 //权重，获取当前所有区域的zOrder得到一个list，从此list中获取最高的一个数字+1
 wcData = new WidgetContainerData();
-wcData.WCtype = MediaTypeEnum.CrossWindow.ToString();
+wcData.WCtype = MediaTypeEnum.CrossLineWidgetContainer.ToString();
 wcData.name = ResourceDictionaryManager.GetResource("GeneralWindow");
 wcData.zOrder = zOrder == -1 ? GetZorderList(1) + 1 : zOrder;
 if (layout == null)
@@ -717,7 +717,7 @@ wcData.layout = layout;
 //判断区域数据是否添加成功
 if (AddWidgetContanerData(wcData))
 {
-View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
+Views.View.WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("UC_PlaylistManage_Error3").ToString(), 5, 5);
 break;
 }
 contaier = AddWidgetContainer(wcData, iCanvas);
@@ -736,12 +736,12 @@ break;
 
 //目前全屏不支持的媒体类型
 case MediaTypeEnum.Chart: break;
-case MediaTypeEnum.ExcelExcle: break;
+case MediaTypeEnum.TABLE: break;
 case MediaTypeEnum.Newsflash: break;
 case MediaTypeEnum.VDVideo: break;
 case MediaTypeEnum.Notice: break;
 case MediaTypeEnum.EWS: break;
-case MediaTypeEnum.Music: break;
+case MediaTypeEnum.AUDIO: break;
 case MediaTypeEnum.NormalView: break;
 case MediaTypeEnum.SingleLineTxt: break;
 case MediaTypeEnum.MultiLineTxt: break;

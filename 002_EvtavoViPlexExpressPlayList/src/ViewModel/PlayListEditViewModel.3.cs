@@ -32,7 +32,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             var widgetData = new Platform.Source.Data.WidgetData();
             switch (mediaTypeEnum)
             {
-                case MediaTypeEnum.PIC:
+                case MediaTypeEnum.PICTURE:
                     Image img = new Image();
                     try
                     {
@@ -189,7 +189,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     break;
 
                 //office格式处理，PPT PPTX DOCX DOC
-                case MediaTypeEnum.OFFICE:
+                case MediaTypeEnum.OfficeControl:
                     try
                     {
                         widgetData = Evtavo.Platform.Model.Bll.PlayListEditBLL.WidgetDataOperationBLL.GetInstance().InitWidgetDataByFilePath(filePath, mediaTypeEnum);
@@ -474,7 +474,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     ImgTopPName.YMax = Convert.ToInt32(ImgTopPName.screenHeight - Convert.ToInt32(ImgTopPName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     ImgTopPName.WMax = Convert.ToInt32(ImgTopPName.screenWidth - 0);//定义组件宽度或高度最大值 
                     ImgTopPName.HMax = Convert.ToInt32(ImgTopPName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.TEXT, ImgTopPName);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.RICH_TEXT, ImgTopPName);
 
                     Platform.Source.JsonModel.layout MedioTwoUnderPName = new Platform.Source.JsonModel.layout();
                     MedioTwoUnderPName.screenHeight = height;
@@ -488,7 +488,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     MedioTwoUnderPName.YMax = Convert.ToInt32(MedioTwoUnderPName.screenHeight - Convert.ToInt32(MedioTwoUnderPName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     MedioTwoUnderPName.WMax = Convert.ToInt32(MedioTwoUnderPName.screenWidth - 0);//定义组件宽度或高度最大值 
                     MedioTwoUnderPName.HMax = Convert.ToInt32(MedioTwoUnderPName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, MedioTwoUnderPName); 
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, MedioTwoUnderPName); 
                     break;
                 // This layout is a text strip over the top third, with two media regions side by
                 // side below it. For example, 1920x1080 gives text 1920x360, then media 960x720 at
@@ -505,7 +505,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     ImgTopThreeName.YMax = Convert.ToInt32(ImgTopThreeName.screenHeight - Convert.ToInt32(ImgTopThreeName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     ImgTopThreeName.WMax = Convert.ToInt32(ImgTopThreeName.screenWidth - 0);//定义组件宽度或高度最大值 
                     ImgTopThreeName.HMax = Convert.ToInt32(ImgTopThreeName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.TEXT, ImgTopThreeName);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.RICH_TEXT, ImgTopThreeName);
 
                     Platform.Source.JsonModel.layout MedioMidThreeName = new Platform.Source.JsonModel.layout();
                     MedioMidThreeName.screenHeight = height;
@@ -518,7 +518,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     MedioMidThreeName.YMax = Convert.ToInt32(MedioMidThreeName.screenHeight - Convert.ToInt32(MedioMidThreeName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     MedioMidThreeName.WMax = Convert.ToInt32(MedioMidThreeName.screenWidth - 0);//定义组件宽度或高度最大值 
                     MedioMidThreeName.HMax = Convert.ToInt32(MedioMidThreeName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, MedioMidThreeName);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, MedioMidThreeName);
 
                     Platform.Source.JsonModel.layout ImgMidThreeName = new Platform.Source.JsonModel.layout();
                     ImgMidThreeName.screenHeight = height;
@@ -533,7 +533,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     ImgMidThreeName.YMax = Convert.ToInt32(ImgMidThreeName.screenHeight - Convert.ToInt32(ImgMidThreeName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     ImgMidThreeName.WMax = Convert.ToInt32(ImgMidThreeName.screenWidth - 0);//定义组件宽度或高度最大值 
                     ImgMidThreeName.HMax = Convert.ToInt32(ImgMidThreeName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, ImgMidThreeName);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, ImgMidThreeName);
                     break;
                 // This layout is two full-height media halves. For example, 1920x1080 gives
                 // 960x1080 at x=0 and 960x1080 at x=960.
@@ -549,7 +549,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     ImgLeft4Name.YMax = Convert.ToInt32(ImgLeft4Name.screenHeight - Convert.ToInt32(ImgLeft4Name.height));//定义组件左上角Y轴在画板中的坐标最大值
                     ImgLeft4Name.WMax = Convert.ToInt32(ImgLeft4Name.screenWidth - 0);//定义组件宽度或高度最大值 
                     ImgLeft4Name.HMax = Convert.ToInt32(ImgLeft4Name.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, ImgLeft4Name);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, ImgLeft4Name);
 
                     Platform.Source.JsonModel.layout ImgRight4Name = new Platform.Source.JsonModel.layout();
                     ImgRight4Name.screenHeight = height;
@@ -562,7 +562,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     ImgRight4Name.YMax = Convert.ToInt32(ImgRight4Name.screenHeight - Convert.ToInt32(ImgRight4Name.height));//定义组件左上角Y轴在画板中的坐标最大值
                     ImgRight4Name.WMax = Convert.ToInt32(ImgRight4Name.screenWidth - 0);//定义组件宽度或高度最大值 
                     ImgRight4Name.HMax = Convert.ToInt32(ImgRight4Name.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, ImgRight4Name);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, ImgRight4Name);
                     break;
                 // This layout is two full-width media halves stacked top and bottom. For example,
                 // 1920x1080 gives 1920x540 at y=0 and 1920x540 at y=540. With an odd height, the
@@ -579,7 +579,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     ImgTopFourName.YMax = Convert.ToInt32(ImgTopFourName.screenHeight - Convert.ToInt32(ImgTopFourName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     ImgTopFourName.WMax = Convert.ToInt32(ImgTopFourName.screenWidth - 0);//定义组件宽度或高度最大值 
                     ImgTopFourName.HMax = Convert.ToInt32(ImgTopFourName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, ImgTopFourName);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, ImgTopFourName);
 
                     Platform.Source.JsonModel.layout MedioUnderFourName = new Platform.Source.JsonModel.layout();
                     MedioUnderFourName.screenHeight = height;
@@ -593,7 +593,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     MedioUnderFourName.YMax = Convert.ToInt32(MedioUnderFourName.screenHeight - Convert.ToInt32(MedioUnderFourName.height));//定义组件左上角Y轴在画板中的坐标最大值
                     MedioUnderFourName.WMax = Convert.ToInt32(MedioUnderFourName.screenWidth - 0);//定义组件宽度或高度最大值 
                     MedioUnderFourName.HMax = Convert.ToInt32(MedioUnderFourName.screenHeight - 0);//定义组件宽度或高度最大值 
-                    this.AddMediaToEditAreaFun(MediaTypeEnum.MULTIMEDIA, MedioUnderFourName);
+                    this.AddMediaToEditAreaFun(MediaTypeEnum.WidgetContainer, MedioUnderFourName);
                     break;
             }
 

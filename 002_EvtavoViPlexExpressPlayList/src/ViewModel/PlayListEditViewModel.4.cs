@@ -23,6 +23,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Newtonsoft.Json;
+using Border = System.Windows.Controls.Border;
 
 namespace Evtavo.ViPlex.Express.PlayList.ViewModel
 {
@@ -66,17 +67,17 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             {
                 case MediaTypeEnum.None:
                     break;
-                case MediaTypeEnum.pictures:   //图片
+                case MediaTypeEnum.PICTURE:   //图片
                     break;
-                case MediaTypeEnum.videos:  //视频
+                case MediaTypeEnum.VIDEO:  //视频
                     break;
-                case MediaTypeEnum.audios:  //音频
+                case MediaTypeEnum.AUDIO:  //音频
                     break;
                 case MediaTypeEnum.other:  //其他
                     break;
-                case MediaTypeEnum.Scene:
+                case MediaTypeEnum.Page:
                     break;
-                case MediaTypeEnum.beauty_text:      //文字
+                case MediaTypeEnum.RICH_TEXT:      //文字
                     {
                         WidgetData widget = new WidgetData();
                         // A layout passed in by the caller, such as a drop position, is used as
@@ -93,7 +94,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                             widget.layout = layout;
                         }
                         widget.name = ResourceDictionaryManager.GetResource("UC_MediaTextAttribute_Text").ToString();
-                        widget.type = MediaTypeEnum.beauty_text.ToString();
+                        widget.type = MediaTypeEnum.RICH_TEXT.ToString();
 
                         // The rich text starts with the localized placeholder text, so the new box
                         // is never empty on the canvas.
@@ -123,14 +124,14 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         CheckRichTextInputStatus(box.Child as FormatedText);
                     }
                     break;
-                case MediaTypeEnum.table:   //表格
+                case MediaTypeEnum.TABLE:   //表格
                     {
                         // Tables are built entirely by InitWidgetData, which is keyed by the media
                         // type.
                         InitWidgetData(type);
                         break;
                     }
-                case MediaTypeEnum.clock:   //时钟
+                case MediaTypeEnum.DIGITAL_CLOCK:   //时钟
                     {
                         WidgetData widget = new WidgetData();
                         #region 位置
@@ -157,7 +158,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widget.layout.HMax = Convert.ToInt32(widget.layout.screenHeight - 0d);
                         #endregion
                         widget.name = ResourceDictionaryManager.GetResource("CK_ClockMedia");
-                        widget.type = MediaTypeEnum.clock.ToString();
+                        widget.type = MediaTypeEnum.DIGITAL_CLOCK.ToString();
                         DigitalClockContent clock = new DigitalClockContent();
                         // The weekday names start with Sunday. The clock takes its day text from
                         // this list in that order.
@@ -200,7 +201,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
 
                         break;
                     }
-                case MediaTypeEnum.simple_RSS:  //简易RSS
+                case MediaTypeEnum.SIMPLE_RSS:  //简易RSS
                     {
                         WidgetData widget = new WidgetData();
                         #region 位置
@@ -219,7 +220,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widget.layout.HMax = Convert.ToInt32(widget.layout.screenHeight - 0d);
                         #endregion
                         widget.name = ResourceDictionaryManager.GetResource("PLMRSS_Name");
-                        widget.type = MediaTypeEnum.simple_RSS.ToString();
+                        widget.type = MediaTypeEnum.SIMPLE_RSS.ToString();
                         widget.backgroundColor = "#00000000";
                         // The feed starts with a fixed default source address that the user can
                         // replace.
@@ -241,7 +242,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         ClickSomeWidget(border);
                         break;
                     }
-                case MediaTypeEnum.simple_weather:  //简易天气
+                case MediaTypeEnum.SIMPLE_WEATHER:  //简易天气
                     {
                         WidgetData widget = new WidgetData();
                         #region 位置
@@ -257,7 +258,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widget.layout.HMax = Convert.ToInt32(widget.layout.screenHeight - 0d);
                         #endregion
                         widget.name = ResourceDictionaryManager.GetResource("PLMWeather_Name");
-                        widget.type = MediaTypeEnum.simple_weather.ToString();
+                        widget.type = MediaTypeEnum.SIMPLE_WEATHER.ToString();
                         widget.backgroundColor = "#00000000";
                         // The fully qualified name picks this namespace's WeatherMediaInfo, since
                         // the using list also imports a Weather namespace.
@@ -278,7 +279,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         ClickSomeWidget(border);
                         break;
                     }
-                case MediaTypeEnum.other_Weather:  //气象媒体
+                case MediaTypeEnum.RT_MEDIA:  //气象媒体
                     {
                         WidgetData widget = new WidgetData();
                         #region 位置
@@ -294,7 +295,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widget.layout.HMax = Convert.ToInt32(widget.layout.screenHeight - 0d);
                         #endregion
                         widget.name = ResourceDictionaryManager.GetResource("Temperature");
-                        widget.type = MediaTypeEnum.other_Weather.ToString();
+                        widget.type = MediaTypeEnum.RT_MEDIA.ToString();
                         widget.backgroundColor = "#00000000";
                         // initRegularContents must run on the new object before the widget is
                         // registered, so the live data item starts with its regular content
@@ -316,7 +317,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         ClickSomeWidget(border);
                         break;
                     }
-                case MediaTypeEnum.other_ColorfulText:  //多彩文本
+                case MediaTypeEnum.COLORFUL_TEXT:  //多彩文本
                     {
                         WidgetData widget = new WidgetData();
                         #region 位置
@@ -332,7 +333,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widget.layout.HMax = Convert.ToInt32(widget.layout.screenHeight - 0d);
                         #endregion
                         widget.name = ResourceDictionaryManager.GetResource("CololfulText");
-                        widget.type = MediaTypeEnum.other_ColorfulText.ToString();
+                        widget.type = MediaTypeEnum.COLORFUL_TEXT.ToString();
                         widget.backgroundColor = "#00000000";
                         // Colourful text starts from the defaults of ColorfulTextMediaInfo. Its
                         // file size is set after SetMediaInitialValue, unlike in the other
@@ -356,7 +357,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         break;
                     }
 
-                case MediaTypeEnum.CountdownMedia: //倒计时  
+                case MediaTypeEnum.COUNT_TIMER: //倒计时  
                     {
                         WidgetData widget = new WidgetData();
                         #region 位置
@@ -372,7 +373,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widget.layout.HMax = Convert.ToInt32(widget.layout.screenHeight - 0d);
                         #endregion
                         widget.name = ResourceDictionaryManager.GetResource("Timer");
-                        widget.type = MediaTypeEnum.CountdownMedia.ToString();
+                        widget.type = MediaTypeEnum.COUNT_TIMER.ToString();
                         widget.backgroundColor = "#00000000";
                         widget.metadata = new CountdownMediaInfo();
                         // This is the same object as widget.metadata, so the units set below show
@@ -411,7 +412,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     }
 
 
-                case MediaTypeEnum.Window_General: //普通窗口
+                case MediaTypeEnum.WidgetContainer: //普通窗口
                     {
                         // A general window is a container and not a WidgetData, so it skips the
                         // layout, duration and AddWidgetData steps used above.
@@ -428,7 +429,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         ClickSomeWidget(box);
                         break;
                     }
-                case MediaTypeEnum.Streaming:
+                case MediaTypeEnum.STREAM_MEDIA:
                     {
                         WidgetData vm = new WidgetData();
                         Image imageObj = new Image();

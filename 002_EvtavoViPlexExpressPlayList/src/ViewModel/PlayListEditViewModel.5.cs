@@ -251,7 +251,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 var mediaEnum = (MediaTypeEnum) Enum.Parse(typeof (MediaTypeEnum), widget.type);
                 switch (mediaEnum)
                 {
-                    case MediaTypeEnum.jpg:
+                    case MediaTypeEnum.PICTURE:
                     {
                         Image img = new Image();
                         // For a folded window the picture is drawn unscaled from the top-left
@@ -299,7 +299,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
 
                         break;
                     }
-                    case MediaTypeEnum.mp4:
+                    case MediaTypeEnum.VIDEO:
                     {
                         string md5 = null;
                         string path1 = null;
@@ -419,7 +419,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, uc1);
                         break;
                     }
-                    case MediaTypeEnum.gif:
+                    case MediaTypeEnum.GIF:
                     {
                         int hRes = 0, vRes = 0;
                         if (!File.Exists(widget.originalDataSource))
@@ -445,7 +445,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
 
                         break;
                     }
-                    case MediaTypeEnum.html:
+                    case MediaTypeEnum.HTML:
                     {
                         Image img = new Image();
                         img.Stretch = Stretch.Fill;
@@ -474,12 +474,12 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         break;
                     }
                     // These types get no preview control in the window.
-                    case MediaTypeEnum.clock:
+                    case MediaTypeEnum.DIGITAL_CLOCK:
                     case MediaTypeEnum.Count_up_to_date:
                     {
                         break;
                     }
-                    case MediaTypeEnum.text:
+                    case MediaTypeEnum.RICH_TEXT:
                     {
                         var border = new System.Windows.Controls.Border();
                         FormatedText formatedText = new FormatedText();
@@ -507,7 +507,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         CheckRichTextInputStatus(formatedText);
                         break;
                     }
-                    case MediaTypeEnum.time:
+                    case MediaTypeEnum.ANALOG_CLOCK:
                     {
                         WidgetAnalogClock uc3 = new WidgetAnalogClock();
                         widget.layout = wcData.layout;
@@ -531,7 +531,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, uc4);
                         break;
                     }
-                    case MediaTypeEnum.rss:
+                    case MediaTypeEnum.SIMPLE_RSS:
                     {
                         RSSWidgetControl uc4 = new RSSWidgetControl();
                         uc4.Tag = widget;
@@ -540,7 +540,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, uc4);
                         break;
                     }
-                    case MediaTypeEnum.weather:
+                    case MediaTypeEnum.SIMPLE_WEATHER:
                     {
                         WeatherWidgetControl uc4 = new WeatherWidgetControl();
                         uc4.Tag = widget;
@@ -549,7 +549,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, uc4);
                         break;
                     }
-                    case MediaTypeEnum.electronicScreenAvoidPlugin:
+                    case MediaTypeEnum.RT_MEDIA:
                     {
                         RealTimeMediaControl uc4 = new RealTimeMediaControl();
                         uc4.Tag = widget;
@@ -558,7 +558,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, uc4);
                         break;
                     }
-                    case MediaTypeEnum.countdown:
+                    case MediaTypeEnum.COUNT_TIMER:
                     {
                         CountdownMediaControl uc4 = new CountdownMediaControl();
                         uc4.Tag = widget;
@@ -567,7 +567,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, uc4);
                         break;
                     }
-                    case MediaTypeEnum.ColorfulText:
+                    case MediaTypeEnum.COLORFUL_TEXT:
                     {
                         ColorfulTextMediaControl uc5 = new ColorfulTextMediaControl();
                         uc5.Tag = widget;
@@ -588,7 +588,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     {
                         break;
                     }
-                    case MediaTypeEnum.office:
+                    case MediaTypeEnum.OfficeControl:
                     {
                         WidgetPictrueGroup widgetPictrueGroup = new WidgetPictrueGroup();
                         // Metadata loaded from JSON arrives as a JObject. It is turned into
@@ -684,7 +684,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcc.SetValue(WidgetContainerControl.ShowUCProperty, widgetPictrueGroup);
                         break;
                     }
-                    case MediaTypeEnum.ScrollWidgetPicture:
+                    case MediaTypeEnum.PICTURE_GROUP:
                         Image imgtp = new Image();
                         imgtp.Stretch = Stretch.Fill;
                         // This case works like the non-folded picture case, but loads the image

@@ -29,6 +29,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
+using Border = System.Windows.Controls.Border;
 
 namespace Evtavo.ViPlex.Express.PlayList.ViewModel
 {
@@ -426,7 +427,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             model.AddWidget = (i, l) =>
             {
                 // A PAGE type adds a page instead of a widget.
-                if (i == MediaTypeEnum.PAGE)
+                if (i == MediaTypeEnum.Page)
                 {
                     AddPage();
                     return;

@@ -3,7 +3,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Input;
-using Evtavo.Platform.BLL;
+using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;

@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows.Input;
-using Evtavo.Platform.BLL;
+using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.JsonConvert;

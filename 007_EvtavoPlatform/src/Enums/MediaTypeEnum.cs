@@ -103,6 +103,40 @@ namespace Evtavo.Platform.Enums
         /// like value &gt; 28.
         /// </summary>
         All = 100,
+        // Kinds that 002's editor switches name and no member above stands for: the video and document windows
+        // and the cases the editor leaves empty (30 to 61).
+        VideoGroup = 30,
+        DocumentGroup = 31,
+        VideoDvb = 32,
+        Chart = 33,
+        Newsflash = 34,
+        VDVideo = 35,
+        Notice = 36,
+        EWS = 37,
+        NormalView = 38,
+        SingleLineTxt = 39,
+        MultiLineTxt = 40,
+        SingleLineElectronicText = 41,
+        MultiLineElectronicText = 42,
+        TVDD = 43,
+        Shipping = 44,
+        other = 45,
+        Count_up_to_date = 46,
+        webcast = 47,
+        WorldEdgeClock = 48,
+        movie = 49,
+        Multiples = 50,
+        Impact_Multiples = 51,
+        period = 52,
+        media_import = 53,
+        media_export = 54,
+        media_remapping = 55,
+        service_item = 56,
+        scrollText = 57,
+        BarrageMedia = 58,
+        InteractionGameMedia = 59,
+        Voting = 60,
+        reversalText = 61,
     }
     #endregion
 }

@@ -10,7 +10,7 @@ using Microsoft.Practices.Composite.Presentation.Commands;
 namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
 {
     /// <summary>
-    /// “更多”窗口：the page and widget kinds the editor can add; picking one hands it to AddWidget with no layout,
+    /// “更多”窗口：the page, window and widget kinds the editor adds without a file; picking one hands it to AddWidget with no layout,
     /// so the editor places it by its default rules on a Width x Height page.
     /// </summary>
     public class TmpMainWindowViewModel : ViewModelBase
@@ -28,10 +28,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
 
         public List<MediaTypeEnum> WidgetTypes { get; } = new List<MediaTypeEnum>
         {
-            MediaTypeEnum.Page, MediaTypeEnum.PICTURE, MediaTypeEnum.VIDEO, MediaTypeEnum.GIF,
-            MediaTypeEnum.ARCH_TEXT, MediaTypeEnum.COLORFUL_TEXT, MediaTypeEnum.ANALOG_CLOCK, MediaTypeEnum.DIGITAL_CLOCK,
-            MediaTypeEnum.COUNT_TIMER, MediaTypeEnum.SIMPLE_WEATHER, MediaTypeEnum.SIMPLE_RSS, MediaTypeEnum.HTML,
-            MediaTypeEnum.STREAM_MEDIA, MediaTypeEnum.HDMI, MediaTypeEnum.TABLE, MediaTypeEnum.OfficeControl, MediaTypeEnum.RT_MEDIA
+            MediaTypeEnum.Page, MediaTypeEnum.WidgetContainer, MediaTypeEnum.PICTURE_GROUP, MediaTypeEnum.VideoGroup,
+            MediaTypeEnum.DocumentGroup, MediaTypeEnum.RICH_TEXT, MediaTypeEnum.COLORFUL_TEXT, MediaTypeEnum.ANALOG_CLOCK,
+            MediaTypeEnum.DIGITAL_CLOCK, MediaTypeEnum.COUNT_TIMER, MediaTypeEnum.SIMPLE_WEATHER, MediaTypeEnum.SIMPLE_RSS,
+            MediaTypeEnum.RT_MEDIA, MediaTypeEnum.HTML, MediaTypeEnum.STREAM_MEDIA, MediaTypeEnum.HDMI
         };
 
         public ICommand AddCommand { get; set; }

@@ -20,6 +20,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
+using Border = System.Windows.Controls.Border;
 
 namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
 {
