@@ -21,14 +21,14 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
         /// is two-way bound to the duration combo's SelectedValue and TextIsSync to the sync
         /// checkbox.
         /// </summary>
-        public static readonly DependencyProperty MediaTypeProperty = DependencyProperty.Register("MediaType", typeof(int), typeof(UC_BGMusic), new PropertyMetadata(null));
+        public static readonly DependencyProperty MediaTypeProperty = DependencyProperty.Register("MediaType", typeof(int), typeof(UC_BGMusic), new PropertyMetadata(0));
         public static readonly DependencyProperty AudioDataProperty = DependencyProperty.Register("AudioData", typeof(AudioListData), typeof(UC_BGMusic), new PropertyMetadata(null));
-        public static readonly DependencyProperty TotalDurationProperty = DependencyProperty.Register("TotalDuration", typeof(long), typeof(UC_BGMusic), new PropertyMetadata(null));
-        public static readonly DependencyProperty DurationTypeProperty = DependencyProperty.Register("DurationType", typeof(int), typeof(UC_BGMusic), new PropertyMetadata(null));
-        public static readonly DependencyProperty SelectDurationTypeProperty = DependencyProperty.Register("SelectDurationType", typeof(int), typeof(UC_BGMusic), new PropertyMetadata(null));
-        public static readonly DependencyProperty TextIsSyncProperty = DependencyProperty.Register("TextIsSync", typeof(bool), typeof(UC_BGMusic), new PropertyMetadata(null));
-        public static readonly DependencyProperty MediaDurationProperty = DependencyProperty.Register("MediaDuration", typeof(long), typeof(UC_BGMusic), new PropertyMetadata(null));
-        public static readonly DependencyProperty IsHideProperty = DependencyProperty.Register("IsHide", typeof(bool), typeof(UC_BGMusic), new PropertyMetadata(null));
+        public static readonly DependencyProperty TotalDurationProperty = DependencyProperty.Register("TotalDuration", typeof(long), typeof(UC_BGMusic), new PropertyMetadata(0L));
+        public static readonly DependencyProperty DurationTypeProperty = DependencyProperty.Register("DurationType", typeof(int), typeof(UC_BGMusic), new PropertyMetadata(0));
+        public static readonly DependencyProperty SelectDurationTypeProperty = DependencyProperty.Register("SelectDurationType", typeof(int), typeof(UC_BGMusic), new PropertyMetadata(0));
+        public static readonly DependencyProperty TextIsSyncProperty = DependencyProperty.Register("TextIsSync", typeof(bool), typeof(UC_BGMusic), new PropertyMetadata(false));
+        public static readonly DependencyProperty MediaDurationProperty = DependencyProperty.Register("MediaDuration", typeof(long), typeof(UC_BGMusic), new PropertyMetadata(0L));
+        public static readonly DependencyProperty IsHideProperty = DependencyProperty.Register("IsHide", typeof(bool), typeof(UC_BGMusic), new PropertyMetadata(false));
 
 
         /// <summary>
