@@ -30,7 +30,9 @@ namespace Evtavo.Platform.Enums
         /// </summary>
         SpecifiedPlay = 20,
         //开始初始化
-        InitializePercent = 22
+        InitializePercent = 22,
+        // 显示停止面板
+        ShowStopPanel = 23
 
     }
     #endregion

@@ -38,6 +38,9 @@ namespace Evtavo.Platform.Enums
         //播放窗口已关闭
         Close = 8,
         //所有的manifest传输完成
-        ScheduleAllComplete = 9
+        ScheduleAllComplete = 9,
+        // 002's import progress: a program that could not be imported, and the stop panel shown.
+        Failure = 10,
+        ShowStop = 11
     }
 }

@@ -118,7 +118,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
         {
             switch (result.Type)
             {
-                case CallBackTypeEnum.Exit:
+                case CallBackTypeEnum.Close:
                     // Row updates are marshalled to the UI dispatcher because ProgramData items
                     // are bound to the grid.
                     foreach (var item in ProgramDataList)
@@ -134,12 +134,12 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                         }));
                     }
                     CanNotOpr();
-                    CallBack?.Invoke(string.Format("{0}", CallBackEnum.Exit));
+                    CallBack?.Invoke(string.Format("{0}", CallBackEnum.Close));
                     break;
                 case CallBackTypeEnum.ShowStop:
                     CallBack?.Invoke(string.Format("{0}", CallBackEnum.ShowStopPanel));
                     break;
-                case CallBackTypeEnum.Error:
+                case CallBackTypeEnum.Fail:
                     string errorTip = "";
                     PathErrorType Type;
                     // Only values that parse as a PathErrorType open a dialog; otherwise errorTip
@@ -152,16 +152,16 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                             DialogBoxViewModel dialog = (DialogBoxViewModel)d.DataContext;
                             switch (Type)
                             {
-                                case PathErrorType.None:
+                                case PathErrorType.Success:
                                     break;
-                                case PathErrorType.NoSuchFile:
+                                case PathErrorType.NoMediaFile:
                                     break;
-                                case PathErrorType.TargetPathError:
+                                case PathErrorType.NoStorageSpace:
                                     string targetError = ResourceDictionaryManager.GetResource("ErrorCodeInfo20")??"";
                                     errorTip = targetError;
                                     dialog.SetDialogType(Views.Enum.DialogTypeEnum.No, targetError);
                                     break;
-                                case PathErrorType.NoSuchSolution:
+                                case PathErrorType.NoProgramInfos:
                                     dialog.SetDialogType(Views.Enum.DialogTypeEnum.No, ResourceDictionaryManager.GetResource("ErrorCodeInfo19")??"");
                                     errorTip = ResourceDictionaryManager.GetResource("ErrorCodeInfo19")??"";
                                     break;
@@ -201,7 +201,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                     break;
                 case CallBackTypeEnum.Failure:
                     break;
-                case CallBackTypeEnum.Percent:
+                case CallBackTypeEnum.Transfered:
                     // Percent events carry an increment, not a total: a row at 40 receiving 15
                     // becomes 55.
                     if (result.Value != null)
@@ -230,7 +230,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                         }
                     }
                     break;
-                case CallBackTypeEnum.PercentImg:
+                case CallBackTypeEnum.Complete:
                     // PercentImg marks a program as finished: the success is reported, the row is
                     // shown at 100 in green, and the grid scrolls to it.
                     if (result.Key != null)
@@ -271,13 +271,13 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                         }
                     }
                     break;
-                case CallBackTypeEnum.TransEnd:
+                case CallBackTypeEnum.AllComplete:
                     // TransEnd is the only event that re-enables the buttons and clears
                     // IsImporting.
                     IsImporting = false;
                     CanOpr();
                     break;
-                case CallBackTypeEnum.TransBegin:
+                case CallBackTypeEnum.Start:
                     // TransBegin resets every row to 0 with no status text before progress
                     // increments arrive.
                     foreach (var item in ProgramDataList)
