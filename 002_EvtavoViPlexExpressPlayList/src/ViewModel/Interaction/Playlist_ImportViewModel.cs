@@ -118,7 +118,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
         {
             switch (result.Type)
             {
-                case CallBackTypeEnum.Close:
+                case CallBackTypeEnum.Fail:
                     // Row updates are marshalled to the UI dispatcher because ProgramData items
                     // are bound to the grid.
                     foreach (var item in ProgramDataList)
@@ -136,10 +136,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                     CanNotOpr();
                     CallBack?.Invoke(string.Format("{0}", CallBackEnum.Close));
                     break;
-                case CallBackTypeEnum.ShowStop:
+                case CallBackTypeEnum.Gohome:
                     CallBack?.Invoke(string.Format("{0}", CallBackEnum.ShowStopPanel));
                     break;
-                case CallBackTypeEnum.Fail:
+                case CallBackTypeEnum.ProgramFailed:
                     string errorTip = "";
                     PathErrorType Type;
                     // Only values that parse as a PathErrorType open a dialog; otherwise errorTip
@@ -152,11 +152,11 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                             DialogBoxViewModel dialog = (DialogBoxViewModel)d.DataContext;
                             switch (Type)
                             {
-                                case PathErrorType.Success:
+                                case PathErrorType.NoError:
                                     break;
-                                case PathErrorType.NoMediaFile:
+                                case PathErrorType.MediaIsNoExist:
                                     break;
-                                case PathErrorType.NoStorageSpace:
+                                case PathErrorType.Space:
                                     string targetError = ResourceDictionaryManager.GetResource("ErrorCodeInfo20")??"";
                                     errorTip = targetError;
                                     dialog.SetDialogType(Views.Enum.DialogTypeEnum.No, targetError);
@@ -199,9 +199,9 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                     break;
                 case CallBackTypeEnum.Success:
                     break;
-                case CallBackTypeEnum.Failure:
+                case CallBackTypeEnum.ERROR:
                     break;
-                case CallBackTypeEnum.Transfered:
+                case CallBackTypeEnum.Progress:
                     // Percent events carry an increment, not a total: a row at 40 receiving 15
                     // becomes 55.
                     if (result.Value != null)
@@ -230,7 +230,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                         }
                     }
                     break;
-                case CallBackTypeEnum.Complete:
+                case CallBackTypeEnum.CompleteOne:
                     // PercentImg marks a program as finished: the success is reported, the row is
                     // shown at 100 in green, and the grid scrolls to it.
                     if (result.Key != null)
