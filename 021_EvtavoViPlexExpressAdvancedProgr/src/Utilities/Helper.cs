@@ -5,7 +5,7 @@ namespace Evtavo.Platform.Global
     /// <summary>
     /// Time rules of the schedule dialogs.
     /// </summary>
-    public static class Helper
+    public static partial class Helper
     {
         /// <summary>
         /// True when the two time ranges share a moment (ends included): 08:00-09:59:59 and 09:00-10:00 repeat,

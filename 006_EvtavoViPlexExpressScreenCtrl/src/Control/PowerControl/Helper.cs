@@ -6,7 +6,7 @@ namespace Evtavo.Platform.Global
     /// Runs the port listing that UC_PowerControlMain.PortIsUse reads ("netstat -ano": protocol,
     /// local address, foreign address, [state,] pid per line).
     /// </summary>
-    public static class Helper
+    public static partial class Helper
     {
         public static Process RunCommand()
         {
