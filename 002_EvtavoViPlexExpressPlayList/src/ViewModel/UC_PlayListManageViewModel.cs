@@ -22,7 +22,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
     /// 节目管理页：the stored programs (filtered by name as the search box is typed), and per program edit, delete,
     /// publish, export and schedule; new, import, revoke spots and the guide for the page.
     /// </summary>
-    public class UC_PlayListManageViewModel : ViewModelBase
+    public partial class UC_PlayListManageViewModel : ViewModelBase
     {
         public UC_PlayListManageViewModel()
         {

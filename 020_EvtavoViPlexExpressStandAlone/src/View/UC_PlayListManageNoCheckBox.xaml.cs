@@ -4,8 +4,8 @@ using System.Windows.Controls;
 namespace Evtavo.ViPlex.Express.PlayList.Control
 {
     /// <summary>
-    /// V mode's program list: the programs page's list (UC_PlayListManage) over its view model, where a program is
-    /// picked rather than checked.
+    /// V mode's program list: the programs page's programs (UC_PlayListManageViewModel), one of them picked to be
+    /// opened in V mode's program window.
     /// </summary>
     public partial class UC_PlayListManageNoCheckBox : UserControl
     {
