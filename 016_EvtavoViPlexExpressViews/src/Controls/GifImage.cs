@@ -7,5 +7,11 @@ namespace Evtavo.ViPlex.Express.Views.Controls
     /// </summary>
     public class GifImage : Image
     {
+        /// <summary>The GIF's file path, as the editor sets it (the picture shows the file).</summary>
+        public new string Source
+        {
+            get { return base.Source?.ToString(); }
+            set { base.Source = string.IsNullOrEmpty(value) ? null : new System.Windows.Media.Imaging.BitmapImage(new System.Uri(value, System.UriKind.RelativeOrAbsolute)); }
+        }
     }
 }

@@ -1,35 +1,27 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.Enums;
-using Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess;
 using Evtavo.Platform.Source.Data;
-using Evtavo.Platform.Source.DBModel;
 using Evtavo.Platform.Source.JsonModel;
 using Evtavo.Tests.P022;
 using Xunit;
 
 namespace Evtavo.Tests.P002
 {
-    // J02.2/J02.3/J02.17/J02.19: a new program (one page, as the new-program dialog makes it) gets a picture and a
-    // text widget and a page schedule, is saved the way PlayListModelBLL saves each page (SceneModelBLL ->
-    // PageModelBLL) and reopened the way the editor loads it (SceneModelBLL.GetModelListByPlaylistGuid).
+    // J02.3/J02.17/J02.19: a new one-page program gets a picture and a text widget and a page schedule, is saved as
+    // the editor saves it (PlayListModelBLL.AddOrUpdate), gets another schedule and is saved again (the update
+    // path), and is reopened as the editor opens it (GetModelByGuid). (The new-program dialog names its page from
+    // the language resources, which need WPF, so the program is made here as the dialog makes it.)
     [Collection("P022 local database")]
     public class ProgramPageTests
     {
         [Fact]
-        public void NewProgramWithPictureAndTextIsReopenedWithTheSameContent()
+        public void NewProgramIsSavedEditedAndReopenedWithTheSameContent()
         {
-            Assert.Equal("1|Page1 08:00:00-18:00:00 [0 0 8 ? * 1,2,3,4,5]|Lobby1 PICTURE lobby.png z1 5000ms [0,0,960,540]"
-                + "|Text1 ARCH_TEXT Welcome z2 10000ms [0,540,1920,540]",
-                LocalDatabaseRun.Run(SaveAndReopen));
-        }
-
-        [Fact]
-        public void PageScheduleChangedIsSavedOverTheOldOne()
-        {
-            Assert.Equal("1|Page1 20:00:00-23:00:00 [0 0 20 ? * 6,7]|1 page 2 widgets", LocalDatabaseRun.Run(ChangeSchedule));
+            Assert.Equal("1 1|Lobby 1920x1080 front hall|1 page 20:00:00-23:00:00 [0 0 20 ? * 6,7]"
+                + "|Lobby1 PICTURE lobby.png z1 5000ms [0,0,960,540]|Text1 ARCH_TEXT Welcome z2 10000ms [0,540,1920,540]",
+                LocalDatabaseRun.Run(SaveEditReopen));
         }
 
         private static WidgetData Widget(string name, MediaTypeEnum type, string source, int z, long duration, string x, string y, string w, string h)
@@ -41,57 +33,31 @@ namespace Evtavo.Tests.P002
             };
         }
 
-        private static SceneData NewPage()
+        private static List<constraints> Schedule(string start, string end, string cron)
         {
-            var scene = new SceneData { name = "Page1", orderNumber = 1, duration = 10000, page = new PageData { name = "Page1" } };
-            scene.constraints = new List<constraints> { new constraints { startTime = "08:00:00", endTime = "18:00:00", cron = new List<string> { "0 0 8 ? * 1,2,3,4,5" } } };
-            scene.page.widgets.Add(Widget("Lobby1", MediaTypeEnum.PICTURE, "lobby.png", 1, 5000, "0", "0", "960", "540"));
-            scene.page.widgets.Add(Widget("Text1", MediaTypeEnum.ARCH_TEXT, "Welcome", 2, 10000, "0", "540", "1920", "540"));
-            return scene;
+            return new List<constraints> { new constraints { startTime = start, endTime = end, cron = new List<string> { cron } } };
         }
 
-        /// <summary>As PlayListModelBLL.Add: the program row, then each page and its link.</summary>
-        private static int Save(PlayListData program)
+        private static void SaveEditReopen()
         {
-            new PlaylistDataAccess().Insert(new Playlist(program));
-            int saved = 1;
-            foreach (var scene in program.sceneItems)
-            {
-                saved = Math.Min(saved, SceneModelBLL.GetInstance().AddOrUpdate(scene));
-                new Relation_playlist2sceneDataAccess().Insert(new Relation_playlist2scene { playlistuuid = program.uuid, sceneuuid = scene.uuid });
-            }
-            return saved;
-        }
+            var program = new PlayListData { name = "Lobby", width = 1920, height = 1080, desc = "front hall", pickPolicy = "ORDER" };
+            var page = new SceneData { name = "Page1", orderNumber = 1, page = new PageData { name = "Page1" } };
+            program.sceneItems.Add(page);
+            page.constraints = Schedule("08:00:00", "18:00:00", "0 0 8 ? * 1,2,3,4,5");
+            page.page.widgets.Add(Widget("Lobby1", MediaTypeEnum.PICTURE, "lobby.png", 1, 5000, "0", "0", "960", "540"));
+            page.page.widgets.Add(Widget("Text1", MediaTypeEnum.ARCH_TEXT, "Welcome", 2, 10000, "0", "540", "1920", "540"));
+            int saved = PlayListModelBLL.GetInstance().AddOrUpdate(ref program);
 
-        private static string Describe(SceneData scene)
-        {
+            page.constraints = Schedule("20:00:00", "23:00:00", "0 0 20 ? * 6,7");
+            int resaved = PlayListModelBLL.GetInstance().AddOrUpdate(ref program);
+
+            var reopened = PlayListModelBLL.GetInstance().GetModelByGuid(program.uuid);
+            var scene = reopened.sceneItems.Single();
             var c = scene.constraints.Single();
-            return $"{scene.name} {c.startTime}-{c.endTime} [{string.Join(",", c.cron)}]";
-        }
-
-        private static void SaveAndReopen()
-        {
-            var program = new PlayListData { name = "Lobby", width = 1920, height = 1080, pickPolicy = "ORDER" };
-            program.sceneItems.Add(NewPage());
-            int saved = Save(program);
-
-            var page = SceneModelBLL.GetInstance().GetModelListByPlaylistGuid(program.uuid).Single();
-            LocalDatabaseRun.Result(saved + "|" + Describe(page) + "|" + string.Join("|", page.page.widgets.OrderBy(x => x.zOrder).Select(x =>
-                $"{x.name} {x.type} {x.dataSource} z{x.zOrder} {x.duration}ms [{x.layout.x},{x.layout.y},{x.layout.width},{x.layout.height}]")));
-        }
-
-        private static void ChangeSchedule()
-        {
-            var program = new PlayListData { name = "Lobby", width = 1920, height = 1080, pickPolicy = "ORDER" };
-            program.sceneItems.Add(NewPage());
-            Save(program);
-
-            var page = SceneModelBLL.GetInstance().GetModelListByPlaylistGuid(program.uuid).Single();
-            page.constraints = new List<constraints> { new constraints { startTime = "20:00:00", endTime = "23:00:00", cron = new List<string> { "0 0 20 ? * 6,7" } } };
-            int updated = SceneModelBLL.GetInstance().AddOrUpdate(page);
-
-            var again = SceneModelBLL.GetInstance().GetModelListByPlaylistGuid(program.uuid);
-            LocalDatabaseRun.Result($"{updated}|{Describe(again.Single())}|{again.Count} page {again.Single().page.widgets.Count} widgets");
+            LocalDatabaseRun.Result($"{saved} {resaved}|{reopened.name} {reopened.width}x{reopened.height} {reopened.desc}"
+                + $"|{reopened.sceneItems.Count} page {c.startTime}-{c.endTime} [{string.Join(",", c.cron)}]|"
+                + string.Join("|", scene.page.widgets.OrderBy(x => x.zOrder).Select(x =>
+                    $"{x.name} {x.type} {x.dataSource} z{x.zOrder} {x.duration}ms [{x.layout.x},{x.layout.y},{x.layout.width},{x.layout.height}]")));
         }
     }
 }

@@ -256,5 +256,111 @@ namespace Evtavo.Platform.Model.Data
             errorCode = code;
             return images;
         }
+
+        /// <summary>
+        /// 按控件当前大小重新转换文档：1 when pages came out, -2 when none did, -1 when the conversion failed.
+        /// </summary>
+        public int ConverToImage()
+        {
+            int code = 0;
+            List<string> pages = OfficeCoverter(OfficeOrgPath, Guid, ref code, LayoutSize(WidgetLayout?.height), LayoutSize(WidgetLayout?.width));
+            if (code != 0)
+                return -1;
+            if (pages.Count == 0)
+                return -2;
+            ShowPages(pages);
+            return 1;
+        }
+
+        /// <summary>刷新页图：at the widget's own size</summary>
+        public void FlushData()
+        {
+            FlushData(new System.Windows.Rect(0, 0, LayoutSize(WidgetLayout?.width), LayoutSize(WidgetLayout?.height)));
+        }
+
+        /// <summary>
+        /// 刷新页图：a spreadsheet is laid out again at the rectangle's size with its fixed header rows; other
+        /// documents are converted again.
+        /// </summary>
+        public void FlushData(System.Windows.Rect rect)
+        {
+            if (OfficeType != OfficeDataType.Excel)
+            {
+                ConverToImage();
+                return;
+            }
+            string json;
+            if (CallExcel(cb => Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._setExcelSize(Guid, (int)rect.Width, (int)rect.Height, cb), out json) == 0
+                && CallExcel(cb => Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._setFixedRows(Guid, FixedRows, cb), out json) == 0)
+                ShowAllPages();
+        }
+
+        /// <summary>字号：a positive step enlarges the spreadsheet's text, any other makes it smaller</summary>
+        public void SetFontSize(int step)
+        {
+            string json;
+            int code = step > 0
+                ? CallExcel(cb => Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._addFontSize(Guid, cb), out json)
+                : CallExcel(cb => Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._reduceFontSize(Guid, cb), out json);
+            if (code == 0)
+                ShowAllPages();
+        }
+
+        /// <summary>渲染一页（-1 为当前页）并显示</summary>
+        public void GetImageByIndex(int index)
+        {
+            string json;
+            if (CallExcel(cb => Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._getExcelImageWithIndex(Guid, index < 0 ? ImageIndex : index, cb), out json) == 0)
+            {
+                var page = Newtonsoft.Json.JsonConvert.DeserializeObject<Evtavo.Platform.Helper.OfficeBLL.ImagePathLsit>(json ?? "{}")?.imageList;
+                if (page?.Count > 0)
+                    CenterImageSource = Evtavo.Platform.Global.FileManager.GetImage(page[0]);
+            }
+        }
+
+        private void ShowAllPages()
+        {
+            string json;
+            if (CallExcel(cb => Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP._getAllImage(Guid, cb), out json) == 0)
+                ShowPages(Newtonsoft.Json.JsonConvert.DeserializeObject<Evtavo.Platform.Helper.OfficeBLL.ImagePathLsit>(json ?? "{}")?.imageList ?? new List<string>());
+        }
+
+        private void ShowPages(List<string> pages)
+        {
+            ImagePaths = pages;
+            if (ImageIndex >= pages.Count)
+                ImageIndex = 0;
+            if (pages.Count > 0)
+                CenterImageSource = Evtavo.Platform.Global.FileManager.GetImage(pages[ImageIndex]);
+        }
+
+        private static int LayoutSize(string value)
+        {
+            int size;
+            return int.TryParse(value, out size) ? size : 0;
+        }
+
+        /// <summary>
+        /// One excelTools call, waited for (up to a minute): its result code (0 is success) and the JSON it gave back.
+        /// </summary>
+        private static int CallExcel(System.Action<Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP.getImageCallback> call, out string json)
+        {
+            int code = -1;
+            string result = null;
+            using (var done = new System.Threading.AutoResetEvent(false))
+            {
+                Evtavo.Platform.Helper.OfficeBLL.OfficeByCPP.getImageCallback callback = (res, text) =>
+                {
+                    code = res;
+                    result = text;
+                    done.Set();
+                };
+                call(callback);
+                done.WaitOne(60000);
+                System.GC.KeepAlive(callback);
+            }
+            json = result;
+            return code;
+        }
     }
 }

@@ -184,6 +184,22 @@ namespace Evtavo.Platform.Model.JsonModel.RealTimeMedia
         }
 
         /// <summary>
+        /// 新组件的显示格式：one line per sensor value, its label and token (temperature $t, humidity $AH, noise $n,
+        /// PM2.5, PM10), as the editor's sensor panel reads them.
+        /// </summary>
+        public void initRegularContents()
+        {
+            Regular = string.Join("\n", new[]
+            {
+                Global.ResourceDictionaryManager.GetResource("Temperature") + "$t",
+                Global.ResourceDictionaryManager.GetResource("Humidity") + "$AH",
+                Global.ResourceDictionaryManager.GetResource("Noise") + "$n",
+                "PM2.5 $PM2.5",
+                "PM10 $PM10"
+            });
+        }
+
+        /// <summary>
         /// 把预览用的 FontWeight/FontStyle 写回 TextInfo.Font.Style
         /// </summary>
         public void StyleConvertBack()
