@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
@@ -5,143 +6,75 @@ using System.Windows.Media;
 namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
-    /// 炫彩字组件在编辑画布上的控件：文字、效果类型、字距行距、填充图、描边与对齐偏移，由 WidgetDataOperationBLL 绑定到 ColorfulTextMediaInfo；字体与字号取 Control 的属性。
+    /// The colourful-text widget on the playlist canvas: Text drawn in the control's font on
+    /// BackColor, filled with the texture brush Fill when ColorfulEnable is on and with TextColor
+    /// otherwise, outlined with Stroke at StrokeThickness when StrokeEnable is on. WordSpacing and
+    /// LineSpacing space it, HAlignment and VAlignment place it, Offset moves it down. A "SCROLL"
+    /// Type keeps the text on one line; "STATIC" keeps its line breaks.
     /// </summary>
     public class ColorfulTextMediaControl : Control
     {
-        public string BackColor
+        private static DependencyProperty Register<T>(string name, T defaultValue)
         {
-            get { return (string)GetValue(BackColorProperty); }
-            set { SetValue(BackColorProperty, value); }
+            return DependencyProperty.Register(name, typeof(T), typeof(ColorfulTextMediaControl),
+                new FrameworkPropertyMetadata(defaultValue, FrameworkPropertyMetadataOptions.AffectsRender));
         }
 
-        public static readonly DependencyProperty BackColorProperty =
-                    DependencyProperty.Register("BackColor", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
+        public static readonly DependencyProperty BackColorProperty = Register<string>("BackColor", null);
+        public static readonly DependencyProperty TextProperty = Register<string>("Text", null);
+        public static readonly DependencyProperty TypeProperty = Register("Type", "STATIC");
+        public static readonly DependencyProperty WordSpacingProperty = Register("WordSpacing", 0d);
+        public static readonly DependencyProperty FillProperty = Register<Brush>("Fill", null);
+        public static readonly DependencyProperty TextColorProperty = Register<string>("TextColor", null);
+        public static readonly DependencyProperty IsUnderlineProperty = Register("IsUnderline", false);
+        public static readonly DependencyProperty StrokeProperty = Register<Brush>("Stroke", null);
+        public static readonly DependencyProperty StrokeThicknessProperty = Register("StrokeThickness", 0d);
+        public static readonly DependencyProperty StrokeEnableProperty = Register("StrokeEnable", false);
+        public static readonly DependencyProperty ColorfulEnableProperty = Register("ColorfulEnable", false);
+        public static readonly DependencyProperty HAlignmentProperty = Register("HAlignment", "CENTER");
+        public static readonly DependencyProperty VAlignmentProperty = Register("VAlignment", "CENTER");
+        public static readonly DependencyProperty OffsetProperty = Register("Offset", 0d);
+        public static readonly DependencyProperty LineSpacingProperty = Register("LineSpacing", 0d);
 
-        public string Text
+        public string BackColor { get { return (string)GetValue(BackColorProperty); } set { SetValue(BackColorProperty, value); } }
+        public string Text { get { return (string)GetValue(TextProperty); } set { SetValue(TextProperty, value); } }
+        public string Type { get { return (string)GetValue(TypeProperty); } set { SetValue(TypeProperty, value); } }
+        public double WordSpacing { get { return (double)GetValue(WordSpacingProperty); } set { SetValue(WordSpacingProperty, value); } }
+        public Brush Fill { get { return (Brush)GetValue(FillProperty); } set { SetValue(FillProperty, value); } }
+        public string TextColor { get { return (string)GetValue(TextColorProperty); } set { SetValue(TextColorProperty, value); } }
+        public bool IsUnderline { get { return (bool)GetValue(IsUnderlineProperty); } set { SetValue(IsUnderlineProperty, value); } }
+        public Brush Stroke { get { return (Brush)GetValue(StrokeProperty); } set { SetValue(StrokeProperty, value); } }
+        public double StrokeThickness { get { return (double)GetValue(StrokeThicknessProperty); } set { SetValue(StrokeThicknessProperty, value); } }
+        public bool StrokeEnable { get { return (bool)GetValue(StrokeEnableProperty); } set { SetValue(StrokeEnableProperty, value); } }
+        public bool ColorfulEnable { get { return (bool)GetValue(ColorfulEnableProperty); } set { SetValue(ColorfulEnableProperty, value); } }
+        public string HAlignment { get { return (string)GetValue(HAlignmentProperty); } set { SetValue(HAlignmentProperty, value); } }
+        public string VAlignment { get { return (string)GetValue(VAlignmentProperty); } set { SetValue(VAlignmentProperty, value); } }
+        public double Offset { get { return (double)GetValue(OffsetProperty); } set { SetValue(OffsetProperty, value); } }
+        public double LineSpacing { get { return (double)GetValue(LineSpacingProperty); } set { SetValue(LineSpacingProperty, value); } }
+
+        protected override void OnPropertyChanged(DependencyPropertyChangedEventArgs e)
         {
-            get { return (string)GetValue(TextProperty); }
-            set { SetValue(TextProperty, value); }
+            base.OnPropertyChanged(e);
+            // The inherited font properties do not redraw by themselves.
+            if (e.Property == FontFamilyProperty || e.Property == FontSizeProperty || e.Property == FontStyleProperty || e.Property == FontWeightProperty)
+                InvalidateVisual();
         }
 
-        public static readonly DependencyProperty TextProperty =
-                    DependencyProperty.Register("Text", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public string Type
+        protected override void OnRender(DrawingContext dc)
         {
-            get { return (string)GetValue(TypeProperty); }
-            set { SetValue(TypeProperty, value); }
+            Brush back = OutlinedTextPainter.ToBrush(BackColor);
+            if (back != null)
+                dc.DrawRectangle(back, null, new Rect(RenderSize));
+            string text = Text ?? string.Empty;
+            if (Type == "SCROLL")
+                text = text.Replace("\r", "").Replace("\n", " ");
+            Typeface typeface = new Typeface(FontFamily, FontStyle, FontWeight, FontStretch);
+            Brush fill = ColorfulEnable && Fill != null ? Fill : OutlinedTextPainter.ToBrush(TextColor) ?? Foreground;
+            List<List<TextPiece>> lines = new List<List<TextPiece>>();
+            foreach (string line in text.Replace("\r", "").Split('\n'))
+                lines.Add(new List<TextPiece>() { new TextPiece() { Text = line, Typeface = typeface, Size = FontSize, Fill = fill, Underline = IsUnderline } });
+            Pen pen = StrokeEnable && Stroke != null && StrokeThickness > 0 ? new Pen(Stroke, StrokeThickness) : null;
+            OutlinedTextPainter.Draw(dc, this, lines, RenderSize, HAlignment, VAlignment, WordSpacing, LineSpacing, Offset, pen);
         }
-
-        public static readonly DependencyProperty TypeProperty =
-                    DependencyProperty.Register("Type", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public double WordSpacing
-        {
-            get { return (double)GetValue(WordSpacingProperty); }
-            set { SetValue(WordSpacingProperty, value); }
-        }
-
-        public static readonly DependencyProperty WordSpacingProperty =
-                    DependencyProperty.Register("WordSpacing", typeof(double), typeof(ColorfulTextMediaControl), new PropertyMetadata(0.0));
-
-        public Brush Fill
-        {
-            get { return (Brush)GetValue(FillProperty); }
-            set { SetValue(FillProperty, value); }
-        }
-
-        public static readonly DependencyProperty FillProperty =
-                    DependencyProperty.Register("Fill", typeof(Brush), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public string TextColor
-        {
-            get { return (string)GetValue(TextColorProperty); }
-            set { SetValue(TextColorProperty, value); }
-        }
-
-        public static readonly DependencyProperty TextColorProperty =
-                    DependencyProperty.Register("TextColor", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public bool IsUnderline
-        {
-            get { return (bool)GetValue(IsUnderlineProperty); }
-            set { SetValue(IsUnderlineProperty, value); }
-        }
-
-        public static readonly DependencyProperty IsUnderlineProperty =
-                    DependencyProperty.Register("IsUnderline", typeof(bool), typeof(ColorfulTextMediaControl), new PropertyMetadata(false));
-
-        public string Stroke
-        {
-            get { return (string)GetValue(StrokeProperty); }
-            set { SetValue(StrokeProperty, value); }
-        }
-
-        public static readonly DependencyProperty StrokeProperty =
-                    DependencyProperty.Register("Stroke", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public double StrokeThickness
-        {
-            get { return (double)GetValue(StrokeThicknessProperty); }
-            set { SetValue(StrokeThicknessProperty, value); }
-        }
-
-        public static readonly DependencyProperty StrokeThicknessProperty =
-                    DependencyProperty.Register("StrokeThickness", typeof(double), typeof(ColorfulTextMediaControl), new PropertyMetadata(0.0));
-
-        public bool StrokeEnable
-        {
-            get { return (bool)GetValue(StrokeEnableProperty); }
-            set { SetValue(StrokeEnableProperty, value); }
-        }
-
-        public static readonly DependencyProperty StrokeEnableProperty =
-                    DependencyProperty.Register("StrokeEnable", typeof(bool), typeof(ColorfulTextMediaControl), new PropertyMetadata(false));
-
-        public bool ColorfulEnable
-        {
-            get { return (bool)GetValue(ColorfulEnableProperty); }
-            set { SetValue(ColorfulEnableProperty, value); }
-        }
-
-        public static readonly DependencyProperty ColorfulEnableProperty =
-                    DependencyProperty.Register("ColorfulEnable", typeof(bool), typeof(ColorfulTextMediaControl), new PropertyMetadata(false));
-
-        public string HAlignment
-        {
-            get { return (string)GetValue(HAlignmentProperty); }
-            set { SetValue(HAlignmentProperty, value); }
-        }
-
-        public static readonly DependencyProperty HAlignmentProperty =
-                    DependencyProperty.Register("HAlignment", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public double Offset
-        {
-            get { return (double)GetValue(OffsetProperty); }
-            set { SetValue(OffsetProperty, value); }
-        }
-
-        public static readonly DependencyProperty OffsetProperty =
-                    DependencyProperty.Register("Offset", typeof(double), typeof(ColorfulTextMediaControl), new PropertyMetadata(0.0));
-
-        public string VAlignment
-        {
-            get { return (string)GetValue(VAlignmentProperty); }
-            set { SetValue(VAlignmentProperty, value); }
-        }
-
-        public static readonly DependencyProperty VAlignmentProperty =
-                    DependencyProperty.Register("VAlignment", typeof(string), typeof(ColorfulTextMediaControl), new PropertyMetadata(null));
-
-        public double LineSpacing
-        {
-            get { return (double)GetValue(LineSpacingProperty); }
-            set { SetValue(LineSpacingProperty, value); }
-        }
-
-        public static readonly DependencyProperty LineSpacingProperty =
-                    DependencyProperty.Register("LineSpacing", typeof(double), typeof(ColorfulTextMediaControl), new PropertyMetadata(0.0));
     }
 }

@@ -1,11 +1,18 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
-    /// 倒计时组件在编辑画布上的控件；内容取自 DataContext（WidgetData，其 metadata 为 CountdownMediaInfo）。
+    /// The countdown widget on the playlist canvas. Its DataContext is the widget, whose metadata
+    /// (a CountdownMediaInfo) the template shows: the fixed text, then the day, hour, minute and
+    /// second fields its format has, in the widget's font.
     /// </summary>
     public class CountdownMediaControl : Control
     {
+        static CountdownMediaControl()
+        {
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(CountdownMediaControl), new FrameworkPropertyMetadata(typeof(CountdownMediaControl)));
+        }
     }
 }

@@ -1,122 +1,55 @@
 using System.Windows;
 using System.Windows.Controls;
-using System.Windows.Media;
 
 namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
-    /// 实时数据（环境监测）组件在编辑画布上的控件：每项数据的显示与否、样式序号、文字颜色、下划线与温度标签，由 WidgetDataOperationBLL 绑定到 RealTimeMediaInfo；字体取 Control 的字体属性。
+    /// The real-time sensor widget on the playlist canvas: its template shows the fixed text and
+    /// one row per reading (noise, wind speed and direction, air temperature under TempLable, air
+    /// pressure, humidity, PM2.5, PM10, CO2, position, altitude), each row shown or collapsed by
+    /// its visibility property, in TextColor and underlined when IsTextUnderLine is set.
     /// </summary>
     public class RealTimeMediaControl : Control
     {
-        public Visibility FixedTextVisibility
+        static RealTimeMediaControl()
         {
-            get { return (Visibility)GetValue(FixedTextVisibilityProperty); }
-            set { SetValue(FixedTextVisibilityProperty, value); }
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(RealTimeMediaControl), new FrameworkPropertyMetadata(typeof(RealTimeMediaControl)));
         }
 
-        public static readonly DependencyProperty FixedTextVisibilityProperty =
-                    DependencyProperty.Register("FixedTextVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility NoiseVisibility
+        private static DependencyProperty RegisterVisibility(string name)
         {
-            get { return (Visibility)GetValue(NoiseVisibilityProperty); }
-            set { SetValue(NoiseVisibilityProperty, value); }
+            return DependencyProperty.Register(name, typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
         }
 
-        public static readonly DependencyProperty NoiseVisibilityProperty =
-                    DependencyProperty.Register("NoiseVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
+        public static readonly DependencyProperty FixedTextVisibilityProperty = RegisterVisibility("FixedTextVisibility");
+        public static readonly DependencyProperty NoiseVisibilityProperty = RegisterVisibility("NoiseVisibility");
+        public static readonly DependencyProperty WindSVisibilityProperty = RegisterVisibility("WindSVisibility");
+        public static readonly DependencyProperty WindDVisibilityProperty = RegisterVisibility("WindDVisibility");
+        public static readonly DependencyProperty AirTempVisibilityProperty = RegisterVisibility("AirTempVisibility");
+        public static readonly DependencyProperty AirPressureVisibilityProperty = RegisterVisibility("AirPressureVisibility");
+        public static readonly DependencyProperty HumidityVisibilityProperty = RegisterVisibility("HumidityVisibility");
+        public static readonly DependencyProperty PM25VisibilityProperty = RegisterVisibility("PM25Visibility");
+        public static readonly DependencyProperty PM10VisibilityProperty = RegisterVisibility("PM10Visibility");
+        public static readonly DependencyProperty CO2VisibilityProperty = RegisterVisibility("CO2Visibility");
+        public static readonly DependencyProperty PositionVisibilityProperty = RegisterVisibility("PositionVisibility");
+        public static readonly DependencyProperty AltitudeVisibilityProperty = RegisterVisibility("AltitudeVisibility");
 
-        public Visibility WindSVisibility
-        {
-            get { return (Visibility)GetValue(WindSVisibilityProperty); }
-            set { SetValue(WindSVisibilityProperty, value); }
-        }
+        public Visibility FixedTextVisibility { get { return (Visibility)GetValue(FixedTextVisibilityProperty); } set { SetValue(FixedTextVisibilityProperty, value); } }
+        public Visibility NoiseVisibility { get { return (Visibility)GetValue(NoiseVisibilityProperty); } set { SetValue(NoiseVisibilityProperty, value); } }
+        public Visibility WindSVisibility { get { return (Visibility)GetValue(WindSVisibilityProperty); } set { SetValue(WindSVisibilityProperty, value); } }
+        public Visibility WindDVisibility { get { return (Visibility)GetValue(WindDVisibilityProperty); } set { SetValue(WindDVisibilityProperty, value); } }
+        public Visibility AirTempVisibility { get { return (Visibility)GetValue(AirTempVisibilityProperty); } set { SetValue(AirTempVisibilityProperty, value); } }
+        public Visibility AirPressureVisibility { get { return (Visibility)GetValue(AirPressureVisibilityProperty); } set { SetValue(AirPressureVisibilityProperty, value); } }
+        public Visibility HumidityVisibility { get { return (Visibility)GetValue(HumidityVisibilityProperty); } set { SetValue(HumidityVisibilityProperty, value); } }
+        public Visibility PM25Visibility { get { return (Visibility)GetValue(PM25VisibilityProperty); } set { SetValue(PM25VisibilityProperty, value); } }
+        public Visibility PM10Visibility { get { return (Visibility)GetValue(PM10VisibilityProperty); } set { SetValue(PM10VisibilityProperty, value); } }
+        public Visibility CO2Visibility { get { return (Visibility)GetValue(CO2VisibilityProperty); } set { SetValue(CO2VisibilityProperty, value); } }
+        public Visibility PositionVisibility { get { return (Visibility)GetValue(PositionVisibilityProperty); } set { SetValue(PositionVisibilityProperty, value); } }
+        public Visibility AltitudeVisibility { get { return (Visibility)GetValue(AltitudeVisibilityProperty); } set { SetValue(AltitudeVisibilityProperty, value); } }
 
-        public static readonly DependencyProperty WindSVisibilityProperty =
-                    DependencyProperty.Register("WindSVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility WindDVisibility
-        {
-            get { return (Visibility)GetValue(WindDVisibilityProperty); }
-            set { SetValue(WindDVisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty WindDVisibilityProperty =
-                    DependencyProperty.Register("WindDVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility AirTempVisibility
-        {
-            get { return (Visibility)GetValue(AirTempVisibilityProperty); }
-            set { SetValue(AirTempVisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty AirTempVisibilityProperty =
-                    DependencyProperty.Register("AirTempVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility AirPressureVisibility
-        {
-            get { return (Visibility)GetValue(AirPressureVisibilityProperty); }
-            set { SetValue(AirPressureVisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty AirPressureVisibilityProperty =
-                    DependencyProperty.Register("AirPressureVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility HumidityVisibility
-        {
-            get { return (Visibility)GetValue(HumidityVisibilityProperty); }
-            set { SetValue(HumidityVisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty HumidityVisibilityProperty =
-                    DependencyProperty.Register("HumidityVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility PM25Visibility
-        {
-            get { return (Visibility)GetValue(PM25VisibilityProperty); }
-            set { SetValue(PM25VisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty PM25VisibilityProperty =
-                    DependencyProperty.Register("PM25Visibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility PM10Visibility
-        {
-            get { return (Visibility)GetValue(PM10VisibilityProperty); }
-            set { SetValue(PM10VisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty PM10VisibilityProperty =
-                    DependencyProperty.Register("PM10Visibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility CO2Visibility
-        {
-            get { return (Visibility)GetValue(CO2VisibilityProperty); }
-            set { SetValue(CO2VisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty CO2VisibilityProperty =
-                    DependencyProperty.Register("CO2Visibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility PositionVisibility
-        {
-            get { return (Visibility)GetValue(PositionVisibilityProperty); }
-            set { SetValue(PositionVisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty PositionVisibilityProperty =
-                    DependencyProperty.Register("PositionVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
-        public Visibility AltitudeVisibility
-        {
-            get { return (Visibility)GetValue(AltitudeVisibilityProperty); }
-            set { SetValue(AltitudeVisibilityProperty, value); }
-        }
-
-        public static readonly DependencyProperty AltitudeVisibilityProperty =
-                    DependencyProperty.Register("AltitudeVisibility", typeof(Visibility), typeof(RealTimeMediaControl), new PropertyMetadata(Visibility.Visible));
-
+        /// <summary>
+        /// The display style the widget was saved with; kept for the template.
+        /// </summary>
         public int StyleIndex
         {
             get { return (int)GetValue(StyleIndexProperty); }
@@ -124,16 +57,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty StyleIndexProperty =
-                    DependencyProperty.Register("StyleIndex", typeof(int), typeof(RealTimeMediaControl), new PropertyMetadata(0));
-
-        public bool IsTextUnderLine
-        {
-            get { return (bool)GetValue(IsTextUnderLineProperty); }
-            set { SetValue(IsTextUnderLineProperty, value); }
-        }
-
-        public static readonly DependencyProperty IsTextUnderLineProperty =
-                    DependencyProperty.Register("IsTextUnderLine", typeof(bool), typeof(RealTimeMediaControl), new PropertyMetadata(false));
+            DependencyProperty.Register("StyleIndex", typeof(int), typeof(RealTimeMediaControl), new PropertyMetadata(0));
 
         public string TextColor
         {
@@ -142,7 +66,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty TextColorProperty =
-                    DependencyProperty.Register("TextColor", typeof(string), typeof(RealTimeMediaControl), new PropertyMetadata(null));
+            DependencyProperty.Register("TextColor", typeof(string), typeof(RealTimeMediaControl), new PropertyMetadata(null));
 
         public string TempLable
         {
@@ -151,6 +75,28 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty TempLableProperty =
-                    DependencyProperty.Register("TempLable", typeof(string), typeof(RealTimeMediaControl), new PropertyMetadata(null));
+            DependencyProperty.Register("TempLable", typeof(string), typeof(RealTimeMediaControl), new PropertyMetadata(null));
+
+        /// <summary>
+        /// Drives TextDecorationCollection: true gives an underline, false none.
+        /// </summary>
+        public bool IsTextUnderLine
+        {
+            get { return (bool)GetValue(IsTextUnderLineProperty); }
+            set { SetValue(IsTextUnderLineProperty, value); }
+        }
+
+        public static readonly DependencyProperty IsTextUnderLineProperty =
+            DependencyProperty.Register("IsTextUnderLine", typeof(bool), typeof(RealTimeMediaControl),
+            new PropertyMetadata(false, (d, e) => ((RealTimeMediaControl)d).TextDecorationCollection = (bool)e.NewValue ? TextDecorations.Underline : null));
+
+        public TextDecorationCollection TextDecorationCollection
+        {
+            get { return (TextDecorationCollection)GetValue(TextDecorationCollectionProperty); }
+            set { SetValue(TextDecorationCollectionProperty, value); }
+        }
+
+        public static readonly DependencyProperty TextDecorationCollectionProperty =
+            DependencyProperty.Register("TextDecorationCollection", typeof(TextDecorationCollection), typeof(RealTimeMediaControl), new PropertyMetadata(null));
     }
 }
