@@ -8,37 +8,46 @@ using System.Windows.Markup;
 namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
-    /// DocumentXaml: a RichTextBox's document as XAML text (a rich text widget's RichText), read into the box when
-    /// the text changes. Text that is not a FlowDocument's XAML is shown as one plain paragraph.
+    /// Attached DocumentXaml: a text widget's RichText (the XAML of a FlowDocument) shown in a
+    /// RichTextBox. Text that holds no FlowDocument is shown as one plain paragraph.
     /// </summary>
     public static class RichTextBoxHelper
     {
-        public static readonly DependencyProperty DocumentXamlProperty = DependencyProperty.RegisterAttached(
-            "DocumentXaml", typeof(string), typeof(RichTextBoxHelper), new PropertyMetadata(null, OnDocumentXamlChanged));
+        public static readonly DependencyProperty DocumentXamlProperty =
+            DependencyProperty.RegisterAttached("DocumentXaml", typeof(string), typeof(RichTextBoxHelper),
+            new FrameworkPropertyMetadata(null, OnDocumentXamlChanged));
 
-        public static string GetDocumentXaml(DependencyObject d) { return (string)d.GetValue(DocumentXamlProperty); }
-        public static void SetDocumentXaml(DependencyObject d, string value) { d.SetValue(DocumentXamlProperty, value); }
+        public static string GetDocumentXaml(DependencyObject obj)
+        {
+            return (string)obj.GetValue(DocumentXamlProperty);
+        }
+
+        public static void SetDocumentXaml(DependencyObject obj, string value)
+        {
+            obj.SetValue(DocumentXamlProperty, value);
+        }
 
         private static void OnDocumentXamlChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var box = d as RichTextBox;
-            string xaml = e.NewValue as string;
-            if (box == null)
+            RichTextBox richTextBox = d as RichTextBox;
+            if (richTextBox == null)
                 return;
-            FlowDocument document = null;
-            if (!string.IsNullOrEmpty(xaml))
+            richTextBox.Document = LoadDocument(e.NewValue as string);
+        }
+
+        /// <summary>
+        /// The FlowDocument the XAML text holds, or a one-paragraph document of the plain text.
+        /// </summary>
+        public static FlowDocument LoadDocument(string text)
+        {
+            if (text != null && text.Contains("<FlowDocument"))
             {
-                try
+                using (MemoryStream stream = new MemoryStream(Encoding.UTF8.GetBytes(text)))
                 {
-                    using (var stream = new MemoryStream(Encoding.UTF8.GetBytes(xaml)))
-                        document = XamlReader.Load(stream) as FlowDocument;
+                    return (FlowDocument)XamlReader.Load(stream);
                 }
-                catch (XamlParseException)
-                {
-                }
-                document = document ?? new FlowDocument(new Paragraph(new Run(xaml)));
             }
-            box.Document = document ?? new FlowDocument();
+            return new FlowDocument(new Paragraph(new Run(text ?? string.Empty)));
         }
     }
 }

@@ -5,10 +5,19 @@ using System.Windows.Media;
 namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
-    /// 滚动文字（富文本）组件在编辑画布上的控件：文档由 RichTextBoxHelper.DocumentXaml 绑定，VerTextAlign 为竖直对齐（TOP/MIDDLE/BOTTOM）。
+    /// The scrolling-text widget on the playlist canvas: a read-only RichTextBox whose document
+    /// comes from RichTextBoxHelper.DocumentXaml. VerTextAlign ("TOP", "CENTER" or "BOTTOM") places
+    /// the text in the widget's height.
     /// </summary>
     public class ScrollingTextControl : RichTextBox
     {
+        public ScrollingTextControl()
+        {
+            IsReadOnly = true;
+            BorderThickness = new Thickness(0);
+            Background = Brushes.Transparent;
+        }
+
         public string VerTextAlign
         {
             get { return (string)GetValue(VerTextAlignProperty); }
@@ -16,6 +25,35 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         }
 
         public static readonly DependencyProperty VerTextAlignProperty =
-                    DependencyProperty.Register("VerTextAlign", typeof(string), typeof(ScrollingTextControl), new PropertyMetadata(null));
+            DependencyProperty.Register("VerTextAlign", typeof(string), typeof(ScrollingTextControl),
+            new PropertyMetadata("TOP", (d, e) => ((ScrollingTextControl)d).PlaceText()));
+
+        public override void OnApplyTemplate()
+        {
+            base.OnApplyTemplate();
+            PlaceText();
+        }
+
+        /// <summary>
+        /// The content host shrinks to its text and sits at the top, middle or bottom.
+        /// </summary>
+        private void PlaceText()
+        {
+            FrameworkElement host = GetTemplateChild("PART_ContentHost") as FrameworkElement;
+            if (host == null)
+                return;
+            switch (VerTextAlign)
+            {
+                case "CENTER":
+                    host.VerticalAlignment = VerticalAlignment.Center;
+                    break;
+                case "BOTTOM":
+                    host.VerticalAlignment = VerticalAlignment.Bottom;
+                    break;
+                default:
+                    host.VerticalAlignment = VerticalAlignment.Top;
+                    break;
+            }
+        }
     }
 }
