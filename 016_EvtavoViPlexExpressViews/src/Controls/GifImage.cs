@@ -1,11 +1,30 @@
+using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Data;
+using System.Windows.Media;
 
 namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
-    /// GIF 组件在编辑画布上的图片：Source 绑到组件的 originalDataSource（文件路径），显示其首帧。
+    /// The GIF widget on the playlist canvas. Source is the GIF's file path (the widget's
+    /// originalDataSource); an AnimatedGIF inside plays it, stretched to the widget's size.
     /// </summary>
-    public class GifImage : Image
+    public class GifImage : ContentControl
     {
+        public GifImage()
+        {
+            AnimatedGIF gif = new AnimatedGIF() { Stretch = Stretch.Fill };
+            gif.SetBinding(AnimatedGIF.GIFSourceProperty, new Binding("Source") { Source = this });
+            Content = gif;
+        }
+
+        public string Source
+        {
+            get { return (string)GetValue(SourceProperty); }
+            set { SetValue(SourceProperty, value); }
+        }
+
+        public static readonly DependencyProperty SourceProperty =
+            DependencyProperty.Register("Source", typeof(string), typeof(GifImage), new PropertyMetadata(null));
     }
 }
