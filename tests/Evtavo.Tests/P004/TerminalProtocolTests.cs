@@ -70,6 +70,7 @@ namespace Evtavo.Tests.P004
                 Assert.True(found.HasUserLogined && found.Privacy);
                 Assert.Equal(new[] { "bob" }, found.loginedUsernames);
                 Assert.Equal(16674, found.TerminalEntrancePortHttps);
+                PTerm.Searcher.Close(searcher);
             }
         }
 

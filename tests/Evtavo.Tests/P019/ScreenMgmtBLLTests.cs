@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.ScreenProperties;
+using Evtavo.Platform.DAL.Player.Access.SysOuter;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Tests.P022;
@@ -69,6 +70,7 @@ namespace Evtavo.Tests.P019
                 alias = Wait<ScreenUserInfo>(done => new ScreenProperties().GetScreenUserInfo("PS-A", r => done(r.t), e => done(null),
                     a.Ip, a.TerminalEntrancePortHttps, a.token))?.AliasName;
             }
+            Searcher.Close(UdpScreenSearcher.GetInstance(null));
             LocalDatabaseRun.Result(string.Join("|", results) + "|" + alias);
         }
 

@@ -1,8 +1,10 @@
 using System;
-using System.Collections.Concurrent;
+using System.Collections;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
 using Evtavo.Platform.DAL.Player.Access.Brightness;
 using Evtavo.Platform.DAL.Player.Access.Model;
@@ -10,6 +12,7 @@ using Evtavo.Platform.DAL.Player.Access.SysOuter;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Gateway;
 using Evtavo.Public.Net.Tcp;
+using Evtavo.Public.Net.Udp;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -49,6 +52,21 @@ namespace Evtavo.Tests.PTerm
         }
     }
 
+    /// <summary>
+    /// What ScreenMgmtBLL.CloseSearch does as MainWindow closes, less its Windows-only Thread.DisableComObjectEagerCleanup
+    /// (Mono throws): frees port 16601 for the next test's searcher. The tests' program domains are not unloaded, and
+    /// of two sockets on the port the newer one does not always get the reply.
+    /// </summary>
+    internal static class Searcher
+    {
+        public static void Close(UdpSession searcher)
+        {
+            var wrappers = (IEnumerable)typeof(UdpSession).GetField("sessionWrappers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(searcher);
+            foreach (var wrapper in wrappers)
+                ((UdpClient)wrapper.GetType().GetField("UdpClient").GetValue(wrapper)).Close();
+        }
+    }
+
     [Collection("Terminal stand-in")]
     public class TerminalStandInTests
     {
@@ -61,30 +79,17 @@ namespace Evtavo.Tests.PTerm
             return result;
         }
 
+        // The search that finds PT-A is P019's test (port 16601 takes one searcher at a time, see Searcher.Close).
         [Fact]
-        public void TwoFoundBySearchOneLoggedInBrightnessReadBackOverTcpAndGateway()
+        public void LoggedInBrightnessReadBackOverTcpAndGateway()
         {
             using (new StandInTerminal("--sn", "PT-A", "--password", "pw-a", "--tcp-port", "16613", "--gateway-port", "16674"))
-            using (new StandInTerminal("--sn", "PT-B", "--tcp-port", "16623", "--gateway-port", "0"))
             {
-                var found = new ConcurrentDictionary<string, SearchResult>();
-                var searcher = UdpScreenSearcher.GetInstance(r => found[r.Sn] = r);
-                searcher.Start();
-                for (int i = 0; i < 20 && !(found.ContainsKey("PT-A") && found.ContainsKey("PT-B")); i++)
-                {
-                    searcher.RequestSearch();
-                    Thread.Sleep(250);
-                }
-                Assert.Equal(16623, found["PT-B"].TcpPort);
-                var a = found["PT-A"];
-                Assert.Equal(16613, a.TcpPort);
-                Assert.Equal(16674, a.TerminalEntrancePortHttps);
-
                 // TCP: the main session, a wrong and a right password, brightness set and read back.
                 var manager = SessionGroupManager.Instance.MainBusinessSessionManager;
                 var connected = new ManualResetEventSlim();
                 manager.DidConnected = (sn, info) => { if (sn == "PT-A") connected.Set(); };
-                manager.ConnectAsync("PT-A", new ConnectionInfo(a.IpAddress, a.TcpPort), a.Privacy);
+                manager.ConnectAsync("PT-A", new ConnectionInfo("127.0.0.1", 16613), false);
                 Assert.True(connected.Wait(5000));
                 try
                 {
@@ -98,11 +103,11 @@ namespace Evtavo.Tests.PTerm
 
                     // Gateway: no token is refused; the login's token lets a brightness policy be set and read back.
                     var policy = new BrightSolution() { Conditions = new List<Condition>() { new Condition() { Args = new List<float>() { 0.7f } } } };
-                    Assert.Equal(39, Wait<int>(done => brightness.SetAdjustSolution("PT-A", policy, null, e => done(e.ErrorCode), a.IpAddress, 16674, "")));
-                    var token = Wait<string>(done => GatewayHttpRequest.HttpPostRequestAsync(Url.login_Path, a.IpAddress, 16674, "",
+                    Assert.Equal(39, Wait<int>(done => brightness.SetAdjustSolution("PT-A", policy, null, e => done(e.ErrorCode), "127.0.0.1", 16674, "")));
+                    var token = Wait<string>(done => GatewayHttpRequest.HttpPostRequestAsync(Url.login_Path, "127.0.0.1", 16674, "",
                         new { sn = "PT-A", username = "admin", password = "pw-a", loginType = 0 }, (data, code) => done((string)JObject.Parse(data)["token"]), null));
-                    Wait<object>(done => brightness.SetAdjustSolution("PT-A", policy, r => done(r), null, a.IpAddress, 16674, token));
-                    var read = Wait<BrightSolution>(done => brightness.GetAdjustSolution("PT-A", r => done(r.t), null, a.IpAddress, 16674, token));
+                    Wait<object>(done => brightness.SetAdjustSolution("PT-A", policy, r => done(r), null, "127.0.0.1", 16674, token));
+                    var read = Wait<BrightSolution>(done => brightness.GetAdjustSolution("PT-A", r => done(r.t), null, "127.0.0.1", 16674, token));
                     Assert.Equal(0.7f, read.Conditions[0].Args[0]);
                 }
                 finally
