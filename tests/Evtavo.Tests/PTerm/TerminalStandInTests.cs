@@ -1,8 +1,10 @@
 using System;
 using System.Collections;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
@@ -13,6 +15,7 @@ using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Gateway;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Public.Net.Udp;
+using Evtavo.Tests.P022;
 using Newtonsoft.Json.Linq;
 using Xunit;
 
@@ -79,17 +82,39 @@ namespace Evtavo.Tests.PTerm
             return result;
         }
 
-        // The search that finds PT-A is P019's test (port 16601 takes one searcher at a time, see Searcher.Close).
+        /// <summary>
+        /// The search, in a start of the program of its own (a domain, as P019's), freeing port 16601 at the end.
+        /// </summary>
+        private static void SearchAll()
+        {
+            var found = new ConcurrentDictionary<string, SearchResult>();
+            var searcher = UdpScreenSearcher.GetInstance(r => found[r.Sn] = r);
+            searcher.Start();
+            for (int i = 0; i < 20 && !(found.ContainsKey("PT-A") && found.ContainsKey("PT-B")); i++)
+            {
+                searcher.RequestSearch();
+                Thread.Sleep(250);
+            }
+            Searcher.Close(searcher);
+            LocalDatabaseRun.Result(string.Join("|", found.Values.Select(r => string.Join(" ", r.Sn, r.IpAddress, r.TcpPort, r.TerminalEntrancePortHttps, r.Privacy))));
+        }
+
         [Fact]
-        public void LoggedInBrightnessReadBackOverTcpAndGateway()
+        public void TwoFoundBySearchOneLoggedInBrightnessReadBackOverTcpAndGateway()
         {
             using (new StandInTerminal("--sn", "PT-A", "--password", "pw-a", "--tcp-port", "16613", "--gateway-port", "16674"))
+            using (new StandInTerminal("--sn", "PT-B", "--tcp-port", "16623", "--gateway-port", "0"))
             {
+                var found = LocalDatabaseRun.Run(SearchAll).Split('|').Select(line => line.Split(' ')).ToDictionary(f => f[0]);
+                Assert.Equal("16623", found["PT-B"][2]);
+                var a = found["PT-A"];
+                Assert.Equal(new[] { "16613", "16674" }, a.Skip(2).Take(2));
+
                 // TCP: the main session, a wrong and a right password, brightness set and read back.
                 var manager = SessionGroupManager.Instance.MainBusinessSessionManager;
                 var connected = new ManualResetEventSlim();
                 manager.DidConnected = (sn, info) => { if (sn == "PT-A") connected.Set(); };
-                manager.ConnectAsync("PT-A", new ConnectionInfo("127.0.0.1", 16613), false);
+                manager.ConnectAsync("PT-A", new ConnectionInfo(a[1], 16613), bool.Parse(a[4]));
                 Assert.True(connected.Wait(5000));
                 try
                 {
@@ -103,11 +128,11 @@ namespace Evtavo.Tests.PTerm
 
                     // Gateway: no token is refused; the login's token lets a brightness policy be set and read back.
                     var policy = new BrightSolution() { Conditions = new List<Condition>() { new Condition() { Args = new List<float>() { 0.7f } } } };
-                    Assert.Equal(39, Wait<int>(done => brightness.SetAdjustSolution("PT-A", policy, null, e => done(e.ErrorCode), "127.0.0.1", 16674, "")));
-                    var token = Wait<string>(done => GatewayHttpRequest.HttpPostRequestAsync(Url.login_Path, "127.0.0.1", 16674, "",
+                    Assert.Equal(39, Wait<int>(done => brightness.SetAdjustSolution("PT-A", policy, null, e => done(e.ErrorCode), a[1], 16674, "")));
+                    var token = Wait<string>(done => GatewayHttpRequest.HttpPostRequestAsync(Url.login_Path, a[1], 16674, "",
                         new { sn = "PT-A", username = "admin", password = "pw-a", loginType = 0 }, (data, code) => done((string)JObject.Parse(data)["token"]), null));
-                    Wait<object>(done => brightness.SetAdjustSolution("PT-A", policy, r => done(r), null, "127.0.0.1", 16674, token));
-                    var read = Wait<BrightSolution>(done => brightness.GetAdjustSolution("PT-A", r => done(r.t), null, "127.0.0.1", 16674, token));
+                    Wait<object>(done => brightness.SetAdjustSolution("PT-A", policy, r => done(r), null, a[1], 16674, token));
+                    var read = Wait<BrightSolution>(done => brightness.GetAdjustSolution("PT-A", r => done(r.t), null, a[1], 16674, token));
                     Assert.Equal(0.7f, read.Conditions[0].Args[0]);
                 }
                 finally
