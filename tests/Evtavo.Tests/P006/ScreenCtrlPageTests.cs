@@ -22,6 +22,7 @@ using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.PTerm;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Evtavo.Tests.PTerm.Answer;
 
 namespace Evtavo.Tests.P006
 {
@@ -30,15 +31,6 @@ namespace Evtavo.Tests.P006
     [Collection("Terminal stand-in")]
     public class ScreenCtrlPageTests
     {
-        private static T Wait<T>(Action<Action<T>> call)
-        {
-            T result = default(T);
-            var done = new ManualResetEventSlim();
-            call(r => { result = r; done.Set(); });
-            Assert.True(done.Wait(10000));
-            return result;
-        }
-
         private static ScreenProtoModel Terminal(string sn, int port, string token)
         {
             var screen = new ScreenProtoModel() { Sn = sn, Ip = "127.0.0.1", Alias = sn, TerminalEntrancePortHttps = port, token = token };

@@ -6,6 +6,7 @@ using Evtavo.Platform.DAL.Helper;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Language;
 using Evtavo.Platform.Model.Dal.Helper.UpgradeDB;
+using Evtavo.Tests.P022;
 using Evtavo.ViPlex.Express;
 using Xunit;
 using Keys = System.Windows.Forms.Keys;
@@ -19,6 +20,7 @@ namespace Evtavo.Tests.P008
     public class StartTests
     {
         private static readonly string Startup = AppDomain.CurrentDomain.BaseDirectory;
+        private static readonly string Config = Path.Combine(Startup, "Evtavo.ViPlex.Express.exe.config");
 
         [Fact]
         public void StartMigratesTheSettingsAndUpgradesTheDatabase()
@@ -28,7 +30,7 @@ namespace Evtavo.Tests.P008
             File.WriteAllText(Path.Combine(scripts, "V1.2.0.S3.M11.sql"), "CREATE TABLE p008_probe (id INTEGER);");
             try
             {
-                Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", Run(UpgradeAnEarlierUser));
+                Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", LocalDatabaseRun.Run(UpgradeAnEarlierUser, Config));
             }
             finally
             {
@@ -58,7 +60,7 @@ namespace Evtavo.Tests.P008
             {
                 probe = connection.QueryFirstOrDefault<string>("SELECT name FROM sqlite_master WHERE name = 'p008_probe'") == null ? "no probe" : "probe";
             }
-            Result(ConfigFileManager.GetValueByKey("ConfigFileVersion") + " " + ConfigFileManager.GetValueByKey("CurrentLanguage") + "|"
+            LocalDatabaseRun.Result(ConfigFileManager.GetValueByKey("ConfigFileVersion") + " " + ConfigFileManager.GetValueByKey("CurrentLanguage") + "|"
                 + ConfigFileManager.GetValueByKey("DatabaseVersion") + " " + probe + " "
                 + (File.Exists(Path.Combine(ConfigFileManager.ConfigPath, "DB.bak")) ? "bak" : "no bak"));
         }
@@ -73,7 +75,7 @@ namespace Evtavo.Tests.P008
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)), true);
             try
             {
-                Assert.Equal("ZH FR ZH", Run(ChooseLanguages));
+                Assert.Equal("ZH FR ZH", LocalDatabaseRun.Run(ChooseLanguages, Config));
             }
             finally
             {
@@ -87,7 +89,7 @@ namespace Evtavo.Tests.P008
             ConfigFileManager.SetKeyAndValue("CurrentLanguage", "fr");
             string fr = new Language().ChooseStartLanguage();
             ConfigFileManager.SetKeyAndValue("CurrentLanguage", "DE");
-            Result(none + " " + fr + " " + new Language().ChooseStartLanguage());
+            LocalDatabaseRun.Result(none + " " + fr + " " + new Language().ChooseStartLanguage());
         }
 
         [Fact]
@@ -104,34 +106,6 @@ namespace Evtavo.Tests.P008
             foreach (char c in "DEBUGMOXDEBUGMODEDEBUG")
                 monitor.Append((Keys)c);
             Assert.Equal(1, reports);
-        }
-
-        private static void Result(string value)
-        {
-            AppDomain.CurrentDomain.SetData("result", value);
-        }
-
-        private static string Run(CrossAppDomainDelegate action)
-        {
-            string home = Path.Combine(Path.GetTempPath(), "p008-" + Guid.NewGuid().ToString("N"));
-            string before = Environment.GetEnvironmentVariable("XDG_DATA_HOME");
-            Environment.SetEnvironmentVariable("XDG_DATA_HOME", home);
-            AppDomainSetup setup = AppDomain.CurrentDomain.SetupInformation;
-            setup.ShadowCopyFiles = "false";
-            setup.ConfigurationFile = Path.Combine(Startup, "Evtavo.ViPlex.Express.exe.config");
-            // Not unloaded: Mono crashes unloading a domain that has used System.Data.SQLite.
-            AppDomain domain = AppDomain.CreateDomain("start", null, setup);
-            try
-            {
-                domain.DoCallBack(action);
-                return domain.GetData("result") as string;
-            }
-            finally
-            {
-                Environment.SetEnvironmentVariable("XDG_DATA_HOME", before);
-                if (Directory.Exists(home))
-                    Directory.Delete(home, true);
-            }
         }
     }
 }

@@ -10,20 +10,13 @@ using Evtavo.Platform.Gateway;
 using Evtavo.Tests.PTerm;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Evtavo.Tests.PTerm.Answer;
 
 namespace Evtavo.Tests.P019
 {
     [Collection("Terminal stand-in")]
     public class AppManagerTests
     {
-        private static T Wait<T>(Action<Action<T>> call)
-        {
-            T result = default(T);
-            var done = new ManualResetEventSlim();
-            call(r => { result = r; done.Set(); });
-            return done.Wait(10000) ? result : default(T);
-        }
-
         // J12.6, J12.3, J12.7: an APK installed (and run) as the emergency channel installs it, listed among the
         // installed and running apps, then stopped.
         [Fact]

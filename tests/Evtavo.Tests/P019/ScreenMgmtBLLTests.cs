@@ -10,6 +10,7 @@ using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Tests.P022;
 using Evtavo.Tests.PTerm;
 using Xunit;
+using static Evtavo.Tests.PTerm.Answer;
 
 namespace Evtavo.Tests.P019
 {
@@ -17,14 +18,6 @@ namespace Evtavo.Tests.P019
     [Collection("Terminal stand-in")]
     public class ScreenMgmtBLLTests
     {
-        private static T Wait<T>(Action<Action<T>> call)
-        {
-            T result = default(T);
-            var done = new ManualResetEventSlim();
-            call(r => { result = r; done.Set(); });
-            return done.Wait(10000) ? result : default(T);
-        }
-
         // J19.1, J19.4, J19.8: the terminal list's search finds two terminals; logging in as ConnectView does
         // succeeds with the right password (gateway) and is refused with a wrong one (TCP); a rename reads back.
         [Fact]

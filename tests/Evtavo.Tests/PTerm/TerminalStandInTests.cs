@@ -18,6 +18,7 @@ using Evtavo.Public.Net.Udp;
 using Evtavo.Tests.P022;
 using Newtonsoft.Json.Linq;
 using Xunit;
+using static Evtavo.Tests.PTerm.Answer;
 
 namespace Evtavo.Tests.PTerm
 {
@@ -70,10 +71,12 @@ namespace Evtavo.Tests.PTerm
         }
     }
 
-    [Collection("Terminal stand-in")]
-    public class TerminalStandInTests
+    /// <summary>
+    /// Waits up to 10 s for what a call hands to its callback.
+    /// </summary>
+    internal static class Answer
     {
-        private static T Wait<T>(Action<Action<T>> call)
+        public static T Wait<T>(Action<Action<T>> call)
         {
             T result = default(T);
             var done = new ManualResetEventSlim();
@@ -81,7 +84,11 @@ namespace Evtavo.Tests.PTerm
             Assert.True(done.Wait(10000));
             return result;
         }
+    }
 
+    [Collection("Terminal stand-in")]
+    public class TerminalStandInTests
+    {
         /// <summary>
         /// The search, in a start of the program of its own (a domain, as P019's), freeing port 16601 at the end.
         /// </summary>
