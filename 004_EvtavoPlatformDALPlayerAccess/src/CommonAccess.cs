@@ -22,15 +22,6 @@ namespace Evtavo.Platform.DAL.Player.Access
             StringRequestAction(tProtocol,modelDate, callBack);
         }
 
-        /// <summary>
-        /// The hub's form: without the terminal's data (ip, port, token) the transactions go by their
-        /// TCP sessions.
-        /// </summary>
-        public void SendMessage(TProtocols tProtocol, System.Action<TProtocols> callBack)
-        {
-            SendMessage(tProtocol, "{}", callBack);
-        }
-
         public IRequest StringRequestAction(TProtocols tProtocolList,string modelDate, System.Action<TProtocols> callBack)
         {
             // The screen data carries the target's ip, port and token; a null or malformed string

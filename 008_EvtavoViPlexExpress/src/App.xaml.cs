@@ -24,8 +24,8 @@ namespace Evtavo.ViPlex.Express
             base.OnStartup(e);
             DispatcherUnhandledException += App_DispatcherUnhandledException;
             Logger.Init();
-            // CURL_GLOBAL_ALL; paired with curl_global_cleanup in MainWindow.windows_Closed.
-            CurlForDll.curl_global_init(3);
+            // Paired with curl_global_cleanup in MainWindow.windows_Closed.
+            CurlForDll.curl_global_init((int)CurlInitFlag.All);
 
             // As MainWindow reads it: only "LightColor" in the themes file is the light theme.
             string themesPath = ConfigFileManager.ThemesPath;

@@ -23,14 +23,6 @@ namespace Evtavo.Platform.BLL.Screen
   {
     public string Action { get; set; } = "0";
 
-    /// <summary>
-    /// The form without the terminal's data: a rename is then not relayed over HTTP.
-    /// </summary>
-    public void SendMessage(TProtocols tProtocols, Action<TProtocols> callBack)
-    {
-      SendMessage(tProtocols, "", callBack);
-    }
-
     public void SendMessage(TProtocols tProtocols, string modelDate, Action<TProtocols> callBack)
     {
       // One response list is shared by every item, so each callBack call resends all results

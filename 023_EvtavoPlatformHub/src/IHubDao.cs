@@ -7,11 +7,7 @@ namespace Evtavo.Platform.Hub
         string Action { get; set; }
         /// <summary>
         /// Replies go through callBack, which may be invoked once per outgoing packet set, each
-        /// with its own target Key.
-        /// </summary>
-        void SendMessage(TProtocols tProtocols, Action<TProtocols> callBack);
-        /// <summary>
-        /// The form the hub calls: modelDate is the stored data (ip, port, token) of the terminal
+        /// with its own target Key. modelDate is the stored data (ip, port, token) of the terminal
         /// named by the first transaction's Sn, empty when there is none.
         /// </summary>
         void SendMessage(TProtocols tProtocols, string modelDate, Action<TProtocols> callBack);

@@ -34,10 +34,9 @@ namespace DapperExtensions
         {
             return maps.GetOrAdd(entityType, t =>
             {
+                Type mapped = typeof(ClassMapper<>).MakeGenericType(t);
                 Type mapperType = new[] { t.Assembly }.Concat(MappingAssemblies).SelectMany(SafeTypes)
-                    .FirstOrDefault(m => !m.IsAbstract && m.BaseType != null && m.BaseType.IsGenericType
-                        && m.BaseType.GetGenericTypeDefinition() == typeof(ClassMapper<>) && m.BaseType.GetGenericArguments()[0] == t
-                        && m.GetGenericArguments().Length == 0 && m != typeof(AutoClassMapper<>).MakeGenericType(t))
+                    .FirstOrDefault(m => !m.IsAbstract && m.GetGenericArguments().Length == 0 && m.BaseType == mapped)
                     ?? DefaultMapper.MakeGenericType(t);
                 return (IClassMapper)Activator.CreateInstance(mapperType);
             });

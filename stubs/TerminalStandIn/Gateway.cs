@@ -11,7 +11,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Newtonsoft.Json.Linq;
 
 namespace TerminalStandIn
@@ -44,16 +43,7 @@ namespace TerminalStandIn
                 resource.CopyTo(memory);
                 certificate = new X509Certificate2(memory.ToArray(), "");
             }
-            var listener = new TcpListener(address, port);
-            listener.Start();
-            new Thread(() =>
-            {
-                while (true)
-                {
-                    var client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
-                }
-            }) { IsBackground = true }.Start();
+            TcpServer.Listen(address, port, Serve);
         }
 
         private void Serve(TcpClient client)
@@ -72,11 +62,7 @@ namespace TerminalStandIn
                     {
                         Write(ssl, Encoding.ASCII.GetBytes("HTTP/1.1 100 Continue\r\n\r\n"));
                     }
-                    var body = new byte[headers.TryGetValue("content-length", out var length) ? int.Parse(length) : 0];
-                    for (int done = 0, read; done < body.Length; done += read)
-                    {
-                        if ((read = ssl.Read(body, done, body.Length - done)) == 0) throw new IOException("closed");
-                    }
+                    var body = TcpServer.ReadExactly(ssl, headers.TryGetValue("content-length", out var length) ? int.Parse(length) : 0);
                     headers.TryGetValue("token", out var token);
                     var reply = Answer(start[0], start[1], token, body, out var status, out var type);
                     Write(ssl, Encoding.ASCII.GetBytes("HTTP/1.1 " + status + "\r\nContent-Type: " + type + "\r\nContent-Length: " + reply.Length +

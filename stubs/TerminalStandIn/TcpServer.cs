@@ -66,6 +66,14 @@ namespace TerminalStandIn
 
         public void Start(IPAddress address, int port)
         {
+            Listen(address, port, Serve);
+        }
+
+        /// <summary>
+        /// Accepts on address:port, each client served on its own thread.
+        /// </summary>
+        internal static void Listen(IPAddress address, int port, Action<TcpClient> serve)
+        {
             var listener = new TcpListener(address, port);
             listener.Start();
             new Thread(() =>
@@ -73,7 +81,7 @@ namespace TerminalStandIn
                 while (true)
                 {
                     var client = listener.AcceptTcpClient();
-                    new Thread(() => Serve(client)) { IsBackground = true }.Start();
+                    new Thread(() => serve(client)) { IsBackground = true }.Start();
                 }
             }) { IsBackground = true }.Start();
         }
@@ -152,7 +160,7 @@ namespace TerminalStandIn
             lock (stream) stream.Write(frame, 0, frame.Length);
         }
 
-        private static byte[] ReadExactly(Stream stream, int count)
+        internal static byte[] ReadExactly(Stream stream, int count)
         {
             var buffer = new byte[count];
             for (int done = 0; done < count;)

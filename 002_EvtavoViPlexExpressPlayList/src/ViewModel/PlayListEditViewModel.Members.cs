@@ -64,7 +64,6 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             AddMediaCommand = new DelegateCommand<object>(OnAddMediaCommand, arg => true);
             AddPageCommand = new DelegateCommand<object>(OnAddPlayList, arg => true);
             SaveCommand = new DelegateCommand<object>(o => SavePlaylist(), arg => true);
-            PreviewCommand = new DelegateCommand<object>(o => StartPlay(), arg => true);
         }
 
         #region 节目与页面
@@ -223,7 +222,6 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         public ICommand AddMediaCommand { get; set; }
         public ICommand AddPageCommand { get; set; }
         public ICommand SaveCommand { get; set; }
-        public ICommand PreviewCommand { get; set; }
 
         /// <summary>
         /// File media are picked first and placed from the file; every other kind is added with its default content.

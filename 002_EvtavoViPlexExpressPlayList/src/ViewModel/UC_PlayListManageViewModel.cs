@@ -26,7 +26,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
     {
         public UC_PlayListManageViewModel()
         {
-            Loaded = new DelegateCommand<object>(o => Flush(), arg => true);
+            Loaded = new DelegateCommand<object>(o => FlushDataGrid(), arg => true);
             NewCommand = new DelegateCommand<object>(OnNewCommand, arg => true);
             EditCommand = new DelegateCommand<object>(o => Edit(o as PlayListData, PlaylistEditViewType.Normal), arg => true);
             DeleteCommand = new DelegateCommand<object>(OnDeleteCommand, arg => true);
@@ -55,7 +55,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             set
             {
                 SetProperty(ref searchKey, value);
-                Flush();
+                FlushDataGrid();
             }
         }
 
@@ -70,7 +70,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         public ICommand RevokeSpotsCommand { get; set; }
         public ICommand GuideCommand { get; set; }
 
-        public void Flush()
+        public void FlushDataGrid()
         {
             var all = PlayListModelBLL.GetInstance().GetModelList() ?? new System.Collections.Generic.List<PlayListData>();
             if (!string.IsNullOrEmpty(SearchKey))
@@ -85,7 +85,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             PlayListData created = null;
             vm.SaveAction = p => created = p;
             info.ShowDialog();
-            Flush();
+            FlushDataGrid();
             if (created != null)
                 Edit(created, PlaylistEditViewType.NewOpen);
         }
@@ -104,7 +104,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             vm.PlayListModel = model;
             vm.ViewType = viewType;
             vm.TempPlayListModel = iJsonConvert.SerializeObject(model, 1);
-            vm.FlushDataGridAction = Flush;
+            vm.FlushDataGridAction = FlushDataGrid;
             var mainWindow = GlobalVariable.MainWindow;
             editWindow.Owner = mainWindow;
             GlobalVariable.PlayListEditWindow = editWindow;
@@ -117,7 +117,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             {
                 GlobalVariable.MainWindow = mainWindow;
             }
-            Flush();
+            FlushDataGrid();
         }
 
         public void OnDeleteCommand(object obj)
@@ -134,7 +134,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     PlayListModelBLL.GetInstance().DeleteByPlaylistGuid(playList.uuid, playList.name);
             };
             dialog.ShowDialog();
-            Flush();
+            FlushDataGrid();
         }
 
         public void OnPublishCommand(object obj)
@@ -188,7 +188,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 }
             };
             import.ShowDialog();
-            Flush();
+            FlushDataGrid();
         }
 
         public void OnScheduleCommand(object obj)

@@ -20,24 +20,14 @@ namespace Evtavo.Platform.HTTP
 
         public static Task<string> HttpGetRequestAsync(string url, Dictionary<string, string> headers)
         {
-            return Task.Run(() =>
-            {
-                try
-                {
-                    return Send(url, "GET", null, headers, null);
-                }
-                catch (Exception)
-                {
-                    return "";
-                }
-            });
+            return Task.Run(() => HttpGetRequest(url, headers));
         }
 
-        public static string HttpGetRequest(string url)
+        public static string HttpGetRequest(string url, Dictionary<string, string> headers = null)
         {
             try
             {
-                return Send(url, "GET", null, null, null);
+                return Send(url, "GET", null, headers, null);
             }
             catch (Exception)
             {

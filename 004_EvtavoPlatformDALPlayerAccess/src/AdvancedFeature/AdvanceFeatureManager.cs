@@ -7,6 +7,7 @@ using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Gateway;
 using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
+using static Evtavo.Platform.DAL.Player.Access.Common.TerminalRequest;
 
 namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
 {
@@ -181,13 +182,6 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
             public string[] conditions;
         }
         #endregion
-
-        private static IRequest Send<TIn, TOut>(string sn, short what, byte action, byte type, string method, string path, TIn data,
-            Action<ResultInfo<TOut>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token,
-            LoginType session = LoginType.BizLogic) where TOut : class
-        {
-            return TerminalRequest.Send(sn, what, action, type, method, path, data, onSuccess, onError, obj, ip, port, token, session);
-        }
 
         #region IAdvanceFeatureManager
         public IRequest GetUSBState(string sn, Action<ResultInfo<USBState>> onSucess, Action<ResultInfo<object>> onError, object obj = null)

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
 using Evtavo.Platform.DAL.Player.Access.Common;
-using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Public.Net.Tcp;
 
 namespace Evtavo.Platform.DAL.Player.Access.PickerReceiver
@@ -64,44 +63,20 @@ namespace Evtavo.Platform.DAL.Player.Access.PickerReceiver
 
         public IRequest Add(string sn, List<PickerDiscription> pickerList, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            return Send(sn, Contract.ACTION_ADD, new PickerListData() { pickers = pickerList }, onSuccess, onError, obj, "Add");
+            return TerminalRequest.Send<PickerListData, object>(sn, Contract.WHAT_PICKER_RECEIVER, Contract.ACTION_ADD, Contract.TYPE_PICKER, "POST", "Add()",
+                new PickerListData() { pickers = pickerList }, onSuccess, onError, obj, "", -1, "");
         }
 
         public IRequest Delete(string sn, List<PickerType> typeList, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            return Send(sn, Contract.ACTION_DELETE, new PickerTypeListData() { types = typeList }, onSuccess, onError, obj, "Delete");
+            return TerminalRequest.Send<PickerTypeListData, object>(sn, Contract.WHAT_PICKER_RECEIVER, Contract.ACTION_DELETE, Contract.TYPE_PICKER, "POST", "Delete()",
+                new PickerTypeListData() { types = typeList }, onSuccess, onError, obj, "", -1, "");
         }
 
         public IRequest Query(string sn, Action<ResultInfo<List<PickerDiscription>>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            ResultInfo<object> error = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
-            var request = new ObjectRequest<object, PickerListData>(Contract.WHAT_PICKER_RECEIVER, Contract.ACTION_GET, Contract.TYPE_PICKER, 0, null,
-                (o, c) => { onSuccess?.Invoke(new ResultInfo<List<PickerDiscription>>() { t = o?.pickers, obj = obj, Sn = sn }); },
-                (description, errorCode) => { error.ErrorCode = errorCode; error.Description = description?.errorDiscription; onError?.Invoke(error); });
-            return Enqueue(sn, request, error, onError, "Query");
-        }
-
-        private IRequest Send<T>(string sn, byte action, T data, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string name)
-        {
-            ResultInfo<object> result = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
-            var request = new ObjectRequest<T, object>(Contract.WHAT_PICKER_RECEIVER, action, Contract.TYPE_PICKER, 0, data,
-                (o, c) => { onSuccess?.Invoke(result); },
-                (description, errorCode) => { result.ErrorCode = errorCode; result.Description = description?.errorDiscription; onError?.Invoke(result); });
-            return Enqueue(sn, request, result, onError, name);
-        }
-
-        private IRequest Enqueue(string sn, IRequest request, ResultInfo<object> error, Action<ResultInfo<object>> onError, string name)
-        {
-            RequestQueue queue = SessionGroupManager.Instance.MainBusinessSessionManager.GetRequestQueue(sn);
-            if (queue != null)
-            {
-                queue.Add(request);
-                return request;
-            }
-            error.ErrorCode = SysDefine.ERROR_NO_SESSION;
-            error.Description = name + "() no session.";
-            onError?.Invoke(error);
-            return null;
+            return TerminalRequest.Send<object, PickerListData>(sn, Contract.WHAT_PICKER_RECEIVER, Contract.ACTION_GET, Contract.TYPE_PICKER, "GET", "Query()", null,
+                r => { onSuccess?.Invoke(new ResultInfo<List<PickerDiscription>>() { t = r.t?.pickers, obj = obj, Sn = sn }); }, onError, obj, "", -1, "");
         }
     }
 }

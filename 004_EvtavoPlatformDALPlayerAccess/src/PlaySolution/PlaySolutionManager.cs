@@ -458,12 +458,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         /// </summary>
         public IRequest GetInterSolutionDiscription(string sn, Action<ResultInfo<InterSolutionDiscription>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            ResultInfo<object> result = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
-            ObjectRequest<object, InterSolutionDiscription> request = new ObjectRequest<object, InterSolutionDiscription>(30, 5, 4, 0, null,
-                (o, errorCode) => { onSuccess?.Invoke(new ResultInfo<InterSolutionDiscription>() { t = o, obj = obj, Sn = sn }); },
-                (description, errorCode) => { result.ErrorCode = errorCode; if (description != null) { result.Description = description.errorDiscription; } onError?.Invoke(result); }
-                );
-            return AddToQueue(sn, request, result, "GetInterSolutionDiscription() no session.", onError);
+            return TerminalRequest.Send<object, InterSolutionDiscription>(sn, 30, 5, 4, "GET", "GetInterSolutionDiscription()", null, onSuccess, onError, obj, "", -1, "");
         }
 
         /// <summary>
@@ -471,26 +466,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         /// </summary>
         public IRequest RevokeSpots(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            ResultInfo<object> result = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
-            ObjectRequest<object, object> request = new ObjectRequest<object, object>(30, 11, 4, 0, null,
-                (o, errorCode) => { onSuccess?.Invoke(result); },
-                (description, errorCode) => { result.ErrorCode = errorCode; if (description != null) { result.Description = description.errorDiscription; } onError?.Invoke(result); }
-                );
-            return AddToQueue(sn, request, result, "RevokeSpots() no session.", onError);
-        }
-
-        private static IRequest AddToQueue(string sn, IRequest request, ResultInfo<object> result, string noSession, Action<ResultInfo<object>> onError)
-        {
-            RequestQueue queue = SessionGroupManager.Instance.MainBusinessSessionManager.GetRequestQueue(sn);
-            if (queue != null)
-            {
-                queue.Add(request);
-                return request;
-            }
-            result.ErrorCode = 18;
-            result.Description = noSession;
-            onError?.Invoke(result);
-            return null;
+            return TerminalRequest.Send<object, object>(sn, 30, 11, 4, "POST", "RevokeSpots()", null, onSuccess, onError, obj, "", -1, "");
         }
     }
 }

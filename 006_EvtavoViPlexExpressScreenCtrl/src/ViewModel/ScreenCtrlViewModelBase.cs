@@ -536,6 +536,18 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
 
         }
 
+        /// <summary>
+        /// Runs work behind the waiting box with the setting texts that Apply shows
+        /// (UC_Reastart_IsSetting, UC_Reastart_SetSuccess, UC_Reastart_SetError); callBack then
+        /// gets the box's result.
+        /// </summary>
+        protected static void ShowSetting(Func<int> work, Action<string> callBack = null)
+        {
+            Evtavo.ViPlex.Express.Views.View.WaitingBox.ShowCallBackResult(work, ResourceDictionaryManager.GetResource("UC_Reastart_IsSetting"),
+                ResourceDictionaryManager.GetResource("UC_Reastart_SetSuccess"),
+                ResourceDictionaryManager.GetResource("UC_Reastart_SetError"), callBack);
+        }
+
 
     }
 

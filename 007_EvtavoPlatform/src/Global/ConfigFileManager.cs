@@ -122,18 +122,7 @@ namespace Evtavo.Platform.Global
 
         internal static ConfigFile ReadFile(string path)
         {
-            ConfigFile file = null;
-            try
-            {
-                if (File.Exists(path))
-                {
-                    file = Newtonsoft.Json.JsonConvert.DeserializeObject<ConfigFile>(File.ReadAllText(path));
-                }
-            }
-            catch (Exception)
-            {
-            }
-            file = file ?? new ConfigFile();
+            ConfigFile file = FileManager.ObjectFromFile<ConfigFile>(path) ?? new ConfigFile();
             file.Items = file.Items ?? new List<ConfigFileItem>();
             return file;
         }
@@ -246,13 +235,7 @@ namespace Evtavo.Platform.Global
         /// <summary>Copies a file into the user's data folder under its own name.</summary>
         public static void CopyFile(string sourceFile)
         {
-            try
-            {
-                File.Copy(sourceFile, Path.Combine(ConfigPath, Path.GetFileName(sourceFile)), true);
-            }
-            catch (Exception)
-            {
-            }
+            FileManager.CopyFile(sourceFile, Path.Combine(ConfigPath, Path.GetFileName(sourceFile)));
         }
 
         /// <summary>

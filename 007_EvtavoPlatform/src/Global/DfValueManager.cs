@@ -23,14 +23,7 @@ namespace Evtavo.Platform.Global
         {
             if (_saved == null)
             {
-                try
-                {
-                    _saved = File.Exists(FilePath) ? Newtonsoft.Json.JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) : null;
-                }
-                catch (Exception)
-                {
-                }
-                _saved = _saved ?? new Dictionary<string, string>();
+                _saved = FileManager.ObjectFromFile<Dictionary<string, string>>(FilePath) ?? new Dictionary<string, string>();
             }
             return _saved;
         }
@@ -84,13 +77,7 @@ namespace Evtavo.Platform.Global
                     Saved()[pair.Key] = pair.Value;
                 }
                 _changed.Clear();
-                try
-                {
-                    File.WriteAllText(FilePath, Newtonsoft.Json.JsonConvert.SerializeObject(_saved));
-                }
-                catch (Exception)
-                {
-                }
+                FileManager.WriteToFile(FilePath, Newtonsoft.Json.JsonConvert.SerializeObject(_saved));
             }
         }
 

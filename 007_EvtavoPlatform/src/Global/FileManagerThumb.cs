@@ -14,7 +14,7 @@ namespace Evtavo.Platform.Global
         /// </summary>
         public static void WriteToLog(string content)
         {
-            WriteToFileAppend(Path.Combine(ConfigFileManager.LogFilePath, "FileLog.txt"), content);
+            WriteToFileAppend(DataUtil.FileLogPath, content);
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 
 namespace Evtavo.Platform.Helper
@@ -22,6 +23,18 @@ namespace Evtavo.Platform.Helper
                 Thread.Sleep(step);
             }
             return Volatile.Read(ref flag) == expected;
+        }
+
+        /// <summary>
+        /// Calls the service, hands it a callback, and waits (as WaitForSomeFlag) for the one answer;
+        /// none when it does not come.
+        /// </summary>
+        public static T WaitFor<T>(Action<Action<T>> call, T none = default(T))
+        {
+            int flag = 0;
+            T result = none;
+            call(r => { result = r; Volatile.Write(ref flag, 1); });
+            return WaitForSomeFlag(1, ref flag) ? result : none;
         }
     }
 }

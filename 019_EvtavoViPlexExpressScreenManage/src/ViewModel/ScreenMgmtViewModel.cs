@@ -4,6 +4,7 @@ using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Platform.ViewModel;
+using Evtavo.ViPlex.Express.ScreenCtrl.View;
 using Evtavo.ViPlex.Express.ScreenManage.View;
 using System;
 using System.Collections.Generic;
@@ -21,7 +22,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
     /// states and logs in again the terminals whose password is kept). The right-button menu and
     /// the row buttons act on SelectedScreenList, which the view sets.
     /// </summary>
-    public partial class ScreenMgmtViewModel : ViewModelBase
+    public class ScreenMgmtViewModel : ViewModelBase
     {
         /// <summary>
         /// The open diagnose windows; the main window closes them all when diagnose mode ends.
@@ -181,9 +182,18 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
         }
 
         /// <summary>
-        /// Opens (or brings forward) the terminal control window (006 CtrlMainBoard), in
-        /// ScreenMgmtViewModel.CtrlMainBoard.cs.
+        /// One control window at a time (006 CtrlMainBoard): an open one (it registers itself as
+        /// GlobalVariable.ctrlWindow) comes forward, else a new one opens; it picks its terminals
+        /// in its own list.
         /// </summary>
-        partial void OpenCtrlMainBoard();
+        private void OpenCtrlMainBoard()
+        {
+            if (GlobalVariable.ctrlWindow is CtrlMainBoard board && board.IsLoaded)
+            {
+                board.Activate();
+                return;
+            }
+            new CtrlMainBoard().Show();
+        }
     }
 }

@@ -30,10 +30,5 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         {
             SelectedPlayList = PlayListList.FirstOrDefault(x => x.uuid == playList?.uuid) ?? playList;
         }
-
-        public void FlushDataGrid()
-        {
-            Flush();
-        }
     }
 }

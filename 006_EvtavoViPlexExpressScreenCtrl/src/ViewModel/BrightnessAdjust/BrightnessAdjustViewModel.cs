@@ -53,24 +53,19 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.BrightnessAdjust
 
         private bool? ReadBackOf(ScreenProtoModel screen)
         {
-            int flag = 0;
-            BrightnessAdjustModel? model = null;
-            _bll.GetBrightnessAdjustmentModel(screen, m => { model = m; flag = 1; }, () => flag = 1);
-            if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || model == null)
+            var model = WaitForFlag.WaitFor<BrightnessAdjustModel?>(cb => _bll.GetBrightnessAdjustmentModel(screen, m => cb(m), () => cb(null)));
+            if (model == null)
                 return false;
             IsManual = model == BrightnessAdjustModel.MANUALLY;
             if (IsManual)
             {
-                flag = 0;
-                float? radio = null;
-                _brightness.GetScreenBrightness(screen.Sn, r => { radio = r.t?.Radio; flag = 1; }, e => flag = 1);
-                WaitForFlag.WaitForSomeFlag(1, ref flag);
+                var radio = WaitForFlag.WaitFor<float?>(cb => _brightness.GetScreenBrightness(screen.Sn, r => cb(r.t?.Radio), e => cb(null)));
                 if (radio == null)
                     return false;
                 BrightnessValue = (int)System.Math.Round(radio.Value * 100);
                 return true;
             }
-            flag = 0;
+            int flag = 0;
             bool ok = false;
             _bll.GetIntellgentBrightnessAdjustParam(screen, (solution, floatSolution, success) =>
             {
@@ -91,19 +86,15 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.BrightnessAdjust
 
         private bool? ApplyTo(ScreenProtoModel screen)
         {
-            int flag = 0;
-            bool ok = false;
-            _bll.SetBrightnessAdjustmentModel(screen, IsManual ? BrightnessAdjustModel.MANUALLY : BrightnessAdjustModel.AUTO, (success, r) => { ok = success; flag = 1; });
-            if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || !ok)
+            if (!WaitForFlag.WaitFor<bool>(cb => _bll.SetBrightnessAdjustmentModel(screen, IsManual ? BrightnessAdjustModel.MANUALLY : BrightnessAdjustModel.AUTO, (success, r) => cb(success))))
                 return false;
-            flag = 0;
-            ok = false;
-            if (IsManual)
-                _brightness.SetScreenBrightness(screen.Sn, BrightnessValue / 100f, r => { ok = true; flag = 1; }, e => flag = 1);
-            else
-                _bll.SetIntellgentBrightnessAdjustParam(screen, IntellgentList, (success, r) => { ok = success; flag = 1; });
-            WaitForFlag.WaitForSomeFlag(1, ref flag);
-            return ok;
+            return WaitForFlag.WaitFor<bool>(cb =>
+            {
+                if (IsManual)
+                    _brightness.SetScreenBrightness(screen.Sn, BrightnessValue / 100f, r => cb(true), e => cb(false));
+                else
+                    _bll.SetIntellgentBrightnessAdjustParam(screen, IntellgentList, (success, r) => cb(success));
+            });
         }
     }
 }

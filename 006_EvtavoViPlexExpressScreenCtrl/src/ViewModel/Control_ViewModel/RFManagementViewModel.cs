@@ -28,29 +28,17 @@ namespace Evtavo.ViPlex.Express.ViewModel
         {
             ReadBackDelegate = sn =>
             {
-                int flag = 0;
-                RFManageInfo read = null;
-                _bll.GetRFInfo(sn, r =>
+                var read = WaitForFlag.WaitFor<RFManageInfo>(cb => _bll.GetRFInfo(sn, r =>
                 {
                     var data = r.t?.TaskArray?.FirstOrDefault()?.Data as JObject;
-                    if (data != null)
-                        read = iJsonConvert.DeserializeObject<RFManageInfo>(data.ToString());
-                    flag = 1;
-                }, e => flag = 1);
-                WaitForFlag.WaitForSomeFlag(1, ref flag);
+                    cb(data != null ? iJsonConvert.DeserializeObject<RFManageInfo>(data.ToString()) : null);
+                }, e => cb(null)));
                 if (read == null)
                     return false;
                 RFInfo = read;
                 return true;
             };
-            ApplyDelegate = sn =>
-            {
-                int flag = 0;
-                bool ok = false;
-                _bll.SetRFInfo(sn, RFInfo, (success, r) => { ok = success; flag = 1; });
-                WaitForFlag.WaitForSomeFlag(1, ref flag);
-                return ok;
-            };
+            ApplyDelegate = sn => WaitForFlag.WaitFor<bool>(cb => _bll.SetRFInfo(sn, RFInfo, (success, r) => cb(success)));
         }
 
         public RFManageInfo RFInfo

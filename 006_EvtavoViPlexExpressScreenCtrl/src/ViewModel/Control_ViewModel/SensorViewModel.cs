@@ -22,7 +22,7 @@ namespace Evtavo.ViPlex.Express.ViewModel.Control_ViewModel
             ReadBackDelegate = sn =>
             {
                 var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
-                var result = CommandT<SensorData>.TaskListExecute(screen.Sn, (byte)28, "SUPPORT_SENSOR_INFO", "/terminal/core/v1/sensor/config", screen.Ip, screen.TerminalEntrancePortHttps, screen.token, null, 100);
+                var result = CommandT<SensorData>.TaskListExecute(screen.Sn, (byte)28, "SUPPORT_SENSOR_INFO", Evtavo.Platform.Gateway.Url.GetSensor, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, null, 100);
                 var task = result != null && result.IsSuccess ? result.TaskArray.FirstOrDefault(x => x.Type == "SUPPORT_SENSOR_INFO") : null;
                 if (task?.Date == null)
                     return false;

@@ -1,7 +1,6 @@
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage;
 using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.Helper;
-using Evtavo.ViPlex.Express.Views.View;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -72,13 +71,11 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
 
         private bool? ReadNetwork(string sn)
         {
-            int flag = 0;
-            List<EthernetConfiguration> ethernet = null;
-            _bll.GetEthernetInfo(sn, r => { ethernet = r.t; flag = 1; }, e => flag = 1);
-            if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || ethernet == null || ethernet.Count == 0)
+            var ethernet = WaitForFlag.WaitFor<List<EthernetConfiguration>>(cb => _bll.GetEthernetInfo(sn, r => cb(r.t), e => cb(null)));
+            if (ethernet == null || ethernet.Count == 0)
                 return false;
             Ethernet = ethernet[0];
-            flag = 0;
+            int flag = 0;
             _bll.GetIsWifiEnable(sn, r => { IsWifiEnabled = r.t?.OpenState == true; flag++; }, e => flag++);
             _bll.GetFlightMode(sn, r => { IsFlightMode = r.t?.FlightModeEnable == true; flag++; }, e => flag++);
             _bll.GetWifiListInfo(sn, r =>
@@ -104,16 +101,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
             if (wifi == null || SelectScreenList?.Count != 1)
                 return;
             string sn = SelectScreenList[0].Sn;
-            WaitingBox.ShowCallBackResult(() =>
-            {
-                int flag = 0;
-                bool ok = false;
-                _bll.WifiConnect(sn, wifi.Name, WifiPassword, r => { ok = true; flag = 1; }, e => flag = 1);
-                WaitForFlag.WaitForSomeFlag(1, ref flag);
-                return ok ? 1 : -1;
-            }, Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_IsSetting"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetSuccess"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetError"), null);
+            ShowSetting(() => WaitForFlag.WaitFor<bool>(cb => _bll.WifiConnect(sn, wifi.Name, WifiPassword, r => cb(true), e => cb(false))) ? 1 : -1);
         }
     }
 }

@@ -63,9 +63,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
 
         private void Read()
         {
-            int flag = 0;
-            _bll.GetWifiIPConfig(Sn, r => { if (r.t != null) _config = r.t; flag = 1; }, e => flag = 1);
-            WaitForFlag.WaitForSomeFlag(1, ref flag);
+            WaitForFlag.WaitFor<bool>(cb => _bll.GetWifiIPConfig(Sn, r => { if (r.t != null) _config = r.t; cb(true); }, e => cb(false)));
             foreach (var name in new[] { "IsStaticIp", "Ip", "Mask", "GateWay", "Dns" })
                 RaisePropertyChanged(name);
         }
@@ -83,11 +81,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
         {
             _config.ssid = Ssid;
             _config.security = Security;
-            int flag = 0;
-            bool ok = false;
-            _bll.SetWifiIPConfig(Sn, _config, r => { ok = true; flag = 1; }, e => flag = 1);
-            WaitForFlag.WaitForSomeFlag(1, ref flag);
-            if (ok)
+            if (WaitForFlag.WaitFor<bool>(cb => _bll.SetWifiIPConfig(Sn, _config, r => cb(true), e => cb(false))))
                 (window as Window)?.Close();
         }
     }

@@ -24,10 +24,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.PlayManager
         {
             ReadBackDelegate = sn =>
             {
-                int flag = 0;
-                List<SolutionDiscription> list = null;
-                _manager.GetAllPlaySolutionDiscriptions(sn, r => { list = r.t; flag = 1; }, e => flag = 1);
-                if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || list == null)
+                var list = WaitForFlag.WaitFor<List<SolutionDiscription>>(cb => _manager.GetAllPlaySolutionDiscriptions(sn, r => cb(r.t), e => cb(null)));
+                if (list == null)
                     return false;
                 _solutions = list;
                 SolutionNames = new ObservableCollection<string>(list.Select(x => x.Name));
@@ -63,10 +61,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.PlayManager
                 return;
             var solution = _solutions[SelectedIndex];
             var snList = SelectScreenList.Select(x => x.Sn).ToList();
-            Views.View.WaitingBox.ShowCallBackResult(() => Run(obj as string, solution, snList) ? 1 : -1,
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_IsSetting"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetSuccess"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetError"),
+            ShowSetting(() => Run(obj as string, solution, snList) ? 1 : -1,
                 r => { if (obj as string == "Delete") OnReadBackClick(null); });
         }
 

@@ -2,7 +2,6 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
 using Evtavo.Platform.Source.Bll.ScreenControl;
 using Evtavo.ViPlex.Express.ScreenCtrl.View.ReStart;
-using Evtavo.ViPlex.Express.Views.View;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -87,10 +86,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Restart
         private void OnRebootNow(object obj)
         {
             var snList = SelectScreenList.Select(x => x.Sn).ToList();
-            WaitingBox.ShowCallBackResult(() => RebootBLL.GetInstance().RebootList(snList).Count == 0 ? 1 : -1,
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_IsSetting"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetSuccess"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetError"), null);
+            ShowSetting(() => RebootBLL.GetInstance().RebootList(snList).Count == 0 ? 1 : -1);
         }
     }
 }

@@ -17,22 +17,13 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl
         {
             ReadBackDelegate = sn =>
             {
-                int flag = 0;
-                string state = null;
-                _screenPower.GetManualScreenState(sn, r => { state = r.t; flag = 1; }, e => flag = 1);
-                if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || state == null)
+                string state = WaitForFlag.WaitFor<string>(cb => _screenPower.GetManualScreenState(sn, r => cb(r.t), e => cb(null)));
+                if (state == null)
                     return false;
                 IsScreenOn = state == ScreenState.OPEN.ToString();
                 return true;
             };
-            ApplyDelegate = sn =>
-            {
-                int flag = 0;
-                bool ok = false;
-                _screenPower.SetManualScreenState(sn, IsScreenOn ? ScreenState.OPEN : ScreenState.CLOSE, r => { ok = true; flag = 1; }, e => flag = 1);
-                WaitForFlag.WaitForSomeFlag(1, ref flag);
-                return ok;
-            };
+            ApplyDelegate = sn => WaitForFlag.WaitFor<bool>(cb => _screenPower.SetManualScreenState(sn, IsScreenOn ? ScreenState.OPEN : ScreenState.CLOSE, r => cb(true), e => cb(false)));
         }
 
         /// <summary>

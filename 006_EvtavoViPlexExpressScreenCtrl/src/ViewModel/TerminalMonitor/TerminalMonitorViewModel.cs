@@ -54,13 +54,13 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.TerminalMonitor
             {
                 foreach (var screen in SelectScreenList)
                 {
-                    int flag = 0;
-                    bool ok = false;
-                    if (answer == "2")
-                        _bll.ClearAllMedias(screen.Sn, (success, r) => { ok = success; flag = 1; });
-                    else
-                        _bll.ClearSomeMedias(screen.Sn, (success, r) => { ok = success; flag = 1; });
-                    WaitForFlag.WaitForSomeFlag(1, ref flag);
+                    bool ok = WaitForFlag.WaitFor<bool>(cb =>
+                    {
+                        if (answer == "2")
+                            _bll.ClearAllMedias(screen.Sn, (success, r) => cb(success));
+                        else
+                            _bll.ClearSomeMedias(screen.Sn, (success, r) => cb(success));
+                    });
                     WaitingBox.ShowResource(ok ? "UC_Reastart_SetSuccess" : "UC_Reastart_SetError", ok);
                 }
             };

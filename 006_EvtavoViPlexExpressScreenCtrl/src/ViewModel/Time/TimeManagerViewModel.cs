@@ -3,7 +3,6 @@ using Evtavo.Platform.BLL.Screen.ScreenCtrl.TimeManage;
 using Evtavo.Platform.DAL.Player.Access.Sysset;
 using Evtavo.Platform.Helper;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time.Model;
-using Evtavo.ViPlex.Express.Views.View;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -28,22 +27,13 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time
                 TimeZoneList.Add(new TimeZoneForUI() { Id = zone.TimeZoneID, Name = $"({zone.UTCOffset}) {zone.TimeZoneID}", Gmt = zone.Offset });
             ReadBackDelegate = sn =>
             {
-                int flag = 0;
-                string zoneId = null;
-                _sysset.GetZone(sn, zone => { zoneId = zone; flag = 1; }, (message, code) => flag = 1);
-                if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || zoneId == null)
+                string zoneId = WaitForFlag.WaitFor<string>(cb => _sysset.GetZone(sn, cb, (message, code) => cb(null)));
+                if (zoneId == null)
                     return false;
                 SelectedTimeZone = TimeZoneList.FirstOrDefault(x => x.Id == zoneId);
                 return true;
             };
-            ApplyDelegate = sn =>
-            {
-                int flag = 0;
-                bool ok = false;
-                _sysset.SetZone(sn, SelectedTimeZone?.Id, () => { ok = true; flag = 1; }, (message, code) => flag = 1);
-                WaitForFlag.WaitForSomeFlag(1, ref flag);
-                return ok;
-            };
+            ApplyDelegate = sn => WaitForFlag.WaitFor<bool>(cb => _sysset.SetZone(sn, SelectedTimeZone?.Id, () => cb(true), (message, code) => cb(false)));
         }
 
         public ObservableCollection<TimeZoneForUI> TimeZoneList
@@ -75,15 +65,13 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time
         private void OnCalibrateTime(object obj)
         {
             var snList = SelectScreenList.Select(x => x.Sn).ToList();
-            WaitingBox.ShowCallBackResult(() =>
+            ShowSetting(() =>
             {
                 int flag = 0, failed = 0;
                 foreach (var sn in snList)
                     _sysset.CalibrateTime(sn, () => flag++, (message, code) => { failed++; flag++; });
                 return WaitForFlag.WaitForSomeFlag(snList.Count, ref flag) && failed == 0 ? 1 : -1;
-            }, Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_IsSetting"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetSuccess"),
-                Platform.Global.ResourceDictionaryManager.GetResource("UC_Reastart_SetError"), null);
+            });
         }
 
         /// <summary>

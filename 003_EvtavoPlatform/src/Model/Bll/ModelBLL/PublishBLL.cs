@@ -3,6 +3,7 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
+using Evtavo.Platform.Helper;
 using Evtavo.Platform.Helper.ThriftHelper;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Log.LogForNet;
@@ -1134,7 +1135,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             }
             catch (Exception ex)
             {
-                Logger.log.Info("PublishPlaylist Exception " + ex.Message);
+                LogHelper.log.Info("PublishPlaylist Exception " + ex.Message);
                 ConstraintsFilePath = null;
                 PlaylistFilePath = null;
                 PlaySolutionFilePath = null;

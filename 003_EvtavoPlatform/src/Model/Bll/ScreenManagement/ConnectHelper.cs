@@ -3,6 +3,7 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
+using Evtavo.Platform.Helper;
 using Evtavo.Public.Net.Common;
 using Evtavo.Public.Net.Tcp;
 using System;
@@ -52,7 +53,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement
         /// <param name="sn"></param>
         private void OnBizConnectError(string sn, ConnectionInfo arg2, DetailDescription description)
         {
-            Logger.log.Info("SN:" + sn + ",业务通道TCP连接失败,原因:" + description.Message);
+            LogHelper.log.Info("SN:" + sn + ",业务通道TCP连接失败,原因:" + description.Message);
             // IsSuccess is left at its default and only the reason is filled in.
             _result?.Invoke(new CommonSetResult(sn) { Description = description.Message });
         }

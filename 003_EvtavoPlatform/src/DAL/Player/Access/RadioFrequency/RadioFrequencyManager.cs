@@ -48,8 +48,13 @@ namespace Evtavo.Platform.DAL.Player.Access.RadioFrequency
         /// </summary>
         public void OpenSerialPort()
         {
+            Open(_serialPortName);
+        }
+
+        private void Open(string portName)
+        {
             CloseSerialPort();
-            SerialPort = new SerialPort(_serialPortName, 9600, Parity.None, 8, StopBits.One);
+            SerialPort = new SerialPort(portName, 9600, Parity.None, 8, StopBits.One);
             SerialPort.Open();
         }
 
@@ -72,9 +77,7 @@ namespace Evtavo.Platform.DAL.Player.Access.RadioFrequency
             string portName = _serialPortName ?? SerialPort.GetPortNames().FirstOrDefault();
             if (SerialPort == null || !SerialPort.IsOpen || SerialPort.PortName != portName)
             {
-                CloseSerialPort();
-                SerialPort = new SerialPort(portName, 9600, Parity.None, 8, StopBits.One);
-                SerialPort.Open();
+                Open(portName);
             }
             byte[] group = Encoding.ASCII.GetBytes(GroupID ?? "");
             byte[] data = Encoding.ASCII.GetBytes(value);
