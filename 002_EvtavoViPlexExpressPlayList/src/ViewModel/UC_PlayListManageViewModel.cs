@@ -5,7 +5,6 @@ using System.Windows.Input;
 using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
-using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Model.Bll.Interaction;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.ViewModel;
@@ -91,33 +90,12 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// 打开节目编辑窗口：the editor works on the stored copy and, while it is open, is the main window of the
-        /// dialogs it opens
+        /// 打开节目编辑窗口，as the advanced programs page does (021's UtilHelper); the list is refreshed when it closes
         /// </summary>
         public void Edit(PlayListData playList, PlaylistEditViewType viewType)
         {
-            PlayListData model = playList == null ? null : PlayListModelBLL.GetInstance().GetModelByGuid(playList.uuid);
-            if (model == null)
-                return;
-            var editWindow = new PlayList_EditWindow();
-            var vm = (PlaylistViewModelBase)editWindow.DataContext;
-            vm.PlayListModel = model;
-            vm.ViewType = viewType;
-            vm.TempPlayListModel = iJsonConvert.SerializeObject(model, 1);
-            vm.FlushDataGridAction = FlushDataGrid;
-            var mainWindow = GlobalVariable.MainWindow;
-            editWindow.Owner = mainWindow;
-            GlobalVariable.PlayListEditWindow = editWindow;
-            GlobalVariable.MainWindow = editWindow;
-            try
-            {
-                editWindow.ShowDialog();
-            }
-            finally
-            {
-                GlobalVariable.MainWindow = mainWindow;
-            }
-            FlushDataGrid();
+            if (playList != null)
+                AdvancedProgram.UtilHelper.EditPlaylist(playList, FlushDataGrid, viewType);
         }
 
         public void OnDeleteCommand(object obj)
