@@ -165,7 +165,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         #region 窗口媒体库
         public UC_WcViewModel WcViewModel { get; set; }
         public UC_WcViewModel CrossWcViewModel { get; set; }
-        private UC_WcViewModel uc_WcViewModel => IsLongScreen ? CrossWcViewModel : WcViewModel;
+        internal UC_WcViewModel uc_WcViewModel => IsLongScreen ? CrossWcViewModel : WcViewModel;
 
         private bool isHiddenResources = true;
         /// <summary>隐藏窗口的媒体库</summary>

@@ -33,10 +33,13 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// Moves the selected window's widget at oldIndex to newIndex; the play order follows the list.
+        /// Moves the selected window's widget at oldIndex to newIndex; the play order follows the list. On a long screen
+        /// the editor asks both its view models, and only the one it shows moves the widget.
         /// </summary>
         public void DropChildWidgets(int oldIndex, int newIndex)
         {
+            if (editor.uc_WcViewModel != this)
+                return;
             var container = editor.SelectedFrameworkElement?.Tag as WidgetContainerData;
             var widgets = container?.contents.Widgets;
             if (widgets == null || oldIndex < 0 || newIndex < 0 || oldIndex >= widgets.Count || newIndex >= widgets.Count)

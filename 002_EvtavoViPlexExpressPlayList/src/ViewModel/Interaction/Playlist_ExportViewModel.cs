@@ -97,29 +97,31 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
         }
 
         /// <summary>
-        /// 导出过程回调：rows are matched by program name
+        /// 导出过程回调, as PlaylistExportBLL reports: PROGRESS_CHANGED (a program's name or uuid, a share of 80),
+        /// OPERATION_DONE (its uuid), Complete once all are through; EXPORT_FAIL, or ERROR without a program, ends it.
         /// </summary>
         private void ExportCallBack(CallBackResult<FileTransfered> result)
         {
-            ProgramData row = ProgramDataList.FirstOrDefault(x => x.ProgramName == result.Key);
+            ProgramData row = ProgramDataList.FirstOrDefault(x => x.ProgramName == result.Key || x.UUID == result.Key);
             Application.Current.Dispatcher.Invoke(() =>
             {
                 switch (result.Type)
                 {
-                    case CallBackTypeEnum.Transfered:
+                    case CallBackTypeEnum.PROGRESS_CHANGED:
                         if (row != null && double.TryParse(result.Value, out double percent))
                             row.Percent = Math.Min(99, CustomConvert.ToDouble(row.Percent) + percent).ToString();
                         break;
-                    case CallBackTypeEnum.Complete:
+                    case CallBackTypeEnum.OPERATION_DONE:
                         if (row != null)
                             row.Percent = "100";
                         break;
-                    case CallBackTypeEnum.Fail:
+                    case CallBackTypeEnum.ERROR when result.Key == null:
+                    case CallBackTypeEnum.EXPORT_FAIL:
                         IsExporting = false;
                         IsEnableOpr = true;
                         CallBack?.Invoke(CallBackEnum.Cancel.ToString());
                         break;
-                    case CallBackTypeEnum.AllComplete:
+                    case CallBackTypeEnum.Complete:
                         IsExporting = false;
                         IsEnableOpr = true;
                         CallBack?.Invoke(CallBackEnum.Confirm.ToString());
