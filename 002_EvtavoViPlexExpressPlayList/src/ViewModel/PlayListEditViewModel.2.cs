@@ -406,6 +406,7 @@ widgetData.name = ResourceDictionaryManager.GetResource("PlayList_Edit_weather")
 widgetData.type = MediaTypeEnum.SIMPLE_WEATHER.ToString();
 widgetData.backgroundColor = "#00000000";
 widgetData.metadata = new Evtavo.Platform.Model.JsonModel.WeatherMedia.WeatherMediaInfo();
+((Evtavo.Platform.Model.JsonModel.WeatherMedia.WeatherMediaInfo)widgetData.metadata).initRegularContents();
 widgetData.zOrder = GetZorderList(1) + 1;
 widgetData.duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration", ProfileType.LocalUser)); //时长
 widgetData.repeatCount = 1;

@@ -74,6 +74,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         widgetData = Evtavo.Platform.Model.Bll.PlayListEditBLL.WidgetDataOperationBLL.GetInstance().InitWidgetDataByFilePath(filePath, mediaTypeEnum);
 
                         if (widgetData == null) return;
+                        CheckVedioDecodeType(SelectedSceneListItem.page.widgets, SelectedSceneListItem.page.widgetContainers, widgetData);
                         widgetData.metadata = new VideoMediaData() { Volume = 100};
                         MediaViewModels.MediaInitialValue.SetMediaInitialValue(ref widgetData);
                         widgetData.IsLoadingInfo = false;

@@ -263,6 +263,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         // The fully qualified name picks this namespace's WeatherMediaInfo, since
                         // the using list also imports a Weather namespace.
                         Platform.Model.JsonModel.WeatherMedia.WeatherMediaInfo weather = new Platform.Model.JsonModel.WeatherMedia.WeatherMediaInfo();
+                        weather.initRegularContents();
                         widget.metadata = weather;
                         widget.zOrder = GetZorderList(1) + 1;
                         widget.duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration"));

@@ -588,12 +588,18 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// 添加图片：isOld for a widget that already has its place (from the store), else it gets a default one
+        /// 添加图片：isOld for a widget that already has its place (from the store), else it gets a default one, the top
+        /// z-order and its thumbnail
         /// </summary>
         private void AddImage(Image img, ref WidgetData widget, bool isOld = false, Canvas canvas = null)
         {
             if (!isOld && widget.layout.width == null)
                 SetMediaLayout(widget.layout, true, false, true);
+            if (!isOld)
+            {
+                widget.zOrder = widget.zOrder ?? GetZorderList(1) + 1;
+                widget.ShowPic = widget.ShowPic ?? WidgetDataOperationBLL.GetInstance().GetShowPic(widget);
+            }
             img.Tag = widget;
             WidgetDataOperationBLL.GetInstance().AddImage(img, widget, canvas ?? iCanvas, playListModel);
             FlushMediaNameList(widget.uuid.ToString());

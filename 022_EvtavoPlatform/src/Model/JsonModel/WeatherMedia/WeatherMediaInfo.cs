@@ -267,6 +267,22 @@ namespace Evtavo.Platform.Model.JsonModel.WeatherMedia
         }
 
         /// <summary>
+        /// 新组件的显示格式：one line per weather value, its label and token (weather $w, temperature $t, wind $b,
+        /// humidity $h, current temperature $c), with the labels the label dialog restores as default.
+        /// </summary>
+        public void initRegularContents()
+        {
+            Regular = string.Join("\n", new[]
+            {
+                Global.ResourceDictionaryManager.GetResource("PLMWeather_Weather") + "$w",
+                Global.ResourceDictionaryManager.GetResource("PLMWeather_Temperature") + "$t",
+                Global.ResourceDictionaryManager.GetResource("PLMWeather_WindPower") + "$b",
+                Global.ResourceDictionaryManager.GetResource("PLMWeather_Humidity") + "$h",
+                Global.ResourceDictionaryManager.GetResource("PLMWeather_CurTemperature") + "$c"
+            });
+        }
+
+        /// <summary>
         /// 旧协议只存了 areaAttribute.cityCode：没有 cityNewCode 时取它
         /// </summary>
         public void SetCodeValue()
