@@ -259,7 +259,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// A new empty page after the last one, lasting the default widget duration; it becomes the current page.
+        /// A new empty page after the last one, lasting the default widget duration and playing every day as a new program's
+        /// page does; it becomes the current page.
         /// </summary>
         private void AddPage()
         {
@@ -275,6 +276,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 name = name,
                 orderNumber = number,
                 duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration", ProfileType.LocalUser)),
+                constraints = PlayList_InfoViewModel.NewPageConstraints(),
                 page = new PageData { name = name }
             };
             playListModel.sceneItems.Add(scene);

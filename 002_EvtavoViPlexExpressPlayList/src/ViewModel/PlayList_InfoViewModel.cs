@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
@@ -8,6 +9,7 @@ using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Source.Data;
+using Evtavo.Platform.Source.JsonModel;
 using Evtavo.Platform.ViewModel;
 using Evtavo.ViPlex.Express.Views.View;
 using Microsoft.Practices.Composite.Presentation.Commands;
@@ -109,7 +111,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// 新节目：one page named after the program's first page, lasting the default widget duration
+        /// 新节目：one page named after the program's first page, lasting the default widget duration, playing every day
         /// </summary>
         public static PlayListData CreatePlayList(string name, double width, double height, string desc)
         {
@@ -118,10 +120,21 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             {
                 name = ResourceDictionaryManager.GetResource("PlayList_Edit_Page") + "1",
                 orderNumber = 1,
+                duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration", ProfileType.LocalUser)),
+                constraints = NewPageConstraints(),
                 page = new PageData { name = ResourceDictionaryManager.GetResource("PlayList_Edit_Page") + "1" }
             };
             playList.sceneItems.Add(scene);
             return playList;
+        }
+
+        /// <summary>
+        /// 新页面的播放时间：all day, every day, from 1970 with no end (the week schedule shows it in every week)
+        /// </summary>
+        public static List<constraints> NewPageConstraints()
+        {
+            return new List<constraints> { new constraints { startTime = "1970-01-01T00:00:00Z+08:00", endTime = "4012-01-01T24:00:00Z+08:00",
+                cron = new List<string> { "0 0 0 ? * 1,2,3,4,5,6,7" } } };
         }
     }
 }
