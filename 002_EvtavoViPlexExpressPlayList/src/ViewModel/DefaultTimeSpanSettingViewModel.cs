@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Input;
+using Evtavo.Platform.Global;
 using Evtavo.Platform.ViewModel;
 using Microsoft.Practices.Composite.Presentation.Commands;
 
@@ -17,6 +18,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
 
         public DefaultTimeSpanSettingViewModel()
         {
+            int.TryParse(ConfigFileManager.GetValueByKey("DefaultWidgetDuration"), out duration);
             SaveCommand = new DelegateCommand<object>(OnSaveCommand, arg => true);
             CloseCommand = new DelegateCommand<object>(OnCloseCommand, arg => true);
         }
@@ -47,8 +49,12 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
         public ICommand SaveCommand { get; set; }
 
+        /// <summary>
+        /// Confirm keeps the duration (seconds) as the default of new widgets and pages.
+        /// </summary>
         public void OnSaveCommand(object obj)
         {
+            ConfigFileManager.SetKeyAndValue("DefaultWidgetDuration", Duration.ToString());
             // groupInfoChanged is called without a null check, so it must be assigned before
             // either command runs.
             groupInfoChanged(Duration);
