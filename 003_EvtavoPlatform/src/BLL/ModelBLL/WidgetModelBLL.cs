@@ -121,10 +121,10 @@ namespace Evtavo.Platform.BLL.ModelBLL
 
             model.pageuuid = guid;
             var listModel = _relation_page2widgetAccess.Select(x => x.pageuuid == guid);
-            // Returns -1 only when the page has no links. Otherwise it returns 1 even if every
-            // link was skipped, and stops at the first failed widget delete.
+            // A page without links (nothing left to delete) gives 1, as one whose links were all
+            // skipped; the loop stops with -1 at the first failed widget delete.
             if (listModel == null || listModel.Count() < 1)
-                return -1;
+                return 1;
 
             foreach (var item in listModel)
             {

@@ -242,8 +242,7 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
         }
 
         /// <summary>
-        /// Returns -1 both when the page has no link rows and when any step fails, so callers
-        /// cannot tell "nothing to delete" from an error.
+        /// Returns 1 when the page's containers are gone, also when it had none (an empty page), and -1 when a step fails.
         /// </summary>
         public int DeleteByPageGuid(Guid guid)
         {
@@ -253,7 +252,7 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
             list = _relation_page2widgetAccess.Select(x => x.pageuuid == guid)?.ToList();
             if (list == null || list.Count < 1)
             {
-                return -1;
+                return 1;
             }
 
             foreach (var item in list)
