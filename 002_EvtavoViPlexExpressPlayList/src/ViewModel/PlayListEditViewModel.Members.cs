@@ -259,7 +259,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// A new empty page after the last one, lasting the default widget duration; it becomes the current page.
+        /// A new empty page after the last one, lasting the default widget duration and playing every day as a new program's
+        /// page does; it becomes the current page.
         /// </summary>
         private void AddPage()
         {
@@ -275,6 +276,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 name = name,
                 orderNumber = number,
                 duration = Convert.ToInt64(ConfigFileManager.GetValueByKey("DefaultWidgetDuration", ProfileType.LocalUser)),
+                constraints = PlayList_InfoViewModel.NewPageConstraints(),
                 page = new PageData { name = name }
             };
             playListModel.sceneItems.Add(scene);
@@ -588,12 +590,18 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
-        /// 添加图片：isOld for a widget that already has its place (from the store), else it gets a default one
+        /// 添加图片：isOld for a widget that already has its place (from the store), else it gets a default one, the top
+        /// z-order and its thumbnail
         /// </summary>
         private void AddImage(Image img, ref WidgetData widget, bool isOld = false, Canvas canvas = null)
         {
             if (!isOld && widget.layout.width == null)
                 SetMediaLayout(widget.layout, true, false, true);
+            if (!isOld)
+            {
+                widget.zOrder = widget.zOrder ?? GetZorderList(1) + 1;
+                widget.ShowPic = widget.ShowPic ?? WidgetDataOperationBLL.GetInstance().GetShowPic(widget);
+            }
             img.Tag = widget;
             WidgetDataOperationBLL.GetInstance().AddImage(img, widget, canvas ?? iCanvas, playListModel);
             FlushMediaNameList(widget.uuid.ToString());
