@@ -33,8 +33,8 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public class Corn
         {
-            public bool enable;
-            public string[] cron;
+            public bool enable { get; set; }
+            public string[] cron { get; set; }
 
             [JsonIgnore]
             public bool IsSelected { get; set; }
@@ -55,9 +55,9 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public class PowerOnOffData
         {
-            public string action;
-            public string[] cron;
-            public bool enable;
+            public string action { get; set; }
+            public string[] cron { get; set; }
+            public bool enable { get; set; }
         }
 
         /// <summary>
