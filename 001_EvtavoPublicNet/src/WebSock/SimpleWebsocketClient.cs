@@ -41,7 +41,8 @@ namespace Evtavo.Public.Net.WebSock
         }
 
         /// <summary>
-        /// Connects (when not connected yet) and then calls onConnected; a failed connect only logs.
+        /// Connects when not connected yet and then calls onConnected; an open connection is left as it is,
+        /// so onConnected runs once per connection made. A failed connect only logs.
         /// </summary>
         public void Connect(System.Action onConnected)
         {
@@ -60,8 +61,8 @@ namespace Evtavo.Public.Net.WebSock
                     }
                     socket = ws;
                     new Thread(() => ReceiveLoop(ws)) { IsBackground = true }.Start();
+                    onConnected?.Invoke();
                 }
-                onConnected?.Invoke();
             }
             catch (Exception ex)
             {

@@ -7,29 +7,35 @@ using Xunit;
 
 namespace Evtavo.Tests.P005
 {
-    // DMN: the program's own DaemonServiceRegister checks in to the daemon on loopback and out again, as its log shows.
+    // DMN: the program's own DaemonServiceRegister checks in to the daemon on loopback, once also past its 5 s retry
+    // (the watchdog kills an app that logs in twice from one port), and out again, as the daemon's log shows.
     [Collection("Daemon")]
     public class DaemonRegisterTests
     {
         private static readonly string Log = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "VNNOX2.0", "log", "Daemon.log");
 
+        private static string LogSince(long from)
+        {
+            try
+            {
+                using (var s = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
+                {
+                    s.Position = Math.Min(from, s.Length);
+                    return new StreamReader(s).ReadToEnd();
+                }
+            }
+            catch (IOException)
+            {
+                return ""; // absent, or the daemon is writing it just now
+            }
+        }
+
         private static bool LogGains(long from, string text)
         {
             for (int i = 0; i < 120; i++)
             {
-                try
-                {
-                    using (var s = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                    {
-                        s.Position = Math.Min(from, s.Length);
-                        if (new StreamReader(s).ReadToEnd().Contains(text)) return true;
-                    }
-                }
-                catch (IOException)
-                {
-                    // absent, or the daemon is writing it just now
-                }
+                if (LogSince(from).Contains(text)) return true;
                 Thread.Sleep(100);
             }
             return false;
@@ -43,6 +49,8 @@ namespace Evtavo.Tests.P005
             server.Open("127.0.0.1", 8899);
             DaemonServiceRegister.GetInstance().LoginDaemon();
             Assert.True(LogGains(start, "service checkin"));
+            Thread.Sleep(6000);
+            Assert.DoesNotContain("already exist", LogSince(start));
             DaemonServiceRegister.GetInstance().LogoutDaemon();
             // Only once checked out may the connection drop: the daemon kills a checked-in app whose link closes.
             Assert.True(LogGains(start, "service checkout"));
