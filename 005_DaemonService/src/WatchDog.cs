@@ -39,12 +39,15 @@ namespace DaemonService
                     KillProcessById(apps[port].pid);
 
                     Process p = new Process();
-                    string path = apps[port].path;
+                    AppInfo app = apps[port];
+                    // Removed before the relaunch, so that a failed relaunch leaves no entry that kills later check-ins.
+                    apps.Remove(port);
+                    string path = app.path;
                     Logger.Write(TAG, "launchByPort", "App path is : " + path);
 
-                    if (apps[port].name == "VPlayer.exe")
+                    if (app.name == "VPlayer.exe")
                     {
-                        string playerargs = apps[port].arguments;
+                        string playerargs = app.arguments;
                         Logger.Write(TAG, "launchByPort", "App is player : ");
 
                         Openlocalexe(path, playerargs);
@@ -54,10 +57,6 @@ namespace DaemonService
                         ProcessStartInfo info = new ProcessStartInfo(path);
                         p.StartInfo = info;
                         p.Start();
-                    }
-                    if (apps.ContainsKey(port))
-                    {
-                        apps.Remove(port);
                     }
                 }
                 else

@@ -9,7 +9,8 @@ using Xunit;
 namespace Evtavo.Tests.P005
 {
     // J05.2 / J05.3: an app checks in to the daemon over a loopback websocket (Beta frame, what @25, body @31);
-    // the watchdog kills and relaunches it when its connection drops, and leaves it alone once it checked out.
+    // the watchdog kills and relaunches it when its connection drops, and leaves it alone once it checked out;
+    // a relaunch that fails leaves no entry behind that would kill the app's next check-in.
     [Collection("Daemon")]
     public class DaemonServerTests
     {
@@ -36,23 +37,39 @@ namespace Evtavo.Tests.P005
             ws.SendAsync(new ArraySegment<byte>(frame), WebSocketMessageType.Binary, true, CancellationToken.None).Wait();
         }
 
+        private static string App(Process child)
+        {
+            return "{\"pid\":" + child.Id + ",\"name\":\"ViPlex Express.exe\",\"path\":\"x\",\"arguments\":\"-Restart\"}";
+        }
+
+        /// <summary>Connects and checks the child process in; the daemon has answered the check-in.</summary>
+        private static ClientWebSocket CheckIn(int port, Process child)
+        {
+            ClientWebSocket ws = new ClientWebSocket();
+            ws.ConnectAsync(new Uri("ws://127.0.0.1:" + port), CancellationToken.None).Wait();
+            Assert.Equal(new byte[] { 0 }, Receive(ws));
+            Send(ws, Beta(Constant.Login, App(child)));
+            Assert.Equal(new byte[] { 1 }, Receive(ws));
+            return ws;
+        }
+
+        private static Process Sleeper()
+        {
+            return Process.Start(new ProcessStartInfo("sleep", "30") { UseShellExecute = false });
+        }
+
         /// <summary>Checks a sleeping child process in (and out when asked), drops the connection and says whether the child was killed.</summary>
         private static bool KilledOnDrop(int port, bool checkOut)
         {
             DaemonServer server = new DaemonServer();
             server.Open("127.0.0.1", port);
-            Process child = Process.Start(new ProcessStartInfo("sleep", "30") { UseShellExecute = false });
+            Process child = Sleeper();
             try
             {
-                ClientWebSocket ws = new ClientWebSocket();
-                ws.ConnectAsync(new Uri("ws://127.0.0.1:" + port), CancellationToken.None).Wait();
-                Assert.Equal(new byte[] { 0 }, Receive(ws));
-                string app = "{\"pid\":" + child.Id + ",\"name\":\"ViPlex Express.exe\",\"path\":\"x\",\"arguments\":\"-Restart\"}";
-                Send(ws, Beta(Constant.Login, app));
-                Assert.Equal(new byte[] { 1 }, Receive(ws));
+                ClientWebSocket ws = CheckIn(port, child);
                 if (checkOut)
                 {
-                    Send(ws, Beta(Constant.Logout, app));
+                    Send(ws, Beta(Constant.Logout, App(child)));
                     Thread.Sleep(300);
                 }
                 ws.Abort();
@@ -75,6 +92,31 @@ namespace Evtavo.Tests.P005
         public void CheckedOutAppIsLeftAlone()
         {
             Assert.False(KilledOnDrop(18872, true));
+        }
+
+        [Fact]
+        public void FailedRelaunchLeavesNoEntry()
+        {
+            // The dropped app's relaunch fails: its path is rewritten under a player folder that is still unknown.
+            DaemonServer server = new DaemonServer();
+            server.Open("127.0.0.1", 18873);
+            Process first = Sleeper(), second = Sleeper();
+            try
+            {
+                CheckIn(18873, first).Abort();
+                Assert.True(first.WaitForExit(3000));
+                ClientWebSocket ws = CheckIn(18873, second);
+                Assert.False(second.WaitForExit(500));
+                Send(ws, Beta(Constant.Logout, App(second)));
+                Thread.Sleep(300);
+                ws.Abort();
+            }
+            finally
+            {
+                if (!first.HasExited) first.Kill();
+                if (!second.HasExited) second.Kill();
+                server.Close();
+            }
         }
 
         [Fact]
