@@ -809,7 +809,7 @@ namespace DaemonService
                 Logger.Write(TAG, "update", " exception meet 3 " + e.Message);
 
                 // to start old player
-                string src = tempDaemonWorkingDirectory + "\\Vnnox player\\";
+                string src = System.IO.Path.Combine(tempDirectory, System.IO.Path.GetFileName(workingDirectory));
                 string dst = Path.GetDirectoryName(workingDirectory);
                 CopyDirIntoDestDirectory(src, dst, true);
 
