@@ -75,7 +75,7 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
             LangMenuItems = language.LoadLangMenu(SwitchLanguage);
 
             //拿到一体机状态和产品信息
-            if (ConfigFileManager.GetValueByKey("Version").IndexOf("CTM") > 0 || SelfUpgradeBLL.CheckIsisOEM())
+            if (ConfigFileManager.GetValueByKey("Version", (int)ConfigFileManager.UserConfigType.EnumSystemInfo).IndexOf("CTM") > 0 || SelfUpgradeBLL.CheckIsisOEM())
             {
                 CanCheckVersion = false;
             }
@@ -260,13 +260,13 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                         if (playListModel.IsLongScreen)
                         {
                             FoldModel fold = playListModel.sceneItems.FirstOrDefault().page.border.Fold;
-                            ConfigFileManager.SetKeyAndValue("w", fold.RealWidth.ToString(), ConfigFileManager.ConfigType.VMode);
-                            ConfigFileManager.SetKeyAndValue("h", fold.RealHeight.ToString(), ConfigFileManager.ConfigType.VMode);
+                            ConfigFileManager.SetKeyAndValue("w", fold.RealWidth.ToString(), ConfigFileType.Local);
+                            ConfigFileManager.SetKeyAndValue("h", fold.RealHeight.ToString(), ConfigFileType.Local);
                         }
                         else
                         {
-                            ConfigFileManager.SetKeyAndValue("w", playListModel.width.ToString(), ConfigFileManager.ConfigType.VMode);
-                            ConfigFileManager.SetKeyAndValue("h", playListModel.height.ToString(), ConfigFileManager.ConfigType.VMode);
+                            ConfigFileManager.SetKeyAndValue("w", playListModel.width.ToString(), ConfigFileType.Local);
+                            ConfigFileManager.SetKeyAndValue("h", playListModel.height.ToString(), ConfigFileType.Local);
                         }
                     }
                     else
@@ -438,7 +438,7 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
             DialogWindow dialogWindow = new DialogWindow();
             DialogBoxViewModel dialogViewModel = dialogWindow.DataContext as DialogBoxViewModel;
             string msg =ResourceDictionaryManager.GetResource("ChangeWorkModeTip", null);
-            dialogViewModel.SetDialogType(DialogTypeEnum.SingleButton, msg);
+            dialogViewModel.SetDialogType(DialogTypeEnum.Notice, msg);
             dialogViewModel.Callback = new Action<string>((string res) =>
             {
                 if (res == "1")//点击了切换按钮

@@ -2,10 +2,12 @@ using System;
 using System.Configuration;
 using System.IO;
 using Dapper;
+using Evtavo.Platform.BLL.OnlineUG;
 using Evtavo.Platform.DAL.Helper;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Language;
 using Evtavo.Platform.Model.Dal.Helper.UpgradeDB;
+using Evtavo.Platform.PCInfo;
 using Evtavo.Tests.P022;
 using Evtavo.ViPlex.Express;
 using Xunit;
@@ -90,6 +92,21 @@ namespace Evtavo.Tests.P008
             string fr = new Language().ChooseStartLanguage();
             ConfigFileManager.SetKeyAndValue("CurrentLanguage", "DE");
             LocalDatabaseRun.Result(none + " " + fr + " " + new Language().ChooseStartLanguage());
+        }
+
+        [Fact]
+        public void ShippedSystemInfoGivesTheVersionAndTheVModeStartValues()
+        {
+            Assert.Equal("V2.0.0 150001 False ViPlex Express|-1 False", LocalDatabaseRun.Run(ReadSystemInfo, Config));
+        }
+
+        private static void ReadSystemInfo()
+        {
+            // What the title bars, the usage reports (ExpressInfo) and PlaylistViewModelStandAlone's constructor read
+            // (its "CTM" version test and IsOem decide CanCheckVersion); its WPF resources do not load under Mono.
+            ExpressInfo info = ExpressInfoHelper.GetExpressInfo();
+            LocalDatabaseRun.Result(GlobalVariable.ExpressVersion + " " + info.VersionCode + " " + info.IsOEM + " " + info.OEMName + "|"
+                + ConfigFileManager.GetValueByKey("Version", (int)ConfigFileManager.UserConfigType.EnumSystemInfo).IndexOf("CTM") + " " + SelfUpgradeBLL.CheckIsisOEM());
         }
 
         [Fact]
