@@ -107,16 +107,16 @@ namespace Evtavo.ViPlex.Express {
         }
 
         /// <summary>
-        /// Does nothing until handyShow exists. "ZH" picks the China QR image, and every other
+        /// Works on handyShow, else on the handy QR window. "ZH" picks the China QR image, and every other
         /// language or a missing setting picks the foreign one.
         /// </summary>
         public void ChangeHandyQrImage() {
-            if (handyShow != null) {
+            if (handyShow != null || handyQrView != null) {
                 if (ConfigFileManager.GetValueByKey("CurrentLanguage", (int)ConfigFileManager.UserConfigType.EnumSetting) == "ZH") {
-                    (this.handyShow?.DataContext as HandyshowModel)?.ChangeHandyqr_china();
+                    ((this.handyShow?.DataContext ?? this.handyQrView?.DataContext) as HandyshowModel)?.ChangeHandyqr_china();
                     return;
                 }
-                (this.handyShow?.DataContext as HandyshowModel)?.ChangeHandyqr_foreign();
+                ((this.handyShow?.DataContext ?? this.handyQrView?.DataContext) as HandyshowModel)?.ChangeHandyqr_foreign();
             }
         }
 
@@ -542,6 +542,7 @@ namespace Evtavo.ViPlex.Express {
 
         private void handybutton_MouseEnter(object sender, MouseEventArgs e) {
             handyQrView = new Evtavo.ViPlex.Express.View.HandyQrView();
+            ChangeHandyQrImage();
             handyQrView.Show();
         }
 
