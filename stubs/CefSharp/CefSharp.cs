@@ -35,9 +35,18 @@ namespace CefSharp
 
 namespace CefSharp.Wpf
 {
-    /// <summary>The browser control; this stand-in keeps its menu handler and renders nothing.</summary>
+    /// <summary>The browser control; this stand-in keeps its menu handler and the address it is given, and renders nothing.</summary>
     public class ChromiumWebBrowser : Control
     {
+        public static readonly System.Windows.DependencyProperty AddressProperty =
+            System.Windows.DependencyProperty.Register("Address", typeof(string), typeof(ChromiumWebBrowser));
+
+        public string Address
+        {
+            get { return (string)GetValue(AddressProperty); }
+            set { SetValue(AddressProperty, value); }
+        }
+
         public IContextMenuHandler MenuHandler { get; set; }
     }
 }

@@ -127,13 +127,14 @@ namespace Evtavo.Platform.Global
             return file;
         }
 
-        /// <summary>The user's settings start from the shipped defaults until the user's file exists.</summary>
+        /// <summary>The user's settings and websocket settings start from the shipped ones (the same name in
+        /// DefaultConfigFilePath) until the user's file exists.</summary>
         private static ConfigFile Load(int type)
         {
             if (!_files.TryGetValue(type, out ConfigFile file))
             {
                 string path = GetFilePath(type);
-                file = ReadFile(type == 0 && !File.Exists(path) ? GetFilePath((int)ConfigFileType.SysConfig) : path);
+                file = ReadFile((type == 0 || type == 2) && !File.Exists(path) ? Path.Combine(DefaultConfigFilePath, Path.GetFileName(path)) : path);
                 // The personal folder (database, media) is the user's config folder unless set.
                 if (type == 0 && !file.Items.Any(i => i.ItemNameKey == "PersonalFolder"))
                 {

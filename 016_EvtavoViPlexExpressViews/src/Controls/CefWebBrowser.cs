@@ -11,8 +11,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls
     public class CefWebBrowser : Control
     {
         /// <summary>
-        /// The default is the empty string, and the change callback does nothing, so changing Url
-        /// here has no effect by itself.
+        /// The default is the empty string; the template (Themes/Styles.xaml) hands it to the browser's
+        /// Address, so the browser loads it.
         /// </summary>
         public static readonly DependencyProperty UrlProperty =
             DependencyProperty.Register(

@@ -42,6 +42,9 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control.PowerControl
         private void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
             string url = System.IO.Path.Combine(Evtavo.Platform.Global.ConfigFileManager.ConfigPath, "Html", "index.html");
+            // The page ships beside the program and is copied into the user's folder once, as the database is.
+            if (!System.IO.File.Exists(url))
+                Evtavo.Platform.Global.FileManager.CopyFile(System.IO.Path.Combine(Evtavo.Platform.Global.ConfigFileManager.AppWorkPath, "Html", "index.html"), url);
 
             string ip = Evtavo.Platform.Global.ConfigFileManager.GetValueByKey("IP", 2);
             string port = Evtavo.Platform.Global.ConfigFileManager.GetValueByKey("Port", 2);
