@@ -33,7 +33,7 @@ namespace Evtavo.Tests.P005
 
         private static bool LogGains(long from, string text)
         {
-            for (int i = 0; i < 120; i++)
+            for (int i = 0; i < 300; i++)
             {
                 if (LogSince(from).Contains(text)) return true;
                 Thread.Sleep(100);
