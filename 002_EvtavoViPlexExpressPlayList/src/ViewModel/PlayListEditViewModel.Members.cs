@@ -244,6 +244,20 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         }
 
         /// <summary>
+        /// A file from outside the toolbar (the media library): its kind follows its extension, as the file dialogs' filters
+        /// have it; other files are left out.
+        /// </summary>
+        public void AddMediaFile(string filePath)
+        {
+            string pattern = "*" + Path.GetExtension(filePath ?? "").ToLowerInvariant();
+            MediaTypeEnum type = pattern == "*.gif" ? MediaTypeEnum.GIF : PicFilter.Split(';').Contains(pattern) ? MediaTypeEnum.PICTURE
+                : VideoFilter.Split(';').Contains(pattern) ? MediaTypeEnum.VIDEO : OfficeFilter.Split(';').Contains(pattern) ? MediaTypeEnum.OfficeControl
+                : MediaTypeEnum.None;
+            if (type != MediaTypeEnum.None && File.Exists(filePath))
+                AddMediaToCanvas(type, iCanvas, filePath);
+        }
+
+        /// <summary>
         /// 添加页面
         /// </summary>
         public void OnAddPlayList(object obj)

@@ -207,7 +207,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
         /// <summary>
         /// 层级列表拖动改变画布中控件的层级
         /// </summary>
-        private void DragMediaListItem()
+        public void DragMediaListItem()
         {
             if (MediaNameList != null && SelectedPageMedia != null)
             {
@@ -431,6 +431,11 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 {
                     AddPage();
                     return;
+                }
+                // An office document is picked from a file, as the toolbar's button does.
+                else if (i == MediaTypeEnum.OfficeControl)
+                {
+                    OnAddMediaCommand(i);
                 }
                 else
                 {
