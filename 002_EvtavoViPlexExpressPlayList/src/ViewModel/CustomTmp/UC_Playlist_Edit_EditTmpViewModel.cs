@@ -46,7 +46,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
             set { SetProperty(ref _iLayout, value); }
         }
 
-        private string TmpMainFilePath;
+        private string TmpMainFilePath = TmpMainWindowViewModel.TmpMainFilePath;
 
         /// <summary>
         /// The drag helper is added to the canvas before any region, so it sits first in Children.
