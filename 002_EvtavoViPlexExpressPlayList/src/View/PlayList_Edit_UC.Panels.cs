@@ -205,11 +205,12 @@ namespace Evtavo.ViPlex.Express.PlayList.View
         }
 
         /// <summary>
-        /// 图层拖动：the layer held down is dragged; where it is dropped, DragMediaListItem moves it to.
+        /// 图层拖动：the layer held down is dragged (not the list's scroll bar); where it is dropped, DragMediaListItem moves it to.
         /// </summary>
         private void LayerList_PreviewMouseMove(object sender, MouseEventArgs e)
         {
-            if (e.LeftButton == MouseButtonState.Pressed && Editor.SelectedPageMedia != null)
+            if (e.LeftButton == MouseButtonState.Pressed && Editor.SelectedPageMedia != null
+                && ItemsControl.ContainerFromElement(layerList, e.OriginalSource as DependencyObject) is ListBoxItem)
                 DragDrop.DoDragDrop(layerList, Editor.SelectedPageMedia, DragDropEffects.Move);
         }
 
