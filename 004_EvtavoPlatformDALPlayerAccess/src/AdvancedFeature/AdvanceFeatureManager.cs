@@ -303,7 +303,8 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
 
         public IRequest SetReboot(string sn, RebootData data, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
         {
-            return Send<RebootData, object>(sn, WHAT_ADVANCED, SET, Contract.TYPE_REBOOT, "PUT", Url.nvSetReBootTask, data, onSuccess, onError, obj, ip, port, token);
+            // 定时重启策略写在 GetReboot 读的路径（nvSetReBootTask 是立即重启）
+            return Send<RebootData, object>(sn, WHAT_ADVANCED, SET, Contract.TYPE_REBOOT, "PUT", Url.nvGetReBootTask, data, onSuccess, onError, obj, ip, port, token);
         }
 
         public IRequest Reboot(string sn, RebootPatameter parameter, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
@@ -311,7 +312,8 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
             var data = new RebootExecuteData()
             {
                 source = parameter.Source,
-                action = parameter.ExecutionType.ToString(),
+                // The enum's aliases (Device, Install) share IMMEDIATELY's value, so ToString() may give an alias: send the type's own name.
+                action = parameter.ExecutionType == Upgrade.ExecutionType.BY_CONDITIONS ? nameof(Upgrade.ExecutionType.BY_CONDITIONS) : nameof(Upgrade.ExecutionType.IMMEDIATELY),
                 reason = parameter.RebootReason,
                 conditions = parameter.Conditions
             };
@@ -323,7 +325,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest EmergencyReboot(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token)
         {
-            var data = new RebootExecuteData() { source = new Upgrade.TaskSource(), action = Upgrade.ExecutionType.IMMEDIATELY.ToString(), reason = "Emergency" };
+            var data = new RebootExecuteData() { source = new Upgrade.TaskSource(), action = nameof(Upgrade.ExecutionType.IMMEDIATELY), reason = "Emergency" };
             return Send<RebootExecuteData, object>(sn, WHAT_ADVANCED, EXECUTE, Contract.TYPE_REBOOT, "POST", Url.nvSetReBootTask, data, onSuccess, onError, null, ip, port, token, LoginType.Sysset);
         }
         #endregion

@@ -518,14 +518,14 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Restart
             string strWeek = GetStrWeek();
             if (timeSpans)
             {
-                // New rules start disabled and unselected. An existing rule keeps its flags and
-                // only has its cron string replaced.
+                // New rules start enabled (as the page lists them) and unselected. An existing rule
+                // keeps its flags and only has its cron string replaced.
                 if (CornModel == null)
                 {
                     var corn = new AdvanceFeatureManager.Corn
                     {
                         IsSelected = false,
-                        enable= false, // 新创建的默认是关闭的
+                        enable= true,
                         cron = new string[] { string.Format("{0} {1} {2} ? * {3}",
                     timeSpan.Seconds,
                     timeSpan.Minutes,
