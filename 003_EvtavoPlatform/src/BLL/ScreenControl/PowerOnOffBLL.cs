@@ -46,6 +46,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
             // replaced once a response arrives.
             ObservableCollection<AdvanceFeatureManager.PowerOnOffData> resList = new ObservableCollection<AdvanceFeatureManager.PowerOnOffData>();
             int GetPowerOnOffFlag = 0;
+            var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
             afm.GetPowerOnOff(sn,
                 (res) =>
                 {
@@ -69,7 +70,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
                 {
                     GetPowerOnOffFlag = -1;
                 },
-                null);
+                null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
             // Polls the flag for at most AsynchronousWaitingTimes × AsynchronousWaitingStep.
             // Returns 1 on success, -1 on failure and -2 on timeout, leaving the ref list
             // untouched on timeout.
@@ -93,6 +94,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
         public int SetPowerOnOff(string sn, AdvanceFeatureManager.PowerOnOffInfo powerOnOffInfo)
         {
             int GetPowerOnOffFlag = 0;
+            var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
             afm.SetPowerOnOff(sn,
                 powerOnOffInfo,
                 (res) =>
@@ -103,7 +105,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
                 {
                     GetPowerOnOffFlag = -1;
                 },
-                null);
+                null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
             // Unlike ReadBack, a timeout here also returns -1, so callers cannot tell it from a
             // reported failure.
             for (int i = 0; i < GlobalVariable.AsynchronousWaitingTimes; i++)
@@ -154,7 +156,7 @@ namespace Evtavo.Platform.BLL.ScreenControl
                             Sn = item.Sn,
                         });
                     },
-                    null);
+                    null, item.Ip, item.TerminalEntrancePortHttps, item.token);
             }
             //屏退出登录。
             foreach (ScreenProtoModel item in screenList.Where(x => x.State == ScreenStateEnum.LOGOUT))
