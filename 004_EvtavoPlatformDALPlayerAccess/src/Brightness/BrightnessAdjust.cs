@@ -404,6 +404,20 @@ namespace Evtavo.Platform.DAL.Player.Access.Brightness
         }
 
         #region 网关形式（16674 走网关 /terminal/core/v1/brightness/*，其他端口走上面的 TCP 形式）
+        public IRequest GetScreenBrightness(string sn, Action<ResultInfo<BrightRadio>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetScreenBrightness(sn, onSucess, onError, obj);
+            return TerminalRequest.Send<object, BrightRadio>(sn, 0, 0, 0, "GET", Gateway.Url.nvGetScreenBrightness, null, onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest SetScreenBrightness(string sn, float radio, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetScreenBrightness(sn, radio, onSucess, onError, obj);
+            return TerminalRequest.Send<BrightRadio, object>(sn, 0, 0, 0, "PUT", Gateway.Url.nvSetScreenBrightness, new BrightRadio(radio), onSucess, onError, obj, ip, port, token);
+        }
+
         public IRequest SetModel(string sn, BrightnessModel model, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
         {
             if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)

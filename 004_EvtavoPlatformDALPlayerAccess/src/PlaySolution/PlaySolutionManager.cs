@@ -321,6 +321,46 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
             }
         }
 
+        /// <summary>
+        /// 节目列表，网关（16674）GET 或 TCP 30/5/1
+        /// </summary>
+        public IRequest GetAllPlaySolutionDiscriptions(string sn, Action<ResultInfo<List<SolutionDiscription>>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return TerminalRequest.Send<object, ProgramInfosData>(sn, 30, 5, 1, "GET", Gateway.Url.GetAllPlaySolutionDiscriptions, null, r => onSuccess?.Invoke(new ResultInfo<List<SolutionDiscription>>()
+            {
+                t = (r.t?.programInfos ?? new List<ReadSolutionlData>()).ConvertAll(item => new SolutionDiscription() { Name = item.name, ThumbnailUrl = item.thumbnailUrl, PlayState = item.statusCode, Identifier = item.identifier }),
+                obj = obj, Sn = sn
+            }), onError, obj, ip, port, token);
+        }
+
+        public IRequest StartPlay(string sn, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return Play(sn, 9, Gateway.Url.StartPlay, identifier, onSuccess, onError, ip, port, token, obj);
+        }
+
+        public IRequest StopPlay(string sn, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return Play(sn, 11, Gateway.Url.StopPlay, identifier, onSuccess, onError, ip, port, token, obj);
+        }
+
+        public IRequest PausePlay(string sn, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return Play(sn, 12, Gateway.Url.PausePlay, identifier, onSuccess, onError, ip, port, token, obj);
+        }
+
+        public IRequest ResumePlay(string sn, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            return Play(sn, 10, Gateway.Url.ResumePlay, identifier, onSuccess, onError, ip, port, token, obj);
+        }
+
+        /// <summary>
+        /// 播放控制：网关（16674）POST path 或 TCP 30/action/2，都带节目 identifier
+        /// </summary>
+        private static IRequest Play(string sn, byte action, string path, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj)
+        {
+            return TerminalRequest.Send<IdentifierData, object>(sn, 30, action, 2, "POST", path, new IdentifierData() { identifier = identifier }, onSuccess, onError, obj, ip, port, token);
+        }
+
         public IRequest StartPlay(string sn, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
             ResultInfo<object> result = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };

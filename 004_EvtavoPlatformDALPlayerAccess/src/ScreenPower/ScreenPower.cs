@@ -286,6 +286,24 @@ namespace Evtavo.Platform.DAL.Player.Access.ScreenPower
                 return null;
             }
         }
+
+        /// <summary>
+        /// 手动开关屏：网关（16674）PUT 电源状态，其他端口 TCP 31/4/1
+        /// </summary>
+        public IRequest SetManualScreenState(string sn, ScreenState state, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetManualScreenState(sn, state, onSucess, onError, obj);
+            return TerminalRequest.Send<StateData, object>(sn, 31, 4, 1, "PUT", Gateway.Url.nvSetScreenPowerState, new StateData(state.ToString()), onSucess, onError, obj, ip, port, token);
+        }
+
+        public IRequest GetManualScreenState(string sn, Action<ResultInfo<string>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return GetManualScreenState(sn, onSucess, onError, obj);
+            return TerminalRequest.Send<object, StateData>(sn, 31, 5, 1, "GET", Gateway.Url.nvGetScreenPowerState, null,
+                r => onSucess?.Invoke(new ResultInfo<string>() { t = r.t?.State, obj = obj, Sn = sn }), onError, obj, ip, port, token);
+        }
         /// <summary>
         /// Wire wrapper {"state": ...} used by both manual set and get.
         /// </summary>

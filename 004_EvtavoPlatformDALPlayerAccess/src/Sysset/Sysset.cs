@@ -362,5 +362,27 @@ namespace Evtavo.Platform.DAL.Player.Access.Sysset
             return Common.TerminalRequest.Send<object, Access.Sysset.TimeAndZone>(sn, RequestPID.SYSSET, RequestType.Get, 0, "GET", Gateway.Url.GetZone, null,
                 r => onSuccess?.Invoke(r.t), e => onError?.Invoke(e.Description, e.ErrorCode), null, ip, port, token);
         }
+
+        /// <summary>
+        /// 设置时区：网关（16674）PUT /terminal/core/v1/time（只带 timeZone），其他端口走上面的 TCP 形式。
+        /// </summary>
+        public IRequest SetZone(string sn, string zoneId, string ip, int port, string token, Action onSuccess, Action<string, int> onError)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return SetZone(sn, zoneId, onSuccess, onError);
+            return Common.TerminalRequest.Send<Access.Sysset.TimeAndZone, object>(sn, RequestPID.SYSSET, RequestType.Set, 0, "PUT", Gateway.Url.SetZone, new Access.Sysset.TimeAndZone() { TimeZone = zoneId },
+                r => onSuccess?.Invoke(), e => onError?.Invoke(e.Description, e.ErrorCode), null, ip, port, token);
+        }
+
+        /// <summary>
+        /// 校准时间：网关（16674）PUT /terminal/core/v1/time（只带本机 UTC 毫秒），其他端口走上面的 TCP 形式。
+        /// </summary>
+        public IRequest CalibrateTime(string sn, string ip, int port, string token, Action onSuccess, Action<string, int> onError)
+        {
+            if (port != Gateway.GatewayHttpRequest.SGPT_PORT_16674)
+                return CalibrateTime(sn, onSuccess, onError);
+            return Common.TerminalRequest.Send<Access.Sysset.TimeAndZone, object>(sn, RequestPID.SYSSET, RequestType.Set, 0, "PUT", Gateway.Url.CalibrateTime, new Access.Sysset.TimeAndZone() { UtcTimeMillis = GetTotalTolMilliseconds() },
+                r => onSuccess?.Invoke(), e => onError?.Invoke(e.Description, e.ErrorCode), null, ip, port, token);
+        }
     }
 }

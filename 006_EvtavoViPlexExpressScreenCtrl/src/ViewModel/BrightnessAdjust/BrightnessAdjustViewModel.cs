@@ -59,7 +59,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.BrightnessAdjust
             IsManual = model == BrightnessAdjustModel.MANUALLY;
             if (IsManual)
             {
-                var radio = WaitForFlag.WaitFor<float?>(cb => _brightness.GetScreenBrightness(screen.Sn, r => cb(r.t?.Radio), e => cb(null)));
+                var radio = WaitForFlag.WaitFor<float?>(cb => _brightness.GetScreenBrightness(screen.Sn, r => cb(r.t?.Radio), e => cb(null), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
                 if (radio == null)
                     return false;
                 BrightnessValue = (int)System.Math.Round(radio.Value * 100);
@@ -91,7 +91,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.BrightnessAdjust
             return WaitForFlag.WaitFor<bool>(cb =>
             {
                 if (IsManual)
-                    _brightness.SetScreenBrightness(screen.Sn, BrightnessValue / 100f, r => cb(true), e => cb(false));
+                    _brightness.SetScreenBrightness(screen.Sn, BrightnessValue / 100f, r => cb(true), e => cb(false), screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
                 else
                     _bll.SetIntellgentBrightnessAdjustParam(screen, IntellgentList, (success, r) => cb(success));
             });

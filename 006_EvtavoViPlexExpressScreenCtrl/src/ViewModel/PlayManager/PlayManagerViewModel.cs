@@ -1,3 +1,4 @@
+using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 using Evtavo.Platform.Helper;
 using Microsoft.Practices.Composite.Presentation.Commands;
@@ -24,7 +25,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.PlayManager
         {
             ReadBackDelegate = sn =>
             {
-                var list = WaitForFlag.WaitFor<List<SolutionDiscription>>(cb => _manager.GetAllPlaySolutionDiscriptions(sn, r => cb(r.t), e => cb(null)));
+                var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
+                var list = WaitForFlag.WaitFor<List<SolutionDiscription>>(cb => _manager.GetAllPlaySolutionDiscriptions(sn, r => cb(r.t), e => cb(null), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
                 if (list == null)
                     return false;
                 _solutions = list;
@@ -75,12 +77,13 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.PlayManager
             Action<Platform.DAL.Player.Access.Common.ResultInfo<object>> error = e => { failed++; flag++; };
             foreach (var sn in snList)
             {
+                var s = ScreenProtoStore.GetInstance().GetScreen(sn);
                 switch (action)
                 {
-                    case "Start": _manager.StartPlay(sn, solution.Identifier, ok, error); break;
-                    case "Stop": _manager.StopPlay(sn, solution.Identifier, ok, error); break;
-                    case "Pause": _manager.PausePlay(sn, solution.Identifier, ok, error); break;
-                    case "Resume": _manager.ResumePlay(sn, solution.Identifier, ok, error); break;
+                    case "Start": _manager.StartPlay(sn, solution.Identifier, ok, error, s.Ip, s.TerminalEntrancePortHttps, s.token); break;
+                    case "Stop": _manager.StopPlay(sn, solution.Identifier, ok, error, s.Ip, s.TerminalEntrancePortHttps, s.token); break;
+                    case "Pause": _manager.PausePlay(sn, solution.Identifier, ok, error, s.Ip, s.TerminalEntrancePortHttps, s.token); break;
+                    case "Resume": _manager.ResumePlay(sn, solution.Identifier, ok, error, s.Ip, s.TerminalEntrancePortHttps, s.token); break;
                     case "Delete": _manager.Delete(sn, new List<BaseSolutionDiscription>() { solution }, ok, error); break;
                     default: return false;
                 }

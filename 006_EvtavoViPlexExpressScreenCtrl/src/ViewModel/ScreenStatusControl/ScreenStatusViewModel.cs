@@ -1,3 +1,4 @@
+using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.ScreenPower;
 using Evtavo.Platform.Helper;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl.Model;
@@ -17,13 +18,18 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ScreenStatusControl
         {
             ReadBackDelegate = sn =>
             {
-                string state = WaitForFlag.WaitFor<string>(cb => _screenPower.GetManualScreenState(sn, r => cb(r.t), e => cb(null)));
+                var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
+                string state = WaitForFlag.WaitFor<string>(cb => _screenPower.GetManualScreenState(sn, r => cb(r.t), e => cb(null), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
                 if (state == null)
                     return false;
                 IsScreenOn = state == ScreenState.OPEN.ToString();
                 return true;
             };
-            ApplyDelegate = sn => WaitForFlag.WaitFor<bool>(cb => _screenPower.SetManualScreenState(sn, IsScreenOn ? ScreenState.OPEN : ScreenState.CLOSE, r => cb(true), e => cb(false)));
+            ApplyDelegate = sn =>
+            {
+                var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
+                return WaitForFlag.WaitFor<bool>(cb => _screenPower.SetManualScreenState(sn, IsScreenOn ? ScreenState.OPEN : ScreenState.CLOSE, r => cb(true), e => cb(false), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
+            };
         }
 
         /// <summary>

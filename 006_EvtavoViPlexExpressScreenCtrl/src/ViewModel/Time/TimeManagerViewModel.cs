@@ -1,6 +1,7 @@
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.TimeManage;
 using Evtavo.Platform.DAL.Player.Access.Sysset;
+using Evtavo.Platform.Gateway;
 using Evtavo.Platform.Helper;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time.Model;
 using Microsoft.Practices.Composite.Presentation.Commands;
@@ -27,13 +28,20 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time
                 TimeZoneList.Add(new TimeZoneForUI() { Id = zone.TimeZoneID, Name = $"({zone.UTCOffset}) {zone.TimeZoneID}", Gmt = zone.Offset });
             ReadBackDelegate = sn =>
             {
-                string zoneId = WaitForFlag.WaitFor<string>(cb => _sysset.GetZone(sn, cb, (message, code) => cb(null)));
+                var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
+                string zoneId = screen.TerminalEntrancePortHttps == GatewayHttpRequest.SGPT_PORT_16674
+                    ? WaitForFlag.WaitFor<string>(cb => _sysset.GetZone(sn, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, z => cb(z?.TimeZone), (message, code) => cb(null)))
+                    : WaitForFlag.WaitFor<string>(cb => _sysset.GetZone(sn, cb, (message, code) => cb(null)));
                 if (zoneId == null)
                     return false;
                 SelectedTimeZone = TimeZoneList.FirstOrDefault(x => x.Id == zoneId);
                 return true;
             };
-            ApplyDelegate = sn => WaitForFlag.WaitFor<bool>(cb => _sysset.SetZone(sn, SelectedTimeZone?.Id, () => cb(true), (message, code) => cb(false)));
+            ApplyDelegate = sn =>
+            {
+                var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
+                return WaitForFlag.WaitFor<bool>(cb => _sysset.SetZone(sn, SelectedTimeZone?.Id, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, () => cb(true), (message, code) => cb(false)));
+            };
         }
 
         public ObservableCollection<TimeZoneForUI> TimeZoneList
@@ -68,8 +76,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Time
             ShowSetting(() =>
             {
                 int flag = 0, failed = 0;
-                foreach (var sn in snList)
-                    _sysset.CalibrateTime(sn, () => flag++, (message, code) => { failed++; flag++; });
+                foreach (var screen in snList.Select(ScreenProtoStore.GetInstance().GetScreen))
+                    _sysset.CalibrateTime(screen.Sn, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, () => flag++, (message, code) => { failed++; flag++; });
                 return WaitForFlag.WaitForSomeFlag(snList.Count, ref flag) && failed == 0 ? 1 : -1;
             });
         }
