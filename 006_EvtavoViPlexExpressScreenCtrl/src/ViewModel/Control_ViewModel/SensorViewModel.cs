@@ -1,4 +1,5 @@
 using Evtavo.Platform.BLL.Screen;
+using Evtavo.Platform.DAL.Player.Access;
 using Evtavo.Platform.DAL.Player.Access.TaskArray;
 using Evtavo.Platform.Model.Data.ScreenContrl;
 using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel;
@@ -22,7 +23,7 @@ namespace Evtavo.ViPlex.Express.ViewModel.Control_ViewModel
             ReadBackDelegate = sn =>
             {
                 var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
-                var result = CommandT<SensorData>.TaskListExecute(screen.Sn, (byte)28, "SUPPORT_SENSOR_INFO", Evtavo.Platform.Gateway.Url.GetSensor, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, null, 100);
+                var result = CommandT<SensorData>.TaskListExecute(screen.Sn, (byte)HttpActionE.GET, "SUPPORT_SENSOR_INFO", Evtavo.Platform.Gateway.Url.GetSensor, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, null, 100);
                 var task = result != null && result.IsSuccess ? result.TaskArray.FirstOrDefault(x => x.Type == "SUPPORT_SENSOR_INFO") : null;
                 if (task?.Date == null)
                     return false;
