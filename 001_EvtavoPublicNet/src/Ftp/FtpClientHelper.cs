@@ -8,8 +8,9 @@ using Nova.LCT.GigabitSystem.Log;
 namespace Evtavo.Public.Net.Ftp
 {
     /// <summary>
-    /// FTP client of a terminal over FtpWebRequest (FTPS when the terminal is private). Paths are
-    /// taken from the current directory that ChangeDirectory sets, "/" at first.
+    /// FTP client of a terminal over FtpWebRequest (FTPS when the terminal is private). Transfers take
+    /// full paths from the FTP root (the leading "/" may be left out, as LogManager does); ChangeDirectory
+    /// (relative to the current directory, "/" at first) sets the folder that ListDetailInfos lists.
     /// </summary>
     public class FtpClientHelper
     {
@@ -35,7 +36,7 @@ namespace Evtavo.Public.Net.Ftp
 
         private FtpWebRequest Create(string path, string method)
         {
-            var request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + ip + ":" + port + FullPath(path)));
+            var request = (FtpWebRequest)WebRequest.Create(new Uri("ftp://" + ip + ":" + port + "/" + path.Replace("\\", "/").TrimStart('/')));
             request.Method = method;
             request.Credentials = credential;
             request.EnableSsl = isPrivacy;

@@ -81,7 +81,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel.UC
             {
                 return -1;
             }
-            return _ftpHelper.DownloadFile(SelectedItem.Name, localFolder);
+            return _ftpHelper.DownloadFile(CurrentPath.TrimEnd('/') + "/" + SelectedItem.Name, localFolder);
         }
 
         private void OnSave(object obj)
