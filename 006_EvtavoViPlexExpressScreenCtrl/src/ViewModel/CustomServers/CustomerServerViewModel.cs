@@ -1,9 +1,12 @@
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.ServerConfig;
 using Evtavo.Platform.Model.JsonModel.ServerConfig;
+using Evtavo.ViPlex.Express.ScreenCtrl.View.ServerConfig;
+using Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.ServerConfig;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Collections.ObjectModel;
 using System.Threading;
+using System.Windows;
 using System.Windows.Input;
 
 namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.CustomServers
@@ -69,6 +72,27 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.CustomServers
         public ICommand Loaded
         {
             get { return new DelegateCommand<object>(obj => _bll.GetServerList(ServerList, CareServerList, list => { }), arg => true); }
+        }
+
+        /// <summary>
+        /// Opens AddUserDefinedServer over the page (parameter: the page's window); a server it saves
+        /// is listed at once.
+        /// </summary>
+        public ICommand AddServerCommand
+        {
+            get { return new DelegateCommand<object>(OnAddServer, arg => true); }
+        }
+
+        private void OnAddServer(object obj)
+        {
+            var window = new AddUserDefinedServer() { Owner = obj as Window };
+            // The dialog saves on a worker thread (WaitingBox): it is closed and the list read again on its own thread.
+            ((AddUserDefinedServerViewModel)window.DataContext).ResultInfo = result =>
+            {
+                if (result == "1")
+                    window.Dispatcher.Invoke(() => { window.Close(); Loaded.Execute(null); });
+            };
+            window.ShowDialog();
         }
 
         /// <summary>

@@ -103,12 +103,8 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.ServerConfig
             vnnoxServerList.Clear();
             careServerList.Clear();
             
-            //获取云服务器列表地址
-            ServerAddressList cloudList = GetCloudList();
-            if (cloudList is null)
-            {
-                return;
-            }
+            //获取云服务器列表地址（没有时只列出用户定义的服务器）
+            ServerAddressList cloudList = GetCloudList() ?? new ServerAddressList();
 
             //获取用户定义的服务器
             List<CustomServer> userDefinedServerList = GetServerListFromDB();
@@ -283,7 +279,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.ServerConfig
                 result = vnnoxDataStr;
 
 
-            return iJsonConvert.DeserializeObject<CareServerData>(result).AddressList;
+            return iJsonConvert.DeserializeObject<CareServerData>(result)?.AddressList ?? new List<ServerAddress>();
         }
         /// <summary>
         /// 从数据库获取服务器列表
@@ -291,8 +287,9 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.ServerConfig
         /// <returns></returns>
         private List<CustomServer> GetServerListFromDB()
         {
-            var instance = DALGeneral<CustomServer>.GetInstance("nova_customer_serverinfo");
-            List<CustomServer> VnnoxServerList = instance.GetModelList();
+            // 用户服务器在 AddServer / AddCareServer 写入的表里：VNNOX 为 type 0，Care 为 type 1
+            List<CustomServer> VnnoxServerList = DALGeneral<VnnoxServer_UserDefinedServer>.GetInstance().GetModelList().ConvertAll(x => new CustomServer(x.id, x.name, 0, x.url, DateTime.Now));
+            VnnoxServerList.AddRange(GetCareServerListFromDB().ConvertAll(x => new CustomServer(x.id, x.name, 1, x.url, DateTime.Now)));
             return VnnoxServerList;
         }
 
