@@ -1,9 +1,11 @@
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage;
 using Evtavo.Platform.DAL.Player.Access.Network;
+using Evtavo.Platform.Global;
 using Evtavo.Platform.Helper;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Windows.Input;
 
@@ -11,8 +13,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
 {
     /// <summary>
     /// Network page (navigator Tag 11): the terminal's Ethernet (DHCP or fixed address), Wi-Fi
-    /// (on/off, the networks it sees, connecting to one) and mobile network (flight mode), through
-    /// NetWorkConfigBLL.
+    /// (on/off, the networks it sees, connecting to one), mobile network (flight mode) and the update
+    /// of its 4G module, through NetWorkConfigBLL.
     /// </summary>
     public class NetworkConfigViewModel : ScreenCtrlViewModelBase
     {
@@ -22,6 +24,10 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
         private bool _isFlightMode;
         private ObservableCollection<WifiConfigInfo> _wifiList = new ObservableCollection<WifiConfigInfo>();
         private string _wifiPassword;
+        private ModeCurttenState _moduleInfo;
+        private string _moduleState;
+        private string _moduleFile;
+        private int _moduleProgress;
 
         public NetworkConfigViewModel()
         {
@@ -102,6 +108,102 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
                 return;
             string sn = SelectScreenList[0].Sn;
             ShowSetting(() => WaitForFlag.WaitFor<bool>(cb => _bll.WifiConnect(sn, wifi.Name, WifiPassword, r => cb(true), e => cb(false))) ? 1 : -1);
+        }
+
+        /// <summary>
+        /// The terminal's 4G module (model, version) as it reports it.
+        /// </summary>
+        public ModeCurttenState ModuleInfo
+        {
+            get { return _moduleInfo; }
+            set { SetProperty(ref _moduleInfo, value, "ModuleInfo"); }
+        }
+
+        /// <summary>
+        /// The module update's state, as text.
+        /// </summary>
+        public string ModuleState
+        {
+            get { return _moduleState; }
+            set { SetProperty(ref _moduleState, value, "ModuleState"); }
+        }
+
+        /// <summary>
+        /// The module update package (.zip) chosen on this PC.
+        /// </summary>
+        public string ModuleFile
+        {
+            get { return _moduleFile; }
+            set { SetProperty(ref _moduleFile, value, "ModuleFile"); }
+        }
+
+        public int ModuleProgress
+        {
+            get { return _moduleProgress; }
+            set { SetProperty(ref _moduleProgress, value, "ModuleProgress"); }
+        }
+
+        /// <summary>
+        /// Reads the selected terminal's 4G module and its update status.
+        /// </summary>
+        public ICommand ReadModuleCommand
+        {
+            get { return new DelegateCommand<object>(OnReadModule, arg => true); }
+        }
+
+        private void OnReadModule(object obj)
+        {
+            if (SelectScreenList?.Count != 1)
+                return;
+            string sn = SelectScreenList[0].Sn;
+            ShowSetting(() =>
+            {
+                ModuleInfo = _bll.Get4GModeVersion(sn);
+                ModuleState = _bll.GetModeDesc(sn);
+                return ModuleInfo != null ? 1 : -1;
+            });
+        }
+
+        public ICommand SelectModuleFileCommand
+        {
+            get { return new DelegateCommand<object>(OnSelectModuleFile, arg => true); }
+        }
+
+        private void OnSelectModuleFile(object obj)
+        {
+            var dialog = new System.Windows.Forms.OpenFileDialog() { Filter = "*.zip|*.zip" };
+            if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
+                ModuleFile = dialog.FileName;
+        }
+
+        /// <summary>
+        /// Checks where the terminal takes the package, uploads it there, then starts the module
+        /// update with the package's name, MD5 and size.
+        /// </summary>
+        public ICommand UpdateModuleCommand
+        {
+            get { return new DelegateCommand<object>(OnUpdateModule, arg => true); }
+        }
+
+        private void OnUpdateModule(object obj)
+        {
+            if (SelectScreenList?.Count != 1 || !File.Exists(ModuleFile))
+                return;
+            string sn = SelectScreenList[0].Sn, file = ModuleFile;
+            ShowSetting(() =>
+            {
+                if (_bll.GetUpLoadPath(sn) == null)
+                    return -1;
+                int uploaded = 0;
+                _bll.UpLoadZip(sn, file, percent => { ModuleProgress = percent; if (percent == 100) uploaded = 1; });
+                if (!WaitForFlag.WaitForSomeFlag(1, ref uploaded, 100, 3000))
+                    return -1;
+                int result = _bll.SetUpLoadOver(sn, Path.GetFileName(file), FileManager.GetMD5WithFilePath(file), new FileInfo(file).Length.ToString());
+                if (result == -1)
+                    return -1;
+                ModuleState = _bll.GetErrorDesc(result);
+                return 1;
+            });
         }
     }
 }
