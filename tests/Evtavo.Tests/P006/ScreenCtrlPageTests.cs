@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading;
 using Evtavo.Platform.BLL.Screen;
+using Evtavo.Platform.BLL.ScreenControl;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.BrightnessAdjusted;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.RFManager;
@@ -10,14 +12,19 @@ using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Network;
+using Evtavo.Platform.DAL.Player.Access.PlaySolution;
 using Evtavo.Platform.DAL.Player.Access.RF;
 using Evtavo.Platform.DAL.Player.Access.ScreenPower;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
 using Evtavo.Platform.DAL.Player.Access.Sysset;
+using Evtavo.Platform.DAL.Player.Access.TaskArray;
+using Evtavo.Platform.DAL.Player.Access;
 using Evtavo.Platform.Gateway;
 using Evtavo.Platform.DAL.Player.Access.ScreenProperties;
 using Evtavo.Platform.Model.Bll.ScreenControl;
+using Evtavo.Platform.Model.Data.ScreenContrl;
+using Evtavo.Platform.Source.Bll.ScreenControl;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.PTerm;
 using Newtonsoft.Json.Linq;
@@ -36,6 +43,20 @@ namespace Evtavo.Tests.P006
             var screen = new ScreenProtoModel() { Sn = sn, Ip = "127.0.0.1", Alias = sn, TerminalEntrancePortHttps = port, token = token };
             ScreenProtoStore.GetInstance().Screenlist.Add(screen);
             return screen;
+        }
+
+        /// <summary>
+        /// A gateway terminal (stand-in on 16674, password "pw") logged in and in the store; Read GETs a gateway path's data.
+        /// </summary>
+        private static ScreenProtoModel LoggedIn(string sn)
+        {
+            return Terminal(sn, 16674, Wait<string>(done => GatewayHttpRequest.HttpPostRequestAsync(Url.login_Path, "127.0.0.1", 16674, "",
+                new { sn, username = "admin", password = "pw", loginType = 0 }, (data, code) => done((string)JObject.Parse(data)["token"]), null)));
+        }
+
+        private static JObject Read(ScreenProtoModel screen, string path)
+        {
+            return JObject.Parse(Wait<string>(done => GatewayHttpRequest.HttpGetRequestAsync(path, screen.Ip, 16674, screen.token, (data, code) => done(data), (e, code) => done(null))));
         }
 
         // Gateway pages: colour temperature (Tag 7), brightness mode (Tag 1), video output mode (Tag 2),
@@ -61,13 +82,16 @@ namespace Evtavo.Tests.P006
                 var video = VideoSourceBLL.GetInstance();
                 Assert.Equal(1, video.SetVideoSouthMode("P6-GW", VideoSouthModes.CUSTOM));
                 Assert.Equal(VideoSouthModes.CUSTOM, video.GetVideoSouthMode("P6-GW").mode);
+                // A preset resolution reaches the terminal with its value (ResulutionData's members).
+                Assert.Equal(1, video.SetDisplay("P6-GW", "1920x1080@60"));
+                Assert.Equal("1920x1080@60", (string)JObject.Parse(video.GetDisplay("P6-GW"))["resolutionValue"]);
 
-                // PowerOnOffBLL (003) is not built yet: the DAL calls it makes.
                 var plan = new AdvanceFeatureManager.PowerOnOffInfo() { enable = true };
                 plan.policyList.Add(new AdvanceFeatureManager.PowerOnOffData() { action = "CLOSE", enable = true, cron = new[] { "0 0 22 ? * *" } });
-                var advanced = new AdvanceFeatureManager();
-                Assert.NotNull(Wait<object>(done => advanced.SetPowerOnOff("P6-GW", plan, r => done(r), e => done(null), null, "127.0.0.1", 16674, token)));
-                Assert.Equal("CLOSE", Wait<AdvanceFeatureManager.PowerOnOffInfo>(done => advanced.GetPowerOnOff("P6-GW", r => done(r.t), e => done(null), null, "127.0.0.1", 16674, token)).policyList.Single().action);
+                Assert.Equal(1, PowerOnOffBLL.GetInstance().SetPowerOnOff("P6-GW", plan));
+                var readPlan = new ObservableCollection<AdvanceFeatureManager.PowerOnOffData>();
+                Assert.Equal(1, PowerOnOffBLL.GetInstance().ReadBack("P6-GW", ref readPlan));
+                Assert.Equal("CLOSE", readPlan.Single().action);
 
                 var network = new NetWorkConfigBLL();
                 var ethernet = new EthernetConfiguration() { Name = "eth0", Gateway = "192.0.2.1",
@@ -121,6 +145,115 @@ namespace Evtavo.Tests.P006
                     manager.Close("P6-TCP");
                 }
             }
+        }
+
+        // Play (Tag 0: start, pause, stop), brightness value (Tag 1), screen on/off now (Tag 3) and time zone (Tag 5) as their
+        // view models call them, on a terminal that has the gateway only. (The program list answer is the publish share's.)
+        [Fact]
+        public void PlayBrightnessScreenPowerAndTimeZoneOverGateway()
+        {
+            using (new StandInTerminal("--sn", "P6-GW5", "--password", "pw", "--tcp-port", "0", "--gateway-port", "16674"))
+            {
+                var s = LoggedIn("P6-GW5");
+                var play = new PlaySolutionManager();
+                var commands = new Dictionary<string, Action<Action<object>>>()
+                {
+                    [Url.StartPlay] = done => play.StartPlay(s.Sn, "P1", r => done(r), e => done(null), s.Ip, 16674, s.token),
+                    [Url.PausePlay] = done => play.PausePlay(s.Sn, "P1", r => done(r), e => done(null), s.Ip, 16674, s.token),
+                    [Url.StopPlay] = done => play.StopPlay(s.Sn, "P1", r => done(r), e => done(null), s.Ip, 16674, s.token),
+                };
+                foreach (var command in commands)
+                {
+                    Assert.NotNull(Wait(command.Value));
+                    Assert.Equal("P1", (string)Read(s, command.Key)["identifier"]);
+                }
+
+                var brightness = new Evtavo.Platform.DAL.Player.Access.Brightness.BrightnessAdjust();
+                Assert.NotNull(Wait<object>(done => brightness.SetScreenBrightness(s.Sn, 0.4f, r => done(r), e => done(null), s.Ip, 16674, s.token)));
+                Assert.Equal(0.4f, Wait<float?>(done => brightness.GetScreenBrightness(s.Sn, r => done(r.t.Radio), e => done(null), s.Ip, 16674, s.token)));
+
+                var power = new ScreenPower();
+                Assert.NotNull(Wait<object>(done => power.SetManualScreenState(s.Sn, ScreenState.CLOSE, r => done(r), e => done(null), s.Ip, 16674, s.token)));
+                Assert.Equal("CLOSE", Wait<string>(done => power.GetManualScreenState(s.Sn, r => done(r.t), e => done(null), s.Ip, 16674, s.token)));
+
+                var sysset = new Sysset();
+                Assert.True(Wait<bool>(done => sysset.SetZone(s.Sn, "Asia/Tokyo", s.Ip, 16674, s.token, () => done(true), (m, c) => done(false))));
+                Assert.Equal("Asia/Tokyo", Wait<string>(done => sysset.GetZone(s.Sn, s.Ip, 16674, s.token, z => done(z.TimeZone), (m, c) => done(null))));
+            }
+        }
+
+        // Sensor page (Tag 16): the sensors the terminal's sensor config holds, read over the gateway as SensorViewModel reads them.
+        [Fact]
+        public void SensorsReadOverGateway()
+        {
+            using (new StandInTerminal("--sn", "P6-SN", "--password", "pw", "--tcp-port", "0", "--gateway-port", "16674"))
+            {
+                var s = LoggedIn("P6-SN");
+                Wait<string>(done => GatewayHttpRequest.HttpPutRequestAsync(Url.GetSensor, s.Ip, 16674, s.token,
+                    JObject.Parse("{'isUpgradeSensorProgram':true,'sensorInfos':[{'sensorId':3,'baudRate':9600}]}"), (data, code) => done(data), (e, code) => done(null)));
+                var result = CommandT<SensorData>.TaskListExecute(s.Sn, (byte)HttpActionE.GET, "SUPPORT_SENSOR_INFO", Url.GetSensor, s.Ip, s.TerminalEntrancePortHttps, s.token, null, 100);
+                var sensors = result.TaskArray.Single(x => x.Type == "SUPPORT_SENSOR_INFO").Date;
+                Assert.True(sensors.IsUpgradeSensorProgram);
+                Assert.Equal(9600, sensors.SensorInfos.Single().BaudRate);
+            }
+        }
+
+        // Restart page (Tag 6): a new condition (CreatConditionViewModel makes it enabled; its save shows WaitingBox, a WPF window
+        // Mono cannot load) is saved over the gateway and read back enabled; reboot now, as RebootBLL builds it, asks for IMMEDIATELY.
+        [Fact]
+        public void RebootConditionSavedEnabledAndRebootNowImmediate()
+        {
+            using (new StandInTerminal("--sn", "P6-RB", "--password", "pw", "--tcp-port", "0", "--gateway-port", "16674"))
+            {
+                var s = LoggedIn("P6-RB");
+                var plan = new AdvanceFeatureManager.RebootData();
+                plan.conditions.Add(new AdvanceFeatureManager.Corn() { enable = true, cron = new[] { "0 30 3 ? * 2" } });
+                Assert.Equal(1, RebootBLL.GetInstance().SetReboot(s, plan));
+                var read = new ObservableCollection<AdvanceFeatureManager.Corn>();
+                Assert.Equal(1, RebootBLL.GetInstance().ReadBack(s, ref read));
+                Assert.True(read.Single().enable);
+                Assert.Equal("0 30 3 ? * 2", read.Single().cron.Single());
+
+                var now = new RebootPatameter() { ExecutionType = Evtavo.Platform.DAL.Player.Access.Upgrade.ExecutionType.Device, RebootReason = "User Restart" };
+                Assert.NotNull(Wait<object>(done => new AdvanceFeatureManager().Reboot(s.Sn, now, r => done(r), e => done(null), s.Ip, 16674, s.token)));
+                Assert.Equal("IMMEDIATELY", (string)Read(s, Url.nvSetReBootTask)["action"]);
+            }
+        }
+    }
+}
+
+namespace Evtavo.Tests.P006
+{
+    // Server page (Tag 12): a server added through AddUserDefinedServer's BLL call, once the server's /Rest/Host answers
+    // 10000, is in the page's list (read from the local database) though no cloud list can be had.
+    [Xunit.Collection("P022 local database")]
+    public class UserServerTests
+    {
+        [Xunit.Fact]
+        public void UserServerAddedAndListed()
+        {
+            using (var server = new System.Net.HttpListener())
+            {
+                server.Prefixes.Add("http://127.0.0.1:16691/");
+                server.Start();
+                server.BeginGetContext(ar =>
+                {
+                    var context = server.EndGetContext(ar);
+                    var body = System.Text.Encoding.UTF8.GetBytes("{\"status\":[10000]}");
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }, null);
+                Xunit.Assert.Equal("Mine http://127.0.0.1:16691", Evtavo.Tests.P022.LocalDatabaseRun.Run(AddAndList));
+            }
+        }
+
+        private static void AddAndList()
+        {
+            var bll = new Evtavo.Platform.BLL.Screen.ScreenCtrl.ServerConfig.ServerConfigBLL();
+            var servers = new ObservableCollection<Evtavo.Platform.Model.JsonModel.ServerConfig.ServerAddress>();
+            if (bll.AddServer("Mine", "http://127.0.0.1:16691"))
+                bll.GetServerList(servers, new ObservableCollection<Evtavo.Platform.Model.JsonModel.ServerConfig.ServerAddress>(), null);
+            Evtavo.Tests.P022.LocalDatabaseRun.Result(string.Join("|", servers.Select(x => x.Name + " " + x.Url)));
         }
     }
 }
