@@ -146,6 +146,10 @@ namespace TerminalStandIn
                 return terminal.ChangePassword(body) ? Tuple.Create(OK, (short)0, (string)null)
                     : Tuple.Create(ERROR, ERR_PERMISSION_DENIED, "{\"errorDiscription\":\"wrong password\"}");
             }
+            if (what == 53 && action == 5 && kind == 1)
+            {
+                return Tuple.Create(OK, (short)0, terminal.PlayLogPath());
+            }
             string key = "tcp/" + what + "/" + kind;
             if (action == 5 || action == 22)
             {

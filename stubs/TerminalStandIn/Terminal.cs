@@ -157,6 +157,22 @@ namespace TerminalStandIn
         }
 
         /// <summary>
+        /// The play log folder (TCP 53/5/1, 004's ModelMediaLog): its path as the terminal names it ("/mnt" is the FTP root,
+        /// so the logs are at /sdcard/playlog over FTP) and the log files kept there.
+        /// </summary>
+        public string PlayLogPath()
+        {
+            lock (gate)
+            {
+                return new JObject
+                {
+                    ["url"] = "/mnt/sdcard/playlog",
+                    ["logList"] = new JArray(files.Keys.Where(f => f.StartsWith("/sdcard/playlog/")).Select(System.IO.Path.GetFileName).ToArray())
+                }.ToString(Newtonsoft.Json.Formatting.None);
+            }
+        }
+
+        /// <summary>
         /// The discovery reply (004's SearchResultParameter).
         /// </summary>
         public string SearchReply(bool syssetOnly)

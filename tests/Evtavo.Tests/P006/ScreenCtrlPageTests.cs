@@ -25,7 +25,9 @@ using Evtavo.Platform.DAL.Player.Access.ScreenProperties;
 using Evtavo.Platform.Model.Bll.ScreenControl;
 using Evtavo.Platform.Model.Data.ScreenContrl;
 using Evtavo.Platform.Source.Bll.ScreenControl;
+using Evtavo.Public.Net.Ftp;
 using Evtavo.Public.Net.Tcp;
+using Evtavo.Platform.Global;
 using Evtavo.Tests.PTerm;
 using Newtonsoft.Json.Linq;
 using Xunit;
@@ -143,6 +145,48 @@ namespace Evtavo.Tests.P006
                 finally
                 {
                     manager.Close("P6-TCP");
+                }
+            }
+        }
+
+        // Play logs (Tag 9) over TCP: the log folder from TCP 53/5/1, its days listed and one day read over FTP as LogManager
+        // asks for them (it changes into the folder, then asks for folder/file). The log is put there as the player writes it.
+        [Fact(Skip = "needs the stand-in's FTP (issue 25): --ftp-port, account admin with DataUtil.GetFTPPassword")]
+        public void PlayLogReadOverTcp()
+        {
+            using (new StandInTerminal("--sn", "P6-LOG", "--password", "pw", "--tcp-port", "16651", "--ftp-port", "16652", "--gateway-port", "0"))
+            {
+                var manager = SessionGroupManager.Instance.MainBusinessSessionManager;
+                var connected = new ManualResetEventSlim();
+                manager.DidConnected = (sn, info) => { if (sn == "P6-LOG") connected.Set(); };
+                manager.ConnectAsync("P6-LOG", new ConnectionInfo("127.0.0.1", 16651), false);
+                Assert.True(connected.Wait(5000));
+                try
+                {
+                    Assert.True(Wait<LoginResult>(done => new LoginManager().TryLogin("P6-LOG", "admin", "pw", LoginType.BizLogic, r => done(r.t), null)).TrySuccess);
+                    var screen = Terminal("P6-LOG", 0, "");
+                    screen.FtpPort = 16652;
+                    var log = System.IO.Path.GetTempFileName();
+                    System.IO.File.WriteAllText(log, "{\"mediaName\":\"a.mp4\",\"duration\":5000}\n");
+                    var account = new System.Net.NetworkCredential("admin", DataUtil.GetFTPPassword("P6-LOG", screen.Key));
+                    foreach (var folder in new[] { "sdcard", "sdcard/playlog" })
+                    {
+                        var mkdir = (System.Net.FtpWebRequest)System.Net.WebRequest.Create("ftp://127.0.0.1:16652/" + folder);
+                        mkdir.Method = System.Net.WebRequestMethods.Ftp.MakeDirectory;
+                        mkdir.Credentials = account;
+                        mkdir.GetResponse().Close();
+                    }
+                    Assert.True(new FtpClientHelper("127.0.0.1", "16652", account.UserName, account.Password).UploadFile(log, "/sdcard/playlog/2024-05-01.json") > 0);
+
+                    System.IO.File.Delete(System.IO.Path.Combine(ConfigFileManager.ConfigPath, "2024-05-01.json"));
+                    Assert.Equal(1, LogManager.GetInstance().GetLogFtpUrl(screen, out var days));
+                    Assert.Equal("2024-05-01", days.Single().Date);
+                    var played = LogManager.GetInstance().GetLogFileOtherDetail("2024-05-01.json", screen).Single();
+                    Assert.Equal(new object[] { "a.mp4", 5L }, new object[] { played.MediaName, played.OnlyDuration });
+                }
+                finally
+                {
+                    manager.Close("P6-LOG");
                 }
             }
         }
