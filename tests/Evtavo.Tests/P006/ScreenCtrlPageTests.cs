@@ -56,6 +56,19 @@ namespace Evtavo.Tests.P006
                 new { sn, username = "admin", password = "pw", loginType = 0 }, (data, code) => done((string)JObject.Parse(data)["token"]), null)));
         }
 
+        /// <summary>
+        /// Opens the main TCP session to a stand-in (password "pw") and logs in; the caller closes it.
+        /// </summary>
+        private static void LogInOverTcp(string sn, int port)
+        {
+            var manager = SessionGroupManager.Instance.MainBusinessSessionManager;
+            var connected = new ManualResetEventSlim();
+            manager.DidConnected = (s, info) => { if (s == sn) connected.Set(); };
+            manager.ConnectAsync(sn, new ConnectionInfo("127.0.0.1", port), false);
+            Assert.True(connected.Wait(5000));
+            Assert.True(Wait<LoginResult>(done => new LoginManager().TryLogin(sn, "admin", "pw", LoginType.BizLogic, r => done(r.t), null)).TrySuccess);
+        }
+
         private static JObject Read(ScreenProtoModel screen, string path)
         {
             return JObject.Parse(Wait<string>(done => GatewayHttpRequest.HttpGetRequestAsync(path, screen.Ip, 16674, screen.token, (data, code) => done(data), (e, code) => done(null))));
@@ -117,14 +130,9 @@ namespace Evtavo.Tests.P006
         {
             using (new StandInTerminal("--sn", "P6-TCP", "--password", "pw", "--tcp-port", "16643", "--gateway-port", "0"))
             {
-                var manager = SessionGroupManager.Instance.MainBusinessSessionManager;
-                var connected = new ManualResetEventSlim();
-                manager.DidConnected = (sn, info) => { if (sn == "P6-TCP") connected.Set(); };
-                manager.ConnectAsync("P6-TCP", new ConnectionInfo("127.0.0.1", 16643), false);
-                Assert.True(connected.Wait(5000));
+                LogInOverTcp("P6-TCP", 16643);
                 try
                 {
-                    Assert.True(Wait<LoginResult>(done => new LoginManager().TryLogin("P6-TCP", "admin", "pw", LoginType.BizLogic, r => done(r.t), null)).TrySuccess);
 
                     var sysset = new Sysset();
                     Assert.True(Wait<bool>(done => sysset.SetZone("P6-TCP", "Asia/Tokyo", () => done(true), (m, c) => done(false))));
@@ -144,7 +152,7 @@ namespace Evtavo.Tests.P006
                 }
                 finally
                 {
-                    manager.Close("P6-TCP");
+                    SessionGroupManager.Instance.MainBusinessSessionManager.Close("P6-TCP");
                 }
             }
         }
@@ -156,14 +164,9 @@ namespace Evtavo.Tests.P006
         {
             using (new StandInTerminal("--sn", "P6-LOG", "--password", "pw", "--tcp-port", "16651", "--ftp-port", "16652", "--gateway-port", "0"))
             {
-                var manager = SessionGroupManager.Instance.MainBusinessSessionManager;
-                var connected = new ManualResetEventSlim();
-                manager.DidConnected = (sn, info) => { if (sn == "P6-LOG") connected.Set(); };
-                manager.ConnectAsync("P6-LOG", new ConnectionInfo("127.0.0.1", 16651), false);
-                Assert.True(connected.Wait(5000));
+                LogInOverTcp("P6-LOG", 16651);
                 try
                 {
-                    Assert.True(Wait<LoginResult>(done => new LoginManager().TryLogin("P6-LOG", "admin", "pw", LoginType.BizLogic, r => done(r.t), null)).TrySuccess);
                     var screen = Terminal("P6-LOG", 0, "");
                     screen.FtpPort = 16652;
                     var log = System.IO.Path.GetTempFileName();
@@ -186,7 +189,7 @@ namespace Evtavo.Tests.P006
                 }
                 finally
                 {
-                    manager.Close("P6-LOG");
+                    SessionGroupManager.Instance.MainBusinessSessionManager.Close("P6-LOG");
                 }
             }
         }
