@@ -312,8 +312,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
             var data = new RebootExecuteData()
             {
                 source = parameter.Source,
-                // The enum's aliases (Device, Install) share IMMEDIATELY's value, so ToString() may give an alias: send the type's own name.
-                action = parameter.ExecutionType == Upgrade.ExecutionType.BY_CONDITIONS ? nameof(Upgrade.ExecutionType.BY_CONDITIONS) : nameof(Upgrade.ExecutionType.IMMEDIATELY),
+                action = parameter.ExecutionType.ToString(),
                 reason = parameter.RebootReason,
                 conditions = parameter.Conditions
             };

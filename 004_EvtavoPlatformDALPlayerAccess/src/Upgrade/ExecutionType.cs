@@ -16,9 +16,6 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         /// <summary>
         /// 按条件执行
         /// </summary>
-        BY_CONDITIONS,
-        // 调用方使用的名称：立即安装、立即在设备上执行
-        Install = IMMEDIATELY,
-        Device = IMMEDIATELY
+        BY_CONDITIONS
     }
 }

@@ -261,7 +261,7 @@ namespace Evtavo.Tests.P006
                 Assert.True(read.Single().enable);
                 Assert.Equal("0 30 3 ? * 2", read.Single().cron.Single());
 
-                var now = new RebootPatameter() { ExecutionType = Evtavo.Platform.DAL.Player.Access.Upgrade.ExecutionType.Device, RebootReason = "User Restart" };
+                var now = new RebootPatameter() { ExecutionType = Evtavo.Platform.DAL.Player.Access.Upgrade.ExecutionType.IMMEDIATELY, RebootReason = "User Restart" };
                 Assert.NotNull(Wait<object>(done => new AdvanceFeatureManager().Reboot(s.Sn, now, r => done(r), e => done(null), s.Ip, 16674, s.token)));
                 Assert.Equal("IMMEDIATELY", (string)Read(s, Url.nvSetReBootTask)["action"]);
             }

@@ -135,7 +135,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             var task = new Tasks(
                 PackageType.Pkg,
                 _version,
-                ExecutionType.Install,
+                ExecutionType.IMMEDIATELY,
                 _size,
                 _md5,
                 UpdateType.All,

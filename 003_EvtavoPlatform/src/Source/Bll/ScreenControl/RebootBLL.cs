@@ -161,7 +161,7 @@ namespace Evtavo.Platform.Source.Bll.ScreenControl
             // failure.
             RebootPatameter rp = new RebootPatameter()
             {
-                ExecutionType = DAL.Player.Access.Upgrade.ExecutionType.Device,
+                ExecutionType = DAL.Player.Access.Upgrade.ExecutionType.IMMEDIATELY,
                 Source = new DAL.Player.Access.Upgrade.TaskSource() { Type = DAL.Player.Access.Upgrade.PlantformType.WinViplex, TerminalType = DAL.Player.Access.Upgrade.Terminal.WirelessCard },
                 RebootReason = "User Restart"
             };
