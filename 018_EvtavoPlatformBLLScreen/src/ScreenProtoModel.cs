@@ -639,7 +639,7 @@ namespace Evtavo.Platform.BLL.Screen
                     // CanUG is assigned on the UI dispatcher because it raises CanUGChangeEvent,
                     // whose handlers may touch bound UI. The lambda reads the property when it
                     // runs, not at the time of the set.
-                    Application.Current.Dispatcher.InvokeAsync(()=>
+                    DispatcherHelper.InvokeAsync(()=>
                     {
                         this.CanUG = this.CanUGOnline;
                     });
@@ -661,7 +661,7 @@ namespace Evtavo.Platform.BLL.Screen
                 // last wins.
                 if (!GlobalVariable.IsOnlineUGFlag)
                 {
-                    Application.Current.Dispatcher.InvokeAsync(() =>
+                    DispatcherHelper.InvokeAsync(() =>
                     {
                         this.CanUG = this.CanUGLocal;
                     });
@@ -678,7 +678,7 @@ namespace Evtavo.Platform.BLL.Screen
                 this.SetProperty<bool>(ref _canTierDown, value);
                 if (!GlobalVariable.IsOnlineUGFlag)
                 {
-                    Application.Current.Dispatcher.InvokeAsync(() =>
+                    DispatcherHelper.InvokeAsync(() =>
                     {
                         this.CanUG = this._canTierDown;
                     });

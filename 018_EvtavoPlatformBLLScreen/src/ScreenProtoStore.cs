@@ -228,7 +228,7 @@ namespace Evtavo.Platform.BLL.Screen
         /// <param name="item">添加的屏元素</param>
         public void Add(ScreenProto item)
         {
-            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            DispatcherHelper.Invoke(() =>
             {
                 ScreenProtoModel model;
                 if (item is ScreenProtoModel)
@@ -260,7 +260,7 @@ namespace Evtavo.Platform.BLL.Screen
             }
             if (IsExisted(sn))
             {
-                Application.Current.Dispatcher.InvokeAsync(() =>
+                DispatcherHelper.InvokeAsync(() =>
                     {
                         Screenlist.Remove(Screenlist.Where(x => x.Sn == sn).First());
                     });
@@ -274,7 +274,7 @@ namespace Evtavo.Platform.BLL.Screen
         /// </summary>
         public void Clear()
         {
-            System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
+            DispatcherHelper.InvokeAsync(() =>
             {
                 this.Screenlist?.Clear();
             });
@@ -327,7 +327,7 @@ namespace Evtavo.Platform.BLL.Screen
         {
             if (IsExisted(sn))
             {
-                System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
+                DispatcherHelper.InvokeAsync(() =>
                 {
                     if (Screenlist != null && Screenlist.Count > 0)
                     {
@@ -385,7 +385,7 @@ namespace Evtavo.Platform.BLL.Screen
                             // New terminals are added as a JSON copy, so later changes to the
                             // search result do not reach the displayed model.
                             screenTemp = iJsonConvert.CopyObject<ScreenProtoModel>(searchScreen);
-                            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                            DispatcherHelper.Invoke(() =>
                             {
                                 Screenlist.Add(screenTemp);
                             });
@@ -495,7 +495,7 @@ namespace Evtavo.Platform.BLL.Screen
 
             // Remove followed by Add puts the terminal last, and the count then matches the new
             // state.
-            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            DispatcherHelper.Invoke(() =>
             {
                 Screenlist.Remove(model);
                 Screenlist.Add(model);
@@ -551,7 +551,7 @@ namespace Evtavo.Platform.BLL.Screen
             {
                 return;
             }
-            System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
+            DispatcherHelper.InvokeAsync(() =>
             {
                 model.SysScreenState = state;
                 if (_sortWay == SortEnum.Default && isSortForSys)
@@ -610,7 +610,7 @@ namespace Evtavo.Platform.BLL.Screen
                 //间隔 Timeout.Infinite 表示只执行一次  方法 ，如果是0表示停止 ，超过0表示循环执行
                 this.SortChanged = new Timer(res =>
                 {
-                    Application.Current.Dispatcher.InvokeAsync(() =>
+                    DispatcherHelper.InvokeAsync(() =>
                     {
                         
                         // Builds a new ordered collection and assigns it, so bindings to
@@ -638,7 +638,7 @@ namespace Evtavo.Platform.BLL.Screen
                 //间隔 Timeout.Infinite 表示只执行一次  方法 ，如果是0表示停止 ，超过0表示循环执行
                 this.SortForSysChanged = new Timer(res =>
                 {
-                    Application.Current.Dispatcher.InvokeAsync(() =>
+                    DispatcherHelper.InvokeAsync(() =>
                     {
                         Screenlist = new ObservableCollection<ScreenProtoModel>(Screenlist?.OrderByDescending(x => x.SysScreenState)?.ToList());
                     });
@@ -788,7 +788,7 @@ namespace Evtavo.Platform.BLL.Screen
                     SFConfig = sfConfig
                 }); ;
             }
-            System.Windows.Application.Current.Dispatcher.Invoke(() =>
+            DispatcherHelper.Invoke(() =>
             {
                 // The search list gets a JSON copy, so changing its models does not change the
                 // displayed ones.
@@ -801,7 +801,7 @@ namespace Evtavo.Platform.BLL.Screen
         {
             foreach (var item in Screenlist)
             {
-                System.Windows.Application.Current.Dispatcher.Invoke(() =>
+                DispatcherHelper.Invoke(() =>
                 {
                     item.State = ScreenStateEnum.OFFLINE;
                 });

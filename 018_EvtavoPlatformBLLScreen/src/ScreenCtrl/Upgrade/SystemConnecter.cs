@@ -51,9 +51,9 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
 
         private void OnConnect(CommonSetResult obj)
         {
-            // Blocks the callback thread for 100 ms before work is handed to the UI dispatcher.
+            // Blocks the callback thread for 100 ms before work is handed to the UI thread.
             System.Threading.Thread.Sleep(100);
-            System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
+            DispatcherHelper.InvokeAsync(() =>
             {
                 if (obj.IsSuccess)
                 {
@@ -101,7 +101,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
         /// </summary>
         private void OnLogin(CommonSetResult obj)
         {
-            System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
+            DispatcherHelper.InvokeAsync(() =>
             {
                 if (obj.IsSuccess)
                 {
