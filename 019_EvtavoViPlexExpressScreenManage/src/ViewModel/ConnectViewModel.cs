@@ -19,7 +19,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
 {
     /// <summary>
     /// View model for the sign-in dialog. A one-item ModelList signs in that screen and waits for
-    /// its result. A longer list signs in only its offline screens and closes without waiting.
+    /// its result. A longer list signs in its screens that are not logged in and closes without waiting.
     /// </summary>
     public class ConnectViewModel : ViewModelBase
     {
@@ -267,8 +267,8 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                 }
                 if (ModelList.Count() > 1)
                 {
-                    // ToList snapshots the offline screens before the loop starts connecting them.
-                    foreach (ScreenProtoModel model in ModelList.Where(x => x.State == ScreenStateEnum.OFFLINE).ToList())
+                    // ToList snapshots the screens not logged in before the loop starts connecting them.
+                    foreach (ScreenProtoModel model in ModelList.Where(x => x.State != ScreenStateEnum.LOGIN).ToList())
                     {
                         ScreenMgmtBLL _bll = new ScreenMgmtBLL();
                         model.IsSilence = false;

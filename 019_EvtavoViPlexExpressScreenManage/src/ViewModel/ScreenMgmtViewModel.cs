@@ -29,7 +29,11 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
         /// </summary>
         public static List<TerminalDiagnoseView> _tvmList = new List<TerminalDiagnoseView>();
 
-        private const int SearchPeriod = 10000;
+        /// <summary>
+        /// Under the 6 s within which ScreenProtoStore brings an offline terminal back after its last reply
+        /// (each search updates the states before it sends its own request).
+        /// </summary>
+        public const int SearchPeriod = 5000;
         private readonly ScreenMgmtBLL _bll = new ScreenMgmtBLL();
         private readonly Timer _searchTimer;
 
@@ -106,7 +110,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
             CanLogin = list.Any(x => x.State != ScreenStateEnum.LOGIN);
             CanLogout = list.Any(x => x.State == ScreenStateEnum.LOGIN);
             CanForgetPW = list.Any(x => x.Passwd != null);
-            CanDelete = list.Any(x => x.State == ScreenStateEnum.LOGOUT);
+            CanDelete = list.Any(x => x.State == ScreenStateEnum.LOGOUT || x.State == ScreenStateEnum.OFFLINE);
             IsSingleLogin = list.Count == 1 && list[0].State == ScreenStateEnum.LOGIN;
             CanManage = CanLogout;
             IsDiagnoseVisible = IsSingleLogin && GlobalVariable.IsDiagnose;

@@ -151,15 +151,15 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                         {
                             var PScreenPS = ScreenProtoStore.GetInstance().GetScreen(sp.Sn);
                             // A screen on HTTPS port 16674 that is already Connected keeps its
-                            // system state unchanged; any other screen whose system state is
-                            // NotConnect moves to Connecting when a SYSTEM packet arrives.
+                            // system state unchanged; any other screen that answers on the settings
+                            // channel and is not logged in there can be connected (LOGOUT).
                             if (PScreenPS.TerminalEntrancePortHttps == 16674 && PScreenPS.State == ScreenStateEnum.LOGIN)
                             {
                                 break;
                             }
-                            if (PScreenPS.SysScreenState == ScreenStateEnum.LOGOUT)
+                            if (PScreenPS.SysScreenState != ScreenStateEnum.LOGIN)
                             {
-                                ScreenProtoStore.GetInstance().ChangeSysScreenState(sn, ScreenStateEnum.CONNECTING);
+                                ScreenProtoStore.GetInstance().ChangeSysScreenState(sn, ScreenStateEnum.LOGOUT);
                             }
                         }
                         break;
@@ -488,9 +488,9 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                 {
                     foreach (var scr in temp)
                     {                        
-                        // Only NotConnect screens are removed; selected screens that are connected
-                        // or connecting stay in the store.
-                        if (scr.State == ScreenStateEnum.LOGOUT)
+                        // Only screens that are not logged in (found or offline) are removed;
+                        // selected screens that are connected or connecting stay in the store.
+                        if (scr.State == ScreenStateEnum.LOGOUT || scr.State == ScreenStateEnum.OFFLINE)
                         {
                             ScreenProtoStore.GetInstance().Remove(scr.Sn);
 
@@ -1160,6 +1160,9 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
         {
             ScreenProtoModel model = ScreenProtoStore.GetInstance().GetScreen(sn);
             NetWorkConfigBLL bll = new NetWorkConfigBLL();
+            // Reset before sending, so that a callback that sets the event at once (a synchronous
+            // error) is not cleared.
+            _apMer.Reset();
             bll.GetAPInfo(sn, (ResultInfo<WifiApDescription> obj) =>
             {
                 // obj.t is used without a null check; the same fetched AP config is sent back with
@@ -1184,9 +1187,6 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
                     _apMer.Set();
                 });
 
-            // Reset runs after the GetAPInfo call has started, so a callback that calls Set before
-            // this line has its signal cleared, and WaitOne then waits for another Set.
-            _apMer.Reset();
             // Blocks the calling thread with no timeout until one of the three callbacks calls
             // Set; the result is read from a shared field, so calls on the same instance that
             // overlap share one event and one result.
