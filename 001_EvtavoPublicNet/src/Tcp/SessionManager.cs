@@ -137,6 +137,12 @@ namespace Evtavo.Public.Net.Tcp
             lock (lockDidSessionDisconnected)
             {
                 ConnectionWrapper wrapper = session.Tag as ConnectionWrapper;
+                // A replaced session's late disconnect leaves the session now tracked for the SN alone.
+                SessionWrapper tracked = GetSessionWrapper(wrapper.Sn);
+                if (tracked != null && tracked.Session != session)
+                {
+                    return;
+                }
                 // Close already removes the entry, so the Remove below is a no-op then.
                 // Dictionary.Remove does not throw on a missing key. Removing before raising the
                 // event means handlers already see IsSessionAlive as false.

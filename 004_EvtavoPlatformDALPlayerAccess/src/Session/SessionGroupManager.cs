@@ -3,18 +3,17 @@ using Evtavo.Public.Net.Tcp;
 namespace Evtavo.Platform.DAL.Player.Access.Session
 {
     /// <summary>
-    /// 会话组管理员（SessionGroupManager2 的 SessionManager 版本）：主业务、系统设置、LCT 三个会话集合管理器的唯一实例。
+    /// 会话组管理员（SessionGroupManager2 的 SessionManager 版本）：主业务、系统设置两个会话集合管理器的唯一实例；
+    /// LCT 的请求走终端的主业务会话（没有代码单独打开 LCT 会话）。
     /// </summary>
     public sealed class SessionGroupManager
     {
         private static SessionGroupManager _sessionGroupManager;
         private SessionManager _mainBusinessSessionManager;
         private SessionManager _syssetSessionManager;
-        private SessionManager _lctSessionManager;
         private static readonly object lockInstance = new object();
         private static readonly object lockMainBusinessSessionManager = new object();
         private static readonly object lockSyssetSessionManager = new object();
-        private static readonly object lockLCTSessionManager = new object();
 
         private SessionGroupManager()
         {
@@ -72,21 +71,9 @@ namespace Evtavo.Platform.DAL.Player.Access.Session
         }
 
         /// <summary>
-        /// LCT会话管理器
+        /// LCT会话管理器：nothing opens an LCT session of its own, so LCT requests go over the terminal's main
+        /// session (the one its login opens).
         /// </summary>
-        public SessionManager LCTSessionManager
-        {
-            get
-            {
-                lock (lockLCTSessionManager)
-                {
-                    if (_lctSessionManager == null)
-                    {
-                        _lctSessionManager = new SessionManager();
-                    }
-                    return _lctSessionManager;
-                }
-            }
-        }
+        public SessionManager LCTSessionManager => MainBusinessSessionManager;
     }
 }
