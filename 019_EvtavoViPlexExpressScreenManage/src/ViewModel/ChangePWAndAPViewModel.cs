@@ -338,10 +338,10 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                         ScreenMgmtBLL screenMgmt = new ScreenMgmtBLL();
 
                         // ChangePassword runs on the UI dispatcher. OnEventOccure reports its
-                        // outcome and reads _singleModel, which was set above.
+                        // outcome on the UI thread and reads _singleModel, which was set above.
                         Application.Current.Dispatcher.InvokeAsync(new Action(() =>
                         {
-                            screenMgmt.ChangePassword(_singleModel, NewPasswd, OnEventOccure);
+                            screenMgmt.ChangePassword(_singleModel, NewPasswd, (msg, result) => DispatcherHelper.InvokeAsync(() => OnEventOccure(msg, result)));
                         }));
                     }
                 }, ResourceDictionaryManager.GetResource<string>("mes"), null, null, true, false, 10 * 1000);

@@ -132,10 +132,10 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
             }
             ScreenMgmtBLL _bll = new ScreenMgmtBLL();
             // The change is queued on the dispatcher and the window closes at once. The result
-            // arrives later through OnEventOccure.
+            // arrives later, from the network's thread, and OnEventOccure runs on the UI thread.
             Application.Current.Dispatcher.InvokeAsync(new Action(() =>
             {
-                _bll.ChangePassword(ScreenViewModel, NewPasswd, OnEventOccure);
+                _bll.ChangePassword(ScreenViewModel, NewPasswd, (msg, result) => DispatcherHelper.InvokeAsync(() => OnEventOccure(msg, result)));
             }));
             if (obj != null)
                 (obj as Window).Close();

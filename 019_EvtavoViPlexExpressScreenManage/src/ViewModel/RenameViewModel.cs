@@ -126,9 +126,9 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
         /// <param name="obj"></param>
         public void OnConfirm(Object obj)
         {
-            //执行重命名并获取结果
+            //执行重命名并获取结果（失败的消息在 UI 线程上显示）
             ScreenMgmtBLL bll = new ScreenMgmtBLL();
-            bll.Rename(screenViewModel.Sn, this.alias, this.OnEventOccure);
+            bll.Rename(screenViewModel.Sn, this.alias, msg => DispatcherHelper.InvokeAsync(() => OnEventOccure(msg)));
             if (obj != null)
             {
                 Window win = obj as Window;
