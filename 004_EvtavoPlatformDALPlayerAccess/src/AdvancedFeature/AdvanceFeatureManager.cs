@@ -186,12 +186,12 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         #region IAdvanceFeatureManager
         public IRequest GetUSBState(string sn, Action<ResultInfo<USBState>> onSucess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            return GetUSBState(sn, onSucess, onError, "", -1, "", obj);
+            return GetUSBState(sn, onSucess, onError, "", -1, "", obj, LoginType.BizLogic);
         }
 
         public IRequest SetUSBState(string sn, bool enable, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            return SetUSBState(sn, enable, onSucess, onError, "", -1, "", obj);
+            return SetUSBState(sn, enable, onSucess, onError, "", -1, "", obj, LoginType.BizLogic);
         }
 
         public IRequest GetOutputState(string sn, Action<ResultInfo<TerminalOutputState>> onSucess, Action<ResultInfo<object>> onError, object obj = null)
@@ -236,16 +236,18 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         }
         #endregion
 
-        #region USB、485、播放服务、SSH
-        public IRequest GetUSBState(string sn, Action<ResultInfo<USBState>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        #region USB、485、播放服务（应急页：TCP 走系统设置会话，同 EmergencyReboot）、SSH
+        public IRequest GetUSBState(string sn, Action<ResultInfo<USBState>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null,
+            LoginType session = LoginType.Sysset)
         {
-            return Send<object, USBState>(sn, WHAT_ADVANCED, GET, Contract.TYPE_OTG_USB_MODE, "GET", Url.nvGetOTGUSBState, null, onSucess, onError, obj, ip, port, token);
+            return Send<object, USBState>(sn, WHAT_ADVANCED, GET, Contract.TYPE_OTG_USB_MODE, "GET", Url.nvGetOTGUSBState, null, onSucess, onError, obj, ip, port, token, session);
         }
 
-        public IRequest SetUSBState(string sn, bool enable, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        public IRequest SetUSBState(string sn, bool enable, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null,
+            LoginType session = LoginType.Sysset)
         {
             return Send<USBState, object>(sn, WHAT_ADVANCED, SET, Contract.TYPE_OTG_USB_MODE, "PUT", Url.nvSetOTGUSBState,
-                new USBState() { IsEnable = enable }, onSucess, onError, obj, ip, port, token);
+                new USBState() { IsEnable = enable }, onSucess, onError, obj, ip, port, token, session);
         }
 
         /// <summary>
@@ -254,7 +256,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         public IRequest GetEnable485Port(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
             return Send<object, SensorBoard>(sn, WHAT_ADVANCED, GET, 10, "GET", Url.GetEnable485Port, null,
-                r => onSuccess?.Invoke(new ResultInfo<object>() { t = r.t, obj = r.t, Sn = sn }), onError, obj, ip, port, token);
+                r => onSuccess?.Invoke(new ResultInfo<object>() { t = r.t, obj = r.t, Sn = sn }), onError, obj, ip, port, token, LoginType.Sysset);
         }
 
         /// <summary>
@@ -262,7 +264,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest SetEnable485Port(string sn, int portValue, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<ValueData, object>(sn, WHAT_ADVANCED, SET, 10, "PUT", Url.SetEnable485Port, new ValueData() { value = portValue }, onSuccess, onError, obj, ip, port, token);
+            return Send<ValueData, object>(sn, WHAT_ADVANCED, SET, 10, "PUT", Url.SetEnable485Port, new ValueData() { value = portValue }, onSuccess, onError, obj, ip, port, token, LoginType.Sysset);
         }
 
         /// <summary>
@@ -270,7 +272,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         /// </summary>
         public IRequest GetPlayServiceState(string sn, Action<ResultInfo<Dictionary<string, bool>>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<object, Dictionary<string, bool>>(sn, WHAT_ADVANCED, GET, 11, "GET", Url.GetPlayServiceState, null, onSuccess, onError, obj, ip, port, token);
+            return Send<object, Dictionary<string, bool>>(sn, WHAT_ADVANCED, GET, 11, "GET", Url.GetPlayServiceState, null, onSuccess, onError, obj, ip, port, token, LoginType.Sysset);
         }
 
         /// <summary>
@@ -279,7 +281,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         public IRequest SetPlayServiceState(string sn, string appName, bool operate, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
             return Send<AppData, object>(sn, WHAT_ADVANCED, operate ? Contract.ACTION_START : Contract.ACTION_STOP, 11, "POST",
-                operate ? Url.SetPlayServiceStateStart : Url.SetPlayServiceStateStop, new AppData() { name = appName }, onSuccess, onError, obj, ip, port, token);
+                operate ? Url.SetPlayServiceStateStart : Url.SetPlayServiceStateStop, new AppData() { name = appName }, onSuccess, onError, obj, ip, port, token, LoginType.Sysset);
         }
 
         public IRequest GetSshAndMonitorWeb(string sn, GetServiceStatusData data, Action<ServiceStatusObj> onSuccess, Action<string, int> onError, string ip, int port, string token)

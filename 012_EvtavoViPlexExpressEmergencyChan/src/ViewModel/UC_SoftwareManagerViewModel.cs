@@ -47,6 +47,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
         private string _sn;
         private ManualResetEvent _readADBDoor;
         private ManualResetEvent _readSoftwareInfoDoor;
+        private ManualResetEvent _read485Door;
         private AutoResetEvent getEvt = new AutoResetEvent(false);
         private List<CommonSetResult> _resultList;
         private bool _isSetSuccess;
@@ -458,7 +459,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
         /// <param name="sn"></param>
         private void GetEnable485Occupied(string sn)
         {
-            _readSoftwareInfoDoor = new ManualResetEvent(false);
+            _read485Door = new ManualResetEvent(false);
             AdvanceFeatureManager m = new AdvanceFeatureManager();
 
             double portValue = 1;
@@ -486,13 +487,15 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
                 }
                 else 
                     IsUse485Occupied = Visibility.Collapsed; 
+                _read485Door.Set();
             }, 
             obj => {
                 IsUse485Occupied = Visibility.Collapsed;
+                _read485Door.Set();
             }, 
             null,screenModel.Ip, screenModel.TerminalEntrancePortHttps,screenModel.token);
 
-            _readSoftwareInfoDoor.WaitOne();
+            _read485Door.WaitOne();
         }
         private void SetUse485Port(string sn, bool use485)
         {
@@ -691,7 +694,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
         {
             Installer installer = new Installer(ip, port,token);
             // Only the final install result is used. The transfer progress callbacks are empty.
-            UpgradeListener listener = new UpgradeListener(OnTransfered, OnCheck, OnStarted, OnAbort, OnThransFailed, OnCompleted, OnAllCompleted, OnInstallResult);
+            UpgradeListener listener = new UpgradeListener(OnTransfered, check => OnCheck(sn, check), OnStarted, OnAbort, OnThransFailed, OnCompleted, OnAllCompleted, OnInstallResult);
             installer.Install(sn, filePath, listener, this.IsInstallAndRun, this.IsRunAfterBoot);
         }
 
@@ -699,8 +702,13 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
         {
         }
 
-        private void OnCheck(CheckTransferResult obj)
+        /// <summary>
+        /// A check that refuses the transfer (no FTP channel) ends that terminal's install as failed.
+        /// </summary>
+        private void OnCheck(string sn, CheckTransferResult obj)
         {
+            if (!obj.CanTransfer)
+                OnFailed(new ResultInfo<object>() { Sn = sn, ErrorCode = obj.ErrorCode });
         }
 
         private void OnStarted(FileInfo obj)
@@ -713,6 +721,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
 
         private void OnThransFailed(ErrorInfo obj)
         {
+            OnFailed(new ResultInfo<object>() { Sn = obj.Sn, ErrorCode = obj.ErrorCode, Description = obj.Type.ToString() });
         }
 
         private void OnCompleted(FileInfo obj)
