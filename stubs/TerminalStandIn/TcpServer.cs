@@ -51,7 +51,7 @@ namespace TerminalStandIn
     /// echoes sequence and what, its arg holds result type (24-31: 0 success, 2 error), action (16-23) and code (0-15).
     /// what 0 is the login (action 6 open, 7 close, 4 with type 5 the password); every other request needs a login.
     /// A GET (5) or READ (22) returns what was last set under its what/type; any other action keeps its body there.
-    /// The heartbeat (post, sequence 0, what 3) is posted back.
+    /// The heartbeat (post, sequence 0, what 3) is posted back. What 21 type 4 is the user info, as the gateway's (read; a set renames).
     /// </summary>
     internal class TcpServer
     {
@@ -145,6 +145,10 @@ namespace TerminalStandIn
             {
                 return terminal.ChangePassword(body) ? Tuple.Create(OK, (short)0, (string)null)
                     : Tuple.Create(ERROR, ERR_PERMISSION_DENIED, "{\"errorDiscription\":\"wrong password\"}");
+            }
+            if (what == 21 && kind == 4)
+            {
+                return Tuple.Create(OK, (short)0, terminal.UserInfo(action == 5 ? null : body)?.ToString(Newtonsoft.Json.Formatting.None));
             }
             string key = "tcp/" + what + "/" + kind;
             if (action == 5 || action == 22)

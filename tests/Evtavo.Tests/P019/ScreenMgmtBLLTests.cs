@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.DAL.Player.Access.ScreenProperties;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
@@ -9,6 +10,7 @@ using Evtavo.Platform.Enums;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Tests.P022;
 using Evtavo.Tests.PTerm;
+using Evtavo.ViPlex.Express.ScreenManage.ViewModel;
 using Xunit;
 using static Evtavo.Tests.PTerm.Answer;
 
@@ -18,15 +20,17 @@ namespace Evtavo.Tests.P019
     [Collection("Terminal stand-in")]
     public class ScreenMgmtBLLTests
     {
-        // J19.1, J19.4, J19.8: the terminal list's search finds two terminals; logging in as ConnectView does
-        // succeeds with the right password (gateway) and is refused with a wrong one (TCP); a rename reads back.
+        // J19.1, J19.3, J19.4, J19.8: the terminal list's search finds two terminals and tries the default password
+        // silently (refused); a wrong password over TCP is refused, then both log in together with one password, as
+        // ConnectView does for a multi-selection (the TCP one on a new session that the refused one's late disconnect
+        // leaves alone); each is renamed, over the gateway and over TCP (its LCT requests on the main session).
         [Fact]
-        public void FoundLoggedInRefusedAndRenamed()
+        public void FoundRefusedLoggedInTogetherAndRenamed()
         {
-            using (new StandInTerminal("--sn", "PS-A", "--name", "Lobby", "--password", "pw-a", "--tcp-port", "16613", "--gateway-port", "16674"))
-            using (new StandInTerminal("--sn", "PS-B", "--password", "pw-b", "--tcp-port", "16623", "--gateway-port", "0"))
+            using (new StandInTerminal("--sn", "PS-A", "--name", "Lobby", "--password", "pw", "--tcp-port", "16613", "--gateway-port", "16674"))
+            using (new StandInTerminal("--sn", "PS-B", "--password", "pw", "--tcp-port", "16623", "--gateway-port", "0"))
             {
-                Assert.Equal("PS-A AllSuccess|PS-B PWError|Hall", LocalDatabaseRun.Run(SearchLoginRename));
+                Assert.Equal("PS-B PWError|PS-A AllSuccess|PS-B AllSuccess|Hall|Desk", LocalDatabaseRun.Run(SearchLoginRename));
             }
         }
 
@@ -34,38 +38,76 @@ namespace Evtavo.Tests.P019
         {
             var bll = new ScreenMgmtBLL();
             var store = ScreenProtoStore.GetInstance();
-            // A sorted list keeps the store from its default re-sort, which runs on WPF's dispatcher.
+            // A sorted list keeps the store from its default re-sort.
             store.SortEnum = SortEnum.ASC;
             for (int i = 0; i < 20 && store.SearchScreenlist.Count(s => s.Sn.StartsWith("PS-")) < 2; i++)
             {
                 bll.Search();
                 Thread.Sleep(250);
             }
-            // What the store's update hands to the shown list on the dispatcher (Mono has none).
-            foreach (var found in store.SearchScreenlist.Where(s => s.Sn.StartsWith("PS-")).OrderBy(s => s.Sn))
-                store.Screenlist.Add(found);
+            // The next search's update lists them and tries the default password silently (refused); no search after it.
+            bll.Search();
+            for (int i = 0; i < 40 && store.Screenlist.Count(s => s.Sn.StartsWith("PS-") && s.Passwd == null && !s.IsLogging) < 2; i++)
+                Thread.Sleep(250);
 
-            var results = new List<string>();
-            foreach (var pair in new[] { Tuple.Create("PS-A", "pw-a"), Tuple.Create("PS-B", "wrong") })
+            var results = new List<string>() { "PS-B " + Login(store.GetScreen("PS-B"), "wrong") };
+            results.AddRange(new[] { "PS-A", "PS-B" }.Select(sn => Task.Run(() => sn + " " + Login(store.GetScreen(sn), "pw"))).ToList().Select(t => t.Result));
+
+            foreach (var pair in new[] { Tuple.Create("PS-A", "Hall"), Tuple.Create("PS-B", "Desk") })
             {
                 var model = store.GetScreen(pair.Item1);
-                model.Passwd = pair.Item2;
-                results.Add(pair.Item1 + " " + Wait<ConnectFailedResultEnum>(done =>
-                    bll.ConnectScreenWithPW(model, pair.Item2, (sn, result, remain, description, code) => done(result))));
-            }
-
-            var a = store.GetScreen("PS-A");
-            bll.Rename("PS-A", "Hall", message => { });
-            string alias = null;
-            for (int i = 0; i < 20 && alias != "Hall"; i++)
-            {
-                Thread.Sleep(250);
-                alias = Wait<ScreenUserInfo>(done => new ScreenProperties().GetScreenUserInfo("PS-A", r => done(r.t), e => done(null),
-                    a.Ip, a.TerminalEntrancePortHttps, a.token))?.AliasName;
+                new ScreenMgmtBLL().Rename(pair.Item1, pair.Item2, message => { });
+                string alias = null;
+                for (int i = 0; i < 20 && alias != pair.Item2; i++)
+                {
+                    Thread.Sleep(250);
+                    alias = Wait<ScreenUserInfo>(done => new ScreenProperties().GetScreenUserInfo(pair.Item1, r => done(r.t), e => done(null),
+                        model.Ip, model.TerminalEntrancePortHttps, model.token))?.AliasName;
+                }
+                results.Add(alias);
             }
             Searcher.Close(UdpScreenSearcher.GetInstance(null));
-            LocalDatabaseRun.Result(string.Join("|", results) + "|" + alias);
+            LocalDatabaseRun.Result(string.Join("|", results));
         }
 
+        private static ConnectFailedResultEnum Login(ScreenProtoModel model, string password)
+        {
+            model.Passwd = password;
+            return Wait<ConnectFailedResultEnum>(done =>
+                new ScreenMgmtBLL().ConnectScreenWithPW(model, password, (sn, result, remain, description, code) => done(result)));
+        }
+
+        // J19.3, J19.5: terminals known from an earlier run load OFFLINE; searched at the list page's period, the one that
+        // answers comes back and logs in silently with its kept password; an offline one removed stays removed.
+        [Fact]
+        public void KnownTerminalComesBackAndAnOfflineOneRemovedStaysRemoved()
+        {
+            using (new StandInTerminal("--sn", "PS-K", "--name", "Kept", "--password", "pw-k", "--tcp-port", "16643", "--gateway-port", "0"))
+            {
+                Assert.Equal("LOGIN|False False", LocalDatabaseRun.Run(ComeBackAndRemove));
+            }
+        }
+
+        private static void ComeBackAndRemove()
+        {
+            // As a login saved them (the constructor saves).
+            new ScreenProtoModel("PS-K", "127.0.0.1", 1920, 1080, "Kept", "admin", "pw-k", 0, 16643, ScreenStateEnum.LOGIN, "", null, false, 0, 0, 0, 0);
+            new ScreenProtoModel("PS-GONE", "127.0.0.1", 1920, 1080, "Gone", "admin", "pw-g", 0, 16653, ScreenStateEnum.LOGIN, "", null, false, 0, 0, 0, 0);
+            var store = ScreenProtoStore.GetInstance();
+            store.SortEnum = SortEnum.ASC;
+            store.LoadScreenlist();
+            store.Remove("PS-GONE");
+
+            var bll = new ScreenMgmtBLL();
+            Func<bool> loggedIn = () => store.GetScreen("PS-K").State == ScreenStateEnum.LOGIN;
+            for (int i = 0; i < 3 && !loggedIn(); i++)
+            {
+                bll.Search();
+                for (int waited = 0; waited < ScreenMgmtViewModel.SearchPeriod && !loggedIn(); waited += 250)
+                    Thread.Sleep(250);
+            }
+            Searcher.Close(UdpScreenSearcher.GetInstance(null));
+            LocalDatabaseRun.Result(store.GetScreen("PS-K").State + "|" + store.Screenlist.Any(s => s.Sn == "PS-GONE") + " " + new DBLoader().Load().Any(s => s.Sn == "PS-GONE"));
+        }
     }
 }
