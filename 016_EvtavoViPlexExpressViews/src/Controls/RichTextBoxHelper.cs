@@ -9,13 +9,17 @@ namespace Evtavo.ViPlex.Express.Views.Controls
 {
     /// <summary>
     /// Attached DocumentXaml: a text widget's RichText (the XAML of a FlowDocument) shown in a
-    /// RichTextBox. Text that holds no FlowDocument is shown as one plain paragraph.
+    /// RichTextBox. Text that holds no FlowDocument is shown as one plain paragraph; what is typed goes back (two-way, as
+    /// 003's WidgetDataOperationBLL binds it) as the document's XAML, the form the editor's restyling writes.
     /// </summary>
     public static class RichTextBoxHelper
     {
         public static readonly DependencyProperty DocumentXamlProperty =
             DependencyProperty.RegisterAttached("DocumentXaml", typeof(string), typeof(RichTextBoxHelper),
-            new FrameworkPropertyMetadata(null, OnDocumentXamlChanged));
+            new FrameworkPropertyMetadata(null, FrameworkPropertyMetadataOptions.BindsTwoWayByDefault, OnDocumentXamlChanged));
+
+        private static readonly DependencyProperty UpdatingProperty =
+            DependencyProperty.RegisterAttached("Updating", typeof(bool), typeof(RichTextBoxHelper));
 
         public static string GetDocumentXaml(DependencyObject obj)
         {
@@ -30,9 +34,19 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         private static void OnDocumentXamlChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             RichTextBox richTextBox = d as RichTextBox;
-            if (richTextBox == null)
+            if (richTextBox == null || (bool)richTextBox.GetValue(UpdatingProperty))
                 return;
+            richTextBox.TextChanged -= OnTextChanged;
             richTextBox.Document = LoadDocument(e.NewValue as string);
+            richTextBox.TextChanged += OnTextChanged;
+        }
+
+        private static void OnTextChanged(object sender, TextChangedEventArgs e)
+        {
+            RichTextBox richTextBox = (RichTextBox)sender;
+            richTextBox.SetValue(UpdatingProperty, true);
+            richTextBox.SetCurrentValue(DocumentXamlProperty, XamlWriter.Save(richTextBox.Document));
+            richTextBox.SetValue(UpdatingProperty, false);
         }
 
         /// <summary>
