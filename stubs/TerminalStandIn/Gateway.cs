@@ -136,6 +136,11 @@ namespace TerminalStandIn
                 }
             }
 
+            if (terminal.Programs.Answer(path, text, out var program, out int failure))
+            {
+                return failure == 0 ? Reply(0, "", program) : Reply(failure, "refused", null);
+            }
+
             var key = "gw" + Regex.Replace(Regex.Replace(path, "/+", "/"), "/(get|set)$", "");
             if (method == "GET" || path.EndsWith("/get") || body.Length == 0)
             {

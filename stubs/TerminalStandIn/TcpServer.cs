@@ -146,6 +146,11 @@ namespace TerminalStandIn
                 return terminal.ChangePassword(body) ? Tuple.Create(OK, (short)0, (string)null)
                     : Tuple.Create(ERROR, ERR_PERMISSION_DENIED, "{\"errorDiscription\":\"wrong password\"}");
             }
+            if (terminal.Programs.Answer(what + "/" + action + "/" + kind, body, out var program, out int failure))
+            {
+                return failure == 0 ? Tuple.Create(OK, (short)0, program?.ToString(Newtonsoft.Json.Formatting.None))
+                    : Tuple.Create(ERROR, (short)failure, "{\"errorDiscription\":\"refused\"}");
+            }
             string key = "tcp/" + what + "/" + kind;
             if (action == 5 || action == 22)
             {

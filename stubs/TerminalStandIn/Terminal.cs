@@ -13,7 +13,12 @@ namespace TerminalStandIn
     internal class Terminal
     {
         public string Sn, Name, User, Password, Product, Platform;
-        public int Width, Height, TcpPort, SyssetPort, GatewayPort;
+        public int Width, Height, TcpPort, SyssetPort, GatewayPort, FtpPort, SyssetFtpPort;
+        /// <summary>
+        /// The folder the FTP service keeps what it receives in (Ftp), null without one.
+        /// </summary>
+        public string FtpRoot;
+        public readonly Programs Programs;
 
         private readonly Dictionary<string, string> values = new Dictionary<string, string>();
         private readonly Dictionary<string, byte[]> files = new Dictionary<string, byte[]>();
@@ -22,6 +27,11 @@ namespace TerminalStandIn
         private JObject address = new JObject();
         private readonly Dictionary<string, bool> apps = new Dictionary<string, bool>();
         private readonly object gate = new object();
+
+        public Terminal()
+        {
+            Programs = new Programs(this);
+        }
 
         public string Read(string key)
         {
@@ -33,9 +43,14 @@ namespace TerminalStandIn
             lock (gate) values[key] = value;
         }
 
+        /// <summary>
+        /// A file uploaded over the gateway, else one received over FTP (the path taken from the FTP folder).
+        /// </summary>
         public byte[] ReadFile(string path)
         {
-            lock (gate) return path != null && files.TryGetValue(path, out var v) ? v : null;
+            lock (gate) if (path != null && files.TryGetValue(path, out var v)) return v;
+            var received = path == null || FtpRoot == null ? null : System.IO.Path.Combine(FtpRoot, path.TrimStart('/'));
+            return received != null && System.IO.File.Exists(received) ? System.IO.File.ReadAllBytes(received) : null;
         }
 
         public void WriteFile(string path, byte[] data)
@@ -166,15 +181,15 @@ namespace TerminalStandIn
                 return new JObject
                 {
                     ["sn"] = Sn, ["productName"] = Product, ["platform"] = Platform, ["width"] = Width, ["height"] = Height,
-                    ["aliasName"] = Name, ["key"] = "", ["tcpPort"] = TcpPort, ["ftpPort"] = 0, ["syssetTcpPort"] = SyssetPort,
-                    ["syssetFtpPort"] = 0, ["logined"] = logins.Count > 0, ["loginedUsernames"] = new JArray(logins.Distinct().ToArray()),
+                    ["aliasName"] = Name, ["key"] = "", ["tcpPort"] = TcpPort, ["ftpPort"] = FtpPort, ["syssetTcpPort"] = SyssetPort,
+                    ["syssetFtpPort"] = SyssetFtpPort, ["logined"] = logins.Count > 0, ["loginedUsernames"] = new JArray(logins.Distinct().ToArray()),
                     ["privacy"] = false, ["terminalEntrancePortHttps"] = GatewayPort, ["terminalEntrancePortWebSocket"] = 0,
                     ["apkName"] = syssetOnly ? "SystemSetting" : "ScreenService"
                 }.ToString(Newtonsoft.Json.Formatting.None);
             }
         }
 
-        private static JObject Parse(string body)
+        internal static JObject Parse(string body)
         {
             try
             {
