@@ -19,6 +19,10 @@ namespace System.Windows.Media
     public abstract class ImageSource
     {
     }
+
+    public class ImageBrush
+    {
+    }
 }
 
 namespace System.Windows.Media.Imaging
