@@ -117,7 +117,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             var preload = new PreloadInformation(IsMoreoverChecked, screen.Sn, total, StorageDeviceType.InternalSD, SolutionType.DEFAULT, solution);
             int flag = 0;
             CheckTransferResult check = null;
-            psm.StartTransfer(screen.Sn, preload, res => { check = res.t; flag++; }, err => flag = 100);
+            psm.StartTransfer(screen.Sn, preload, res => { check = res.t; flag++; }, err => flag = 100, screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
             if (!WaitForFlag.WaitForSomeFlag(1, ref flag) || flag == 100 || check == null || !check.CanTransfer)
                 return false;
 
@@ -149,7 +149,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                 PlanListUrl = check.AppliedResult.UploadUrl + "/" + Path.GetFileName(planlist)
             };
             flag = 0;
-            psm.EndTransfer(screen.Sn, new ConfirmInformation(IsMoreoverChecked, confirmed), res => flag++, err => flag = 100);
+            psm.EndTransfer(screen.Sn, new ConfirmInformation(IsMoreoverChecked, confirmed), res => flag++, err => flag = 100, screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
             return WaitForFlag.WaitForSomeFlag(1, ref flag) && flag != 100;
         }
 
@@ -163,7 +163,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             }
             else
             {
-                curl.UploadFileForCurl(localPath, targetDir + "/" + fileName, (len, all) => { }, (code, data) => flag = code == 0 ? 1 : 100);
+                curl.UploadFileForCurl(localPath.Replace(@"\", "/"), targetDir + "/" + fileName, (len, all) => { }, (code, data) => flag = code == 0 ? 1 : 100);
             }
             // Media files can be large: wait up to 10 minutes for each.
             return WaitForFlag.WaitForSomeFlag(1, ref flag, 100, 6000) && flag != 100;

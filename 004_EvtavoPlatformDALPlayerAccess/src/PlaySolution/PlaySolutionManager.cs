@@ -12,7 +12,8 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
     /// <summary>
     /// Issues player program commands over a device's main business session, keyed by serial
     /// number. Every method either queues one request and returns it, or reports error code 18
-    /// through onError and returns null when no queue exists for the serial number.
+    /// through onError and returns null when no queue exists for the serial number. The transfer
+    /// and spot commands given port 16674 go over the terminal's gateway instead (and return null).
     /// </summary>
     public class PlaySolutionManager : IPlaySolutionManager
     {
@@ -147,7 +148,14 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         /// </summary>
         public IRequest EndTransfer(string sn, ConfirmInformation confirmInfo, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            ResultInfo<object> result = new ResultInfo<object>() { t = null, obj = obj, Sn = sn };
+            return EndTransfer(sn, confirmInfo, onSuccess, onError, "", -1, "", obj);
+        }
+
+        /// <summary>
+        /// The same over the terminal's gateway when port is 16674 (ip and its login token), else over TCP.
+        /// </summary>
+        public IRequest EndTransfer(string sn, ConfirmInformation confirmInfo, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
             ConfirmedInfoData data = new ConfirmedInfoData();
             TransferSolutionlData confirmInfos = new TransferSolutionlData();
             confirmInfos.identifier = confirmInfo.ConfirmedSolutionInformation.Identifier;
@@ -158,27 +166,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
             data.playImmediately = confirmInfo.PlayImmediately;
             data.confirmedInfos = confirmInfos;
 
-            ObjectRequest<ConfirmedInfoData, object> request = new ObjectRequest<ConfirmedInfoData, object>(30, 13, 3, 0, data,
-                (o, errorCode) => { if (onSuccess != null) { onSuccess(result); } },
-                (description, errorCode) => { result.ErrorCode = errorCode; if (onError != null) { if (description != null) { result.Description = description.errorDiscription; } onError(result); } }
-                );
-            RequestQueue queue = SessionGroupManager.Instance.MainBusinessSessionManager.GetRequestQueue(sn);
-            if (queue != null)
-            {
-                queue.Add(request);
-
-                return request;
-            }
-            else
-            {
-                result.ErrorCode = 18;
-                result.Description = "EndTransfer() no session.";
-                if (onError != null)
-                {
-                    onError(result);
-                }
-                return null;
-            }
+            return TerminalRequest.Send<ConfirmedInfoData, object>(sn, 30, 13, 3, "POST", Gateway.Url.EndTransfer, data, onSuccess, onError, obj, ip, port, token);
         }
 
         /// <summary>
@@ -356,7 +344,14 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         /// </summary>
         public IRequest StartTransfer(string sn, PreloadInformation pulishInfos, Action<ResultInfo<CheckTransferResult>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
-            ResultInfo<object> error = null;
+            return StartTransfer(sn, pulishInfos, onSuccess, onError, "", -1, "", obj);
+        }
+
+        /// <summary>
+        /// The same over the terminal's gateway when port is 16674 (ip and its login token), else over TCP.
+        /// </summary>
+        public IRequest StartTransfer(string sn, PreloadInformation pulishInfos, Action<ResultInfo<CheckTransferResult>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
+        {
             PreloadInfoData data = new PreloadInfoData();
             data.deviceIdentifier = pulishInfos.Identifier;
             data.totalSize = pulishInfos.TotalSize;
@@ -366,10 +361,10 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
             data.solutions.identifier = pulishInfos.PlaySolution.Identifier;
             // Uses the same first three constructor values as StartPlay (30, 9, and then 3 here
             // against 2 there), so only the third value tells the two commands apart.
-            ObjectRequest<PreloadInfoData, TransReplayData> request = new ObjectRequest<PreloadInfoData, TransReplayData>(30, 9, 3, 0, data,
-                (o, errorCode) =>
+            return TerminalRequest.Send<PreloadInfoData, TransReplayData>(sn, 30, 9, 3, "POST", Gateway.Url.StartTransfer, data,
+                reply =>
                 {
-                    TransReplayData replay = o as TransReplayData;
+                    TransReplayData replay = reply.t;
                     CheckTransferResult result = null;
                     if(replay != null)
                     {
@@ -403,25 +398,7 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
                             onSuccess(info);
                         }
                     }
-                },
-                 (description, errorCode) => { error = new ResultInfo<object>() { t = null, obj = obj, Sn = sn, ErrorCode = errorCode }; if (description != null) { error.Description = description.errorDiscription; } if (onError != null) { onError(error); } }
-                );
-            RequestQueue queue = SessionGroupManager.Instance.MainBusinessSessionManager.GetRequestQueue(sn);
-            if (queue != null)
-            {
-                queue.Add(request);
-
-                return request;
-            }
-            else
-            {
-                error = new ResultInfo<object>() { t = null, obj = obj, Sn = sn, ErrorCode = 18, Description = "StartTransfer() no session." };
-                if (onError != null)
-                {
-                    onError(error);
-                }
-                return null;
-            }
+                }, onError, obj, ip, port, token);
         }
 
         public IRequest StopPlay(string sn, string identifier, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
@@ -456,17 +433,17 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         /// <summary>
         /// 查询终端上的插播方案（30/5/4）；应答即 InterSolutionDiscription
         /// </summary>
-        public IRequest GetInterSolutionDiscription(string sn, Action<ResultInfo<InterSolutionDiscription>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
+        public IRequest GetInterSolutionDiscription(string sn, Action<ResultInfo<InterSolutionDiscription>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
         {
-            return TerminalRequest.Send<object, InterSolutionDiscription>(sn, 30, 5, 4, "GET", "GetInterSolutionDiscription()", null, onSuccess, onError, obj, "", -1, "");
+            return TerminalRequest.Send<object, InterSolutionDiscription>(sn, 30, 5, 4, "GET", Gateway.Url.GetInterSolutionDiscription, null, onSuccess, onError, obj, ip, port, token);
         }
 
         /// <summary>
         /// 撤销插播（30/11/4）
         /// </summary>
-        public IRequest RevokeSpots(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
+        public IRequest RevokeSpots(string sn, Action<ResultInfo<object>> onSuccess, Action<ResultInfo<object>> onError, string ip, int port, string token, object obj = null)
         {
-            return TerminalRequest.Send<object, object>(sn, 30, 11, 4, "POST", "RevokeSpots()", null, onSuccess, onError, obj, "", -1, "");
+            return TerminalRequest.Send<object, object>(sn, 30, 11, 4, "POST", Gateway.Url.RevokeSpots, null, onSuccess, onError, obj, ip, port, token);
         }
     }
 }

@@ -812,6 +812,16 @@ namespace Evtavo.Platform.Gateway
         public const string EndTransfer = "/terminal/core/v1/play/transfer/end";
 
         /// <summary>
+        /// 获取插播节目
+        /// </summary>
+        public const string GetInterSolutionDiscription = "/terminal/core/v1/play/spots";
+
+        /// <summary>
+        /// 撤销插播
+        /// </summary>
+        public const string RevokeSpots = "/terminal/core/v1/play/spots/revoke";
+
+        /// <summary>
         /// 获取屏幕截图
         /// </summary>
         public const string GetScreenShot = "/terminal/core/v1/screen/shot/get";

@@ -1260,7 +1260,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
             }, (res) =>
             {
                 Flag = 100;
-            }, null);
+            }, spm.Ip, spm.TerminalEntrancePortHttps, spm.token);
 
             // The wait's timeout and its handling of the 100 value decide which of the three codes
             // comes back.
@@ -1297,7 +1297,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
             }, (res) =>
             {
                 Flag = 100;
-            }, null);
+            }, spm.Ip, spm.TerminalEntrancePortHttps, spm.token);
 
             if (WaitForFlag.WaitForSomeFlag(1, ref Flag))
             {
@@ -1324,7 +1324,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenManagement   //20180725 迁移至 BLL
             }, (res) =>
             {
                 Flag = 100;
-            }, null);
+            }, spm.Ip, spm.TerminalEntrancePortHttps, spm.token);
 
             if (WaitForFlag.WaitForSomeFlag(1, ref Flag))
             {
