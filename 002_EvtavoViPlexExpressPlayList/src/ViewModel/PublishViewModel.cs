@@ -88,13 +88,16 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             Task.Run(() =>
             {
                 var mediaList = new List<FileInfo>();
-                List<SolutionItemInfo> playFiles = PublishBLL.GetInstance().PublishPlaylist(PlayListModel, ref mediaList,
+                // Videos the terminal cannot play are transcoded first (with its progress box); the widgets then name the converted files.
+                var model = PlayListModel;
+                bool converted = PublishBLL.GetInstance().VideoConvert(ref model);
+                List<SolutionItemInfo> playFiles = PublishBLL.GetInstance().PublishPlaylist(model, ref mediaList,
                     out string constraints, out string playlist, out string playSolution, out string relation, out string planlist, out int offset);
                 foreach (var screen in selected)
                 {
                     if (stopPublish)
                         break;
-                    bool ok = playFiles != null && PublishTo(screen, playFiles, mediaList, planlist);
+                    bool ok = converted && playFiles != null && PublishTo(screen, playFiles, mediaList, planlist);
                     string tip = ResourceDictionaryManager.GetResource(ok ? "PublishSuccess" : "PublishFail");
                     Application.Current.Dispatcher.Invoke(() =>
                     {
