@@ -33,7 +33,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
             // in ProgramDataList matched by program name.
             listener = new InteractionListener<FileTransfered>(ExportCallBack);
             _programDataList = new ObservableCollection<ProgramData>();
-            // Buttons start disabled and are only enabled by the TransEnd event.
+            // Buttons start disabled, enabled once the program list is loaded and again by the AllComplete event.
             CanNotOpr();
         }
 
@@ -272,8 +272,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
                     }
                     break;
                 case CallBackTypeEnum.AllComplete:
-                    // TransEnd is the only event that re-enables the buttons and clears
-                    // IsImporting.
+                    // The end of the import re-enables the buttons and clears IsImporting.
                     IsImporting = false;
                     CanOpr();
                     break;
@@ -304,10 +303,14 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction
         }
         #endregion
 
+        /// <summary>
+        /// A loaded program list can be imported: Confirm is enabled.
+        /// </summary>
         private void FlushDataGrid()
         {
             if (_programDataList != null && _programDataList.Count > 0)
             {
+                CanOpr();
             }
         }
 

@@ -1,0 +1,56 @@
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Evtavo.Platform.BLL.ModelBLL;
+using Evtavo.Platform.Enums;
+using Evtavo.Platform.Global;
+using Evtavo.Platform.Model.Bll;
+using Evtavo.Platform.Model.Bll.Interaction;
+using Evtavo.Platform.Model.Bll.ScreenControl;
+using Evtavo.Platform.Source.Data;
+using Evtavo.Tests.P022;
+using Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction;
+using Xunit;
+
+namespace Evtavo.Tests.P002
+{
+    // J02.20 / J02.21: a program exported to a folder (the export's run, PlaylistExportBLL) and then removed is listed
+    // by the import window as the programs page fills it, which enables its Confirm; Confirm is handed on, and the
+    // import's check finds the program's media and no program of its name. (The windows' first steps open WPF dialogs,
+    // and the import's copy names WPF's Application, which Mono has not: the import stops there.)
+    [Collection("P022 local database")]
+    public class ImportTests
+    {
+        [Fact]
+        public void ProgramExportedToAFolderIsImportedOnConfirm()
+        {
+            Assert.Equal("Lobby:True|True Confirm|Right", LocalDatabaseRun.Run(ExportAndImport));
+        }
+
+        private static void ExportAndImport()
+        {
+            var program = PublishTests.Program();
+            string drive = Path.Combine(ConfigFileManager.TempFilePath, "usb");
+            var exported = new ManualResetEventSlim();
+            var export = new PlaylistExportBLL(new InteractionListener<FileTransfered>(r => { if (r.Type == CallBackTypeEnum.Complete) exported.Set(); }), drive);
+            typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(export, new object[] { new ObservableCollection<PlayListData> { program } });
+            exported.Wait(10000);
+            PlayListModelBLL.GetInstance().DeleteByPlaylistGuid(program.uuid, program.name);
+
+            var import = new PlaylistImportBLL(drive);
+            var window = new Playlist_ImportViewModel { ExportPath = drive };
+            window.ProgramDataList = new ObservableCollection<ProgramData>(import.GetProgramDataListByJsonFile());
+            string answer = null;
+            window.CallBack = res => answer = res;
+            bool enabled = window.IsEnableOpr;
+            window.CallBackCommand.Execute("1");
+            var repeated = new List<string>();
+            var state = import.IsStart(new ObservableCollection<PlayListData>(PlayListModelBLL.GetInstance().GetModelList()), ref repeated);
+            LocalDatabaseRun.Result(string.Join(" ", window.ProgramDataList.Select(p => p.ProgramName + ":" + p.IsSelected)) + $"|{enabled} {answer}|{state}");
+        }
+    }
+}
