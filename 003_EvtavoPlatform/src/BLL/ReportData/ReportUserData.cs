@@ -90,10 +90,10 @@ namespace Evtavo.Platform.BLL.ReportData
                      dhcp = "开启";
                 
             }
-            // The mode is compared by exact text. A mode matching neither branch sends no start or
-            // exit event at all.
+            // The mode is the one stored at the start ("T" terminal mode, "V" stand-alone play). A mode
+            // matching neither branch sends no start or exit event at all.
             var express_mode = GlobalVariable.ExpressWorkMode; //Express工作模式
-            if (express_mode == "异步播放")
+            if (express_mode == "T")
             {
                 var timestamp = GlobalVariable.TimeStamp;
                 //先存储信息
@@ -185,7 +185,7 @@ namespace Evtavo.Platform.BLL.ReportData
             // In local play mode no screen data is sent, and each terminal field is a single
             // space. The auto_reconnect field here carries the auto-start setting from config file
             // 4, not the reconnect setting.
-            if (express_mode == "本机播放")
+            if (express_mode == "V")
             {
                 string auto_start = "关闭开机播放";
                 // Same Convert.ToBoolean rule as above: a missing key reads as off, and a
