@@ -22,12 +22,14 @@ from pyftpdlib.servers import FTPServer
 logging.basicConfig(level=logging.WARNING)
 host, password = sys.argv[1:3]
 root = tempfile.mkdtemp(prefix='terminal-ftp-')
+servers = []
 for user, port in zip(sys.argv[3::2], sys.argv[4::2]):
     if port != '0':
         authorizer = DummyAuthorizer()
         authorizer.add_user(user, password, root, perm='elradfmwMT')
-        handler = type('Handler', (FTPHandler,), {'authorizer': authorizer})
-        threading.Thread(target=FTPServer((host, int(port)), handler).serve_forever, daemon=True).start()
+        servers.append(FTPServer((host, int(port)), type('Handler', (FTPHandler,), {'authorizer': authorizer})))
+# the servers share one IO loop: one thread runs it for both
+threading.Thread(target=servers[0].serve_forever, daemon=True).start()
 print(root, flush=True)
 sys.stdin.read()
 shutil.rmtree(root, True)
