@@ -154,6 +154,11 @@ namespace TerminalStandIn
             {
                 return Tuple.Create(OK, (short)0, terminal.UserInfo(action == 5 ? null : body)?.ToString(Newtonsoft.Json.Formatting.None));
             }
+            if (terminal.Programs.Answer(what + "/" + action + "/" + kind, body, out var program, out int failure))
+            {
+                return failure == 0 ? Tuple.Create(OK, (short)0, program?.ToString(Newtonsoft.Json.Formatting.None))
+                    : Tuple.Create(ERROR, (short)failure, "{\"errorDiscription\":\"refused\"}");
+            }
             string key = "tcp/" + what + "/" + kind;
             if (action == 5 || action == 22)
             {
