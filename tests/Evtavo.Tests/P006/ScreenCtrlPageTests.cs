@@ -159,7 +159,7 @@ namespace Evtavo.Tests.P006
 
         // Play logs (Tag 9) over TCP: the log folder from TCP 53/5/1, its days listed and one day read over FTP as LogManager
         // asks for them (it changes into the folder, then asks for folder/file). The log is put there as the player writes it.
-        [Fact(Skip = "needs the stand-in's FTP (issue 25): --ftp-port, account admin with DataUtil.GetFTPPassword")]
+        [Fact]
         public void PlayLogReadOverTcp()
         {
             using (new StandInTerminal("--sn", "P6-LOG", "--password", "pw", "--tcp-port", "16651", "--ftp-port", "16652", "--gateway-port", "0"))
