@@ -87,19 +87,14 @@ namespace Evtavo.Tests.P002
             var bll = new ScreenMgmtBLL();
             var store = ScreenProtoStore.GetInstance();
             store.SortEnum = SortEnum.ASC;
-            for (int i = 0; i < 20 && store.SearchScreenlist.Count(s => s.Sn.StartsWith("PP-")) < 2; i++)
-            {
-                bll.Search();
-                Thread.Sleep(250);
-            }
+            P019.ScreenMgmtBLLTests.SearchUntilFound(bll, "PP-", 2);
             Searcher.Close(UdpScreenSearcher.GetInstance(null));
             var program = Program();
             var results = new List<string>();
             foreach (var screen in store.SearchScreenlist.Where(s => s.Sn.StartsWith("PP-")).OrderBy(s => s.Sn).ToList())
             {
                 store.Screenlist.Add(screen);
-                string password = screen.Passwd = screen.Sn == "PP-G" ? "pw-g" : "pw-t";
-                var login = Wait<ConnectFailedResultEnum>(done => bll.ConnectScreenWithPW(screen, password, (sn, result, remain, description, code) => done(result)));
+                var login = P019.ScreenMgmtBLLTests.Login(screen, screen.Sn == "PP-G" ? "pw-g" : "pw-t");
                 bool published = Publish(program, screen);
                 // The list's gateway form (GetAllPlaySolutionDiscriptions on 16674) is asked by its path here.
                 var listed = screen.TerminalEntrancePortHttps == 16674

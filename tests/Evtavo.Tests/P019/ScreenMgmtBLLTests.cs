@@ -40,11 +40,7 @@ namespace Evtavo.Tests.P019
             var store = ScreenProtoStore.GetInstance();
             // A sorted list keeps the store from its default re-sort.
             store.SortEnum = SortEnum.ASC;
-            for (int i = 0; i < 20 && store.SearchScreenlist.Count(s => s.Sn.StartsWith("PS-")) < 2; i++)
-            {
-                bll.Search();
-                Thread.Sleep(250);
-            }
+            SearchUntilFound(bll, "PS-", 2);
             // The next search's update lists them and tries the default password silently (refused); no search after it.
             bll.Search();
             for (int i = 0; i < 40 && store.Screenlist.Count(s => s.Sn.StartsWith("PS-") && s.Passwd == null && !s.IsLogging) < 2; i++)
@@ -70,7 +66,19 @@ namespace Evtavo.Tests.P019
             LocalDatabaseRun.Result(string.Join("|", results));
         }
 
-        private static ConnectFailedResultEnum Login(ScreenProtoModel model, string password)
+        /// <summary>
+        /// Searches as the terminal list does until the stand-ins whose SN starts with the prefix are found (5 s at most).
+        /// </summary>
+        internal static void SearchUntilFound(ScreenMgmtBLL bll, string prefix, int count)
+        {
+            for (int i = 0; i < 20 && ScreenProtoStore.GetInstance().SearchScreenlist.Count(s => s.Sn.StartsWith(prefix)) < count; i++)
+            {
+                bll.Search();
+                Thread.Sleep(250);
+            }
+        }
+
+        internal static ConnectFailedResultEnum Login(ScreenProtoModel model, string password)
         {
             model.Passwd = password;
             return Wait<ConnectFailedResultEnum>(done =>
