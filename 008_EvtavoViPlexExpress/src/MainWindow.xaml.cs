@@ -546,6 +546,13 @@ namespace Evtavo.ViPlex.Express {
             handyQrView.Show();
         }
 
+        private void MenuHandy_Click(object sender, RoutedEventArgs e) {
+            handyShow = new Evtavo.ViPlex.Express.View.HandyShowView();
+            ChangeHandyQrImage();
+            handyShow.ShowDialog();
+            handyShow = null;
+        }
+
         private void handybutton_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e) {
             handyQrView.Close();
         }
