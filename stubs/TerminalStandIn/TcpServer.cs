@@ -52,6 +52,7 @@ namespace TerminalStandIn
     /// what 0 is the login (action 6 open, 7 close, 4 with type 5 the password); every other request needs a login.
     /// A GET (5) or READ (22) returns what was last set under its what/type; any other action keeps its body there.
     /// The heartbeat (post, sequence 0, what 3) is posted back. What 21 type 4 is the user info, as the gateway's (read; a set renames).
+    /// What 153 is the task array (Terminal.Tasks).
     /// </summary>
     internal class TcpServer
     {
@@ -153,6 +154,10 @@ namespace TerminalStandIn
             if (what == 21 && kind == 4)
             {
                 return Tuple.Create(OK, (short)0, terminal.UserInfo(action == 5 ? null : body)?.ToString(Newtonsoft.Json.Formatting.None));
+            }
+            if (what == 153)
+            {
+                return Tuple.Create(OK, (short)0, terminal.Tasks(body));
             }
             if (terminal.Programs.Answer(what + "/" + action + "/" + kind, body, out var program, out int failure))
             {

@@ -188,6 +188,30 @@ namespace TerminalStandIn
         }
 
         /// <summary>
+        /// The task array (004's RequestData / TaskModelT {taskArray:[{type, action, status, errorCode, data}]}): each task comes
+        /// back with status 1 (done); a read (action 5) gets the data last sent under its type, any other action keeps its data.
+        /// </summary>
+        public string Tasks(string body)
+        {
+            var tasks = Parse(body)["taskArray"] as JArray ?? new JArray();
+            foreach (var task in tasks.OfType<JObject>())
+            {
+                var key = "task/" + task["type"];
+                if ((int?)task["action"] == 5)
+                {
+                    var value = Read(key);
+                    task["data"] = value == null ? null : JToken.Parse(value);
+                }
+                else if (task["data"] != null && task["data"].Type != JTokenType.Null)
+                {
+                    Write(key, task["data"].ToString(Newtonsoft.Json.Formatting.None));
+                }
+                task["status"] = 1;
+            }
+            return new JObject { ["taskArray"] = tasks }.ToString(Newtonsoft.Json.Formatting.None);
+        }
+
+        /// <summary>
         /// The discovery reply (004's SearchResultParameter).
         /// </summary>
         public string SearchReply(bool syssetOnly)

@@ -116,15 +116,23 @@ namespace Evtavo.Tests.P006
                 Assert.Equal("192.0.2.7", readEthernet.Single().Address.IPAndMask.IP);
                 Assert.True(readEthernet.Single().Address.Static);
 
-                var rf = new RFManagerBLL();
-                Assert.True(Wait<bool>(done => rf.SetRFInfo("P6-GW", new RFManageInfo() { Enable = true, Address = 9, Channel = 3, GroupID = "G1" }, (ok, r) => done(ok))));
-                var task = Wait<RequestData>(done => rf.GetRFInfo("P6-GW", r => done(r.t), e => done(null))).TaskArray.Single();
-                var readRf = ((JObject)task.Data).ToObject<RFManageInfo>();
-                Assert.Equal(new object[] { true, 9, 3, "G1" }, new object[] { readRf.Enable, readRf.Address, readRf.Channel, readRf.GroupID });
+                RfSetAndReadBack("P6-GW");
             }
         }
 
-        // TCP pages: time zone (Tag 5), timed reboot (Tag 6) and screen on/off now (Tag 3).
+        /// <summary>
+        /// RF settings (Tag 15) set and read back through RFManagerBLL: the gateway's path, or the TCP task array (LORA_SYNC).
+        /// </summary>
+        private static void RfSetAndReadBack(string sn)
+        {
+            var rf = new RFManagerBLL();
+            Assert.True(Wait<bool>(done => rf.SetRFInfo(sn, new RFManageInfo() { Enable = true, Address = 9, Channel = 3, GroupID = "G1" }, (ok, r) => done(ok))));
+            var task = Wait<RequestData>(done => rf.GetRFInfo(sn, r => done(r.t), e => done(null))).TaskArray.Single();
+            var readRf = ((JObject)task.Data).ToObject<RFManageInfo>();
+            Assert.Equal(new object[] { true, 9, 3, "G1" }, new object[] { readRf.Enable, readRf.Address, readRf.Channel, readRf.GroupID });
+        }
+
+        // TCP pages: time zone (Tag 5), timed reboot (Tag 6), screen on/off now (Tag 3) and RF settings (Tag 15).
         [Fact]
         public void TcpPagesReadBackWhatTheySet()
         {
@@ -149,6 +157,9 @@ namespace Evtavo.Tests.P006
                     var power = new ScreenPower();
                     Assert.True(Wait<bool>(done => power.SetManualScreenState("P6-TCP", ScreenState.CLOSE, r => done(true), e => done(false))));
                     Assert.Equal(ScreenState.CLOSE.ToString(), Wait<string>(done => power.GetManualScreenState("P6-TCP", r => done(r.t), e => done(null))));
+
+                    Terminal("P6-TCP", 0, "");
+                    RfSetAndReadBack("P6-TCP");
                 }
                 finally
                 {
