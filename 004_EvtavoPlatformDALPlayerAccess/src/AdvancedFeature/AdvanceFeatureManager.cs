@@ -358,8 +358,8 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
         #region 分辨率与信源
         public IRequest GetResolution(string sn, DisPlayModels models, Action<ResultInfo<string>> onSucess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)
         {
-            return Send<DisplayModelData, string>(sn, WHAT_ADVANCED, GET, Contract.TYPE_CURRENT_RESOLUTION, "GET", Url.GetResolution + "?displayModel=" + (int)models,
-                new DisplayModelData() { displayModel = models }, onSucess, onError, obj, ip, port, token);
+            return Send<DisplayModelData, ResulutionData>(sn, WHAT_ADVANCED, GET, Contract.TYPE_CURRENT_RESOLUTION, "GET", Url.GetResolution + "?displayModel=" + (int)models,
+                new DisplayModelData() { displayModel = models }, r => onSucess?.Invoke(new ResultInfo<string>() { t = r.t?.ResolutionValue, obj = r.obj, Sn = r.Sn }), onError, obj, ip, port, token);
         }
 
         public IRequest SetResolution(string sn, ResulutionData resolutionData, Action<ResultInfo<object>> onSucess, Action<ResultInfo<object>> onError, object obj, string ip, int port, string token)

@@ -97,9 +97,6 @@ namespace Evtavo.Tests.P006
                 var video = VideoSourceBLL.GetInstance();
                 Assert.Equal(1, video.SetVideoSouthMode("P6-GW", VideoSouthModes.CUSTOM));
                 Assert.Equal(VideoSouthModes.CUSTOM, video.GetVideoSouthMode("P6-GW").mode);
-                // A preset resolution reaches the terminal with its value (ResulutionData's members).
-                Assert.Equal(1, video.SetDisplay("P6-GW", "1920x1080@60"));
-                Assert.Equal("1920x1080@60", (string)JObject.Parse(video.GetDisplay("P6-GW"))["resolutionValue"]);
 
                 var plan = new AdvanceFeatureManager.PowerOnOffInfo() { enable = true };
                 plan.policyList.Add(new AdvanceFeatureManager.PowerOnOffData() { action = "CLOSE", enable = true, cron = new[] { "0 0 22 ? * *" } });
@@ -121,6 +118,32 @@ namespace Evtavo.Tests.P006
                 var task = Wait<RequestData>(done => rf.GetRFInfo("P6-GW", r => done(r.t), e => done(null))).TaskArray.Single();
                 var readRf = ((JObject)task.Data).ToObject<RFManageInfo>();
                 Assert.Equal(new object[] { true, 9, 3, "G1" }, new object[] { readRf.Enable, readRf.Address, readRf.Channel, readRf.GroupID });
+            }
+        }
+
+        // HDMI page (J06.4): a preset resolution set, read back (Loaded) and applied again (Apply) holds its value, over the
+        // gateway and over TCP.
+        [Theory]
+        [InlineData(16674)]
+        [InlineData(0)]
+        public void PresetResolutionReadBackAndAppliedAgain(int gateway)
+        {
+            var sn = "P6-RES" + gateway;
+            using (new StandInTerminal("--sn", sn, "--password", "pw", "--tcp-port", "16657", "--gateway-port", gateway.ToString()))
+            {
+                if (gateway == 0) LogInOverTcp(sn, 16657);
+                try
+                {
+                    if (gateway == 0) Terminal(sn, 0, ""); else LoggedIn(sn);
+                    var video = VideoSourceBLL.GetInstance();
+                    Assert.Equal(1, video.SetDisplay(sn, "1920x1080@60"));
+                    Assert.Equal(1, video.SetDisplay(sn, video.GetDisplay(sn)));
+                    Assert.Equal("1920x1080@60", video.GetDisplay(sn));
+                }
+                finally
+                {
+                    SessionGroupManager.Instance.MainBusinessSessionManager.Close(sn);
+                }
             }
         }
 
