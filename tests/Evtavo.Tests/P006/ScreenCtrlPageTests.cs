@@ -32,6 +32,7 @@ using Evtavo.Tests.PTerm;
 using Newtonsoft.Json.Linq;
 using Xunit;
 using static Evtavo.Tests.PTerm.Answer;
+using UG = Evtavo.Platform.DAL.Player.Access.Upgrade;
 
 namespace Evtavo.Tests.P006
 {
@@ -190,6 +191,44 @@ namespace Evtavo.Tests.P006
                 finally
                 {
                     SessionGroupManager.Instance.MainBusinessSessionManager.Close("P6-LOG");
+                }
+            }
+        }
+
+        // Upgrade page (Tag 13) on a terminal without a gateway: with the FTP channel and the settings session the page opens
+        // (UpgradeViewModel.StartUpgrade; UpgradeHelper's callbacks need WPF's dispatcher), the Upgrader sends the package by FTP
+        // and its install (TCP-sys 12/8/1) is answered.
+        [Fact]
+        public void UpgradeOverTcpReachesTheInstall()
+        {
+            using (new StandInTerminal("--sn", "P6-UG", "--password", "pw", "--tcp-port", "16661", "--sysset-port", "16665", "--gateway-port", "0"))
+            {
+                var s = Terminal("P6-UG", 0, "");
+                s.User = "admin";
+                s.Passwd = "pw";
+                s.SysSetPort = 16665;
+                s.FtpPort = 16662;
+                s.SyssetFtpPort = 16664;
+                try
+                {
+                    FtpChannelInfoManager.Instance.Update(s.Sn, new FtpChannelInfoItem(s.Ip, s.FtpPort.ToString(), s.SyssetFtpPort.ToString(), DataUtil.GetFTPPassword(s.Sn, s.Key), s.IsPrivacy));
+                    var connecter = new Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade.SystemConnecter();
+                    s.IsSyssetLogin = Wait<bool>(done =>
+                    {
+                        connecter.CompleteEvent += (sn, isSuc, description) => done(isSuc);
+                        connecter.Connect(s.Sn);
+                    });
+                    var pkg = System.IO.Path.GetTempFileName();
+                    System.IO.File.WriteAllText(pkg, "package");
+                    var task = new UG.Tasks(UG.PackageType.Pkg, "2.0", UG.ExecutionType.IMMEDIATELY, 7, FileManager.GetMD5WithFilePath(pkg), UG.UpdateType.All, false, pkg, false);
+                    var param = new UG.UpgradeParameter(new UG.TaskSource(UG.PlantformType.Np, UG.Terminal.Terminal), new List<UG.Tasks>() { task });
+                    var upgrader = new Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade.Upgrader(s.IsSyssetLogin, s.Ip, s.TerminalEntrancePortHttps, s.token);
+                    Assert.Equal("install 0", Wait<string>(done => upgrader.Upgrade(s.Sn, false, param, new UG.UpgradeListener(
+                        null, c => done("check " + c.ErrorCode), null, null, e => done("failed " + e.ErrorCode), null, null, (d, code) => done("install " + code)), false)));
+                }
+                finally
+                {
+                    SessionGroupManager.Instance.SyssetSessionManager.Close("P6-UG");
                 }
             }
         }

@@ -1,6 +1,8 @@
 using Evtavo.Platform.BLL.OnlineUG;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade;
+using Evtavo.Platform.DAL.Player.Access.Common;
+using Evtavo.Platform.Global;
 using Evtavo.ViPlex.Express.ScreenCtrl.View.Upgrade;
 using Microsoft.Practices.Composite.Presentation.Commands;
 using System.Collections.Generic;
@@ -35,6 +37,12 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade
         private ObservableCollection<ScreenProtoForUpgradeModel> _upgradeScreenList = new ObservableCollection<ScreenProtoForUpgradeModel>();
         private bool _isParentEnable = true;
         private string _pkgPath;
+
+        /// <summary>
+        /// Upgrades of terminals without a gateway waiting for their settings session, by Sn (SystemSettingManager
+        /// reports every connect to the connecter started last).
+        /// </summary>
+        private readonly Dictionary<string, System.Action<bool>> _waitingForSysset = new Dictionary<string, System.Action<bool>>();
 
         public UpgradeViewModel()
         {
@@ -177,7 +185,26 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Upgrade
             var helper = new UpgradeHelper(item.Sn, item, isOnline);
             helper.EnabledChangedEvent += (sn, isSuccess, isTranslateSuccess) => _upgradingCount--;
             _upgradingCount++;
-            helper.Upgrade(item.IsSysPkg || isOnline, false, item.Screen);
+            var screen = item.Screen;
+            if (screen.TerminalEntrancePortHttps == 16674)
+            {
+                helper.Upgrade(item.IsSysPkg || isOnline, false, screen);
+                return;
+            }
+            // Without the gateway the package goes by FTP and its install on the settings session, as the emergency page sends them.
+            FtpChannelInfoManager.Instance.Update(screen.Sn, new FtpChannelInfoItem(screen.Ip, screen.FtpPort.ToString(), screen.SyssetFtpPort.ToString(), DataUtil.GetFTPPassword(screen.Sn, screen.Key), screen.IsPrivacy));
+            _waitingForSysset[screen.Sn] = isSuc =>
+            {
+                screen.IsSyssetLogin = isSuc;
+                helper.Upgrade(item.IsSysPkg || isOnline, false, screen);
+            };
+            var connecter = new SystemConnecter();
+            connecter.CompleteEvent += (sn, isSuc, description) =>
+            {
+                if (_waitingForSysset.TryGetValue(sn, out var upgrade) && _waitingForSysset.Remove(sn))
+                    upgrade(isSuc);
+            };
+            connecter.Connect(screen.Sn);
         }
     }
 }
