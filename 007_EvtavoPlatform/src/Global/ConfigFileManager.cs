@@ -8,7 +8,7 @@ namespace Evtavo.Platform.Global
 {
     /// <summary>
     /// The program's key/value settings, one JSON file (see ConfigFile) per selector: 0 user settings,
-    /// 1 system info (title, version, OEM), 2 websocket, 3 V-mode, 4 stand-alone player, 5 new-function
+    /// 1 system info (title, version, OEM), 2 websocket, 3 and 4 V mode and its player (one file), 5 new-function
     /// tips, 6 PC info, 7 temporary values, 8 the defaults shipped with the program. A file is read once
     /// and kept; every write goes to disk at once. An absent key reads as null.
     /// </summary>
@@ -27,7 +27,7 @@ namespace Evtavo.Platform.Global
         }
 
         private static readonly object _lock = new object();
-        private static readonly Dictionary<int, ConfigFile> _files = new Dictionary<int, ConfigFile>();
+        private static readonly Dictionary<string, ConfigFile> _files = new Dictionary<string, ConfigFile>();
 
         /// <summary>The program's folder.</summary>
         public static string AppWorkPath { get; }
@@ -111,8 +111,8 @@ namespace Evtavo.Platform.Global
                 case 0: return Path.Combine(ConfigPath, "ViPlexExpressConfig.json");
                 case 1: return Path.Combine(DefaultConfigFilePath, "SystemInfo.json");
                 case 2: return Path.Combine(ConfigPath, "Websocket", "WebsocketConfig.json");
-                case 3: return VModeConfigFile;
-                case 4: return Path.Combine(ConfigPath, "VplayerConfig.json");
+                case 3:
+                case 4: return VModeConfigFile;
                 case 5: return Path.Combine(ConfigPath, "NewFunTip.json");
                 case 6: return Path.Combine(ConfigPath, "PCInfo.json");
                 case 8: return Path.Combine(DefaultConfigFilePath, "ViPlexExpressConfig.json");
@@ -127,20 +127,20 @@ namespace Evtavo.Platform.Global
             return file;
         }
 
-        /// <summary>The user's settings and websocket settings start from the shipped ones (the same name in
+        /// <summary>The user's settings, websocket and V-mode settings start from the shipped ones (the same name in
         /// DefaultConfigFilePath) until the user's file exists.</summary>
         private static ConfigFile Load(int type)
         {
-            if (!_files.TryGetValue(type, out ConfigFile file))
+            string path = GetFilePath(type);
+            if (!_files.TryGetValue(path, out ConfigFile file))
             {
-                string path = GetFilePath(type);
-                file = ReadFile((type == 0 || type == 2) && !File.Exists(path) ? Path.Combine(DefaultConfigFilePath, Path.GetFileName(path)) : path);
+                file = ReadFile((type == 0 || type == 2 || path == VModeConfigFile) && !File.Exists(path) ? Path.Combine(DefaultConfigFilePath, Path.GetFileName(path)) : path);
                 // The personal folder (database, media) is the user's config folder unless set.
                 if (type == 0 && !file.Items.Any(i => i.ItemNameKey == "PersonalFolder"))
                 {
                     file.Items.Add(new ConfigFileItem { ItemNameKey = "PersonalFolder", ItemValue = ConfigPath });
                 }
-                _files[type] = file;
+                _files[path] = file;
             }
             return file;
         }
@@ -228,7 +228,7 @@ namespace Evtavo.Platform.Global
                     return;
                 }
                 ConfigFile file = ReadFile(Path.Combine(DefaultConfigFilePath, Path.GetFileName(VModeConfigFile)));
-                _files[type] = file;
+                _files[VModeConfigFile] = file;
                 Save(type, file);
             }
         }

@@ -1,7 +1,7 @@
 namespace Evtavo.Platform.Global
 {
     // The other names callers give ConfigFileManager's file selectors; the values are the selectors
-    // (0 user settings, 1 system info, 4 stand-alone player).
+    // (0 user settings, 1 system info, 4 the stand-alone player, kept in V mode's file).
 
     public enum ProfileType
     {

@@ -260,13 +260,13 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                         if (playListModel.IsLongScreen)
                         {
                             FoldModel fold = playListModel.sceneItems.FirstOrDefault().page.border.Fold;
-                            ConfigFileManager.SetKeyAndValue("w", fold.RealWidth.ToString(), ConfigFileType.Local);
-                            ConfigFileManager.SetKeyAndValue("h", fold.RealHeight.ToString(), ConfigFileType.Local);
+                            ConfigFileManager.SetKeyAndValue("w", fold.RealWidth.ToString(), ConfigFileManager.ConfigType.VMode);
+                            ConfigFileManager.SetKeyAndValue("h", fold.RealHeight.ToString(), ConfigFileManager.ConfigType.VMode);
                         }
                         else
                         {
-                            ConfigFileManager.SetKeyAndValue("w", playListModel.width.ToString(), ConfigFileType.Local);
-                            ConfigFileManager.SetKeyAndValue("h", playListModel.height.ToString(), ConfigFileType.Local);
+                            ConfigFileManager.SetKeyAndValue("w", playListModel.width.ToString(), ConfigFileManager.ConfigType.VMode);
+                            ConfigFileManager.SetKeyAndValue("h", playListModel.height.ToString(), ConfigFileManager.ConfigType.VMode);
                         }
                     }
                     else

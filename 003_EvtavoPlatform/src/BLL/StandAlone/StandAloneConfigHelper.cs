@@ -29,7 +29,7 @@ namespace Evtavo.Platform.BLL.StandAlone
         }
 
         /// <summary>
-        /// Writes the key, but returns the path of VModeConfigFile, not the stand-alone file.
+        /// Writes the key in the stand-alone config file and returns its path (VModeConfigFile).
         /// </summary>
         public static string SetDyLan(string key, string value)
         {
