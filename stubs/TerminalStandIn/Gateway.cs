@@ -141,6 +141,8 @@ namespace TerminalStandIn
                 return failure == 0 ? Reply(0, "", program) : Reply(failure, "refused", null);
             }
 
+            // The RS-485 state is set at serial/485 and read at serial/status.
+            if (path == Emergency + "serial/status") path = Emergency + "serial/485";
             var key = "gw" + Regex.Replace(Regex.Replace(path, "/+", "/"), "/(get|set)$", "");
             if (method == "GET" || path.EndsWith("/get") || body.Length == 0)
             {

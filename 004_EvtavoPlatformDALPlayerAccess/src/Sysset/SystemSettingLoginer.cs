@@ -54,6 +54,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Sysset
                 _result?.Invoke(new CommonSetResult(obj.Sn)
                 {
                     IsSuccess = true,
+                    Token = obj.t.Token,
 
                 });
                 return;

@@ -18,11 +18,13 @@ namespace Evtavo.Tests.P012
     {
         // J12.1-J12.4: a known terminal that answers the settings search can be connected there (LOGOUT on that
         // channel); it logs in on the settings channel alone, and the page's USB and RS-485 toggles go over that
-        // session and read back.
-        [Fact]
-        public void ConnectedOverTheSettingsChannelAndTogglesReadBack()
+        // session and read back; over the gateway, with the token of that login (not logged in on the list).
+        [Theory]
+        [InlineData("0")]
+        [InlineData("16674")]
+        public void ConnectedOverTheSettingsChannelAndTogglesReadBack(string gatewayPort)
         {
-            using (new StandInTerminal("--sn", "PE-A", "--password", "pw-e", "--tcp-port", "16633", "--sysset-port", "16635", "--gateway-port", "0"))
+            using (new StandInTerminal("--sn", "PE-A", "--password", "pw-e", "--tcp-port", "16633", "--sysset-port", "16635", "--gateway-port", gatewayPort))
             {
                 Assert.Equal("LOGOUT True LOGIN|True 1", LocalDatabaseRun.Run(ConnectToggleReadBack));
             }
@@ -42,6 +44,10 @@ namespace Evtavo.Tests.P012
                 Thread.Sleep(250);
             }
             var found = screen.SysScreenState;
+            // The terminal list's next search update lists it with its gateway port, not logged in (no password kept).
+            new ScreenMgmtBLL().Search();
+            for (int i = 0; i < 20 && screen.State != ScreenStateEnum.LOGOUT; i++)
+                Thread.Sleep(250);
 
             var connecter = new SystemConnecter();
             bool connected = Wait<bool>(done =>

@@ -106,6 +106,10 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                 if (obj.IsSuccess)
                 {
                     ScreenProtoStore.GetInstance().GetScreen(obj.SN).SysScreenState = ScreenStateEnum.LOGIN;
+                    if (!string.IsNullOrEmpty(obj.Token))
+                    {
+                        ScreenProtoStore.GetInstance().GetScreen(obj.SN).token = obj.Token;
+                    }
                     if (this.CompleteEvent != null)
                     {
                         this.CompleteEvent(obj.SN, true, obj.Description);
