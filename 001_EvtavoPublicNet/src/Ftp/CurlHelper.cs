@@ -174,6 +174,9 @@ namespace Evtavo.Public.Net.Ftp
 
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.CURLOPT_XFERINFOFUNCTION, _CurlProgressCallback);
                     cc = CurlForDll.curl_easy_perform(curl);
+                    // Closed before the callback, so the file holds all its bytes when the caller reads it.
+                    FileUtil.fclose(pFile);
+                    pFile = IntPtr.Zero;
 
                     // The callback gets the libcurl result code and its name, with 0 meaning
                     // success. Local failures report 1.
@@ -196,8 +199,11 @@ namespace Evtavo.Public.Net.Ftp
                 }
                 finally
                 {
-                    // Closes the file whether the transfer succeeded, failed or threw.
-                    FileUtil.fclose(pFile);
+                    // Closes the file if the transfer threw before it was closed.
+                    if (pFile != IntPtr.Zero)
+                    {
+                        FileUtil.fclose(pFile);
+                    }
                 }
             });
         }
