@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Threading;
 using DaemonService;
@@ -15,19 +16,15 @@ namespace Evtavo.Tests.P005
         private static readonly string Log = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "VNNOX2.0", "log", "Daemon.log");
 
+        /// <summary>Read by another process: under Mono, a handle this process holds on the log makes the daemon's writes fail.</summary>
         private static string LogSince(long from)
         {
-            try
+            var tail = new ProcessStartInfo("tail", "-c +" + (from + 1) + " \"" + Log + "\"") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process p = Process.Start(tail))
             {
-                using (var s = new FileStream(Log, FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
-                {
-                    s.Position = Math.Min(from, s.Length);
-                    return new StreamReader(s).ReadToEnd();
-                }
-            }
-            catch (IOException)
-            {
-                return ""; // absent, or the daemon is writing it just now
+                string text = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return text;
             }
         }
 
