@@ -136,6 +136,11 @@ namespace TerminalStandIn
                 }
             }
 
+            if (path == Emergency + "service/start" || path == Emergency + "service/stop")
+            {
+                return terminal.PlayService("gw" + Emergency + "service/list", text, path.EndsWith("start")) ? Reply(0, "", null)
+                    : Reply(ERR_NOT_EXISTED, "no such service", null);
+            }
             if (terminal.Programs.Answer(path, text, out var program, out int failure))
             {
                 return failure == 0 ? Reply(0, "", program) : Reply(failure, "refused", null);

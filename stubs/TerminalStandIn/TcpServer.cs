@@ -1,5 +1,6 @@
 // Plain stand-in for the LED terminal: 001's packet framing, its TCP sessions (login, heartbeat, requests) and discovery (UDP).
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -52,12 +53,22 @@ namespace TerminalStandIn
     /// what 0 is the login (action 6 open, 7 close, 4 with type 5 the password); every other request needs a login.
     /// A GET (5) or READ (22) returns what was last set under its what/type; any other action keeps its body there.
     /// The heartbeat (post, sequence 0, what 3) is posted back. What 21 type 4 is the user info, as the gateway's (read; a set renames).
-    /// What 153 is the task array (Terminal.Tasks).
+    /// What 153 is the task array (Terminal.Tasks). The apps (what 4, the install 12/8/1) are the gateway's (Terminal.App, by AppOps),
+    /// and starting (9) or stopping (11) the play service (22/11) sets its state in the list a read of 22/11 returns.
     /// </summary>
     internal class TcpServer
     {
         private const byte OK = 0, ERROR = 2;
-        private const short ERR_PERMISSION_DENIED = 11;
+        private const short ERR_PERMISSION_DENIED = 11, ERR_NOT_EXISTED = 19;
+
+        /// <summary>
+        /// what/action/type of 004's AppManager (installed, running, run, stop, uninstall) and UpgradeManger's install → Terminal.App.
+        /// </summary>
+        private static readonly Dictionary<string, string> AppOps = new Dictionary<string, string>
+        {
+            ["4/5/1"] = "sys/advance/app/all", ["4/5/6"] = "running/app", ["4/4/9"] = "start/app", ["4/4/5"] = "stop/app",
+            ["4/4/4"] = "uninstallApp/app", ["12/8/1"] = "upgrade"
+        };
         private readonly Terminal terminal;
 
         public TcpServer(Terminal terminal)
@@ -158,6 +169,17 @@ namespace TerminalStandIn
             if (what == 153)
             {
                 return Tuple.Create(OK, (short)0, terminal.Tasks(body));
+            }
+            if (AppOps.TryGetValue(what + "/" + action + "/" + kind, out var op))
+            {
+                var app = terminal.App(op, body, out _);
+                return app == null ? Tuple.Create(ERROR, ERR_NOT_EXISTED, "{\"errorDiscription\":\"no such app or file\"}")
+                    : Tuple.Create(OK, (short)0, app.ToString(Newtonsoft.Json.Formatting.None));
+            }
+            if (what == 22 && kind == 11 && (action == 9 || action == 11))
+            {
+                return terminal.PlayService("tcp/22/11", body, action == 9) ? Tuple.Create(OK, (short)0, (string)null)
+                    : Tuple.Create(ERROR, ERR_NOT_EXISTED, "{\"errorDiscription\":\"no such service\"}");
             }
             if (terminal.Programs.Answer(what + "/" + action + "/" + kind, body, out var program, out int failure))
             {

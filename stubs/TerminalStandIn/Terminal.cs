@@ -8,7 +8,7 @@ namespace TerminalStandIn
 {
     /// <summary>
     /// Every value the program sets is kept as the JSON text it sent, under its key (TCP "what/type", gateway path),
-    /// and a read of that key returns it; nothing is answered that was not sent.
+    /// and a read of that key returns it; nothing is answered that was not sent, but for what a terminal reports from the start (Initial).
     /// </summary>
     internal class Terminal
     {
@@ -28,9 +28,27 @@ namespace TerminalStandIn
         private readonly Dictionary<string, bool> apps = new Dictionary<string, bool>();
         private readonly object gate = new object();
 
+        /// <summary>
+        /// What a terminal reports before anything is set, under its TCP key and its gateway key: USB debugging off (22/6),
+        /// the HDMI output's supported resolutions (22/8) and the current one among them (22/7), the output following the
+        /// HDMI source (39/5, auto) and one play service, running (22/11, name → running).
+        /// </summary>
+        private static readonly string[][] Initial =
+        {
+            new[] { "tcp/22/6", "gw/terminal/emergency/v1/otg/state", "{\"IsEnable\":false}" },
+            new[] { "tcp/22/8", "gw/terminal/core/v1/video/source/inside/support/resolution/list", "[\"1920x1080@60\",\"1280x720@60\",\"3840x2160@30\"]" },
+            new[] { "tcp/22/7", "gw/terminal/core/v1/video/source/inside/current/resolution", "{\"resolutionValue\":\"1920x1080@60\",\"displayModel\":4}" },
+            new[] { "tcp/39/5", "gw/terminal/core/v1/video/source/resolution/adapt", "{\"mode\":2}" },
+            new[] { "tcp/22/11", "gw/terminal/emergency/v1/service/list", "{\"com.example.playservice\":true}" },
+        };
+
         public Terminal()
         {
             Programs = new Programs(this);
+            foreach (var value in Initial)
+            {
+                values[value[0]] = values[value[1]] = value[2];
+            }
         }
 
         public string Read(string key)
@@ -129,8 +147,24 @@ namespace TerminalStandIn
         }
 
         /// <summary>
-        /// Apps (gateway /terminal/emergency/v1/...): "upgrade" installs each task's uploaded file (found by the end of its path, "/cache/app.apk") as the package named
-        /// by the file (running when startupAfterInstalled); "sys/advance/app/all" and "running/app" list them
+        /// Starts or stops the play service {name} in the list kept under listKey (22/11 or service/list); false when the list has no such name.
+        /// </summary>
+        public bool PlayService(string listKey, string body, bool start)
+        {
+            var name = (string)Parse(body)["name"];
+            lock (gate)
+            {
+                var list = Parse(Read(listKey));
+                if (name == null || list[name] == null) return false;
+                list[name] = start;
+                Write(listKey, list.ToString(Newtonsoft.Json.Formatting.None));
+                return true;
+            }
+        }
+
+        /// <summary>
+        /// Apps (gateway /terminal/emergency/v1/..., TCP as TcpServer maps them): "upgrade" installs each task's file, uploaded over the gateway
+        /// (found by the end of its path) or, for "/cache/app.apk", app.apk received by FTP, as the package named by the file (running when startupAfterInstalled); "sys/advance/app/all" and "running/app" list them
         /// ({appInfos:[{packageName, label}]}); "start/app", "stop/app" and "uninstallApp/app" take {packageName}.
         /// Other paths are not handled; null answers a missing file or app.
         /// </summary>
@@ -146,7 +180,8 @@ namespace TerminalStandIn
                         foreach (var task in request["tasks"] ?? new JArray())
                         {
                             var source = (string)task["source"];
-                            if (source == null || !files.Keys.Any(f => f.EndsWith(source))) return null;
+                            if (source == null || !files.Keys.Any(f => f.EndsWith(source))
+                                && !(source.StartsWith("/cache/") && ReadFile(source.Substring("/cache".Length)) != null)) return null;
                             apps[System.IO.Path.GetFileNameWithoutExtension(source)] = (bool?)task["startupAfterInstalled"] ?? false;
                         }
                         return new JObject();

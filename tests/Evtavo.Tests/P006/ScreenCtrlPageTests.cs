@@ -130,8 +130,8 @@ namespace Evtavo.Tests.P006
             Assert.Equal(new object[] { true, 9, 3, "G1" }, new object[] { readRf.Enable, readRf.Address, readRf.Channel, readRf.GroupID });
         }
 
-        // HDMI page (J06.4): a preset resolution set, read back (Loaded) and applied again (Apply) holds its value, over the
-        // gateway and over TCP.
+        // HDMI page (J06.4): a fresh terminal's read-back (Loaded) gets the mode and the presets holding the current one; a
+        // preset resolution set, read back and applied again (Apply) holds its value, over the gateway and over TCP.
         [Theory]
         [InlineData(16674)]
         [InlineData(0)]
@@ -145,9 +145,11 @@ namespace Evtavo.Tests.P006
                 {
                     if (gateway == 0) Terminal(sn, 0, ""); else LoggedIn(sn);
                     var video = VideoSourceBLL.GetInstance();
-                    Assert.Equal(1, video.SetDisplay(sn, "1920x1080@60"));
+                    Assert.NotNull(video.GetVideoSouthMode(sn));
+                    Assert.Contains(video.GetDisplay(sn), video.GetAllDisplay(sn));
+                    Assert.Equal(1, video.SetDisplay(sn, "1280x720@60"));
                     Assert.Equal(1, video.SetDisplay(sn, video.GetDisplay(sn)));
-                    Assert.Equal("1920x1080@60", video.GetDisplay(sn));
+                    Assert.Equal("1280x720@60", video.GetDisplay(sn));
                 }
                 finally
                 {

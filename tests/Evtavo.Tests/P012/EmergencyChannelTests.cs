@@ -1,4 +1,12 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Threading;
+using Evtavo.Platform.DAL.Player.Access.App;
+using Evtavo.Platform.DAL.Player.Access.Upgrade;
+using Evtavo.Platform.DAL.Player.Access.Version;
+using Evtavo.Platform.Global;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade;
 using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
@@ -16,23 +24,25 @@ namespace Evtavo.Tests.P012
     [Collection("Terminal stand-in")]
     public class EmergencyChannelTests
     {
-        // J12.1-J12.4: a known terminal that answers the settings search can be connected there (LOGOUT on that
-        // channel); it logs in on the settings channel alone, and the page's USB and RS-485 toggles go over that
-        // session and read back; over the gateway, with the token of that login (not logged in on the list).
+        // J12.1-J12.4, J12.6, J12.7: a known terminal that answers the settings search can be connected there (LOGOUT on that
+        // channel); it logs in on the settings channel alone, the page's first read-back gets the USB state and the play
+        // service, and its play service, USB and RS-485 toggles go over that session and read back; over the gateway, with
+        // the token of that login (not logged in on the list). Over TCP an APK installed as the page installs it is listed,
+        // run, stopped and uninstalled; an absent one does not run.
         [Theory]
-        [InlineData("0")]
-        [InlineData("16674")]
-        public void ConnectedOverTheSettingsChannelAndTogglesReadBack(string gatewayPort)
+        [InlineData("0", "LOGOUT True LOGIN|False True>False|True 1|0 com.example.emergency;com.example.emergency;;;19")]
+        [InlineData("16674", "LOGOUT True LOGIN|False True>False|True 1")]
+        public void ConnectedOverTheSettingsChannelAndTogglesReadBack(string gatewayPort, string expected)
         {
             using (new StandInTerminal("--sn", "PE-A", "--password", "pw-e", "--tcp-port", "16633", "--sysset-port", "16635", "--gateway-port", gatewayPort))
             {
-                Assert.Equal("LOGOUT True LOGIN|True 1", LocalDatabaseRun.Run(ConnectToggleReadBack));
+                Assert.Equal(expected, LocalDatabaseRun.Run(ConnectToggleReadBack));
             }
         }
 
         private static void ConnectToggleReadBack()
         {
-            new ScreenProtoModel("PE-A", "127.0.0.1", 1920, 1080, "Gate", "admin", null, 16635, 16633, ScreenStateEnum.LOGIN, "", null, false, 0, 16635, 0, 0);
+            new ScreenProtoModel("PE-A", "127.0.0.1", 1920, 1080, "Gate", "admin", null, 16635, 16633, ScreenStateEnum.LOGIN, "", null, false, 16636, 16635, 16634, 0);
             var store = ScreenProtoStore.GetInstance();
             store.SortEnum = SortEnum.ASC;
             store.LoadScreenlist();
@@ -56,13 +66,63 @@ namespace Evtavo.Tests.P012
                 connecter.Connect("PE-A", "admin", "pw-e");
             });
             var m = new AdvanceFeatureManager();
+            Func<USBState> readUsb = () => Wait<USBState>(done => m.GetUSBState("PE-A", r => done(r.t), e => done(null), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
+            var first = readUsb();
+            Func<string> readService = () => string.Join(",", Wait<Dictionary<string, bool>>(done => m.GetPlayServiceState("PE-A", r => done(r.t), e => done(null),
+                null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token)).Where(x => x.Key.ToLower().Contains("playservice")).Select(x => x.Value));
+            var service = readService();
+            Wait<ResultInfo<object>>(done => m.SetPlayServiceState("PE-A", "com.example.playservice", false, done, done, null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
+            service += ">" + readService();
             Wait<ResultInfo<object>>(done => m.SetUSBState("PE-A", true, done, done, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
             Wait<ResultInfo<object>>(done => m.SetEnable485Port("PE-A", 1, done, done, null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
-            var usb = Wait<USBState>(done => m.GetUSBState("PE-A", r => done(r.t), e => done(null), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
+            var usb = readUsb();
             var rs485 = Wait<AdvanceFeatureManager.SensorBoard>(done => m.GetEnable485Port("PE-A", r => done(r.obj as AdvanceFeatureManager.SensorBoard),
                 e => done(null), null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
+            var apps = screen.TerminalEntrancePortHttps == 0 ? "|" + InstallRunStopUninstall(screen) : "";
             Searcher.Close(UdpScreenSearcher.GetInstance(null));
-            LocalDatabaseRun.Result($"{found} {connected} {screen.SysScreenState}|{usb?.IsEnable} {rs485?.value}");
+            LocalDatabaseRun.Result($"{found} {connected} {screen.SysScreenState}|{first?.IsEnable} {service}|{usb?.IsEnable} {rs485?.value}{apps}");
+        }
+
+        /// <summary>
+        /// The install's result and the installed apps, then the running apps after run, stop and uninstall (;), then the
+        /// uninstalled app's run: its result code.
+        /// </summary>
+        private static string InstallRunStopUninstall(ScreenProtoModel screen)
+        {
+            FtpChannelInfoManager.Instance.Update(screen.Sn, new FtpChannelInfoItem(screen.Ip, screen.FtpPort.ToString(), screen.SyssetFtpPort.ToString(),
+                DataUtil.GetFTPPassword(screen.Sn, screen.Key), screen.IsPrivacy));
+            string apk = Path.Combine(Path.GetTempPath(), "com.example.emergency.apk");
+            File.WriteAllText(apk, "apk");
+            try
+            {
+                var installed = Wait<int>(done => new Installer(screen.Ip, screen.TerminalEntrancePortHttps, screen.token).Install(screen.Sn, apk,
+                    new UpgradeListener(null, null, null, null, null, null, null, (sn, code) => done(code)), false, false));
+                var apps = new AppManager();
+                Func<bool, string> list = running => string.Join(",", Wait<List<SoftwareVersionInfo>>(done =>
+                {
+                    if (running)
+                        apps.GetRunningSoftwareInfo(screen.Sn, r => done(r.t), e => done(null), null, screen.Ip, 0, screen.token);
+                    else
+                        apps.GetInstalledSoftwareInfo(screen.Sn, r => done(r.t), e => done(null), null, screen.Ip, 0, screen.token);
+                }).Select(s => s.PackageName));
+                var steps = new List<string>() { installed + " " + list(false) };
+                foreach (Action<Action<ResultInfo<object>>> step in new Action<Action<ResultInfo<object>>>[]
+                {
+                    done => apps.RunSoftware(screen.Sn, "com.example.emergency", done, done, null, screen.Ip, 0, screen.token),
+                    done => apps.StopSoftware(screen.Sn, "com.example.emergency", done, done, null, screen.Ip, 0, screen.token),
+                    done => apps.UnInstallSoftware(screen.Sn, "com.example.emergency", done, done, null, screen.Ip, 0, screen.token)
+                })
+                {
+                    Wait(step);
+                    steps.Add(list(true));
+                }
+                steps.Add(list(false) + Wait<ResultInfo<object>>(done => apps.RunSoftware(screen.Sn, "com.example.emergency", done, done, null, screen.Ip, 0, screen.token)).ErrorCode);
+                return string.Join(";", steps);
+            }
+            finally
+            {
+                File.Delete(apk);
+            }
         }
     }
 }
