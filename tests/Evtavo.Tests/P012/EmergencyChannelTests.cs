@@ -5,7 +5,6 @@ using System.Linq;
 using System.Threading;
 using Evtavo.Platform.DAL.Player.Access.App;
 using Evtavo.Platform.DAL.Player.Access.Upgrade;
-using Evtavo.Platform.DAL.Player.Access.Version;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade;
@@ -14,6 +13,7 @@ using Evtavo.Platform.DAL.Player.Access.Common;
 using UdpScreenSearcher = Evtavo.Platform.DAL.Player.Access.SysOuter.UdpScreenSearcher;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
+using Evtavo.Tests.P019;
 using Evtavo.Tests.P022;
 using Evtavo.Tests.PTerm;
 using Xunit;
@@ -98,13 +98,7 @@ namespace Evtavo.Tests.P012
                 var installed = Wait<int>(done => new Installer(screen.Ip, screen.TerminalEntrancePortHttps, screen.token).Install(screen.Sn, apk,
                     new UpgradeListener(null, null, null, null, null, null, null, (sn, code) => done(code)), false, false));
                 var apps = new AppManager();
-                Func<bool, string> list = running => string.Join(",", Wait<List<SoftwareVersionInfo>>(done =>
-                {
-                    if (running)
-                        apps.GetRunningSoftwareInfo(screen.Sn, r => done(r.t), e => done(null), null, screen.Ip, 0, screen.token);
-                    else
-                        apps.GetInstalledSoftwareInfo(screen.Sn, r => done(r.t), e => done(null), null, screen.Ip, 0, screen.token);
-                }).Select(s => s.PackageName));
+                Func<bool, string> list = running => AppManagerTests.Names(apps, screen.Sn, running, screen.Ip, 0, screen.token);
                 var steps = new List<string>() { installed + " " + list(false) };
                 foreach (Action<Action<ResultInfo<object>>> step in new Action<Action<ResultInfo<object>>>[]
                 {

@@ -35,13 +35,7 @@ namespace Evtavo.Tests.P019
                     Assert.Equal(0, installed);
 
                     var apps = new AppManager();
-                    Func<bool, string> list = running => string.Join(",", Wait<List<SoftwareVersionInfo>>(done =>
-                    {
-                        if (running)
-                            apps.GetRunningSoftwareInfo("PS-C", r => done(r.t), e => done(null), null, "127.0.0.1", 16674, token);
-                        else
-                            apps.GetInstalledSoftwareInfo("PS-C", r => done(r.t), e => done(null), null, "127.0.0.1", 16674, token);
-                    }).Select(s => s.PackageName));
+                    Func<bool, string> list = running => Names(apps, "PS-C", running, "127.0.0.1", 16674, token);
                     Assert.Equal("com.example.player", list(false));
                     Assert.Equal("com.example.player", list(true));
                     Wait<object>(done => apps.StopSoftware("PS-C", "com.example.player", r => done(r), e => done(null), null, "127.0.0.1", 16674, token));
@@ -52,6 +46,20 @@ namespace Evtavo.Tests.P019
                     File.Delete(apk);
                 }
             }
+        }
+
+        /// <summary>
+        /// The running or the installed apps' package names, as the emergency page reads them.
+        /// </summary>
+        internal static string Names(AppManager apps, string sn, bool running, string ip, int port, string token)
+        {
+            return string.Join(",", Wait<List<SoftwareVersionInfo>>(done =>
+            {
+                if (running)
+                    apps.GetRunningSoftwareInfo(sn, r => done(r.t), e => done(null), null, ip, port, token);
+                else
+                    apps.GetInstalledSoftwareInfo(sn, r => done(r.t), e => done(null), null, ip, port, token);
+            }).Select(s => s.PackageName));
         }
     }
 }
