@@ -87,13 +87,12 @@ namespace Evtavo.Tests.P002
             var bll = new ScreenMgmtBLL();
             var store = ScreenProtoStore.GetInstance();
             store.SortEnum = SortEnum.ASC;
-            P019.ScreenMgmtBLLTests.SearchUntilFound(bll, "PP-", 2);
+            P019.ScreenMgmtBLLTests.SearchUntilListed(bll, "PP-", 2);
             Searcher.Close(UdpScreenSearcher.GetInstance(null));
             var program = Program();
             var results = new List<string>();
-            foreach (var screen in store.SearchScreenlist.Where(s => s.Sn.StartsWith("PP-")).OrderBy(s => s.Sn).ToList())
+            foreach (var screen in store.Screenlist.Where(s => s.Sn.StartsWith("PP-")).OrderBy(s => s.Sn).ToList())
             {
-                store.Screenlist.Add(screen);
                 var login = P019.ScreenMgmtBLLTests.Login(screen, screen.Sn == "PP-G" ? "pw-g" : "pw-t");
                 bool published = Publish(program, screen);
                 // The list's gateway form (GetAllPlaySolutionDiscriptions on 16674) is asked by its path here.

@@ -40,11 +40,7 @@ namespace Evtavo.Tests.P019
             var store = ScreenProtoStore.GetInstance();
             // A sorted list keeps the store from its default re-sort.
             store.SortEnum = SortEnum.ASC;
-            SearchUntilFound(bll, "PS-", 2);
-            // The next search's update lists them and tries the default password silently (refused); no search after it.
-            bll.Search();
-            for (int i = 0; i < 40 && store.Screenlist.Count(s => s.Sn.StartsWith("PS-") && s.Passwd == null && !s.IsLogging) < 2; i++)
-                Thread.Sleep(250);
+            SearchUntilListed(bll, "PS-", 2);
 
             var results = new List<string>() { "PS-B " + Login(store.GetScreen("PS-B"), "wrong") };
             results.AddRange(new[] { "PS-A", "PS-B" }.Select(sn => Task.Run(() => sn + " " + Login(store.GetScreen(sn), "pw"))).ToList().Select(t => t.Result));
@@ -67,15 +63,21 @@ namespace Evtavo.Tests.P019
         }
 
         /// <summary>
-        /// Searches as the terminal list does until the stand-ins whose SN starts with the prefix are found (5 s at most).
+        /// Searches as the terminal list does until the stand-ins whose SN starts with the prefix are found (5 s at most);
+        /// the next search's update lists them and tries the default password silently (refused). No search after it, so
+        /// no silent login runs beside the test's own.
         /// </summary>
-        internal static void SearchUntilFound(ScreenMgmtBLL bll, string prefix, int count)
+        internal static void SearchUntilListed(ScreenMgmtBLL bll, string prefix, int count)
         {
-            for (int i = 0; i < 20 && ScreenProtoStore.GetInstance().SearchScreenlist.Count(s => s.Sn.StartsWith(prefix)) < count; i++)
+            var store = ScreenProtoStore.GetInstance();
+            for (int i = 0; i < 20 && store.SearchScreenlist.Count(s => s.Sn.StartsWith(prefix)) < count; i++)
             {
                 bll.Search();
                 Thread.Sleep(250);
             }
+            bll.Search();
+            for (int i = 0; i < 40 && store.Screenlist.Count(s => s.Sn.StartsWith(prefix) && s.Passwd == null && !s.IsLogging) < count; i++)
+                Thread.Sleep(250);
         }
 
         internal static ConnectFailedResultEnum Login(ScreenProtoModel model, string password)
