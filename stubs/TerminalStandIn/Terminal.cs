@@ -31,7 +31,8 @@ namespace TerminalStandIn
         /// <summary>
         /// What a terminal reports before anything is set, under its TCP key and its gateway key: USB debugging off (22/6),
         /// the HDMI output's supported resolutions (22/8) and the current one among them (22/7), the output following the
-        /// HDMI source (39/5, auto) and one play service, running (22/11, name → running).
+        /// HDMI source (39/5, auto), one play service, running (22/11, name → running), and RS-485 not in use (22/10, 2 as the
+        /// emergency page sends it).
         /// </summary>
         private static readonly string[][] Initial =
         {
@@ -40,6 +41,7 @@ namespace TerminalStandIn
             new[] { "tcp/22/7", "gw/terminal/core/v1/video/source/inside/current/resolution", "{\"resolutionValue\":\"1920x1080@60\",\"displayModel\":4}" },
             new[] { "tcp/39/5", "gw/terminal/core/v1/video/source/resolution/adapt", "{\"mode\":2}" },
             new[] { "tcp/22/11", "gw/terminal/emergency/v1/service/list", "{\"com.example.playservice\":true}" },
+            new[] { "tcp/22/10", "gw/terminal/emergency/v1/serial/485", "{\"value\":2}" },
         };
 
         public Terminal()

@@ -25,13 +25,13 @@ namespace Evtavo.Tests.P012
     public class EmergencyChannelTests
     {
         // J12.1-J12.4, J12.6, J12.7: a known terminal that answers the settings search can be connected there (LOGOUT on that
-        // channel); it logs in on the settings channel alone, the page's first read-back gets the USB state and the play
-        // service, and its play service, USB and RS-485 toggles go over that session and read back; over the gateway, with
-        // the token of that login (not logged in on the list). Over TCP an APK installed as the page installs it is listed,
-        // run, stopped and uninstalled; an absent one does not run.
+        // channel); it logs in on the settings channel alone, the page's first read-back gets the USB state, the RS-485
+        // state (not in use) and the play service, and its play service, USB and RS-485 toggles go over that session and
+        // read back; over the gateway, with the token of that login (not logged in on the list). Over TCP an APK installed
+        // as the page installs it is listed, run, stopped and uninstalled; an absent one does not run.
         [Theory]
-        [InlineData("0", "LOGOUT True LOGIN|False True>False|True 1|0 com.example.emergency;com.example.emergency;;;19")]
-        [InlineData("16674", "LOGOUT True LOGIN|False True>False|True 1")]
+        [InlineData("0", "LOGOUT True LOGIN|False 2 True>False|True 1|0 com.example.emergency;com.example.emergency;;;19")]
+        [InlineData("16674", "LOGOUT True LOGIN|False 2 True>False|True 1")]
         public void ConnectedOverTheSettingsChannelAndTogglesReadBack(string gatewayPort, string expected)
         {
             using (new StandInTerminal("--sn", "PE-A", "--password", "pw-e", "--tcp-port", "16633", "--sysset-port", "16635", "--gateway-port", gatewayPort))
@@ -68,6 +68,9 @@ namespace Evtavo.Tests.P012
             var m = new AdvanceFeatureManager();
             Func<USBState> readUsb = () => Wait<USBState>(done => m.GetUSBState("PE-A", r => done(r.t), e => done(null), screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
             var first = readUsb();
+            Func<double?> readRs485 = () => Wait<AdvanceFeatureManager.SensorBoard>(done => m.GetEnable485Port("PE-A", r => done(r.obj as AdvanceFeatureManager.SensorBoard),
+                e => done(null), null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token))?.value;
+            var firstRs485 = readRs485();
             Func<string> readService = () => string.Join(",", Wait<Dictionary<string, bool>>(done => m.GetPlayServiceState("PE-A", r => done(r.t), e => done(null),
                 null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token)).Where(x => x.Key.ToLower().Contains("playservice")).Select(x => x.Value));
             var service = readService();
@@ -76,11 +79,10 @@ namespace Evtavo.Tests.P012
             Wait<ResultInfo<object>>(done => m.SetUSBState("PE-A", true, done, done, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
             Wait<ResultInfo<object>>(done => m.SetEnable485Port("PE-A", 1, done, done, null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
             var usb = readUsb();
-            var rs485 = Wait<AdvanceFeatureManager.SensorBoard>(done => m.GetEnable485Port("PE-A", r => done(r.obj as AdvanceFeatureManager.SensorBoard),
-                e => done(null), null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token));
+            var rs485 = readRs485();
             var apps = screen.TerminalEntrancePortHttps == 0 ? "|" + InstallRunStopUninstall(screen) : "";
             Searcher.Close(UdpScreenSearcher.GetInstance(null));
-            LocalDatabaseRun.Result($"{found} {connected} {screen.SysScreenState}|{first?.IsEnable} {service}|{usb?.IsEnable} {rs485?.value}{apps}");
+            LocalDatabaseRun.Result($"{found} {connected} {screen.SysScreenState}|{first?.IsEnable} {firstRs485} {service}|{usb?.IsEnable} {rs485}{apps}");
         }
 
         /// <summary>
