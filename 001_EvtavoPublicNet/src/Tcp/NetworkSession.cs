@@ -150,12 +150,10 @@ namespace Evtavo.Public.Net.Tcp
                 }
                 catch (Exception ex)
                 {
-                    ex.ToString();
-                    descr = null;
+                    descr = new DetailDescription(ex.ToString(), (int)DetailDescription.ConnectionErrorCode.SOCKET_ERROR);
                 }
                 // Only failures reach DidError; success is reported through OnConnected and
-                // DidConnected. An exception of any other type leaves descr null, so no callback
-                // runs.
+                // DidConnected. An exception of any other type is reported as a socket error.
                 if (descr != null && descr.Code != (int)DetailDescription.ConnectionErrorCode.OK)
                 {
                     if (mDidError != null)

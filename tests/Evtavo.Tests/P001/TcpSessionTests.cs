@@ -141,5 +141,20 @@ namespace Evtavo.Tests.P001
             Assert.Equal("state", text);
             Assert.Equal(3, arg);
         }
+
+        /// <summary>
+        /// A private (TLS) connection to a terminal that closes during the handshake is reported
+        /// through DidError and leaves no session behind.
+        /// </summary>
+        [Fact]
+        public void FailedTlsHandshakeReachesTheErrorCallback()
+        {
+            var failed = new ManualResetEventSlim();
+            manager.DidError = (sn, info, detail) => failed.Set();
+            manager.ConnectAsync("SN3", new ConnectionInfo("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port), true);
+            listener.AcceptTcpClient().Close();
+            Assert.True(failed.Wait(5000));
+            Assert.False(manager.IsSessionAlive("SN3"));
+        }
     }
 }
