@@ -339,7 +339,7 @@ namespace Evtavo.Public.Net.Tcp
             /// </summary>
             public PostChannel CreateChannel(short what)
             {
-                lock (lockCreateChannel)
+                lock (lockGetChannel)
                 {
                     if (mPostDictionary.ContainsKey(what))
                     {
@@ -357,7 +357,7 @@ namespace Evtavo.Public.Net.Tcp
             /// </summary>
             public bool DestroyChannel(PostChannel channel)
             {
-                lock (lockDestroyChannel)
+                lock (lockGetChannel)
                 {
                     if (channel != null)
                     {
