@@ -144,7 +144,7 @@ namespace Evtavo.Public.Net.Tcp
         /// </summary>
         internal void Cancel(int sequence)
         {
-            lock (lockCancel)
+            lock (lockAdd)
             {
                 RequestWrapper wrapper;
                 if (_snRequestDictionary.TryGetValue(sequence, out wrapper))
@@ -163,7 +163,7 @@ namespace Evtavo.Public.Net.Tcp
         public IRequest GetRequestBy(int sequence)
         {
             
-                lock (lockGetRequestBy)
+                lock (lockAdd)
                 {
                     RequestWrapper wrapper;
                     if (_snRequestDictionary.TryGetValue(sequence, out wrapper))
