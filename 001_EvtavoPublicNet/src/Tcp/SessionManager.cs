@@ -78,7 +78,12 @@ namespace Evtavo.Public.Net.Tcp
             catch (Exception e)
             {
                 e.ToString();
+                Close(sn);
                 SystemLogCtrl.Debug("++++++++++++++++++++++++++++++++++++++++++++++++    connectionInfo.Port == 16605");
+                if (null != this.mDidError)
+                {
+                    this.mDidError(sn, connectionInfo, new DetailDescription(e.ToString(), (int)DetailDescription.ConnectionErrorCode.SOCKET_ERROR));
+                }
             }
         }
 
@@ -147,7 +152,10 @@ namespace Evtavo.Public.Net.Tcp
                 // Dictionary.Remove does not throw on a missing key. Removing before raising the
                 // event means handlers already see IsSessionAlive as false.
                 Close(wrapper.Sn);
-                mSnSessionDictionary.Remove(wrapper.Sn);
+                lock (lockAddSessionWrapper)
+                {
+                    mSnSessionDictionary.Remove(wrapper.Sn);
+                }
                 if (null != this.mDidDisconnected)
                 {
                     this.mDidDisconnected(wrapper.Sn, wrapper.ConnectionInfo);
@@ -162,8 +170,16 @@ namespace Evtavo.Public.Net.Tcp
         private void DidSessionError(NetworkSession session, DetailDescription errDetail)
         {
             ConnectionWrapper wrapper = session.Tag as ConnectionWrapper;
+            SessionWrapper tracked = GetSessionWrapper(wrapper.Sn);
+            if (null != tracked && tracked.Session != session)
+            {
+                return;
+            }
             Close(wrapper.Sn);
-            mSnSessionDictionary.Remove(wrapper.Sn);
+            lock (lockAddSessionWrapper)
+            {
+                mSnSessionDictionary.Remove(wrapper.Sn);
+            }
             if (null != this.mDidError)
             {
                 this.mDidError(wrapper.Sn, wrapper.ConnectionInfo, errDetail);
@@ -179,7 +195,10 @@ namespace Evtavo.Public.Net.Tcp
             SessionWrapper wrapper = GetSessionWrapper(sn);
             if (null != wrapper)
             {
-                mSnSessionDictionary.Remove(sn);
+                lock (lockAddSessionWrapper)
+                {
+                    mSnSessionDictionary.Remove(sn);
+                }
                 wrapper.Session.tryReleaseResource();
                 wrapper.Session.Close();
                 return true;
@@ -192,7 +211,12 @@ namespace Evtavo.Public.Net.Tcp
         /// </summary>
         public void CloseAll()
         {
-            foreach (string sn in new List<string>(mSnSessionDictionary.Keys))
+            List<string> sns;
+            lock (lockAddSessionWrapper)
+            {
+                sns = new List<string>(mSnSessionDictionary.Keys);
+            }
+            foreach (string sn in sns)
             {
                 Close(sn);
             }
@@ -200,7 +224,7 @@ namespace Evtavo.Public.Net.Tcp
 
         public bool IsSessionAlive(string sn)
         {
-            lock (lockIsSessionAlive)
+            lock (lockAddSessionWrapper)
             {
                 return mSnSessionDictionary.ContainsKey(sn);
             }
@@ -253,7 +277,7 @@ namespace Evtavo.Public.Net.Tcp
 
         private SessionWrapper GetSessionWrapper(string sn)
         {
-            lock (lockGetSessionWrapper)
+            lock (lockAddSessionWrapper)
             {
                 if (mSnSessionDictionary.ContainsKey(sn))
                 {
