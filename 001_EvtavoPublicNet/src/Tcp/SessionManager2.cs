@@ -108,7 +108,10 @@ namespace Evtavo.Public.Net.Tcp
             SessionWrapper2 wrapper = this.GetSessionWrapper(sn);
             if (wrapper != null)
             {
-                this.mSnSessionDictionary.Remove(sn);
+                lock (this.mSnSessionDictionary)
+                {
+                    this.mSnSessionDictionary.Remove(sn);
+                }
                 wrapper.Session.tryReleaseResource();
                 wrapper.Session.Close();
                 return true;
@@ -204,7 +207,10 @@ namespace Evtavo.Public.Net.Tcp
                 this.Close(wrapper.Sn);
 
                 // 移除会话
-                this.mSnSessionDictionary.Remove(wrapper.Sn);
+                lock (this.mSnSessionDictionary)
+                {
+                    this.mSnSessionDictionary.Remove(wrapper.Sn);
+                }
 
                 if (this.mDidDisconnected != null)
                 {
@@ -225,7 +231,10 @@ namespace Evtavo.Public.Net.Tcp
             // DidError is raised only after the session is closed and its entry removed.
             this.Close(wrapper.Sn);
 
-            this.mSnSessionDictionary.Remove(wrapper.Sn);
+            lock (this.mSnSessionDictionary)
+            {
+                this.mSnSessionDictionary.Remove(wrapper.Sn);
+            }
 
             if (this.DidError != null)
             {
@@ -241,7 +250,7 @@ namespace Evtavo.Public.Net.Tcp
         public bool IsSessionAlive(string sn)
         {
             // Reports only that a wrapper is registered for sn, not that its socket is connected.
-            lock (this.lockIsSessionAlive)
+            lock (this.mSnSessionDictionary)
             {
                 if (this.mSnSessionDictionary.TryGetValue(sn, out SessionWrapper2 wrapper))
                 {                    
@@ -302,7 +311,7 @@ namespace Evtavo.Public.Net.Tcp
         /// <param name="wrapper">会话对象封装</param>
         private void AddSessionWrapper(string sn, SessionWrapper2 wrapper)
         {
-            lock (this.lockAddSessionWrapper)
+            lock (this.mSnSessionDictionary)
             {
                 // A null wrapper is ignored, and an existing key keeps its wrapper; the new one is
                 // silently dropped.
@@ -318,7 +327,7 @@ namespace Evtavo.Public.Net.Tcp
         /// </summary>
         private SessionWrapper2 GetSessionWrapper(string sn)
         {
-            lock (this.lockGetSessionWrapper)
+            lock (this.mSnSessionDictionary)
             {
                 // Dictionary.TryGetValue throws ArgumentNullException for a null sn.
                 if (this.mSnSessionDictionary.TryGetValue(sn, out var wrapper))
