@@ -376,11 +376,19 @@ namespace Evtavo.Public.Net.Tcp
                             _needSize -= readSize;
                             if (_needSize == 0)
                             {
-                                this.OnPacketReceived(_sequence, _type, _what, _arg, _recvBuffer, 0, _dataLen);
+                                var body = _recvBuffer;
                                 _recvBuffer = _recvHeadBuffer;
                                 _needSize = 24;
                                 _wrOffset = 0;
                                 _recvState = RecvState.RecvHeader;
+                                try
+                                {
+                                    this.OnPacketReceived(_sequence, _type, _what, _arg, body, 0, _dataLen);
+                                }
+                                catch (Exception ex)
+                                {
+                                    SystemLogCtrl.Error("OnPacketReceived:" + ex);
+                                }
                             }
 
                             break;
