@@ -79,6 +79,8 @@ namespace Evtavo.Public.Net.Tcp
                 // outer catch logs and rethrows.
                 if (!_isConnected)
                 {
+                    SystemLogCtrl.Error("++++++++++++++++++++++++++++++++++++++++++++++++    _tcpClient.Connect(hostname, port)" + hostname+port.ToString());
+                    _tcpClient.Connect(hostname, port);
                     SystemLogCtrl.Error("++++++++++++++++++++++++++++++++++++++++++++++++    _isPrivate" + _isPrivate.ToString());
                     // With isPrivate, an SslStream wraps the client's stream, and hostname is used
                     // as the expected server name during authentication.
@@ -109,8 +111,6 @@ namespace Evtavo.Public.Net.Tcp
                             throw;
                         }
                     }
-                    SystemLogCtrl.Error("++++++++++++++++++++++++++++++++++++++++++++++++    _tcpClient.Connect(hostname, port)" + hostname+port.ToString());
-                    _tcpClient.Connect(hostname, port);
                     // send and StartReceiving do nothing until this flag is set.
                     _isConnected = true;
                     OnConnected();
@@ -141,7 +141,7 @@ namespace Evtavo.Public.Net.Tcp
             {
                 try
                 {
-                    _tcpClient.GetStream().Write(buffer, offset, count);
+                    GetDataStream().Write(buffer, offset, count);
                     ret = count;
                 }
                 catch (System.Exception e)
@@ -151,6 +151,11 @@ namespace Evtavo.Public.Net.Tcp
             }
 
             return ret;
+        }
+
+        private System.IO.Stream GetDataStream()
+        {
+            return _sslStream != null ? (System.IO.Stream)_sslStream : _tcpClient.GetStream();
         }
 
         #region 发送请求
@@ -217,7 +222,7 @@ namespace Evtavo.Public.Net.Tcp
                     {
                         try
                         {
-                            int ret = _tcpClient.GetStream().Read(recvBuffer, 0, _recvBufferSize);
+                            int ret = GetDataStream().Read(recvBuffer, 0, _recvBufferSize);
 
                             if (ret > 0)
                             {
@@ -351,7 +356,14 @@ namespace Evtavo.Public.Net.Tcp
 
                                         // Header-only packets are delivered with a null buffer and
                                         // a count of 0.
-                                        OnPacketReceived(_sequence, _type, _what, _arg, null, 0, 0);
+                                        try
+                                        {
+                                            OnPacketReceived(_sequence, _type, _what, _arg, null, 0, 0);
+                                        }
+                                        catch (Exception ex)
+                                        {
+                                            SystemLogCtrl.Error("OnPacketReceived:" + ex);
+                                        }
                                     }
                                 }
                                 else
@@ -372,7 +384,14 @@ namespace Evtavo.Public.Net.Tcp
                                 // Delivery happens before the reset, on the thread that called
                                 // OnReceived, which is the receive thread when StartReceiving is
                                 // used.
-                                OnPacketReceived(_sequence, _type, _what, _arg, _recvBuffer, 0, _dataLen);
+                                try
+                                {
+                                    OnPacketReceived(_sequence, _type, _what, _arg, _recvBuffer, 0, _dataLen);
+                                }
+                                catch (Exception ex)
+                                {
+                                    SystemLogCtrl.Error("OnPacketReceived:" + ex);
+                                }
 
                                 // 重新开始新的请求
                                 // reset
