@@ -157,7 +157,7 @@ namespace Evtavo.Public.Net.Udp
         private Dictionary<int, List<string>> ips = new Dictionary<int, List<string>>();
         /// <summary>
         /// Keyed by "address:port". An entry stops a second socket from being bound to the same
-        /// endpoint. Entries are only ever added.
+        /// endpoint. Close removes the entries of the sockets it disposes.
         /// </summary>
         private Dictionary<string, Thread> DicThread { get; set; } = new Dictionary<string, Thread>();
 
@@ -199,8 +199,8 @@ namespace Evtavo.Public.Net.Udp
 
                     byte[] buffer = sw.UdpClient.Receive(ref iep);
 
-                    // A datagram shorter than the 24-byte header ends this thread's loop for good
-                    // and runs the cleanup below.
+                    // A datagram shorter than the 24-byte header is skipped. A null buffer ends this
+                    // thread's loop and runs the cleanup below.
                     if (buffer != null && buffer.Length >= 24)
                     {
                         // lockRun belongs to this instance and is shared by all of its receive
@@ -211,6 +211,10 @@ namespace Evtavo.Public.Net.Udp
                             var port = iep.Port;
                             OnDataReceived(buffer, hostName, port);
                         }
+                    }
+                    else if (buffer != null)
+                    {
+                        continue;
                     }
                     else
                     {
@@ -323,6 +327,7 @@ namespace Evtavo.Public.Net.Udp
                     catch (Exception ex)
                     {
                         ex.ToString();
+                        ips.Remove(port);
                         throw;
                     }
                 }
@@ -343,8 +348,10 @@ namespace Evtavo.Public.Net.Udp
                     foreach (var v in sessionWrappers)
                     {
                         v._sessionDispose();
+                        DicThread.Remove(v.IpAddress + ":" + listenPort);
                         Thread.Sleep(2000);
                     }
+                    ips.Clear();
                 }
             }
             SystemLogCtrl.Error("Udp Closed!");
@@ -539,13 +546,6 @@ namespace Evtavo.Public.Net.Udp
                     {
                         SystemLogCtrl.Error((ex.ToString()));
                         continue;
-                    }
-                    finally
-                    {
-                        if (info.UdpClient != null)
-                        {
-                            info._sessionDispose();
-                        }
                     }
                 }
             }

@@ -66,5 +66,33 @@ namespace Evtavo.Tests.P001
             Assert.Equal("9/" + 0x5250 + "/1/0/found", searcher.Received);
             terminal.Close();
         }
+
+        /// <summary>
+        /// After the searcher sends a search packet and a stray short datagram arrives, a terminal's
+        /// reply still reaches OnPacketReceived.
+        /// </summary>
+        [Fact]
+        public void SearcherKeepsListeningAfterASendAndAShortDatagram()
+        {
+            var terminal = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
+            terminal.Client.ReceiveTimeout = 5000;
+            var probe = new UdpClient(0);
+            int listenPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            probe.Close();
+            var searcher = new Searcher(listenPort);
+            searcher.Start();
+
+            var body = Encoding.UTF8.GetBytes("{\"search\":1}");
+            searcher.SendPacket(9, 0x5251, 1, 0, body, body.Length, "127.0.0.1", ((IPEndPoint)terminal.Client.LocalEndPoint).Port);
+            IPEndPoint from = null;
+            terminal.Receive(ref from);
+            terminal.Send(new byte[3], 3, from);
+            var reply = TcpSessionTests.Frame(9, 0x5250, 1, 0, Encoding.UTF8.GetBytes("found"));
+            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 24, 5)).CopyTo(reply, 20);
+            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 0, 22)).CopyTo(reply, 22);
+            terminal.Send(reply, reply.Length, from);
+            Assert.True(searcher.Got.Wait(5000));
+            terminal.Close();
+        }
     }
 }
