@@ -38,10 +38,7 @@ namespace Evtavo.Public.Net.WebSock.Entity
 
 			public class Line
 			{
-				/// <summary>
-				/// This list is private, so a JSON serializer does not map it by default.
-				/// </summary>
-				private List<Seg> segs = new List<Seg>();
+				public List<Seg> segs = new List<Seg>();
 			}
 
 			public class Seg
