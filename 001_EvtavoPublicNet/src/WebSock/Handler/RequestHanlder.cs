@@ -315,7 +315,7 @@ namespace Evtavo.Public.Net.WebSock.Handler
         /// </summary>
         private void CreatePlayer(int sequence, byte[] buffer, int sourceAddr)
         {
-            string jsonData = Encoding.Default.GetString(buffer);
+            string jsonData = Encoding.UTF8.GetString(buffer);
             Player player = JsonConvert.DeserializeObject<Player>(jsonData);
             Logger.Info(TAG, "player created");
             OnPlayerCreate(sequence, player,sourceAddr);
@@ -374,14 +374,14 @@ namespace Evtavo.Public.Net.WebSock.Handler
         }
 
         /// <summary>
-        /// The ids are passed to the event in the order player, task, layer, layer, container.
+        /// The ids are passed to the event in the order player, task, layer, page, container.
         /// </summary>
         private void DestroyWidgetContainer(int sequence, byte[] buffer, int sourceAddr)
         {
             string jsonData = Encoding.UTF8.GetString(buffer);
             ContainerLoc container = JsonConvert.DeserializeObject<ContainerLoc>(jsonData);
             Logger.Info(TAG, "container destroy");
-            OnWidgetContainerDestroy(sequence, container.playerId,container.taskId,container.layerId,container.layerId,container.containerId,sourceAddr);
+            OnWidgetContainerDestroy(sequence, container.playerId,container.taskId,container.layerId,container.pageId,container.containerId,sourceAddr);
         }
 
         private void ModifyTask(int sequence, byte[] buffer, int sourceAddr)
