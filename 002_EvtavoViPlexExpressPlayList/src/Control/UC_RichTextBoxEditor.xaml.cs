@@ -250,15 +250,15 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
         }
         public string RichTextBoxHeight
         {
-            // The stored value is the parsed number plus 110, for example "300" becomes 410. That
-            // int is boxed into a string-typed property, so SetValue rejects it at runtime. Text
+            // The stored value is the parsed number plus 110, for example "300" becomes "410". The
+            // sum is stored as a string to match the property type. Text
             // that is not a number makes Convert.ToInt32 throw.
-            set { SetValue(RichTextBoxHeightProperty, Convert.ToInt32(value) + 110); }
+            set { SetValue(RichTextBoxHeightProperty, (Convert.ToInt32(value) + 110).ToString()); }
             get { return (string)GetValue(RichTextBoxHeightProperty); }
         }
         public string RichTextBoxWidth
         {
-            set { SetValue(RichTextBoxWidthProperty, Convert.ToInt32(value) + 110); }
+            set { SetValue(RichTextBoxWidthProperty, (Convert.ToInt32(value) + 110).ToString()); }
             get { return (string)GetValue(RichTextBoxWidthProperty); }
         }
         public string Text
@@ -643,7 +643,11 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
                             }
 
                             cbxFontSize.Text = fontSize;
-                            doc.FontSize = Convert.ToDouble(cbxFontSize.Text);
+                            if (!double.TryParse(cbxFontSize.Text, out double parsedSize))
+                            {
+                                return;
+                            }
+                            doc.FontSize = parsedSize;
                         }
 
                         break;
