@@ -31,15 +31,6 @@ namespace Evtavo.ViPlex.Express.PlayList.View
         private void Window_Closing(object sender, CancelEventArgs e)
         {
             var viewmodel = (RevokeSpotsViewModel)this.DataContext;
-            if (viewmodel != null && viewmodel.Callback != null)
-            {
-                if (!viewmodel.HasCloseAction)
-                {
-                    // Reports -1 to the owner only when the view model has not already recorded a
-                    // close action, so the caller hears about a forced close exactly once.
-                    viewmodel.Callback.Invoke(-1);//强制关闭窗口
-                }
-            }
             //发布的情况下
             if (viewmodel.IsPublishing)
             {
@@ -69,6 +60,15 @@ namespace Evtavo.ViPlex.Express.PlayList.View
                     }
                 };
                 msg.ShowDialog();
+            }
+            if (!e.Cancel && viewmodel != null && viewmodel.Callback != null)
+            {
+                if (!viewmodel.HasCloseAction)
+                {
+                    // Reports -1 to the owner only when the view model has not already recorded a
+                    // close action, so the caller hears about a forced close exactly once.
+                    viewmodel.Callback.Invoke(-1);//强制关闭窗口
+                }
             }
         }
     }
