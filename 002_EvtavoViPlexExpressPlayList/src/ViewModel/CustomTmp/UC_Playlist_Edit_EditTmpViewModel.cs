@@ -137,24 +137,24 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
             }
         }
 
+        private System.Threading.Timer dragTimer;
         /// <summary>
-        /// Each drag-changing event starts a new timer that fires every 50 ms and is never stopped
-        /// or kept. Timers pile up as the drag goes on, and each one keeps snapping and rebinding
-        /// after the drag ends.
+        /// Each drag-changing event replaces the single timer that fires every 50 ms. The timer is
+        /// disposed when the drag completes.
         /// </summary>
         private void RaisenDragChanging(Rect NewRect)
         {
 
-            new System.Threading.Timer(r =>
+            dragTimer?.Dispose();
+            dragTimer = new System.Threading.Timer(r =>
             {
-                if (SelectedWidgetContainerData != null)
+                System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
                 {
-                    // Snapping runs on the timer thread and writes layout.x and layout.y there.
-                    // Only the rebinding is sent back to the UI thread.
-                    Adsorbent(SelectedWidgetContainerData.uuid, Ilayout);
-
-                    System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
+                    if (SelectedWidgetContainerData != null)
                     {
+                        // Snapping and rebinding both run on the UI thread.
+                        Adsorbent(SelectedWidgetContainerData.uuid, Ilayout);
+
                         if (SelectedFrameworkElement != null)
                         {
                             if (SelectedFrameworkElement?.Tag is WidgetContainerData)
@@ -165,8 +165,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
                                 Ilayout = wc.layout;
                             }
                         }
-                    });
-                }
+                    }
+                });
 
             }
             , null, 0, 50);
@@ -252,6 +252,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel.CustomTmp
         }
         private void RaisenDragCompleted(Rect NewRect)
         {
+            dragTimer?.Dispose();
+            dragTimer = null;
             if (SelectedFrameworkElement.Tag is WidgetContainerData)
             {
                 WidgetContainerData wc = SelectedFrameworkElement.Tag as WidgetContainerData;
