@@ -95,6 +95,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             {
                 // obj must be the dialog Window, or the cast throws InvalidCastException.
                 Window window = (Window)obj;
+                this.HasCloseAction = groupInfoChanged != null;
                 // The window closes before the callback runs, so the handler runs after the dialog
                 // is gone.
                 window.Close();
@@ -112,6 +113,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             if (obj != null)
             {
                 Window window = (Window)obj;
+                this.HasCloseAction = groupInfoChanged != null;
                 window.Close();
                 if (groupInfoChanged != null)
                 {
@@ -129,7 +131,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
             {
                 Window window = (Window)obj;
                 window.Close();
-                if (groupInfoChanged != null)
+                if (groupInfoChanged != null && !this.HasCloseAction)
                 {
                     this.HasCloseAction = true;
                     // -1 separates closing the window itself from both buttons.
