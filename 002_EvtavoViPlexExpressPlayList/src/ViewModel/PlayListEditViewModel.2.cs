@@ -585,12 +585,12 @@ foldModel.Count = 2;
 foldModel.Orientation = "HORIZONTAL";
 Evtavo.Platform.Model.Data.LayoutBase layoutBase = new Evtavo.Platform.Model.Data.LayoutBase()
 {
-X=0,Y=0,Height=(int)playListModel.height,Width=(int)(playListModel.height/foldModel.Count)
+X=0,Y=0,Height=(int)playListModel.height,Width=(int)(playListModel.width/foldModel.Count)
 };
 foldModel.LayoutItems.Add(layoutBase);
 foldModel.LayoutItems.Add(new Evtavo.Platform.Model.Data.LayoutBase()
 {
-X=layoutBase.Width,Y=0,Height=(int)playListModel.height,Width=(int)(playListModel.height-layoutBase.Width)
+X=layoutBase.Width,Y=0,Height=(int)playListModel.height,Width=(int)(playListModel.width-layoutBase.Width)
 });
 Evtavo.Platform.Global.DfValueManager.InitTheDfValue<Evtavo.Platform.Model.JsonModel.FoldModel>(foldModel);
 }
