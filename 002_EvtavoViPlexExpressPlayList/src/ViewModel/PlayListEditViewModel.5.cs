@@ -116,12 +116,13 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     // n+1, and a name without both parentheses becomes GeneralWindow 1. This only
                     // runs when WCtype was still unset, so an existing container type keeps its
                     // name.
-                    if (wcData.name.Contains("(") && wcData.name.Contains(")"))
+                    if (wcData.name.Contains("(") && wcData.name.IndexOf(")") > wcData.name.IndexOf("("))
                     {
                         string name = wcData.name.Substring(0, wcData.name.IndexOf("("));
                         var n = wcData.name.IndexOf(")") - wcData.name.IndexOf("(") - 1;
 
-                        var num = int.Parse(wcData.name.Substring(wcData.name.IndexOf("(") + 1, n));
+                        int num;
+                        int.TryParse(wcData.name.Substring(wcData.name.IndexOf("(") + 1, n), out num);
 
                         wcData.name = ResourceDictionaryManager.GetResource("GeneralWindow") + "" + (num + 1);
                     }
@@ -176,7 +177,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         // When a border is drawn, the analog clock is narrowed by one border width
                         // after the refresh. For example, a 300-wide clock with a 4-wide border
                         // becomes 296.
-                        if (wcData.border.Width > 0)
+                        if (wcData.border?.Width > 0)
                         {
                             if (wcData.SelectWidget is WidgetAnalogClock)
                             {
@@ -192,7 +193,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         ChangeRealTimeHeight(v);
                         TimeCount();
                         TimeCountBorder();
-                        if (wcData.border.Width > 0)
+                        if (wcData.border?.Width > 0)
                         {
                             if (wcData.SelectWidget is WidgetAnalogClock)
                             {
