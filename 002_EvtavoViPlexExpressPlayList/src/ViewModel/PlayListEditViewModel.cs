@@ -326,8 +326,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                     // The anchor is the container's own Zorder, one lower when dragging upward.
                     // The row with that Zorder becomes the real target.
                     int parentNextOrder = (int)pMediaModel.Zorder - (originalIndex > targetIndex ? 1 : 0);
-                    PageMediaItem pMediaModel1 = MediaNameList.FirstOrDefault(o => o.Zorder == parentNextOrder);//处于组件下方或以下
-                    // IndexOf gives -1 when no row has that Zorder.
+                    PageMediaItem pMediaModel1 = MediaNameList.FirstOrDefault(o => o.Zorder == parentNextOrder)//处于组件下方或以下
+                        ?? MediaNameList.Where(o => o.ParentUUID == null && o.Zorder <= parentNextOrder).OrderByDescending(o => o.Zorder).FirstOrDefault()
+                        ?? pMediaModel;
+                    // When no row has that Zorder, the nearest top-level row below it, or the container itself, is used.
                     targetIndex = MediaNameList.IndexOf(pMediaModel1);//组件的视觉下一个的下边
                     if (targetIndex > originalIndex)
                     {
