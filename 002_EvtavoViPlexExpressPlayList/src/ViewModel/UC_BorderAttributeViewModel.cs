@@ -137,6 +137,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                                             if (TempBorderWidth < 1)
                                             {
                                                 TempBorderWidth = 1;
+                                                if (BorderData.Width < 1)
+                                                {
+                                                    BorderData.Width = TempBorderWidth;
+                                                }
                                             }
                                             else
                                             {
