@@ -264,9 +264,10 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         // reports as deleted, removes it from MaterialList, then breaks out of the
                         // foreach. Removing an item from the grid's source changes SelectedItems,
                         // so the enumeration has to restart; the outer loop repeats until the
-                        // selection is empty.
+                        // selection is empty or a pass deletes nothing.
                         while (dg.SelectedItems.Count > 0)
                         {
+                            bool deleted = false;
                             foreach (Material item in dg.SelectedItems)
                             {
                                 int reault = MaterialBLL.Delete(item.Id);
@@ -281,10 +282,13 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                                         }
                                     }
 
+                                    deleted = true;
                                     break;
                                 }
 
                             }
+                            if (!deleted)
+                                break;
                         }
                     }
                 });
