@@ -661,7 +661,7 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         }
                         else if (FixedRows > 0)
                         {
-                            if (_officeData.ImageIndex > _officeData.ImagesCount + 1)
+                            if (_officeData.ImageIndex > _officeData.ImagesCount - 1)
                             {
                                 _officeData.ImageIndex = _officeData.ImagesCount - 1;
                             }
