@@ -85,7 +85,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                 var wifiOpen = GetWifiEnabled(sn);
 
                 // regionCount and monitorCount come from GetMonitorInfo, which returns at least
-                // two elements on every path except one, so the index order here must match the
+                // two elements on every path, so the index order here must match the
                 // order used there.
                 var obj = new
                 {
@@ -279,8 +279,8 @@ namespace Evtavo.Platform.BLL.GrowingIO
 
                 if (success)
                 {
-                    // If the failure callback ran, res1 holds only the region count, so callers
-                    // reading index 1 get an out-of-range exception.
+                    // If the failure callback ran, res1 holds the region count followed by a
+                    // monitor count of 0.
                     return res1;
 
                 }
@@ -315,7 +315,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
 
                 void GetMonitorInfoFailCall(ResultInfo<object> r)
                 {
-
+                    res1.Add(0);
 
                     Flag++;
                 }
