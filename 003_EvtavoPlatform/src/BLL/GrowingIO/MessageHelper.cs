@@ -26,10 +26,6 @@ namespace Evtavo.Platform.BLL.GrowingIO
         {
             try
             {
-                // Both events are sent on every call, before the time check, so the interval check
-                // below only adds a second PC-info send.
-                SendPCInfo();
-                SendExpressInfo();
                 string TimeKey = ConfigFileManager.GetValueByKey("SendPCInfoTime", 0);
 
                 if (TimeKey == null)
