@@ -23,6 +23,23 @@ namespace Evtavo.Tests.P003
             Assert.Equal("1 Lobby 1920x1080 PICTURE True True 8", LocalDatabaseRun.Run(BuildSaveLoad));
         }
 
+        // J02.14: a city list file that ends with a line break is loaded, and loads again.
+        [Fact]
+        public void CityListEndingWithANewLineLoads()
+        {
+            Assert.Equal("1", LocalDatabaseRun.Run(LoadCities));
+        }
+
+        private static void LoadCities()
+        {
+            string dir = ConfigFileManager.ConfigPath + "\\File\\JsonFile";
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(dir + "\\CityList_EN.json", "{\"weatherList\":[{}]}\r\n");
+            Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia.CityInfoManager.LoadWeatherCity();
+            Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia.CityInfoManager.LoadWeatherCity();
+            LocalDatabaseRun.Result(Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia.CityInfoManager.CityInfo.CityListInfo.Count.ToString());
+        }
+
         private static void BuildSaveLoad()
         {
             // The folder the user picks at the first start (StartModeSelectWindow).

@@ -267,10 +267,11 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
             try
             {
                 
-                 // Empty or whitespace-padded text fails this check and returns default(T) (null
+                 // Empty text, or text not brace-wrapped once surrounding whitespace is ignored,
+                 // fails this check and returns default(T) (null
                  // for classes) instead of throwing. A null json throws a NullReferenceException,
                  // which the catch rethrows.
-                 if (!json.EndsWith("}") || !json.StartsWith("{"))
+                 if (!json.Trim().EndsWith("}") || !json.Trim().StartsWith("{"))
                     return default(T);
                 // Round-trips through UTF-8; the string passed on carries the same text.
                 byte[] byteArray = System.Text.Encoding.UTF8.GetBytes(json);
