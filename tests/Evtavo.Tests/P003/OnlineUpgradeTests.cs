@@ -50,6 +50,56 @@ namespace Evtavo.Tests.P003
             }
         }
 
+        // A download that failed (host not answering) starts again when the user retries.
+        [Fact]
+        public void FailedDownloadStartsAgainOnRetry()
+        {
+            var listener = new HttpListener();
+            string host = "http://127.0.0.1:" + FreePort() + "/";
+            listener.Prefixes.Add(host);
+            listener.Start();
+            Task.Run(() => Serve(listener, host));
+            Environment.SetEnvironmentVariable("P003_UG_HOST", host);
+            try
+            {
+                Assert.Equal("Failed|100", LocalDatabaseRun.Run(FailThenRetry));
+            }
+            finally
+            {
+                listener.Stop();
+                if (Directory.Exists(Path.Combine(System.Windows.Forms.Application.StartupPath, "ug")))
+                    Directory.Delete(Path.Combine(System.Windows.Forms.Application.StartupPath, "ug"), true);
+            }
+        }
+
+        private static void FailThenRetry()
+        {
+            var bll = new DownLoadBLL();
+            var done = new AutoResetEvent(false);
+            DownloadInfo last = null;
+            System.ComponentModel.ProgressChangedEventHandler percent = (s, e) =>
+            {
+                last = e.UserState as DownloadInfo;
+                if (last.Message != "" || last.Persent == 100) done.Set();
+            };
+            bll.StartDownLoad("http://127.0.0.1:" + FreePort() + "/pkg/Express.zip", percent, null);
+            done.WaitOne(10000);
+            string first = last?.Message;
+            Thread.Sleep(500);
+            bll.StartDownLoad(Environment.GetEnvironmentVariable("P003_UG_HOST") + "pkg/Express.zip", percent, null);
+            done.WaitOne(10000);
+            LocalDatabaseRun.Result(first + "|" + last?.Message + last?.Persent);
+        }
+
+        private static int FreePort()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            return port;
+        }
+
         private static void CheckAndDownload()
         {
             ProductInfo info = SelfUpgradeBLL.GetOnlineUGInfoSync();

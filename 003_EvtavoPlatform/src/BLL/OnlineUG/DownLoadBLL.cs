@@ -41,28 +41,47 @@ namespace Evtavo.Platform.BLL.OnlineUG
             else
             {
                 BackgroundWorker bgWorker = null;
-                if (!taskDic.TryGetValue(fileName, out bgWorker))
+                lock (taskDic)
                 {
-                    bgWorker = new BackgroundWorker();
-                    taskDic.Add(fileName, bgWorker);
-                    DownloadManager manager = new DownloadManager(bgWorker);
-                    managerDic.Add(fileName, manager);
-                    bgWorker.ProgressChanged += percentListener;
-                    bgWorker.WorkerReportsProgress = true;
-                    bgWorker.WorkerSupportsCancellation = true;
-                    Task.Run(() =>
+                    if (!taskDic.TryGetValue(fileName, out bgWorker))
                     {
-                        FileManager.WriteToFileAppend(DataUtil.UpgradeLogPath, "DownLoadBLL StartDownLoad " + fileName);
-                        manager.DownloadFile(url, System.Windows.Forms.Application.StartupPath + "\\ug\\" + fileName);
-                    });
+                        bgWorker = new BackgroundWorker();
+                        taskDic.Add(fileName, bgWorker);
+                        DownloadManager manager = new DownloadManager(bgWorker);
+                        managerDic.Add(fileName, manager);
+                        bgWorker.ProgressChanged += percentListener;
+                        bgWorker.WorkerReportsProgress = true;
+                        bgWorker.WorkerSupportsCancellation = true;
+                        BackgroundWorker worker = bgWorker;
+                        Task.Run(() =>
+                        {
+                            try
+                            {
+                                FileManager.WriteToFileAppend(DataUtil.UpgradeLogPath, "DownLoadBLL StartDownLoad " + fileName);
+                                manager.DownloadFile(url, System.Windows.Forms.Application.StartupPath + "\\ug\\" + fileName);
+                            }
+                            finally
+                            {
+                                lock (taskDic)
+                                {
+                                    BackgroundWorker current;
+                                    if (taskDic.TryGetValue(fileName, out current) && current == worker)
+                                    {
+                                        taskDic.Remove(fileName);
+                                        managerDic.Remove(fileName);
+                                    }
+                                }
+                            }
+                        });
 
-                }
-                else
-                {
-                    // A download of this file name is already running, so the listener is added to
-                    // its progress events.
-                    bgWorker.ProgressChanged += percentListener;
+                    }
+                    else
+                    {
+                        // A download of this file name is already running, so the listener is added to
+                        // its progress events.
+                        bgWorker.ProgressChanged += percentListener;
 
+                    }
                 }
             }
 
@@ -89,6 +108,11 @@ namespace Evtavo.Platform.BLL.OnlineUG
                 if (manager != null)
                 {
                     manager.Cancel();
+                }
+                lock (taskDic)
+                {
+                    taskDic.Remove(fileName);
+                    managerDic.Remove(fileName);
                 }
             }
             catch (Exception e) {
