@@ -23,6 +23,23 @@ namespace Evtavo.Tests.P003
             Assert.Equal("1 Lobby 1920x1080 PICTURE True True 8", LocalDatabaseRun.Run(BuildSaveLoad));
         }
 
+        // J02.18: a dated page that ends on the Sunday starting this week is shown on that Sunday.
+        [Fact]
+        public void PageEndingOnThisSundayIsInTheWeek()
+        {
+            string sunday = DateTime.Today.AddDays(-(int)DateTime.Today.DayOfWeek).ToString("yyyy-MM-dd");
+            var playList = new PlayListData();
+            foreach (var c in new[] { new Evtavo.Platform.Source.JsonModel.constraints { startTime = "2000-01-01T08:00:00Z", endTime = "2099-01-01T18:00:00Z" },
+                new Evtavo.Platform.Source.JsonModel.constraints { startTime = "2000-01-01T08:00:00Z", endTime = sunday + "T18:00:00Z", isNotForever = true } })
+            {
+                c.cron = new System.Collections.Generic.List<string> { "0 0 0 ? * *" };
+                playList.sceneItems.Add(new SceneData { page = new PageData { name = "P" + playList.sceneItems.Count },
+                    constraints = new System.Collections.Generic.List<Evtavo.Platform.Source.JsonModel.constraints> { c } });
+            }
+            var week = new Evtavo.Platform.BLL.PlayListEditBLL.ProgramScheduleBLL { PlayListData = playList }.GetLoadScheduleData();
+            Assert.Equal("P0,P1", string.Join(",", week.AWeekSchedule[0].PageInfoList.Select(x => x.PageName)));
+        }
+
         // J02.14: a city list file that ends with a line break is loaded, and loads again.
         [Fact]
         public void CityListEndingWithANewLineLoads()

@@ -130,7 +130,7 @@ namespace Evtavo.Platform.BLL.PlayListEditBLL
                     {
 
                         //判断起始时间
-                        if (_defultWeekDateSpan.StartDate.CompareTo(endDateTime) > 0)
+                        if (_defultWeekDateSpan.StartDate.Date.CompareTo(endDateTime) > 0)
                         {
                             continue;
                         }
