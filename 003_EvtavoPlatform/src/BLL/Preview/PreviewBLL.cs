@@ -84,6 +84,7 @@ namespace Evtavo.Platform.BLL.Preview
             // Only the first character's ASCII code becomes the key. "Ctrl+H" gives 72, which is
             // Keys.H, but "Ctrl+h" gives 104, which is Keys.NumPad8.
             int num = array[0];
+            string previousHotKey = hotKeyInUse;
       
               try
               {
@@ -99,12 +100,12 @@ namespace Evtavo.Platform.BLL.Preview
               }
               catch (Exception)
               {
-                  if (!string.IsNullOrWhiteSpace(hotKeyInUse))
+                  setHotkeyAction?.Invoke(EnNovaPlayerResult.Failed);
+                  if (!string.IsNullOrWhiteSpace(previousHotKey))
                   {
-                      setHotkeyAction?.Invoke(EnNovaPlayerResult.Failed);
                       // The previous string is registered again without a callback, so the caller
                       // hears only Failed.
-                      SetHotkey(window, hotKeyInUse);
+                      SetHotkey(window, previousHotKey);
                   }
               }
         }
@@ -481,7 +482,7 @@ namespace Evtavo.Platform.BLL.Preview
 
             return await Task.Run(() =>
             {
-                int j = 100;
+                int j = 0;
                 bool ij = false;
                 while (true)
                 {
