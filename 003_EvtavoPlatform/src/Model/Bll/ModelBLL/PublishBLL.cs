@@ -999,9 +999,9 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                 string orgFilePath4 = FileManager.GetMD5WithFilePath(bg);
                                 FileManager.CopyFile(bg, destPhoneMade + "\\" + orgFilePath4 + System.IO.Path.GetExtension(bg));
                                 duList.Add(new DesUnit { fileName = orgFilePath4 + System.IO.Path.GetExtension(bg), md5 = orgFilePath4, size = fileinfo.Length, type = "PICTURE" });
-                                // The border image's FileInfo target is the bare MD5 without the
-                                // extension, while its description uses MD5 plus the extension.
-                                mediaList.Add(new FileInfo(bg, orgFilePath4, fileinfo.Length.ToString()));
+                                // The border image's FileInfo target and its description both use
+                                // MD5 plus the extension.
+                                mediaList.Add(new FileInfo(bg, orgFilePath4 + System.IO.Path.GetExtension(bg), fileinfo.Length.ToString()));
                                 filesnum++;
                             }
                         }
@@ -1387,7 +1387,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                     System.IO.FileInfo fileinfo = new System.IO.FileInfo(bg);
                                     string orgFilePath4 = FileManager.GetMD5WithFilePath(bg);
                                     duList.Add(new DesUnit { fileName = orgFilePath4 + System.IO.Path.GetExtension(bg), md5 = orgFilePath4, size = fileinfo.Length, type = "PICTURE" });
-                                    TempFileInfoList.Add(new FileInfo(bg, orgFilePath4, fileinfo.Length.ToString()));
+                                    TempFileInfoList.Add(new FileInfo(bg, orgFilePath4 + System.IO.Path.GetExtension(bg), fileinfo.Length.ToString()));
                                     filesnum++;
                                 }
                             }
@@ -1597,6 +1597,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
             try
             {
                 _isChangWidgetName = IsChangWidgetName;
+                _isLongScreen = false;
                 List<WidgetData> VideoFileList = new List<WidgetData>();
                 foreach (PlayListData pl in playListDataList)
                 {
@@ -1809,7 +1810,8 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                             || videoData.fps != sourceData.fps
                             || videoData.height != sourceData.height
                             || videoData.type != sourceData.type
-                            || videoData.width != sourceData.width)
+                            || videoData.width != sourceData.width
+                            || videoData.rate != sourceData.rate)
                         {
                             string md5 = FileManager.GetMD5WithFilePath(item.originalDataSource);
                             // The output is named only by the source MD5. Every player type that
@@ -2440,10 +2442,10 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                 }
                             }
                         }
-                        // Returns false even when every video could be used as is.
+                        // Nothing is left to transcode when every video could be used as is.
                         if (!(convertList?.Count > 0))
                         {
-                            return false;
+                            return true;
                         }
                         FileCount = convertList.Count;
                         foreach (WidgetData item in convertList)
@@ -2540,7 +2542,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                                 {
                                     if (_isLongScreen)
                                     {
-                                        if (OrgWidth > 1920)
+                                        if (OrgWidth > 1920 || !ret.Reslut)
                                         {
                                             // The path is recorded before encoding starts, so
                                             // CutCovertT can report the partial file.
