@@ -115,7 +115,15 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
 
                         Id = scheduleData.Id,
                         name = scheduleData.Name,      // 定时策略名称
+                        reservedField1 = scheduleData.GroupID.ToString(),      // 定时分组
                         desktop_updateTime = DateTime.Now,
+                        dateEditTag = scheduleData.DateEditTag,
+                        width = scheduleData.width,
+                        height = scheduleData.height,
+                        remark = scheduleData.remark,
+                        risplayScreen = scheduleData.risplayScreen,
+                        Series = scheduleData.Series,
+                        equipment = scheduleData.equipment,
 
                     };
                     return sc;
@@ -206,7 +214,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                 {
                     // Null rules are filtered out before indexing, so the index i that feeds the
                     // priority counts only the non-null rules in each group.
-                    AddList.AddRange(item.Constraints?.Where(x => x != null).Select((x, i) =>
+                    AddList.AddRange((item.Constraints ?? Enumerable.Empty<ScheduleConstraintData>()).Where(x => x != null).Select((x, i) =>
                     {
                         var sc = new Schedule_constraint()
                         {
