@@ -273,7 +273,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
                 int i = 0;
                 while (getFlag == false)
                 {
-                    if (i == 10) break;
+                    if (i == 10 * 120) break;
                     System.Threading.Thread.Sleep(100);
                     i++;
                 }
@@ -346,7 +346,7 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
         public List<MediaLogDetailsData> GetLogFileDetail(string filePath)
         {
             if (_ftpHelper == null) return null;
-            List<MediaLogJsonData> TempList = FileManager.ObjectFromFileByLine<MediaLogJsonData>(ConfigFileManager.ConfigPath + "\\" + "2012-01-02.json");
+            List<MediaLogJsonData> TempList = FileManager.ObjectFromFileByLine<MediaLogJsonData>(ConfigFileManager.ConfigPath + "\\" + filePath);
             var Result = from a in TempList
                          group a by a.MediaName into g
                          select new MediaLogDetailsData
