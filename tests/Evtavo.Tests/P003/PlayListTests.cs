@@ -23,6 +23,27 @@ namespace Evtavo.Tests.P003
             Assert.Equal("1 Lobby 1920x1080 PICTURE True True 8", LocalDatabaseRun.Run(BuildSaveLoad));
         }
 
+        // A window's widget group is read back with the page, and a group taken out of it stays out.
+        [Fact]
+        public void WindowGroupsAreLoadedAndRemoved()
+        {
+            Assert.Equal("1 1|1 0", LocalDatabaseRun.Run(SaveWindowGroups));
+        }
+
+        private static void SaveWindowGroups()
+        {
+            var page = Guid.NewGuid();
+            var window = new WidgetContainerData { name = "W1", uuid = Guid.NewGuid() };
+            window.contents.WidgetGroups.Add(new WidgetGroupData { name = "G1", uuid = Guid.NewGuid() });
+            new Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess.Relation_page2widgetAccess()
+                .Insert(new Evtavo.Platform.Source.DBModel.Relation_page2widget { pageuuid = page, widgetContaineruuid = window.uuid });
+            var windows = Evtavo.Platform.Source.Bll.ModelBLL.WidgetContainerModelBLL.GetInstance();
+            Func<string> saveLoad = () => windows.AddOrUpdate(window) + " " + windows.GetModelByPageGuid(page).Single().contents.WidgetGroups.Count;
+            string first = saveLoad();
+            window.contents.WidgetGroups.Clear();
+            LocalDatabaseRun.Result(first + "|" + saveLoad());
+        }
+
         // J02.18: a dated page that ends on the Sunday starting this week is shown on that Sunday.
         [Fact]
         public void PageEndingOnThisSundayIsInTheWeek()

@@ -113,13 +113,13 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
             var WidgetContainerModel = new WidgetContainer(model);
             if (_widgetContanterAccess.Update(WidgetContainerModel) == false) return -1;
             //删除关系表
+            // A result of 0 (nothing deleted) is accepted. Only a negative result aborts.
+            if (BLLGeneral<Relation_widgetContainer2widgetGroup>.GetInstance().DeleteByGuid(model.uuid, "widgetContaineruuid") < 0)
+            {
+                return -1;
+            }
             if (model.contents.WidgetGroups?.Count > 0)
             {
-                // A result of 0 (nothing deleted) is accepted. Only a negative result aborts.
-                if (BLLGeneral<Relation_widgetContainer2widgetGroup>.GetInstance().DeleteByGuid(model.uuid, "widgetContaineruuid") < 0)
-                {
-                    return -1;
-                }
                 if (model.contents.WidgetGroups.Count > 0)
                 {
                     foreach (var item in model.contents.WidgetGroups)
@@ -227,11 +227,11 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
                         obWidgetContainer.contents.Widgets = new System.Collections.ObjectModel.ObservableCollection<WidgetData>(contains);
                     }
                 }
-                // A single link row can name both a container and a group. In that case the group
-                // list comes from the container-to-group links looked up by this group id.
-                if (itemRelation.widgetGroupuuid != Guid.Empty)
+                // The group list comes from the container-to-group links looked up by this
+                // container id.
+                if (itemRelation.widgetContaineruuid != Guid.Empty)
                 {
-                    var groups = WidgetGroupModelBLL.GetInstance().GetModelByWidgetGroupGuid(itemRelation.widgetGroupuuid);
+                    var groups = WidgetGroupModelBLL.GetInstance().GetModelByWidgetGroupGuid(itemRelation.widgetContaineruuid);
                     obWidgetContainer.contents.WidgetGroups = new System.Collections.ObjectModel.ObservableCollection<WidgetGroupData>(groups);
 
                 }
