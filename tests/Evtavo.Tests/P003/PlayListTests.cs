@@ -44,6 +44,27 @@ namespace Evtavo.Tests.P003
             LocalDatabaseRun.Result(first + "|" + saveLoad());
         }
 
+        // Deleting a window's groups deletes the widgets in them too.
+        [Fact]
+        public void WindowGroupDeletedWithItsWidgets()
+        {
+            Assert.Equal("1 False", LocalDatabaseRun.Run(DeleteWindowGroups));
+        }
+
+        private static void DeleteWindowGroups()
+        {
+            var window = new WidgetContainerData { name = "W1", uuid = Guid.NewGuid() };
+            var group = new WidgetGroupData { name = "G1", uuid = Guid.NewGuid() };
+            var clock = new Evtavo.Platform.Source.DBModel.Widget { name = "Clock", type = "PICTURE" };
+            window.contents.WidgetGroups.Add(group);
+            Evtavo.Platform.Source.Bll.ModelBLL.WidgetContainerModelBLL.GetInstance().AddOrUpdate(window);
+            new Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess.WidgetDataAccess().Insert(clock);
+            Evtavo.Platform.BLL.BLLGeneral<Evtavo.Platform.Source.DBModel.Relation_widgetGroup2widget>.GetInstance()
+                .Add(new Evtavo.Platform.Source.DBModel.Relation_widgetGroup2widget { widgetGroupuuid = group.uuid, widgetuuid = clock.uuid });
+            int deleted = Evtavo.Platform.Source.Bll.ModelBLL.WidgetGroupModelBLL.GetInstance().DeleteByWidgetContainerGuid(window.uuid);
+            LocalDatabaseRun.Result(deleted + " " + Evtavo.Platform.BLL.BLLGeneral<Evtavo.Platform.Source.DBModel.Widget>.GetInstance().IsExistedByGuid(clock.uuid, "uuid"));
+        }
+
         // J02.18: a dated page that ends on the Sunday starting this week is shown on that Sunday.
         [Fact]
         public void PageEndingOnThisSundayIsInTheWeek()

@@ -139,7 +139,7 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
                 if (BLLGeneral<WidgetGroup>.GetInstance().GetModelByGuid(item.widgetGroupuuid, "uuid") == null) continue;
                 // The single | evaluates all three deletes even after one fails. Each must return
                 // at least 1, so a group with no widgets reports failure.
-                if (WidgetModelBLL.GetInstance().DeleteByWidgetContainerGuid(item.widgetGroupuuid) < 1 |
+                if (WidgetModelBLL.GetInstance().DeleteByWidgetGroupGuid(item.widgetGroupuuid) < 1 |
                     BLLGeneral<Relation_widgetContainer2widgetGroup>.GetInstance().DeleteByGuid(item.widgetGroupuuid, "widgetGroupuuid") < 1 |
                     BLLGeneral<WidgetGroup>.GetInstance().DeleteByGuid(item.widgetGroupuuid, "uuid") < 1)
                 {
