@@ -200,7 +200,7 @@ namespace Evtavo.Platform.DAL.Player.Access.App
                             // The items are copied into a new list, so the caller does not share
                             // the deserialized model's list.
                             var array = new List<SoftwareVersionInfo>();
-                            foreach (var it in info.VersionList)
+                            foreach (var it in info.VersionList ?? new List<SoftwareVersionInfo>())
                             {
                                 array.Add(it);
                             }
@@ -291,11 +291,11 @@ namespace Evtavo.Platform.DAL.Player.Access.App
                                 : o.ToString());
 
                         var list = new List<SoftwareVersionInfo>();
-                        // Only data is null-checked here. The foreach then walks data.VersionList
-                        // directly.
+                        // Only data is null-checked here. A missing data.VersionList is read as
+                        // an empty list.
                         if (data != null)
                         {
-                            foreach (var it in data.VersionList)
+                            foreach (var it in data.VersionList ?? new List<SoftwareVersionInfo>())
                             {
                                 list.Add(it);
                             }
@@ -353,7 +353,7 @@ namespace Evtavo.Platform.DAL.Player.Access.App
                             if (o is SoftwareVersionInfoData info)
                             {
                                 var array = new List<SoftwareVersionInfo>();
-                                foreach (var it in info.VersionList)
+                                foreach (var it in info.VersionList ?? new List<SoftwareVersionInfo>())
                                 {
                                     array.Add(it);
                                 }
@@ -441,11 +441,11 @@ namespace Evtavo.Platform.DAL.Player.Access.App
                                 : o.ToString());
 
                         var list = new List<SoftwareVersionInfo>();
-                        // If the body is missing or has no "appInfos" list, neither onSuccess nor
-                        // onError is invoked.
-                        if (data != null && data.VersionList != null)
+                        // If the body is missing, neither onSuccess nor onError is invoked; a
+                        // missing "appInfos" list is read as an empty list.
+                        if (data != null)
                         {
-                            foreach (var it in data.VersionList)
+                            foreach (var it in data.VersionList ?? new List<SoftwareVersionInfo>())
                             {
                                 list.Add(it);
                             }
@@ -491,7 +491,7 @@ namespace Evtavo.Platform.DAL.Player.Access.App
                             if (o is SoftwareVersionInfoData info)
                             {
                                 var array = new List<SoftwareVersionInfo>();
-                                foreach (var it in info.VersionList)
+                                foreach (var it in info.VersionList ?? new List<SoftwareVersionInfo>())
                                 {
                                     array.Add(it);
                                 }
