@@ -46,8 +46,15 @@ namespace Evtavo.Platform.DAL.Player.Access.AutoSplice
 						}
 						else
 						{
-							// errorResult is only assigned inside an error callback, so on a null
-							// parse here it is still null and onError receives null.
+							// errorResult is only assigned inside an error callback, so a result
+							// object is built here for a null parse.
+							errorResult = new ResultInfo<object>()
+							{
+								t = null,
+								obj = obj,
+								Sn = sn,
+								Description = ResourceDictionaryManager.GetResource("ErrorCodeInfo1")
+							};
 							onError?.Invoke(errorResult);
 						}
 					}, (description, errorCode) =>
@@ -94,8 +101,15 @@ namespace Evtavo.Platform.DAL.Player.Access.AutoSplice
 					}
 					else
 					{
-						// This can also pass null, since errorResult is set only by the error
-						// handler or the no-session branch.
+						// errorResult is set only by the error handler or the no-session branch,
+						// so a result object is built here for a null reply.
+						errorResult = new ResultInfo<object>()
+						{
+							t = null,
+							obj = obj,
+							Sn = sn,
+							Description = ResourceDictionaryManager.GetResource("ErrorCodeInfo1")
+						};
 						onError?.Invoke(errorResult);
 					}
 				},
