@@ -132,7 +132,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Common
         /// <returns>如果有SN则返回FTP通道信息，否则返回NULL</returns>
         public FtpChannelInfoItem Fetch(string sn)
         {
-            lock (objFtpChannelInfoItem)
+            lock (objUpdate)
             {
                 // A null or empty SN is never a key here, so it falls through to the null result.
                 if (!string.IsNullOrEmpty(sn))
