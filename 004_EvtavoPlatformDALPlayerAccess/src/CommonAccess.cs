@@ -16,8 +16,8 @@ namespace Evtavo.Platform.DAL.Player.Access
 
         public void SendMessage(TProtocols tProtocol, string modelDate, System.Action<TProtocols> callBack)
         {
-            // The key is kept on the instance and read when replies arrive, so a second
-            // SendMessage before earlier replies return makes those replies carry the newer key.
+            // The key is kept on the instance and captured per request when it is sent, so
+            // replies carry the key of the request they belong to.
             _key = tProtocol.Key;
             StringRequestAction(tProtocol,modelDate, callBack);
         }
@@ -27,6 +27,8 @@ namespace Evtavo.Platform.DAL.Player.Access
             // The screen data carries the target's ip, port and token; a null or malformed string
             // makes screenData unusable and every branch below depends on it.
             var screenData = JsonConvert.DeserializeObject<ScreenData>(modelDate); 
+            var key = _key;
+            IRequest firstRequest = null;
             foreach (var tProtocol in tProtocolList.TransactionList)
             {
                 var jsonData = JsonConvert.DeserializeObject<JsonData>(tProtocol.JsonData);
@@ -49,7 +51,7 @@ namespace Evtavo.Platform.DAL.Player.Access
                             // Each reply is wrapped as a single-transaction TProtocols, so a
                             // caller sending N transactions gets N separate callbacks, all tagged
                             // with the key stored at send time.
-                            callBack?.Invoke(new TProtocols() { Key = _key, TransactionList = new List<TProtocol>() { tProtocol1 } });
+                            callBack?.Invoke(new TProtocols() { Key = key, TransactionList = new List<TProtocol>() { tProtocol1 } });
                         },
                         (t, c) =>
                         {
@@ -63,7 +65,7 @@ namespace Evtavo.Platform.DAL.Player.Access
                                 Sn = tProtocol.Sn,
                                 ErrorCode = c,
                             };
-                            callBack?.Invoke(new TProtocols() { Key = _key, TransactionList = new List<TProtocol>() { tProtocol1 } });
+                            callBack?.Invoke(new TProtocols() { Key = key, TransactionList = new List<TProtocol>() { tProtocol1 } });
                         }, "", screenData.ip, screenData.port, screenData.token,null);
                 }
                 else
@@ -83,7 +85,7 @@ namespace Evtavo.Platform.DAL.Player.Access
                                 JsonData = t,
                                 Sn = tProtocol.Sn
                             };
-                            callBack?.Invoke(new TProtocols() { Key = _key, TransactionList = new List<TProtocol>() { tProtocol1 } });
+                            callBack?.Invoke(new TProtocols() { Key = key, TransactionList = new List<TProtocol>() { tProtocol1 } });
                         },
                         (t, c) =>
                         {
@@ -97,16 +99,16 @@ namespace Evtavo.Platform.DAL.Player.Access
                                 Sn = tProtocol.Sn,
                                 ErrorCode = c,
                             };
-                            callBack?.Invoke(new TProtocols() { Key = _key, TransactionList = new List<TProtocol>() { tProtocol1 } });
+                            callBack?.Invoke(new TProtocols() { Key = key, TransactionList = new List<TProtocol>() { tProtocol1 } });
                         });
                     var queue = SessionGroupManager.Instance.MainBusinessSessionManager.GetRequestQueue(tProtocol.Sn);
                     if (null != queue)
                     {
                         queue.Add(stringSyncRequest);
-                        // Returning here ends the loop, so only the first transaction that finds a
-                        // session is queued; on the gateway path nothing is returned and every
-                        // transaction is sent.
-                        return stringSyncRequest;
+                        // Every transaction that finds a session is queued; the first queued request
+                        // is returned after the loop, and on the gateway path nothing is returned.
+                        if (null == firstRequest)
+                            firstRequest = stringSyncRequest;
                     }
                     else
                     {
@@ -122,7 +124,7 @@ namespace Evtavo.Platform.DAL.Player.Access
                             Sn = tProtocol.Sn,
                             ErrorCode = SysDefine.ERROR_NO_SESSION
                         };
-                        callBack?.Invoke(new TProtocols() { Key = _key, TransactionList = new List<TProtocol>() { tProtocol1 } });
+                        callBack?.Invoke(new TProtocols() { Key = key, TransactionList = new List<TProtocol>() { tProtocol1 } });
                     }
                 }
 
@@ -130,7 +132,7 @@ namespace Evtavo.Platform.DAL.Player.Access
 
             // Null is returned when every transaction went through the gateway or found no
             // session.
-            return null;
+            return firstRequest;
         }
     }
 }

@@ -5,11 +5,13 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Evtavo.Platform.DAL.Player.Access;
 using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
+using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.P001;
 using Xunit;
@@ -196,6 +198,29 @@ namespace Evtavo.Tests.P004
                 Assert.True(pushed.IsSet);
                 Assert.Equal("net1", list[0].SSID);
                 Assert.Equal(0x301, channel.What);
+            }
+        }
+
+        [Fact]
+        public void HubRequestsKeepTheirKeysAndSendEveryTransaction()
+        {
+            using (var terminal = new Terminal("SN-HUB"))
+            {
+                var keys = new Dictionary<int, string>();
+                var got = new CountdownEvent(3);
+                var access = new CommonAccess();
+                Action<TProtocols> replied = r => { lock (keys) keys[r.TransactionList[0].What] = r.Key; got.Signal(); };
+                Func<byte, TProtocol> t = what => new TProtocol { Sn = "SN-HUB", What = what, Action = 5, Type = 1, JsonData = "{}" };
+                access.SendMessage(new TProtocols { Key = "a", TransactionList = new List<TProtocol> { t(22) } }, "{\"port\":16603}", replied);
+                access.SendMessage(new TProtocols { Key = "b", TransactionList = new List<TProtocol> { t(23), t(24) } }, "{\"port\":16603}", replied);
+                for (int i = 0; i < 3; i++)
+                {
+                    var request = terminal.Read();
+                    terminal.Reply(request.Item1, "{}");
+                }
+                Assert.True(got.Wait(5000));
+                Assert.Equal("a", keys[22]);
+                Assert.Equal("b", keys[24]);
             }
         }
     }
