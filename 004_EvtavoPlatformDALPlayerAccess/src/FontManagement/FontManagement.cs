@@ -75,10 +75,11 @@ namespace Evtavo.Platform.DAL.Player.Access.FontManagement
             _srcFontPath = srcPath;
             _result = result;
             _updateEnd = updateEnd;
-            // Counters are reset here, but the file lists are not, so the file count is rebuilt
-            // from whatever the lists already hold plus the new fonts.
+            // Counters and file lists are reset here, so the file count covers only the new fonts.
             _completedFileNum = 0;
             _fontFileNum = 0;
+            _fontFileNameList.Clear();
+            _fontFilePathList.Clear();
             AddUpdateFontfileList(fontInfoList); 
             // Stores the gateway endpoint only for the gateway port. UpdateFontFile and
             // OnCompleted test _port to pick HTTP or curl.
@@ -417,8 +418,8 @@ namespace Evtavo.Platform.DAL.Player.Access.FontManagement
                     });
                 return;
             }
-            // Without FTP channel info for this sn nothing is uploaded and no callback fires, so
-            // the flow stalls after the start report.
+            // Without FTP channel info for this sn nothing is uploaded and the upload is reported
+            // as failed.
             FtpChannelInfoItem item = FtpChannelInfoManager.Instance.Fetch(_sn);
             if (item != null)
             {
@@ -445,6 +446,10 @@ namespace Evtavo.Platform.DAL.Player.Access.FontManagement
                         else
                             OnFailed(data.ToString(), code);
                     });
+            }
+            else
+            {
+                OnError(null);
             }
         }
 

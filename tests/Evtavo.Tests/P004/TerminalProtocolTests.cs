@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -7,6 +8,7 @@ using System.Text;
 using System.Threading;
 using Evtavo.Platform.DAL.Player.Access;
 using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
+using Evtavo.Platform.DAL.Player.Access.FontManagement;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
@@ -221,6 +223,23 @@ namespace Evtavo.Tests.P004
                 Assert.True(got.Wait(5000));
                 Assert.Equal("a", keys[22]);
                 Assert.Equal("b", keys[24]);
+            }
+        }
+
+        [Fact]
+        public void FontUploadWithoutFtpChannelReportsFailure()
+        {
+            using (var terminal = new Terminal("SN-FONT"))
+            {
+                bool? ended = null;
+                var got = new ManualResetEventSlim();
+                var fonts = new ObservableCollection<FontInfo> { new FontInfo { FontPath = "/tmp/", FontFileName = new List<string> { "a.ttf" } } };
+                new FontManagement().UpdateFontFileInfo("SN-FONT", "/tmp/", fonts, (s, p) => { }, e => { ended = e; got.Set(); });
+                var request = terminal.Read();
+                Assert.Equal(51, BitConverter.ToInt16(request.Item1, 10));
+                terminal.Reply(request.Item1, "{\"fontPath\":\"/fonts/\"}");
+                Assert.True(got.Wait(5000));
+                Assert.False(ended.Value);
             }
         }
     }
