@@ -128,9 +128,9 @@ namespace Evtavo.Platform.DAL.Player.Access.FunctionListConfig
             }
             else
             {
-                // obj is not forwarded to the fallback call, so results from this path carry a
-                // null obj.
-                GetFunctionListConfig(sn, onSuccess, onError);
+                // obj is forwarded to the fallback call, so results from this path carry the
+                // caller's obj.
+                GetFunctionListConfig(sn, onSuccess, onError, obj);
             }
             // Null is returned on both paths, so the caller cannot cancel the request through a
             // returned IRequest, even when the fallback queued one.
