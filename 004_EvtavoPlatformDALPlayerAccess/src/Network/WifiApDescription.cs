@@ -18,7 +18,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
         /// SSID后缀（设备MAC后6位）
         /// </summary>
         [DataMember(Name = "suffix")]
-        public string Suffix { get; }
+        public string Suffix { get; private set; }
 
         /// <summary>
         /// 热点密码
