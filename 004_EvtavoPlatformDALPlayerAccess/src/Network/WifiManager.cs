@@ -686,20 +686,25 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
         }
 
         PostChannelCreator _channelCreater = null;
+        PostChannel _channel = null;
         Object _obj =null;
         void AddSuccess(ResultInfo<Object> obj)
         {
-            // The channel creator is created once; each successful add opens another auto-post
-            // channel.
+            // The channel creator is created once; each successful add replaces the previous
+            // auto-post channel.
             if (_channelCreater == null)
             {
                 _channelCreater = new PostChannelCreator();
             }
             // The caller's obj and sn are stored so later pushed updates can be tagged with them.
+            if (_channel != null)
+            {
+                DestroyMonitor(_sn, _channel);
+            }
             _obj = obj.obj;
             _sn = obj.Sn;
             // Pushes on 0x301 for this sn are decoded as a Wi-Fi list and sent to onUpDate.
-            _channelCreater.CreateAutoPost<ResultInfo<WifiDescriptionList>>(obj.Sn, LoginType.BizLogic, 0x301, onUpDate);
+            _channel = _channelCreater.CreateAutoPost<ResultInfo<WifiDescriptionList>>(obj.Sn, LoginType.BizLogic, 0x301, onUpDate);
         }
 
         void onUpDate(ResultInfo<WifiDescriptionList> obj)
@@ -709,16 +714,24 @@ namespace Evtavo.Platform.DAL.Player.Access.Network
             _monitorSuccess(new ResultInfo<List<WifiDescription>>() { t = obj.t.WifiList, obj = _obj, Sn = _sn });
         }
         /// <summary>
-        /// Returns false when channel is null or no post queue exists for this sn; otherwise it
-        /// returns what DestroyChannel reports.
+        /// A null channel means the current monitor channel. Returns false when there is no channel
+        /// or no post queue exists for this sn; otherwise it returns what DestroyChannel reports.
         /// </summary>
         public bool DestroyMonitor(string sn, PostChannel channel)
         {
+            if (channel == null)
+            {
+                channel = _channel;
+            }
             if (channel != null)
             {
                 PostQueue queue = CommonUtils.FetchPostQueueBy(sn, LoginType.BizLogic);
                 if (queue != null)
                 {
+                    if (channel == _channel)
+                    {
+                        _channel = null;
+                    }
                     return queue.DestroyChannel(channel);
                 }
             }
