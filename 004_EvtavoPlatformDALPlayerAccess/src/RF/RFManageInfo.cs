@@ -46,8 +46,8 @@ namespace Evtavo.Platform.DAL.Player.Access.RF
                 Regex regex = new Regex(@"^[a-zA-Z0-9]*$");
                 // A value with any other character is dropped silently: the old value stays and no
                 // error is raised. For example, "A1b2" is stored and "A-1" is ignored. A null
-                // value makes IsMatch throw ArgumentNullException.
-                if (!regex.IsMatch(value))
+                // value is dropped the same way.
+                if (value == null || !regex.IsMatch(value))
                 {
                     return;
                 }
