@@ -100,8 +100,7 @@ namespace Evtavo.Platform.DAL.Player.Access.ReceiveCard
                 ResultInfo<Object> rInfo = null;
                 GatewayHttpRequest.HttpGetRequestAsync("/terminal/core/v1/monitor/receivercard/info", ip, port, token, (t, c) =>
                 {
-                    // If the body deserializes to null, neither onSuccess nor onError is invoked,
-                    // so the caller gets no callback for that response.
+                    // If the body deserializes to null, the response is reported through onError.
                     ReceiveCardRegionInfo info = JsonConvert.iJsonConvert.DeserializeObject<ReceiveCardRegionInfo>(t);
                     if (info != null)
                     {
@@ -112,6 +111,17 @@ namespace Evtavo.Platform.DAL.Player.Access.ReceiveCard
                             Sn = sn,
                         };
                         onSuccess?.Invoke(info1);
+                    }
+                    else
+                    {
+                        rInfo = new ResultInfo<object>
+                        {
+                            t = null,
+                            obj = obj,
+                            Sn = sn,
+                            Description = "GetReceiveCardRegionInfo() empty response."
+                        };
+                        onError?.Invoke(rInfo);
                     }
                 }, (description, errorCode) =>
                 {
