@@ -952,11 +952,11 @@ namespace Evtavo.Platform.DAL.Player.Access.ScreenProperties
                    new1 = o;
                    if (new1 != null)
                    {
-                       // This repeats the check above and does not guard temps, so a reply without
-                       // a temps list throws inside the loop.
+                       // This repeats the check above; a reply without a temps list reports an
+                       // empty list.
                        if (new1 != null)
                        {
-                           for (int i = 0; i < new1.temps.Count; i++)
+                           for (int i = 0; new1.temps != null && i < new1.temps.Count; i++)
                            {
                                ModelTemperatureDescription new2 = new ModelTemperatureDescription();
                                new2.X = new1.temps[i].bx;
