@@ -126,6 +126,7 @@ namespace Evtavo.Platform.DAL.Player.Access.SyveTra.SenderMode
         }
     }
 
+    [DataContract]
     public class SenderModeInfo
     {
         /// <summary>
