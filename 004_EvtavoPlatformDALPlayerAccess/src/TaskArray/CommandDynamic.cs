@@ -27,10 +27,10 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                 {
 
                     // The first task with state 2 supplies the error code. If none exists,
-                    // taskItem is null and .Value throws.
+                    // taskItem is null and the default error code is used.
                     var taskItem = model.TaskArray.FirstOrDefault(x=>x.State==2)?.ErrorCode;
                     // The failure reply is reduced to the first error code with IsSuccess 0.
-                    var testModel = new TaskArrayModel { FirstErrorCode= taskItem.Value, IsSuccess=0 };
+                    var testModel = new TaskArrayModel { FirstErrorCode= taskItem.GetValueOrDefault(), IsSuccess=0 };
                     onCompleted?.Invoke(testModel);
                     return;
                 }
