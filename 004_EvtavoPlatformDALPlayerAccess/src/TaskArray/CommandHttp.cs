@@ -162,6 +162,8 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
             object obj = null
         )
         {
+            try
+            {
             // The same JSON text is read twice: once as RequestData, to supply the request bodies,
             // and once as JsonData, to walk the lowercase type and action fields.
             RequestData requestDatas = Newtonsoft.Json.JsonConvert.DeserializeObject<RequestData>(requestData);
@@ -285,9 +287,9 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
 
                     if (path == "/terminal/core/v1/power/info/mode/set")
                     {
-                        // The body always comes from the first input task, not necessarily the one
-                        // being handled, so a mode change should be the first item in the request.
-                        var datas = requestDatas.TaskArray[0].Data;
+                        // The body comes from the input task being handled, which sits at the same
+                        // index as the reply item just added.
+                        var datas = requestDatas.TaskArray[(requestDataNew.TaskArray.Count) - 1].Data;
                         await Gateway.GatewayHttpRequest.HttpPutRequestAsync(path,
                         ip,
                         port,
@@ -322,9 +324,9 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                     if (path == "/terminal/core/v1/relay/native/switchByType")
                     {
                         List<ManualRelayState> manualRelayStates = new List<ManualRelayState>();
-                        // The first task's data is reshaped into type/status pairs before posting.
+                        // The current task's data is reshaped into type/status pairs before posting.
                         // Any other fields of ManualRelayPower are dropped from the body.
-                        List<ManualRelayPower> manualRelayPowers = iJsonConvert.DeserializeObject<List<ManualRelayPower>>(requestDatas.TaskArray[0].Data.ToString());
+                        List<ManualRelayPower> manualRelayPowers = iJsonConvert.DeserializeObject<List<ManualRelayPower>>(requestDatas.TaskArray[(requestDataNew.TaskArray.Count) - 1].Data.ToString());
                         foreach (var data2 in manualRelayPowers)
                         {
                             ManualRelayState manualRelayState = new ManualRelayState();
@@ -533,10 +535,14 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
             resultInfo.t = requestDatas;
             resultInfo.obj = obj;
             resultInfo.Sn = sn;
-            // onSuccess is always called, even if every request failed, and onError is never
-            // called from this method.
+            // onSuccess is always called, even if every request failed; onError is called only
+            // when an exception is thrown.
             onSuccess?.Invoke(iJsonConvert.SerializeObject(requestDatas, Newtonsoft.Json.Formatting.Indented));
-
+            }
+            catch (Exception ex)
+            {
+                onError?.Invoke(ex.Message, ex.HResult);
+            }
         }
 
         /// <summary>

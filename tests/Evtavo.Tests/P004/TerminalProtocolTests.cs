@@ -204,6 +204,20 @@ namespace Evtavo.Tests.P004
         }
 
         [Fact]
+        public void PowerModeWrittenAfterAnotherTaskSendsItsOwnData()
+        {
+            using (new PTerm.StandInTerminal("--sn", "P4-GW", "--password", "pw", "--tcp-port", "16667", "--gateway-port", "16674"))
+            {
+                var token = PTerm.Answer.Wait<string>(done => Platform.Gateway.GatewayHttpRequest.HttpPostRequestAsync(Platform.Gateway.Url.login_Path, "127.0.0.1", 16674, "",
+                    new { sn = "P4-GW", username = "admin", password = "pw", loginType = 0 }, (data, code) => done((string)Newtonsoft.Json.Linq.JObject.Parse(data)["token"]), null));
+                Func<string, string> send = tasks => PTerm.Answer.Wait<string>(done => Platform.DAL.Player.Access.TaskArray.CommandHttp.SendCommonPack_GetPower("P4-GW",
+                    "{\"taskArray\":[" + tasks + "]}", done, (e, c) => done(null), "", "127.0.0.1", 16674, token));
+                send("{\"type\":\"STATUS_RELAYPOWER\",\"action\":5},{\"type\":\"MODE_POWER\",\"action\":4,\"data\":{\"mode\":\"AUTO\"}}");
+                Assert.Contains("AUTO", send("{\"type\":\"MODE_POWER\",\"action\":5}"));
+            }
+        }
+
+        [Fact]
         public void HubRequestsKeepTheirKeysAndSendEveryTransaction()
         {
             using (var terminal = new Terminal("SN-HUB"))
