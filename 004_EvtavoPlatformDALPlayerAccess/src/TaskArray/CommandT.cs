@@ -158,13 +158,9 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                                                                         (description, errorCode) =>
                                                                         {
                                                                             Result.IsSuccess = false;
-                                                                            // This looks up the first task already marked ERROR
-                                                                            // in Result. The lookup runs before any reply data
-                                                                            // is applied, so it finds an error code only if a
-                                                                            // task already carried the ERROR state when it was
-                                                                            // sent; otherwise FirstErrorCode becomes 0.
-                                                                            var sr = Result.TaskArray.FirstOrDefault(x => x.State == (short)TaskArrayStateE.ERROR)?.ErrorCode;
-                                                                            Result.FirstErrorCode = sr ?? 0;
+                                                                            // FirstErrorCode carries the error code reported by
+                                                                            // the failed gateway request.
+                                                                            Result.FirstErrorCode = errorCode;
                                                                             Flag = 100;
                                                                         });
                             }
@@ -185,8 +181,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                                                            (description, errorCode) =>
                                                            {
                                                                Result.IsSuccess = false;
-                                                               var sr = Result.TaskArray.FirstOrDefault(x => x.State == (short)TaskArrayStateE.ERROR)?.ErrorCode;
-                                                               Result.FirstErrorCode = sr ?? 0;
+                                                               Result.FirstErrorCode = errorCode;
                                                                Flag = 100;
                                                            });
                             }
@@ -207,8 +202,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                                                                        (description, errorCode) =>
                                                                        {
                                                                            Result.IsSuccess = false;
-                                                                           var sr = Result.TaskArray.FirstOrDefault(x => x.State == (short)TaskArrayStateE.ERROR)?.ErrorCode;
-                                                                           Result.FirstErrorCode = sr ?? 0;
+                                                                           Result.FirstErrorCode = errorCode;
                                                                            Flag = 100;
                                                                        });
                             }
@@ -322,11 +316,9 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                               {
                                   Result = new TaskModelT<T>();
                                   Result.IsSuccess = false;
-                                  // Result was created empty on the line above, so its TaskArray
-                                  // has no ERROR entry and FirstErrorCode always ends up 0 on this
-                                  // path.
-                                  var sr = Result.TaskArray.FirstOrDefault(x => x.State == (short)TaskArrayStateE.ERROR)?.ErrorCode;
-                                  Result.FirstErrorCode = sr ?? 0;
+                                  // Result was created empty on the line above, so FirstErrorCode
+                                  // takes the error code reported by the failed gateway request.
+                                  Result.FirstErrorCode = errorCode;
                                   Flag = 100;
                               }));
             }
