@@ -5,6 +5,7 @@ using Evtavo.Public.Net.Tcp;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using System.IO;
+using System.Globalization;
 
 namespace Evtavo.Platform.DAL.Player.Access.Upgrade
 {
@@ -186,10 +187,10 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
                         foreach (var cons in item.Conditions)
                         {
                             UpdateConditionsData data = new UpdateConditionsData();
-                            // Times are formatted by ToString under the current culture, so the
-                            // text the terminal receives depends on local settings.
-                            data.start = cons.StartTime.ToString();
-                            data.end = cons.EndTime.ToString();
+                            // Times are formatted under the invariant culture, so the text the
+                            // terminal receives does not depend on local settings.
+                            data.start = Convert.ToString(cons.StartTime, CultureInfo.InvariantCulture);
+                            data.end = Convert.ToString(cons.EndTime, CultureInfo.InvariantCulture);
                             data.cron = cons.TriggerConditions;
                             conList.Add(data);
                         }
