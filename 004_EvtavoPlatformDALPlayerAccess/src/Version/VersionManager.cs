@@ -64,10 +64,9 @@ namespace Evtavo.Platform.DAL.Player.Access.Version
                                                                                     var retList = new List<SoftwareVersionInfo>();
                                                                                     if (ret != null)
                                                                                     {
-                                                                                        // Throws if the reply has no "result" list, since
-                                                                                        // VersionList is then null and foreach cannot read
-                                                                                        // it.
-                                                                                        foreach (var item in ret.VersionList)
+                                                                                        // A reply with no "result" list yields an empty
+                                                                                        // list.
+                                                                                        foreach (var item in ret.VersionList ?? new List<SoftwareVersionInfo>())
                                                                                         {
                                                                                             retList.Add(item);
                                                                                         }

@@ -13,6 +13,7 @@ using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
+using Evtavo.Platform.DAL.Player.Access.Version;
 using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.P001;
@@ -254,6 +255,22 @@ namespace Evtavo.Tests.P004
                 terminal.Reply(request.Item1, "{\"fontPath\":\"/fonts/\"}");
                 Assert.True(got.Wait(5000));
                 Assert.False(ended.Value);
+            }
+        }
+
+        [Fact]
+        public void VersionReplyWithoutListGivesAnEmptyList()
+        {
+            using (var terminal = new Terminal("SN-VER"))
+            {
+                List<SoftwareVersionInfo> list = null;
+                var got = new ManualResetEventSlim();
+                new VersionManager().GetSoftwareVersion("SN-VER", new List<string> { "a" }, r => { list = r.t; got.Set(); }, null);
+                var request = terminal.Read();
+                Assert.Equal(1, BitConverter.ToInt16(request.Item1, 10));
+                terminal.Reply(request.Item1, "{}");
+                Assert.True(got.Wait(5000));
+                Assert.Empty(list);
             }
         }
     }
