@@ -110,6 +110,8 @@ namespace DaemonService
         {
             Logger.Write(TAG, "checkin", "service checkin : " + port + " appname is : " + app.path);
 
+            lock (appLock)
+            {
             if (apps.Keys.Contains(port))
             {
                 Logger.Write(TAG, "checkin", "port : " + port + " is already exist");
@@ -134,6 +136,7 @@ namespace DaemonService
                 LaunchByName("Scheduler.exe", app.path);
             }
             apps.Add(port, app);
+            }
 
         }
 
