@@ -93,9 +93,14 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control.PowerControl
                 p = Evtavo.Platform.Global.Helper.RunCommand();
                 Regex regex = new Regex("\\s+", RegexOptions.Compiled);
                 string line;
+                List<string> lines = new List<string>();
                 while ((line = p.StandardOutput.ReadLine()) != null)
                 {
-                    line = line.Trim();
+                    lines.Add(line);
+                }
+                for (int k = 0; k < lines.Count; k++)
+                {
+                    line = lines[k].Trim();
                     line = regex.Replace(line, ",");
                     string[] arr = line.Split(new char[] { ',' });
                     if ((!line.StartsWith("TCP")) && (!line.StartsWith("UDP")))
@@ -107,6 +112,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control.PowerControl
                         if (line.StartsWith("TCP") || line.StartsWith("UDP"))
                         {
                             bool res = false;
+                            string startPort = Port;
                             // While this line shows the port held, step up by 10, at most ten
                             // times, e.g. 8080 -> 8090 -> 8100. Each check tests the current line
                             // only.
@@ -141,6 +147,12 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control.PowerControl
                                 {
                                     Port = "65535";
                                 }
+                            }
+
+                            // A moved port is checked again against every line.
+                            if (Port != startPort)
+                            {
+                                k = -1;
                             }
                         }
                     }
