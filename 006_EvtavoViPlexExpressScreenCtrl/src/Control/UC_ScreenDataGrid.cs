@@ -331,6 +331,10 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.Control
         /// <param name="e"></param>
         private void Refresh_Click(object sender, RoutedEventArgs e)
         {
+            if (dataGrid.SelectedItem == null)
+            {
+                return;
+            }
             // The whole control stays disabled until a callback answers, so no second query can
             // replace tempSPM.
             grid.IsEnabled = false;
