@@ -43,8 +43,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.View.Time
 
         private void TimeSpanPicker_KeyDown(object sender, KeyEventArgs e)
         {
-            // Throws NullReferenceException if nothing has subscribed to StopEvent.
-            StopEvent();
+            // Does nothing if nothing has subscribed to StopEvent.
+            StopEvent?.Invoke();
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
