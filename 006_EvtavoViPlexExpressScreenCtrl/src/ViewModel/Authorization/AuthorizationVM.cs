@@ -123,7 +123,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                     {
                         _hasFailed = false;
                         num++;
-                        _mutiSetResultViewModel.AddFailedInfo(screenProto, ResourceDictionaryManager.GetResource("VersionNotSupported1"));
+                        _mutiSetResultViewModel?.AddFailedInfo(screenProto, ResourceDictionaryManager.GetResource("VersionNotSupported1"));
                     });
                 }
                 else
