@@ -414,6 +414,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
                             if (count > 0)
                             {
                                 DataReset(false);
+                                SwitchView(CommonViewStatusEnum.Normal);
                             }
                             else
                             {
@@ -446,6 +447,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
             ManageInfo.Info.Mode = 0;
             IsChecked_Amount = true;
             IsChecked_Width = false;
+            IsDisplayAmount = true;
+            IsDisplayWidth = false;
             Amount = 1;
             ScreenWidth = SelectScreenList[0].Width;
             MaxAmount = (int)Math.Floor((double)(4096 / ScreenWidth));
