@@ -421,6 +421,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                         catch (Exception ex)
                         {
                             FileManager.WriteToFileAppend(Path.Combine(ConfigFileManager.LogFilePath, "ThisFailedLog.txt"), ex.ToString());
+                            name = "";
                         }
                     }
                 }
@@ -588,6 +589,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                                 if (num == 1)
                                 {
                                     //停止
+                                    Application.Current.Dispatcher.Invoke(() =>
+                                    {
                                     CheckComplete(jsonResult);
 
                                     if (jsonResult.Data.ModuleResultList?.Count > 0)
@@ -599,6 +602,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                                     }
                                     BtnShow = true;
                                     ReportName = ResourceDictionaryManager.GetResource("View_Report", null);
+                                    });
                                 }
                                 return;
                             }
@@ -614,6 +618,10 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
                     catch (Exception ex)
                     {
                         isCheckEnabled = false;
+                        Application.Current.Dispatcher.Invoke(() =>
+                        {
+                            showDialogWindow(ResourceDictionaryManager.GetResource("Error_TestingCommond", null));
+                        });
                         break;
                     }
                 }
