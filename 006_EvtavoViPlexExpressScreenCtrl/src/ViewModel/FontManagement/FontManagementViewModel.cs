@@ -881,6 +881,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                             // families, and each is handled on its own.
                             if (tempFontFamilys[j] != null && tempNameList != null && "" != tempNameList[j])
                             {
+                                tempStyleList.Clear();
+                                tempSystemFontInfo = new SystemFontInfo();
                                 GetFontStyle(tempFontFamilys[j], tempStyleList);
 
                                 //如果字体face名同名，那么将多个字体文件限制到同一个字体名称之下
@@ -900,12 +902,12 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.FontManagement
                                        
                                         try
                                         { 
-                                            // FontSize has the form "<n>kb". The last three
+                                            // FontSize has the form "<n>kb". The last two
                                             // characters are cut off before parsing, so for
-                                            // "120kb" the 3 characters "0kb" are removed and 12 is
+                                            // "120kb" the 2 characters "kb" are removed and 120 is
                                             // parsed. If parsing fails, the size is reset to this
                                             // file alone.
-                                            exsitSystemFontInfo.FontSize = (Convert.ToInt32(exsitSystemFontInfo.FontSize.Substring(0, exsitSystemFontInfo.FontSize.Count() - 3)) + (file.Length / 1024)).ToString() + "kb";
+                                            exsitSystemFontInfo.FontSize = (Convert.ToInt32(exsitSystemFontInfo.FontSize.Substring(0, exsitSystemFontInfo.FontSize.Count() - 2)) + (file.Length / 1024)).ToString() + "kb";
                                         }
                                         catch(Exception)
                                         {
