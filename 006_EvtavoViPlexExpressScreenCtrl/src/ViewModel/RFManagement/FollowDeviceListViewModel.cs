@@ -124,7 +124,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.RFManagement
                         {
                             // IsDoingVb marks the screen as busy while its RF info request is
                             // pending. It is cleared here when no request is sent, and in
-                            // onGetSuccess when one completes.
+                            // onGetSuccess or onGetError when one completes.
                             spm.IsDoingVb = true;
                             // The query is sent only when the screen has a config entry that
                             // reports RF management support.
@@ -160,7 +160,17 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.RFManagement
 
         private void onGetError(ResultInfo<RequestData> obj)
         {
-
+            foreach (var item in filter)
+            {
+                if (item.Sn == obj.Sn)
+                {
+                    item.IsDoingVb = false;
+                }
+            }
+            if (FollowDeviceList.Count == 0)
+            {
+                DisPlay(0);
+            }
         }
 
         /// <summary>
@@ -212,10 +222,12 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.RFManagement
                             }
                             else
                             {
-                                // Any LORA_SYNC task that does not qualify switches the view back
-                                // to the empty state, even if an earlier reply already added rows.
-                                // The result depends on which reply arrives last.
-                                DisPlay(0);
+                                // A LORA_SYNC task that does not qualify switches the view to the
+                                // empty state only while no rows have been added.
+                                if (FollowDeviceList.Count == 0)
+                                {
+                                    DisPlay(0);
+                                }
                             }
                         }
 
