@@ -341,6 +341,15 @@ namespace Evtavo.Tests.P006
                 Assert.Equal("IMMEDIATELY", (string)Read(s, Url.nvSetReBootTask)["action"]);
             }
         }
+
+        // Restart page: a stored rule whose cron has fewer than six fields opens as a custom rule.
+        [Fact]
+        public void RebootConditionWithShortCronOpensAsCustom()
+        {
+            var edit = new Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Restart.CreatConditionViewModel() { CornModel = new AdvanceFeatureManager.Corn() { cron = new[] { "0 30 3" } } };
+            edit.OnLoaded(null);
+            Assert.Equal(1, edit.SelectedRepetitionType.Mvalue);
+        }
     }
 }
 

@@ -455,7 +455,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Restart
                 var list = InitCornWeekList(corn);
                 // Fewer than seven listed days means a custom rule. All boxes are cleared first,
                 // so only the days that are listed end up ticked.
-                if (list.Count < 7)
+                if (list == null || list.Count < 7)
                 {
                     SelectedRepetitionType =
                             RepetitionTypeList.FirstOrDefault(x => x.Mvalue == 1);
