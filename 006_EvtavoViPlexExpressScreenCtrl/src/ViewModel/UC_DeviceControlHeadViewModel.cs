@@ -113,8 +113,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel
             // Only online terminals get times. Otherwise LocalTime and DeviceTime stay empty.
             if ( screen.State == Evtavo.Platform.Enums.ScreenStateEnum.LOGIN)
             {
-                // The config is matched by Sn. With no match, IsGuideToUpgrade keeps its previous
-                // value.
+                // The config is matched by Sn. With no match, IsGuideToUpgrade stays false.
+                IsGuideToUpgrade = false;
                 var sFConfigModel = Evtavo.Platform.Global.ConfigFileManager.SFConfigs.SFConfigItemList.FirstOrDefault(x => x?.Sn == screen.Sn);
                 if (sFConfigModel != null)
                 {
