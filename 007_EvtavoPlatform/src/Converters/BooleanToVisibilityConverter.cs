@@ -37,8 +37,8 @@ namespace Evtavo.Platform.Converters
                 returnValue = isVisible ? Visibility.Visible : Visibility.Collapsed;
             }
 
-            // Returns the name of the Visibility member as a string, not the enum itself.
-            return returnValue.ToString();
+            // Returns the Visibility enum value itself.
+            return returnValue;
         }
 
         /// <summary>转换
