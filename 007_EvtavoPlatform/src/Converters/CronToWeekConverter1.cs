@@ -51,15 +51,24 @@ namespace Evtavo.Platform.Converters
             {
                 return ResourceDictionaryManager.GetResource("UC_Reastart_EveryDay", null).ToString();
             }
-            // A range such as "1-5" is expanded to 1,2,3,4,5 and replaces the comma list. Both
+            // A range such as "1-5" is expanded to 1,2,3,4,5 in place within the comma list. Both
             // ends must be integers, or Convert.ToInt32 throws.
             if (NoteStrList[5].Contains("-"))  //表示星期几到星期几
             {
+                var ItemList = CornWeekList.ToList();
                 CornWeekList.Clear();
-                var StrList = NoteStrList[5].Split('-').ToList();
-                for (int index = System.Convert.ToInt32(StrList[0]); index <= System.Convert.ToInt32(StrList[1]); index++)
+                foreach (var item in ItemList)
                 {
-                    CornWeekList.Add(index.ToString());
+                    if (!item.Contains("-"))
+                    {
+                        CornWeekList.Add(item);
+                        continue;
+                    }
+                    var StrList = item.Split('-').ToList();
+                    for (int index = System.Convert.ToInt32(StrList[0]); index <= System.Convert.ToInt32(StrList[1]); index++)
+                    {
+                        CornWeekList.Add(index.ToString());
+                    }
                 }
             }
 
