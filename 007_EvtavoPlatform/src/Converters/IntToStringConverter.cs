@@ -70,11 +70,11 @@ namespace Evtavo.Platform.Converters
                 }
                 
             }
-            if (value != null)
+            if (value != null && othervalue == null)
             {
                 return value.ToString();
             }
-            // The "Other" label is only reached when the value is null.
+            // The "Other" label is used when the value is null or matches no listed code.
             return othervalue;
             
         }
