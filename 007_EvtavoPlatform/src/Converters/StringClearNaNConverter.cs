@@ -7,9 +7,9 @@ namespace Evtavo.Platform.Converters
     public class StringClearNaNConverter : IValueConverter
     {
         /// <summary>
-        /// Static, so every instance of this converter shares one remembered value.
+        /// Per instance, so each instance of this converter keeps its own remembered value.
         /// </summary>
-        private static string _origin;
+        private string _origin;
 
         /// <summary>转换 </summary>
         /// <param name="value">转换值</param>
@@ -20,7 +20,7 @@ namespace Evtavo.Platform.Converters
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             var item = value as string;
-            // A "NaN" string shows the last non-NaN string seen by any instance instead; if none
+            // A "NaN" string shows the last non-NaN string seen by this instance instead; if none
             // has been seen yet, null is returned.
             if (item == "NaN")
             {
