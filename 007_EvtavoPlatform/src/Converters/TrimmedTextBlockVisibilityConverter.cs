@@ -23,6 +23,11 @@ namespace Evtavo.Platform.Converters
                 // untrimmed width.
                 var tempTextBlock = new System.Windows.Controls.TextBlock();
                 tempTextBlock.Text = actualTextBlock.Text;
+                tempTextBlock.FontFamily = actualTextBlock.FontFamily;
+                tempTextBlock.FontSize = actualTextBlock.FontSize;
+                tempTextBlock.FontWeight = actualTextBlock.FontWeight;
+                tempTextBlock.FontStyle = actualTextBlock.FontStyle;
+                tempTextBlock.FontStretch = actualTextBlock.FontStretch;
                 tempTextBlock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
                 // The actual width comes from the last layout pass, so it is 0 before the first
                 // one and the result is Visible then.
