@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 
 namespace Evtavo.Platform.Global
 {
@@ -60,19 +61,54 @@ namespace Evtavo.Platform.Global
             // obj must not be null. Strings and value types are returned as they are, because they
             // need no copy.
             if (obj is string || obj.GetType().IsValueType) return obj;
+            return (T)CopyObject(obj, new Dictionary<object, object>(new RefComparer()));
+        }
+
+        private static object CopyObject(object obj, Dictionary<object, object> copies)
+        {
+            if (obj is string || obj.GetType().IsValueType) return obj;
+            object existing;
+            if (copies.TryGetValue(obj, out existing)) return existing;
+            Array array = obj as Array;
+            if (array != null)
+            {
+                Array arrayCopy = (Array)array.Clone();
+                copies[obj] = arrayCopy;
+                int[] index = new int[array.Rank];
+                for (int i = 0; i < array.Length; i++)
+                {
+                    int rest = i;
+                    for (int d = array.Rank - 1; d >= 0; d--)
+                    {
+                        int len = array.GetLength(d);
+                        index[d] = array.GetLowerBound(d) + rest % len;
+                        rest /= len;
+                    }
+                    object item = array.GetValue(index);
+                    if (item != null) arrayCopy.SetValue(CopyObject(item, copies), index);
+                }
+                return arrayCopy;
+            }
             object retval = Activator.CreateInstance(obj.GetType());
-            // Static fields are included too. Each field is copied recursively, so referenced
-            // objects are duplicated rather than shared.
+            copies[obj] = retval;
+            // Only instance fields are copied. Each field is copied recursively, so referenced
+            // objects are duplicated rather than shared; an object reached twice is copied once.
             FieldInfo[] fields = obj.GetType().GetFields(BindingFlags.Public | BindingFlags.NonPublic |
-                BindingFlags.Static | BindingFlags.Instance);
+                BindingFlags.Instance);
             foreach (FieldInfo field in fields)
             {
                 // A field that cannot be created or set is silently left at its default in the
                 // copy.
-                try { field.SetValue(retval, DeepCopy(field.GetValue(obj))); }
+                try { field.SetValue(retval, CopyObject(field.GetValue(obj), copies)); }
                 catch { }
             }
-            return (T)retval;
+            return retval;
+        }
+
+        private sealed class RefComparer : IEqualityComparer<object>
+        {
+            public new bool Equals(object x, object y) { return ReferenceEquals(x, y); }
+            public int GetHashCode(object obj) { return RuntimeHelpers.GetHashCode(obj); }
         }
     }
 }
