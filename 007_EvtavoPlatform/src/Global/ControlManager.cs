@@ -83,10 +83,9 @@ namespace Evtavo.Platform.Global
 
                     using (var stream = new FileStream(fileName, FileMode.Create))
                     {
-                        // Uses Width/Height rather than ActualWidth/ActualHeight, so an element
-                        // with no explicit size gives NaN and the cast does not produce a usable
-                        // size.
-                        var render = new RenderTargetBitmap((int)ui.Width, (int)ui.Height, 96, 96, PixelFormats.Pbgra32);
+                        // Uses Width/Height when set, and ActualWidth/ActualHeight when an
+                        // element has no explicit size (NaN).
+                        var render = new RenderTargetBitmap((int)(double.IsNaN(ui.Width) ? ui.ActualWidth : ui.Width), (int)(double.IsNaN(ui.Height) ? ui.ActualHeight : ui.Height), 96, 96, PixelFormats.Pbgra32);
                         render.Render(ui);
 
                         var pngEncoder = new PngBitmapEncoder();
@@ -128,7 +127,7 @@ namespace Evtavo.Platform.Global
 
                     using (var stream = new FileStream(fileName, FileMode.Create))
                     {
-                        var render = new RenderTargetBitmap((int)ui.Width, (int)ui.Height, 96, 96, PixelFormats.Pbgra32);
+                        var render = new RenderTargetBitmap((int)(double.IsNaN(ui.Width) ? ui.ActualWidth : ui.Width), (int)(double.IsNaN(ui.Height) ? ui.ActualHeight : ui.Height), 96, 96, PixelFormats.Pbgra32);
                         render.Render(ui);
 
                         var pngEncoder = new PngBitmapEncoder();
