@@ -179,8 +179,10 @@ namespace Evtavo.Platform.Global
             }
             catch (Exception)
             {
-                for (int i = 0; i < count - 1; i++)
-                    weekdays[WeekConvertInt(tempWeekday[i]) - 1] = true;
+                // A range, read by IsWeekCheck itself, is skipped.
+                for (int i = 0; i < count; i++)
+                    if (!tempWeekday[i].Contains("-"))
+                        weekdays[WeekConvertInt(tempWeekday[i]) - 1] = true;
             }
         }
 
@@ -229,6 +231,8 @@ namespace Evtavo.Platform.Global
             weekdays = new bool[7];
             List<string> cronlist = new List<string>();
             IsCronValid(cron, ref cronlist);
+            if (cronlist == null)
+                return;
 
             if (cronlist[5] == "*")
             {
@@ -244,8 +248,9 @@ namespace Evtavo.Platform.Global
             }
             if (cronlist[5].Contains("-"))
             {
-                int start = Int32.Parse(cronlist[5][0].ToString());
-                int end = Int32.Parse(cronlist[5][2].ToString());
+                string[] range = cronlist[5].Split('-');
+                int start = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][0].ToString()) : WeekConvertInt(range[0]);
+                int end = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][2].ToString()) : WeekConvertInt(range[1]);
                 for (int i = start - 1; i < end; ++i)
                     weekdays[i] = true;
                 return;
@@ -266,7 +271,7 @@ namespace Evtavo.Platform.Global
             }
             catch (Exception)
             {
-                for (int i = 0; i < count - 1; i++)
+                for (int i = 0; i < count; i++)
                     weekdays[WeekConvertInt(tempWeekday[i]) - 1] = true;
             }
         }
