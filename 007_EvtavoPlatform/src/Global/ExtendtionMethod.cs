@@ -42,12 +42,21 @@ namespace Evtavo.Platform.Global
                 {
                     versionStr = Regex.Split(versionStr, @"[a-zA-Z]+")[0];
                 }
-                // The shorter side is padded with trailing zeros, so "1210" vs "13" compares 1210
-                // with 1300 and gives false.
-                var maxlength = Math.Max(targetStr.Length, versionStr.Length);
-                var targetInt32 = Int32.Parse(targetStr.PadRight(maxlength, '0'));
-                var versionInt32 = Int32.Parse(versionStr.PadRight(maxlength, '0'));
-                return versionInt32 >= targetInt32;
+                // Dotted parts are compared as numbers, a missing part counting as zero, so
+                // "1.2.10" vs "1.3" gives false.
+                var targetParts = Regex.Split(target.ToUpper().Replace("V", ""), @"[a-zA-Z]+")[0].Split('.');
+                var versionParts = Regex.Split(version.ToUpper().Replace("V", ""), @"[a-zA-Z]+")[0].Split('.');
+                var maxlength = Math.Max(targetParts.Length, versionParts.Length);
+                for (var i = 0; i < maxlength; i++)
+                {
+                    var targetInt32 = i < targetParts.Length && targetParts[i].Trim().Length > 0 ? Int32.Parse(targetParts[i]) : 0;
+                    var versionInt32 = i < versionParts.Length && versionParts[i].Trim().Length > 0 ? Int32.Parse(versionParts[i]) : 0;
+                    if (versionInt32 != targetInt32)
+                    {
+                        return versionInt32 > targetInt32;
+                    }
+                }
+                return true;
 
             }
             catch (Exception)
