@@ -31,6 +31,7 @@ namespace Evtavo.Platform.Helper.Queue {
         /// </summary>
         private void StartRead() {
             _worker = new Thread(ReadFromGoods);
+            _worker.IsBackground = true;
             _worker.Start();
         }
 
@@ -38,15 +39,21 @@ namespace Evtavo.Platform.Helper.Queue {
             try {
                 while (true) {
                     lock (locker) {
-                        // For reference-type T, an empty list yields null, which is still passed
-                        // to action, so handlers must accept null.
+                        // An empty list yields default(T), which is not passed to action.
+                        var hasItem = goods.Count > 0;
                         var t = goods.FirstOrDefault();
                         // Remove deletes the first equal item, so with duplicate values the item
                         // taken off is the earliest match.
-                        if (t != null) goods.Remove(t);
+                        if (hasItem) goods.Remove(t);
                         // The handler runs while the lock is held, so WriteToGoods blocks until it
                         // returns; a slow handler stalls every producer on this key.
-                        action?.Invoke(t);
+                        if (hasItem) {
+                            try {
+                                action?.Invoke(t);
+                            }
+                            catch (Exception) {
+                            }
+                        }
                         isReading = false;
                     }
 
@@ -79,29 +86,33 @@ namespace Evtavo.Platform.Helper.Queue {
 
         private static Dictionary<string, Good<T>> dic = new Dictionary<string, Good<T>>();
 
+        private static readonly object dicLocker = new object();
+
         /// <summary>
         ///     根据指定key获取指定类型的任务
         /// </summary>
         /// <param name="key"></param>
         /// <returns></returns>
         public static Good<T> GetModelByKey(string key, Action<T> readAction = null) {
-            // The new instance is replaced by TryGetValue's out value, so it is never used.
-            var temp = new Good<T>();
-            if (dic.TryGetValue(key, out temp)) {
-                _instance = temp;
-            }
-            else {
-                // The first request for a key creates the queue and starts its single worker
-                // thread; later requests reuse it.
-                _instance = new Good<T>();
-                dic.Add(key, _instance);
-                _instance.StartRead();
-            }
+            lock (dicLocker) {
+                // The new instance is replaced by TryGetValue's out value, so it is never used.
+                var temp = new Good<T>();
+                if (dic.TryGetValue(key, out temp)) {
+                    _instance = temp;
+                }
+                else {
+                    // The first request for a key creates the queue and starts its single worker
+                    // thread; later requests reuse it.
+                    _instance = new Good<T>();
+                    dic.Add(key, _instance);
+                    _instance.StartRead();
+                }
 
-            // Every call replaces the handler, and passing no readAction sets it to null, so
-            // queued items are then taken off but not processed.
-            _instance.action = readAction;
-            return _instance;
+                // Every call replaces the handler, and passing no readAction sets it to null, so
+                // queued items are then taken off but not processed.
+                _instance.action = readAction;
+                return _instance;
+            }
         }
 
         /// <summary>
