@@ -86,6 +86,8 @@ namespace Evtavo.Platform.Helper
 
             TaskAsyncHelper.RunAsync(() =>
             {
+                try
+                {
                 // The name comes from the file's MD5, so a file with the same content reuses an
                 // image already made.
                 var md5 = FileManager.GetMD5WithFilePath(sourceFile, true);
@@ -117,6 +119,12 @@ namespace Evtavo.Platform.Helper
                     new FormatConverter().ConvertImage(sourceFile, imagePath, videoLength.ToString(), size.Replace("x", "*"));
                 }
                 Callback(sourceFile, actionList, imagePath);
+                }
+                catch (Exception e)
+                {
+                    NvLogHelper.LogInfo(LogModuleType.PreviewLog, "preview parse video fail " + e.Message);
+                    Callback(sourceFile, actionList, "");
+                }
             }, null, null);
         }
 
