@@ -127,7 +127,7 @@ namespace Evtavo.Platform.Models
         public ScrollList()
         {
             this.Add("从右向左");
-            this.Add("从上往下");
+            this.Add("从下往上");
             this.Add("从左往右");
             this.Add("从上往下");
         }
