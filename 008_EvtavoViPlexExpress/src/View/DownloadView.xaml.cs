@@ -75,7 +75,7 @@ namespace Evtavo.ViPlex.Express.View
                                 processBar.Value = info.Persent;
                                 this.txt_process.Text = " ,  " + processBar.Value.ToString() + "%";
                                 // Reaching 100 here calls DownloadComplete, and the completion
-                                // callback passed below calls it too, so it can run twice.
+                                // callback passed below calls it too; only the first call acts.
                                 if (processBar.Value == 100)
                                 {
                                     DownloadComplete();
@@ -91,8 +91,15 @@ namespace Evtavo.ViPlex.Express.View
             }
         }
 
+        private bool isCompleted = false;
+
         private void DownloadComplete()
         {
+            if (this.isCompleted)
+            {
+                return;
+            }
+            this.isCompleted = true;
             UGRebootView info = new UGRebootView();
             info.PkgPath = Forms.Application.StartupPath + @"\ug\" + OnlineInfo.downloadAddress.Substring(OnlineInfo.downloadAddress.LastIndexOf("/") + 1);
 
