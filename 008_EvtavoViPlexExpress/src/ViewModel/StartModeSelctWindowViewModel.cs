@@ -272,11 +272,20 @@ namespace Evtavo.ViPlex.Express.ViewModel
 
         private void WriteInstallLangFromReg(object lang)
         {
-            RegistryKey hklmml3264 = Registry.LocalMachine.OpenSubKey(@"SYSTEM\TalreRex\ViPlexExpress\Lang", true);
-            if (hklmml3264 != null)
-                hklmml3264.SetValue("Lang", lang);
-            // Close runs outside the null check, so a missing key throws here.
-            hklmml3264.Close();
+            try
+            {
+                RegistryKey hklmml3264 = Registry.LocalMachine.OpenSubKey(@"SYSTEM\TalreRex\ViPlexExpress\Lang", true);
+                if (hklmml3264 != null)
+                    hklmml3264.SetValue("Lang", lang);
+                // Close runs outside the null check, so a missing key throws here.
+                hklmml3264.Close();
+            }
+            catch (System.Security.SecurityException)
+            {
+            }
+            catch (UnauthorizedAccessException)
+            {
+            }
         }
 
         private void WriteLanguageToConfig(string language)
