@@ -344,13 +344,13 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
             }
             else
             {
-                // After a successful close the combo box stays disabled, because IsComBoxEnabled
-                // is set to false on both paths.
+                // After a successful close the combo box is enabled again, so another port can be
+                // chosen.
                 if (SelectedItem != null && CloseSerialPort(SelectedItem))
                 {
                     BtnContent = ResourceDictionaryManager.GetResource("TD_Open");
                     IsOpened = false;
-                    IsComBoxEnabled = false;
+                    IsComBoxEnabled = true;
                 }
             }
         }
@@ -559,8 +559,14 @@ namespace Evtavo.ViPlex.Express.Custom.RadioFrequency.ViewModel
                             catch (Exception)
                             {
                                 // A failed Play is sent once more from the catch; an exception
-                                // from this second send is not caught.
-                                RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
+                                // from this second send is ignored.
+                                try
+                                {
+                                    RadioFrequencyBLL.GetInstance(GroupID).OperatCommand(type, SelectedItem, Count);
+                                }
+                                catch (Exception)
+                                {
+                                }
 
                                 SetTips("PlayStart", false);
                             }
