@@ -52,7 +52,7 @@ namespace Uninstall
             {
                 try
                 {
-                    // This is null when the service process isn't running, and File.Exists(null)
+                    // This is null when no path can be found, and File.Exists(null)
                     // is false, so the uninstall is then skipped.
                     string file = GetServicePathByName(NameService);
                     if (File.Exists(file))
@@ -69,8 +69,8 @@ namespace Uninstall
         }
 
         /// <summary>
-        /// Finds the file through a running process whose name equals the service name, so it only
-        /// works while the service runs under that process name.
+        /// Finds the file through a running process whose name equals the service name, and
+        /// otherwise through the service's ImagePath in the registry.
         /// </summary>
         private string GetServicePathByName(string name)
         {
@@ -88,6 +88,7 @@ namespace Uninstall
                 else
                 {
                     Logger.Write("Server", "GetServicePathByName", "no such service running : " + name);
+                    serviceFileName = GetServicePathByReg(name);
                 }
 
             }
@@ -97,6 +98,26 @@ namespace Uninstall
             }
             return serviceFileName;
 		}
+
+        private static string GetServicePathByReg(string name)
+        {
+            using (RegistryKey key = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\" + name))
+            {
+                string imagePath = key == null ? null : key.GetValue("ImagePath") as string;
+                if (string.IsNullOrEmpty(imagePath))
+                {
+                    return null;
+                }
+                imagePath = imagePath.Trim();
+                if (imagePath.StartsWith("\""))
+                {
+                    int end = imagePath.IndexOf('"', 1);
+                    return end > 0 ? imagePath.Substring(1, end - 1) : imagePath.Trim('"');
+                }
+                int exe = imagePath.IndexOf(".exe", StringComparison.OrdinalIgnoreCase);
+                return exe >= 0 ? imagePath.Substring(0, exe + 4) : imagePath;
+            }
+        }
 
         private string GetCurrentServiceDirByReg()
         {
