@@ -430,11 +430,15 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
       {
         string fieldName;
         Expression valExpression;
+        var mirrored = false;
 
         if (TryGetField(expression.Left, out fieldName))
           valExpression = expression.Right;
         else if (TryGetField(expression.Right, out fieldName))
+        {
           valExpression = expression.Left;
+          mirrored = true;
+        }
         else
           throw new NotImplementedException("Doing something fancy?");
 
@@ -447,7 +451,16 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
         else
           value = InvokeExpression(valExpression);
 
-        switch (expression.NodeType)
+        var nodeType = expression.NodeType;
+        if (mirrored)
+        {
+          if (nodeType == ExpressionType.LessThan) nodeType = ExpressionType.GreaterThan;
+          else if (nodeType == ExpressionType.GreaterThan) nodeType = ExpressionType.LessThan;
+          else if (nodeType == ExpressionType.LessThanOrEqual) nodeType = ExpressionType.GreaterThanOrEqual;
+          else if (nodeType == ExpressionType.GreaterThanOrEqual) nodeType = ExpressionType.LessThanOrEqual;
+        }
+
+        switch (nodeType)
         {
           case ExpressionType.Equal:
             return new FieldPredicate<Model>() { Not = false, Operator = Operator.Eq, PropertyName = fieldName, Value = value };
