@@ -61,9 +61,10 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
             if (_dataBaseFilePath != dataBaseFilePath)
             {
                 _dataBaseFilePath = dataBaseFilePath;
-                // A changed path runs the copy check, which replaces the given path with the
-                // config folder file whenever that file exists.
+                // A changed path runs the copy check, after which the given path is kept
+                // as the connection target.
                 copyDBFile();
+                _dataBaseFilePath = dataBaseFilePath;
             }
         }
         private static void copyDBFile()
