@@ -40,6 +40,23 @@ namespace Evtavo.Tests.P008
             }
         }
 
+        // An upgrade script's line comment hides none of the statements after it.
+        [Fact]
+        public void UpgradeScriptWithALineCommentRunsWhole()
+        {
+            string scripts = Path.Combine(System.Windows.Forms.Application.StartupPath, "db");
+            Directory.CreateDirectory(scripts);
+            File.WriteAllText(Path.Combine(scripts, "V1.2.0.S3.M11.sql"), "-- the probe table\nCREATE TABLE p008_probe (id INTEGER);");
+            try
+            {
+                Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", LocalDatabaseRun.Run(UpgradeAnEarlierUser, Config));
+            }
+            finally
+            {
+                Directory.Delete(scripts, true);
+            }
+        }
+
         private static void UpgradeAnEarlierUser()
         {
             // A user of an earlier version: older settings and database.

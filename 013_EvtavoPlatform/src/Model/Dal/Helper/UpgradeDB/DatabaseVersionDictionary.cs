@@ -178,9 +178,9 @@ namespace Evtavo.Platform.Model.Dal.Helper.UpgradeDB
             String ret = "";
             for (int i = 0; i < textLine.Length; i++)
             {
-                // Lines are joined with spaces, so a line comment in a script comments out the
-                // rest of the whole script.
-                ret = ret + " " + textLine[i];
+                // Lines are joined with line breaks, so a line comment in a script ends at its
+                // own line.
+                ret = ret + "\n" + textLine[i];
             }
             return ret;
         }
