@@ -88,6 +88,7 @@ namespace Evtavo.Platform.DHCPServerControl
             try
             {
                 server?.Dispose();       // Stop the server 关闭dhcp监听
+                foreach (var k in dhcpServers.Where(x => x.Value == server).Select(x => x.Key).ToList()) dhcpServers.Remove(k);
                 return true;
             }
             catch (Exception ex)
@@ -136,9 +137,9 @@ namespace Evtavo.Platform.DHCPServerControl
                             sameSgArr.Add(Convert.ToByte(ipArr1[3]));
                         }
                     }
-                    // With other leases in the segment, the lowest free value from 2 to 254 is
-                    // used, e.g. leased .2 and .3 give .4. Once all 253 are taken, Min throws and
-                    // the request is dropped.
+                    // With other leases in the segment, the lowest free value from 2 to 254 other
+                    // than the host's own is used, e.g. leased .2 and .3 give .4. Once all are
+                    // taken, Min throws and the request is dropped.
                     if (sameSgArr?.Count > 0)
                     {
                         var dd = new List<byte>();
@@ -146,7 +147,7 @@ namespace Evtavo.Platform.DHCPServerControl
                         {
                             dd.Add(ii);
                         }
-                        newIpLastPlace = dd.Except(sameSgArr).Min();
+                        newIpLastPlace = dd.Except(sameSgArr).Where(x => x != (byte)(newIpLastPlace - 1)).Min();
                     }
                     sip = new IPAddress(new byte[] { newIpFirstPlace, newIpSecondPlace, newIpThirdPlace, newIpLastPlace });
                     leases.Add(chaddr, sip);
@@ -186,7 +187,7 @@ namespace Evtavo.Platform.DHCPServerControl
                                 {
                                     dd.Add(ii);
                                 }
-                                newIpLastPlace = dd.Except(sameSgArr1).Min();
+                                newIpLastPlace = dd.Except(sameSgArr1).Where(x => x != (byte)(newIpLastPlace - 1)).Min();
                             }
                             sip = new IPAddress(new byte[] { newIpFirstPlace, newIpSecondPlace, newIpThirdPlace, newIpLastPlace });
                             if (leases.Remove(chaddr))

@@ -59,5 +59,23 @@ namespace Evtavo.Tests.P014
                 server.Stop();
             }
         }
+
+        // The DHCP window turns the server off and on again: the second Start runs a server again.
+        [Fact]
+        public void StartAfterStopAnswersAgain()
+        {
+            Assert.Equal(1, DHCPServerManager.Start(IPAddress.Loopback));
+            DHCPServerManager.Stop();
+            Assert.Equal(1, DHCPServerManager.Start(IPAddress.Loopback));
+            try
+            {
+                using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 68)) { Client = { ReceiveTimeout = 5000 } })
+                    Assert.Equal(2, Ask(client, 1, 0xC3).type);
+            }
+            finally
+            {
+                DHCPServerManager.Stop();
+            }
+        }
     }
 }
