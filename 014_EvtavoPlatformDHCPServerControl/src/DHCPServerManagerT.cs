@@ -122,7 +122,7 @@ namespace Evtavo.Platform.DHCPServerControl
                 var dd = new List<byte>();
                 for (byte ii = 2; ii < 255; ii++)
                 {
-                    dd.Add(ii);
+                    if (ii != m_Ip.GetAddressBytes()[3]) dd.Add(ii);
                 }
                 newIpLastPlace = dd.Except(sameSgArr).Min();
             }

@@ -24,9 +24,9 @@ namespace Evtavo.Tests.P014
             return p;
         }
 
-        static (IPAddress yiaddr, byte type) Ask(UdpClient client, byte msgType, byte mac)
+        static (IPAddress yiaddr, byte type) Ask(UdpClient client, byte msgType, byte mac, IPAddress server = null)
         {
-            client.Send(Packet(msgType, mac), 244, new IPEndPoint(IPAddress.Loopback, 67));
+            client.Send(Packet(msgType, mac), 244, new IPEndPoint(server ?? IPAddress.Loopback, 67));
             IPEndPoint from = null;
             var r = client.Receive(ref from);
             Assert.Equal(2, r[0]);
@@ -52,6 +52,32 @@ namespace Evtavo.Tests.P014
                     Assert.Equal((IPAddress.Parse("127.0.0.2"), (byte)5), Ask(client, 3, 0xA1));
                     // A second terminal gets the lowest address still free.
                     Assert.Equal((IPAddress.Parse("127.0.0.3"), (byte)2), Ask(client, 1, 0xB2));
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        // The third terminal on the adapter 127.0.0.3 gets .5, not the adapter's own .3.
+        [Fact]
+        public void TerminalsAreNotOfferedTheAdapterAddress()
+        {
+            var host = IPAddress.Parse("127.0.0.3");
+            var server = new DHCPServerManagerT
+            {
+                m_Ip = host,
+                m_networkInterface = NetworkInterface.GetAllNetworkInterfaces().First(n => n.NetworkInterfaceType == NetworkInterfaceType.Loopback),
+            };
+            server.Start();
+            try
+            {
+                using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 68)) { Client = { ReceiveTimeout = 5000 } })
+                {
+                    Assert.Equal(IPAddress.Parse("127.0.0.4"), Ask(client, 1, 0xD1, host).yiaddr);
+                    Assert.Equal(IPAddress.Parse("127.0.0.2"), Ask(client, 1, 0xD2, host).yiaddr);
+                    Assert.Equal(IPAddress.Parse("127.0.0.5"), Ask(client, 1, 0xD3, host).yiaddr);
                 }
             }
             finally
