@@ -315,11 +315,11 @@ namespace Evtavo.Platform.DHCPServerControl.ViewModel
                         // address, the IPv4 child gets ItemId 1.
                         i++;
                     }
-                    if (UpAdapterList.Count == 1)
+                    if (UpAdapterList.Count == 1 && newTree.Children.Count > 0)
                     {
                         // With a single adapter, its first IPv4 child is preselected so the user
-                        // can act at once. FirstOrDefault returns null when that adapter has no
-                        // IPv4 address, so this line then throws.
+                        // can act at once. Nothing is preselected when that adapter has no
+                        // IPv4 address.
                         newTree.Children.FirstOrDefault().IsSelected = true;
                         BottomIsEnabled = true;
                     }
