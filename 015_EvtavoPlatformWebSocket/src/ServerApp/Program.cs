@@ -2,6 +2,7 @@ using Fleck;
 using Evtavo.Platform.Hub;
 using Newtonsoft.Json;
 using System;
+using System.Linq;
 
 namespace Evtavo.Platform.WebSocket.ServerApp
 {
@@ -27,15 +28,25 @@ namespace Evtavo.Platform.WebSocket.ServerApp
                     string sn = "";
                     string modelDate = "";
 
-                    // Invalid JSON, a null Data, or an empty TransactionList throws here inside
-                    // the socket callback.
-                    var model = JsonConvert.DeserializeObject<NovaHubModel>(message);
-                    var entity = JsonConvert.DeserializeObject<TProtocols>(model.Data);
+                    // Invalid JSON, a null Data, or an empty TransactionList leaves modelDate
+                    // empty.
+                    TProtocols entity = null;
+                    try
+                    {
+                        var model = JsonConvert.DeserializeObject<NovaHubModel>(message);
+                        if (model?.Data != null)
+                            entity = JsonConvert.DeserializeObject<TProtocols>(model.Data);
+                    }
+                    catch (JsonException)
+                    {
+                        entity = null;
+                    }
+                    var first = entity?.TransactionList?.FirstOrDefault();
                     // Only the first transaction's serial is looked up; with no serial, modelDate
                     // stays empty and the message is still forwarded.
-                    if (!string.IsNullOrEmpty(entity?.TransactionList[0]?.Sn))
+                    if (!string.IsNullOrEmpty(first?.Sn))
                     {
-                        sn = entity?.TransactionList[0]?.Sn;
+                        sn = first.Sn;
                         modelDate = func.Invoke(sn);                       
                     }
                     
