@@ -80,6 +80,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         {
             // Moves Bitmap to the current frame before it is copied below.
             ImageAnimator.UpdateFrames();
+            if (Bitmap == null)
+                return;
             if (BitmapSource != null)
                 BitmapSource.Freeze();
             BitmapSource = GetBitmapSource(Bitmap, BitmapSource);
@@ -109,6 +111,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             gif.StopAnimate();
             if (gif.Bitmap != null)
                 gif.Bitmap.Dispose();
+            gif.Bitmap = null;
 
 
             string source = gif.GIFSource;
