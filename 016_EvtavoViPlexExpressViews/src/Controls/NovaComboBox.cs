@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.ObjectModel;
-using System.Drawing;
+using System.Windows.Media;
 using System.Reflection;
 using System.Windows;
 using System.Windows.Controls;
@@ -267,6 +267,11 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         public bool FlagSelectChangedDealed = false;
 
+        private static object GetDisplayValue(PropertyInfo p, object data)
+        {
+            return p != null ? p.GetValue(data) : data;
+        }
+
         /// <summary>
         /// Runs its restore only while the drop-down is closed. A list whose count differs from
         /// DataSoruce is taken as filtered; a filter that matches every item keeps the same count,
@@ -374,7 +379,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                             // Typed text picks the first item in list order whose display value
                             // contains it, ignoring case: with "Lab" before "Able", typing "ab"
                             // selects "Lab".
-                            if (string.Format("{0}", p1.GetValue(data)).ToUpper().Contains(tempComBoTxtValue.ToUpper()))
+                            if (string.Format("{0}", GetDisplayValue(p1, data)).ToUpper().Contains(tempComBoTxtValue.ToUpper()))
                             {
                                 this.SelectedItem = data;
                                 break;
@@ -387,7 +392,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                                 // Without typed text, the item whose display value equals the
                                 // previous selection's, ignoring case, is selected again, since
                                 // that selection was a copy.
-                                if (string.Compare(string.Format("{0}", p1.GetValue(data)), string.Format("{0}", p1.GetValue(tempComBoValue)), true) == 0)
+                                if (string.Compare(string.Format("{0}", GetDisplayValue(p1, data)), string.Format("{0}", GetDisplayValue(p1, tempComBoValue)), true) == 0)
                                 {
                                     this.SelectedItem = data;
                                     break;
@@ -465,7 +470,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                                 var data = PricUIValue[i];
                                 if (tempSelectedValue != null)
                                 {
-                                    if (string.Compare(string.Format("{0}", p1.GetValue(data)), string.Format("{0}", p1.GetValue(tempSelectedValue)), true) == 0)
+                                    if (string.Compare(string.Format("{0}", GetDisplayValue(p1, data)), string.Format("{0}", GetDisplayValue(p1, tempSelectedValue)), true) == 0)
                                     {
                                         tempSelectedValue = data;
                                         flag = true;
@@ -474,7 +479,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                                 }
                                 else
                                 {
-                                    if (string.Compare(string.Format("{0}", p1.GetValue(data)), string.Format("{0}", tempComBoxInput), true) == 0)
+                                    if (string.Compare(string.Format("{0}", GetDisplayValue(p1, data)), string.Format("{0}", tempComBoxInput), true) == 0)
                                     {
                                         tempSelectedValue = data;
                                         flag = true;
@@ -491,7 +496,9 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                             }
                         }
 
+                        this.FlagSelectChangedDealed = true;
                         PricUIValue.Clear();
+                        this.FlagSelectChangedDealed = false;
 
                         //还原选项
                         for (var i = 0; i < DataSoruce.Count; i++)
@@ -504,7 +511,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                             // filtered copy and the list now holds the originals.
                             if (tempSelectedValue != null)
                             {
-                                if (string.Compare(string.Format("{0}", p1.GetValue(data)),string.Format("{0}", p1.GetValue(tempSelectedValue)), true) == 0)
+                                if (string.Compare(string.Format("{0}", GetDisplayValue(p1, data)),string.Format("{0}", GetDisplayValue(p1, tempSelectedValue)), true) == 0)
                                 {
                                     //设置选中状态以及输入框 赋值
                                     this.SelectedItem = data;
