@@ -349,7 +349,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             {
                 PART_TextBox.Clear();
             }
-            else if (regex.IsMatch(PART_TextBox.Text))
+            else
             {
                 // A lone minus sign would fail the parse below and be removed; it is kept while
                 // negative values are allowed so a negative number can be typed.
@@ -357,10 +357,10 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                     return;
                 int cIndex = PART_TextBox.CaretIndex;
                 double p;
-                // Text that matches the pattern but does not parse, such as "-" when MinValue >=
+                // Text that fails the pattern or does not parse, such as "-" when MinValue >=
                 // 0, has the inserted characters removed and the caret moved back by that count.
                 // Setting Text raises TextChanged again for the shorter text.
-                if (!Double.TryParse(PART_TextBox.Text, out p))
+                if (!regex.IsMatch(PART_TextBox.Text) || !Double.TryParse(PART_TextBox.Text, out p))
                 {
                     var change = e.Changes.FirstOrDefault();
                     PART_TextBox.Text = PART_TextBox.Text.Remove(change.Offset, change.AddedLength);
