@@ -664,7 +664,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
         private void FlushGDILineData(float top, ref GDILine GDILine)
         {
             float _left = 0;
-            float _maxHeight = (float)GDILine.content.Max(x => x.height);
+            float _maxHeight = (float)GDILine.content.Select(x => x.height).DefaultIfEmpty(0).Max();
             foreach (var c in GDILine.content)
             {
                 c.left = _left;
@@ -800,7 +800,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
                                 { fontStyle = System.Windows.FontStyles.Italic; }
 
                                 if (block.isBold)
-                                { fontWeight = System.Windows.FontWeights.Black; }
+                                { fontWeight = System.Windows.FontWeights.Bold; }
 
                                 System.Windows.Media.Typeface f = null;
                                 f = new System.Windows.Media.Typeface(fontFamily, fontStyle, fontWeight, default(System.Windows.FontStretch));
