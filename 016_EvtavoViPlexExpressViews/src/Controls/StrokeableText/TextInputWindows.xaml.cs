@@ -351,7 +351,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
         public string RichTextBoxHeight
         {
             get { return (string)GetValue(RichTextBoxHeightProperty); }
-            set { SetValue(RichTextBoxHeightProperty, System.Convert.ToInt32(value)); }
+            set { SetValue(RichTextBoxHeightProperty, value); }
         }
 
         /// <summary>
@@ -365,7 +365,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
         public string RichTextBoxWidth
         {
             get { return (string)GetValue(RichTextBoxWidthProperty); }
-            set { SetValue(RichTextBoxWidthProperty, System.Convert.ToInt32(value)); }
+            set { SetValue(RichTextBoxWidthProperty, value); }
         }
 
         /// <summary>
@@ -850,7 +850,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
                     r.TextDecorations = TextDecorations.Underline;
                     break;
                 case 9://去掉下划线
-                    r.TextDecorations.Clear();
+                    r.TextDecorations = new TextDecorationCollection();
                     break;
             }
         }
@@ -889,7 +889,9 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
                                 cbxFontSize.Text = "1";
                             }
                             #endregion
-                            pflowDocument.FontSize = Convert.ToDouble(cbxFontSize.Text);
+                            if (!double.TryParse(cbxFontSize.Text, out double size))
+                                return;
+                            pflowDocument.FontSize = size;
 
 
 
@@ -1071,12 +1073,14 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
 
 
             // TextAlignment names such as "Center" are compared here.
-            // OnHorTextAlignmentPropertyChanged upper-cases them to match "CENTER". Every
-            // top-level block is cast to Paragraph, so the document may hold only Paragraphs at
-            // its top level.
-            var Hor = (this.rtbContent.Document.Blocks.FirstBlock as Paragraph).TextAlignment.ToString();
+            // OnHorTextAlignmentPropertyChanged upper-cases them to match "CENTER". Only
+            // top-level Paragraphs are compared; other top-level blocks are skipped.
+            var first = this.rtbContent.Document.Blocks.OfType<Paragraph>().FirstOrDefault();
+            if (first == null)
+                return;
+            var Hor = first.TextAlignment.ToString();
 
-            foreach (Paragraph Para in this.rtbContent.Document.Blocks)
+            foreach (Paragraph Para in this.rtbContent.Document.Blocks.OfType<Paragraph>())
             {
                 if (Hor != Para.TextAlignment.ToString())
                 {
@@ -1113,9 +1117,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
 
                 if (all)
                 {
-                    // Each top-level block is cast to Paragraph, so a List at top level is not
-                    // allowed.
-                    foreach (Paragraph Para in window.rtbContent.Document.Blocks)
+                    // Only top-level Paragraphs are set; other top-level blocks are skipped.
+                    foreach (Paragraph Para in window.rtbContent.Document.Blocks.OfType<Paragraph>())
                     {
 
                         Para.TextAlignment = alignment;
@@ -1123,7 +1126,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
                 }
                 else
                 {
-                    foreach (Paragraph Para in window.rtbContent.Document.Blocks)
+                    foreach (Paragraph Para in window.rtbContent.Document.Blocks.OfType<Paragraph>())
                     {
                         if (window.rtbContent.Selection.Contains(Para.ContentStart) || window.rtbContent.Selection.Contains(Para.ContentEnd))
                             Para.TextAlignment = alignment;
