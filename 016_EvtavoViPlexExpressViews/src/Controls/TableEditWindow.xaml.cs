@@ -546,7 +546,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             // With no rows or columns there is no cell (0,0) to copy a border from, so nothing is
             // done.
             if (worksheet.RowCount == 0 || worksheet.ColumnCount == 0) return;//没有行列无法获取column，直接返回。
-            RangeBorderStyle border = worksheet.GetCell(0, 0).Border.Top;
+            RangeBorderStyle border = worksheet.CreateAndGetCell(0, 0).Border.Top;
             RangePosition rangePos = worksheet.Ranges[0, 0, worksheet.RowCount, worksheet.ColumnCount];//所有cell
             //设置右边竖线、下边横线 
             worksheet.SetRangeBorders(rangePos, BorderPositions.Right, border);
@@ -653,8 +653,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         private void cbxFontSize_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             if (!IsCanTriger) return;
-            // This path applies the value as it stands, with no pixel-to-point conversion, unlike
-            // FontSizeTextChanged.
+            // Like FontSizeTextChanged, this path turns the pixel value into points before it is
+            // applied.
             float fontSize = 9;
             if (cbxFontSize?.SelectedValue != null)
                 float.TryParse(cbxFontSize?.SelectedValue?.ToString(), out fontSize);
@@ -664,7 +664,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             GridControl.DoAction(new SetRangeStyleAction(CurrentWorksheet.SelectionRange, new WorksheetRangeStyle()
             {
                 Flag = PlainStyleFlag.FontSize,
-                FontSize = fontSize
+                FontSize = PxtoPt((int)fontSize)
             }));
         }
         #region ColorPick
