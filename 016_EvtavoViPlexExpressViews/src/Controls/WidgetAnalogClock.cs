@@ -33,8 +33,8 @@ DependencyPropertyChangedEventArgs e)
             WidgetAnalogClock myControl = (WidgetAnalogClock)d;
 
             // If Height or Width is unset (NaN), the result stays NaN.
-            myControl.Height = myControl.Height - Convert.ToInt32(e.NewValue);
-            myControl.Width = myControl.Width - Convert.ToInt32(e.NewValue);
+            myControl.Height = Math.Max(0, myControl.Height - Convert.ToInt32(e.NewValue));
+            myControl.Width = Math.Max(0, myControl.Width - Convert.ToInt32(e.NewValue));
         }
     }
 
