@@ -169,15 +169,15 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                 wcc.BorderBottomList.Clear();
                 return;
             }
-            // Width and Height are NaN when unset, not 0, so the Actual fallbacks apply only when
-            // a size of 0 was set explicitly.
+            // Width and Height are NaN when unset, so the Actual fallbacks apply when a size is
+            // unset or was set to 0.
             double width = wcc.Width;
             double height = wcc.Height;
-            if (width == 0)
+            if (width == 0 || double.IsNaN(width))
             {
                 width = wcc.ActualWidth;
             }
-            if (height == 0)
+            if (height == 0 || double.IsNaN(height))
             {
                 height = wcc.ActualHeight;
             }
@@ -382,7 +382,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             BrushConverter bc = new BrushConverter();
             // The colour string is parsed with the standard WPF brush syntax, such as a name or a
             // hex value.
-            var cvolor = (Brush)bc.ConvertFromString(forColor);
+            var cvolor = string.IsNullOrWhiteSpace(forColor) ? null : (Brush)bc.ConvertFromString(forColor);
             switch (key)
             {
                 case 1:
