@@ -86,7 +86,7 @@ namespace Evtavo.ViPlex.Express.Views.Guide
             borGeometry = Geometry.Combine(borGeometry, rgm2, GeometryCombineMode.Exclude, null);//差集
             border.Clip = borGeometry;
 
-            var hintUc = new HintUC(orderNum.ToString(), con,hintUcType,noTipAction,260,117);
+            var hintUc = new HintUC(orderNum.ToString(), con,hintUcType,noTipAction,huitUcWidth,huitUcHeight);
             switch (hintUcType)
             {
                 case HintUCPosition.LeftTop:                   
@@ -98,7 +98,7 @@ namespace Evtavo.ViPlex.Express.Views.Guide
                 case HintUCPosition.RightTop:                   
                     // For a 260-wide hint, the right edge lands 20 px right of the element's
                     // centre. X 500, width 80 gives left 300 and right 560.
-                    Canvas.SetLeft(hintUc, p.X - (260 - fe.ActualWidth / 2 - 20));
+                    Canvas.SetLeft(hintUc, p.X - (huitUcWidth - fe.ActualWidth / 2 - 20));
                     Canvas.SetTop(hintUc, p.Y + fe.ActualHeight);
                     break;
                 case HintUCPosition.LeftBottom:
@@ -124,8 +124,8 @@ namespace Evtavo.ViPlex.Express.Views.Guide
                     Canvas.SetTop(hintUc, p.Y + fe.ActualHeight);
                     break;
                 case HintUCPosition.RightTop:
-                    // The offset here is taken from 360. X 500, width 80 gives left 200.
-                    Canvas.SetLeft(hintUc, p.X - (360 - fe.ActualWidth / 2 - 20));
+                    // The offset here is taken from 260. X 500, width 80 gives left 300.
+                    Canvas.SetLeft(hintUc, p.X - (260 - fe.ActualWidth / 2 - 20));
                     Canvas.SetTop(hintUc, p.Y + fe.ActualHeight);
                     break;
                 case HintUCPosition.LeftBottom:
