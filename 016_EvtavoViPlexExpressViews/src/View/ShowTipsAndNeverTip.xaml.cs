@@ -70,9 +70,8 @@ namespace Evtavo.ViPlex.Express.Views.View
         public new void Show()
         {
             var value = ConfigFileManager.GetValueByKey(TipKey);
-            // Unlike ShowDialog, this never falls back to the resource lookup, so a window built
-            // with only a key shows empty text.
-            var text = TipText;
+            // As in ShowDialog, the resource text for the key is used when no tip text is given.
+            var text = !string.IsNullOrWhiteSpace(TipText) ? TipText : ResourceDictionaryManager.GetResource(TipKey);
             if (value != null)
             {
                 if (bool.TryParse(value, out bool result))
