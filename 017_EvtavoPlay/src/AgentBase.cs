@@ -406,6 +406,7 @@ namespace Evtavo.Play
             if (hotKeyStr == hotKeyInUse) return;
             string keyStr = hotKeyStr.Split('+')[1];
             int keyValue = Encoding.ASCII.GetBytes(keyStr.ToUpperInvariant())[0];
+            string previousHotKey = hotKeyInUse;
             
             try
             {
@@ -424,9 +425,9 @@ namespace Evtavo.Play
             {
                 setHotkey?.Invoke(EnNovaPlayerResult.NOVAPLAYERERROR_FAILED);
                 // The restore uses a null callback so the failure is not reported twice.
-                // UnsetHotkey already cleared hotKeyInUse, so the restore runs only if the failure
-                // came before that.
-                if (!string.IsNullOrWhiteSpace(hotKeyInUse)) SetHotkey(window, hotKeyInUse, null);
+                // The key that was in use before this call is restored, since UnsetHotkey has
+                // already cleared hotKeyInUse.
+                if (!string.IsNullOrWhiteSpace(previousHotKey)) SetHotkey(window, previousHotKey, null);
             }
         }
 
