@@ -84,6 +84,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.ServerConfig
                         catch (Exception e)
                         {
                             var s = e.Message;
+                            res.Close();
                             return "";
                         }
                     }
