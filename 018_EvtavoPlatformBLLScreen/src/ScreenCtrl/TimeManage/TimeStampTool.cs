@@ -28,10 +28,10 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.TimeManage
         /// </summary>
         public static long ConvertDateTimeInt(DateTime time)
         {
-            // The epoch is taken in local time, so the result is local milliseconds;
-            // ConvertIntDateTime does not reverse this shift.
-            DateTime dtStart = TimeZone.CurrentTimeZone.ToLocalTime(new DateTime(1970, 1, 1));
-            return Convert.ToInt64((time - dtStart).TotalSeconds * 1000);
+            // The time is converted to UTC before the epoch is subtracted;
+            // ConvertIntDateTime does not shift the result back to local time.
+            DateTime dtStart = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+            return Convert.ToInt64((time.ToUniversalTime() - dtStart).TotalSeconds * 1000);
         }
 
     }
