@@ -1337,7 +1337,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.TimeManage
                 #region GMT-03:00
                 timeZoneList.Add(new CustomeTimeZone()
                 {
-                    TimeZoneID = "America/Halifax ",
+                    TimeZoneID = "America/Halifax",
                     ChineseName = "美洲/哈利法克斯 ",
                     Offset = "GMT-03:00",
                     UTCOffset = "UTC-03:00",
