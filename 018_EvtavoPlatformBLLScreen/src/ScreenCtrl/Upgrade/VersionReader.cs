@@ -22,11 +22,12 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
         private ObservableCollection<ScreenProtoForUpgradeModel> _screenList;
 
         /// <summary>
-        /// Set from the dispatcher callbacks and polled by GetFireWareVersion. It is never reset,
-        /// so a reused instance returns at once on later calls.
+        /// Set from the dispatcher callbacks and polled by GetFireWareVersion. It is reset at
+        /// the start of each call.
         /// </summary>
         private bool _isAutoRead = false;
         private bool _isReadComplete = false;
+        private int _pendingCount = 0;
         private Action<ResultInfo<object>> _onGetFireWareVersionResult;
 
         /// <summary>
@@ -40,6 +41,8 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             // Only terminals in PlayerLogined state are queried; if none are, the method returns
             // without waiting.
             bool flg = false;
+            _isReadComplete = false;
+            Interlocked.Exchange(ref _pendingCount, 1);
             _isAutoRead = isAutoRead;
             _screenList = screenList;
             _onGetFireWareVersionResult = onGetFireWareVersionResult;
@@ -50,15 +53,20 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                 {
                     flg = true;
                     VersionManager version = new VersionManager();
+                    Interlocked.Increment(ref _pendingCount);
                     version.GetFirmwareVersion(sn.Sn, onSuccess, onError, null, sp.Ip, sp.TerminalEntrancePortHttps, sp.token);
                 }
+            }
+            if (Interlocked.Decrement(ref _pendingCount) <= 0)
+            {
+                _isReadComplete = true;
             }
             if (flg == false)
             {
                 return;
             }
-            // Blocks the calling thread for up to 10 s (10 × 1000 ms). It stops at the first
-            // reply, success or error, not after all replies. Called on the UI thread, it blocks
+            // Blocks the calling thread for up to 10 s (10 × 1000 ms). It stops once every
+            // queried terminal has replied, with success or error. Called on the UI thread, it blocks
             // the dispatcher that sets the flag, so the wait runs the full 10 s.
             for (int i = 0; i < 10; i++)
             {
@@ -84,7 +92,10 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                         sn.ProductName = firmInfo.t.ProductName;
                     }
                 }
-                _isReadComplete = true;
+                if (Interlocked.Decrement(ref _pendingCount) <= 0)
+                {
+                    _isReadComplete = true;
+                }
             });
         }
 
@@ -101,7 +112,10 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                         _onGetFireWareVersionResult.Invoke(obj);
                     }
                 }
-                _isReadComplete = true;
+                if (Interlocked.Decrement(ref _pendingCount) <= 0)
+                {
+                    _isReadComplete = true;
+                }
             });
         }
 
