@@ -80,13 +80,14 @@ namespace Evtavo.Platform.BLL.Screen
             // With a null or empty PublishInfo, both privacy flags keep their false defaults.
             if (!string.IsNullOrEmpty(model.PublishInfo))
             {
-                // If the JSON yields null, the next line throws.
+                // If the JSON yields null, reading its flags below throws.
                 var extend = iJsonConvert.DeserializeObject<ScreenExtend>(model.PublishInfo);
-                // Each of these setters calls UpdateExtention, which re-serialises PublishInfo. As
-                // a result, PublishInfo ends up rewritten from ExtendProperty, and any other
-                // fields in the original JSON are lost.
-                this.IsPrivacy = extend.IsPrivacy;
-                this.IsSysPrivacy = extend.IsSysPrivacy;
+                // The deserialised extension and the stored PublishInfo are kept as they are, and
+                // the flags are copied into the backing fields so nothing is re-serialised or saved.
+                this._extendProperty = extend;
+                this.PublishInfo = model.PublishInfo;
+                this._isPrivacy = extend.IsPrivacy;
+                this._isSysPrivacy = extend.IsSysPrivacy;
             }
         }
 

@@ -28,5 +28,22 @@ namespace Evtavo.Tests.P018
             var rows = new DBLoader().Load().Where(s => s.Sn == "SN-1").ToList();
             LocalDatabaseRun.Result($"{rows.Count} {rows[0].Sn} {rows[0].Ip} {rows[0].Alias} {rows[0].BusinessPort}");
         }
+
+        [Fact]
+        public void PrivacyFlagIsKeptWhenTheTerminalIsLoaded()
+        {
+            Assert.Equal("True", LocalDatabaseRun.Run(LoadPrivateTerminalTwice));
+        }
+
+        private static void LoadPrivateTerminalTwice()
+        {
+            var found = new ScreenProtoModel("SN-2", "127.0.0.1", 1920, 1080, "Lobby", "admin", "123456", 16603, 16674,
+                ScreenStateEnum.OFFLINE, "", null, false, 16602, 16603, 16601, 0);
+            found.IsPrivacy = true;
+            found.Save2DB();
+            // As LoadScreenlist builds the list at each start.
+            new ScreenProtoModel(new DBLoader().Load().Single(s => s.Sn == "SN-2"));
+            LocalDatabaseRun.Result(new ScreenProtoModel(new DBLoader().Load().Single(s => s.Sn == "SN-2")).IsPrivacy.ToString());
+        }
     }
 }
