@@ -262,7 +262,11 @@ namespace Evtavo.Platform.BLL.Screen
             {
                 DispatcherHelper.InvokeAsync(() =>
                     {
-                        Screenlist.Remove(Screenlist.Where(x => x.Sn == sn).First());
+                        var removed = Screenlist.FirstOrDefault(x => x.Sn == sn);
+                        if (removed != null)
+                        {
+                            Screenlist.Remove(removed);
+                        }
                     });
                 DALGeneral<ScreenProto> cr = DALGeneral<ScreenProto>.GetInstance("nova_screenproto");
                 cr.Delete(sn, "sn");
