@@ -130,6 +130,12 @@ namespace Evtavo.ViPlex.Express.ScreenManage.View
             if (string.IsNullOrEmpty(key))
             {
                 dataGrid.ItemsSource = ScreenProtoStore.GetInstance().Screenlist;
+                var fullContext = this.DataContext as ScreenMgmtViewModel;
+                if (fullContext != null)
+                {
+                    fullContext.IsNoDataVisible = dataGrid.Items.Count == 0;
+                }
+                dataGrid_SelectionChanged(dataGrid, null);
                 return;
             }
             List<ScreenProtoModel> list = new List<ScreenProtoModel>();
