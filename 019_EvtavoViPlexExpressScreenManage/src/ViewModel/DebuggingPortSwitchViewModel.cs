@@ -105,21 +105,36 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
             webStatus.State = IsMonitorWebChecked ? 1 : 0;
             lst.Add(webStatus);
             ssh.ServiceStatuss = lst;
+            int pending = 1;
+            bool failed = false;
+            Action finish = () =>
+            {
+                if (System.Threading.Interlocked.Decrement(ref pending) == 0)
+                {
+                    Application.Current.Dispatcher.BeginInvoke(new Action(() =>
+                    {
+                        Evtavo.ViPlex.Express.Views.View.WaitingBox.ShowResource(failed ? "UC_Reastart_SetError" : "UC_Reastart_SetSuccess", !failed, 5, 5, true);
+                    }));
+                }
+            };
             foreach (ScreenProtoModel item in SelectedScreenList)
             {
                 if (item.State == ScreenStateEnum.LOGIN)
                 {
                     ScreenProtoModel att = ScreenProtoStore.GetInstance().GetScreen(item.Sn);
+                    System.Threading.Interlocked.Increment(ref pending);
                     afm.SetSshAndMonitorWeb(item.Sn, ssh, () =>
                     {
+                        finish();
                     }, (s, i) =>
                     {
+                        failed = true;
+                        finish();
                     }, att.Ip, att.TerminalEntrancePortHttps, att.token);
                 }
             }
-            // The success notice is shown as soon as the requests are issued; the empty callbacks
-            // mean per-screen failures are not reported.
-            Evtavo.ViPlex.Express.Views.View.WaitingBox.ShowResource("UC_Reastart_SetSuccess", true, 5, 5, true);
+            // The notice is shown once every request has completed: success only if none failed.
+            finish();
             // Re-reads the state so the checkboxes reflect the screen again, which only happens
             // when a single screen is selected.
             getSSHAndMonitorWebStatus();
