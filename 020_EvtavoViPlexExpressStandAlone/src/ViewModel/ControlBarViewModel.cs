@@ -535,8 +535,14 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
         /// </summary>
         private void timerPreviewFlushBorder(object sender, System.Timers.ElapsedEventArgs e)
         {
+            System.Drawing.Bitmap image = null;
+            System.Drawing.Graphics g = null;
             try
             {
+                if (DateTime.Now < retryAfter)
+                {
+                    return;
+                }
                 // IsCloseed is never set in this class, so the timer is actually stopped by
                 // OnClosed.
                 if (IsCloseed == true)
@@ -551,9 +557,9 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                 }
                 // Throws on a zero width or height; the outer catch drops that tick with no
                 // message.
-                System.Drawing.Bitmap image = new System.Drawing.Bitmap(rect.Width, rect.Height);
+                image = new System.Drawing.Bitmap(rect.Width, rect.Height);
                 var originSize = new System.Drawing.Size(rect.Width, rect.Height);
-                var g = System.Drawing.Graphics.FromImage(image);
+                g = System.Drawing.Graphics.FromImage(image);
                 g.CopyFromScreen(rect.X, rect.Y, 0, 0, originSize);
                 g.Dispose();
 
@@ -572,9 +578,8 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                     catch (Exception ex)
                     {
                         LogHelper.log.Error("Monitor.png -" + ex.ToString());
-                        // After a save or load error the UI thread sleeps for 1 s, slowing the
-                        // following ticks.
-                        Thread.Sleep(1000);
+                        // After a save or load error the following ticks are skipped for 1 s.
+                        retryAfter = DateTime.Now.AddSeconds(1);
                     }
                 }));
                 // Released only after Invoke returns, since the dispatcher work still reads the
@@ -587,9 +592,13 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
 
             }
             catch (Exception)
-            { }
+            {
+                g?.Dispose();
+                image?.Dispose();
+            }
         }
 
         System.Timers.Timer timerPreview;
+        private DateTime retryAfter = DateTime.MinValue;
     }
 }
