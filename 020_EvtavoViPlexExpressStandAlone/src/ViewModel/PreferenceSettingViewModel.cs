@@ -100,7 +100,13 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                 {
                     AutoStart = false;
                     Evtavo.Platform.Global.ConfigFileManager.SetKeyAndValue("AutoStart", "false", ConfigFileLocationEnum.VplayerConfigFile);
-                    SetAutoRun($"{System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName} -autostart", false);
+                    try
+                    {
+                        SetAutoRun($"{System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName} -autostart", false);
+                    }
+                    catch
+                    {
+                    }
                     WaitingBox.ShowResource("SetErrorTip", false, 5, 5, true);
                 }
                 // Stops the method here so the disable branch never runs after enabling.
@@ -154,7 +160,7 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                             }
                             else
                             {
-                                reg.DeleteValue(KeyName, true);
+                                reg.DeleteValue(KeyName, false);
                             }
                         }
                         break;
@@ -171,7 +177,7 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                             }
                             else
                             {
-                                reg.DeleteValue(KeyName, true);
+                                reg.DeleteValue(KeyName, false);
                             }
                         }
                         break;
@@ -188,7 +194,7 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                             }
                             else
                             {
-                                reg.DeleteValue(KeyName, true);
+                                reg.DeleteValue(KeyName, false);
                             }
                         }
                         break;
