@@ -88,14 +88,18 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
         private void PageMediaListView_PreviewMouseMove(object sender, MouseEventArgs e)
         {
             // Marking the move as handled stops the list's own mouse processing while dragging.
-            // Every mouse move with the left button down starts a drag that carries the list's
-            // DataContext.
-            e.Handled = true;
+            // A mouse move with the left button down over an item starts a drag that carries
+            // that item.
             if (sender is ListView view)
             {
                 if (e.LeftButton == MouseButtonState.Pressed)
                 {
-                    DragDrop.DoDragDrop(view, view.DataContext, DragDropEffects.Move);
+                    int index = GetCurrentIndex(e.GetPosition);
+                    if (index >= 0)
+                    {
+                        e.Handled = true;
+                        DragDrop.DoDragDrop(view, view.Items[index], DragDropEffects.Move);
+                    }
                 }
             }
         }
