@@ -191,7 +191,14 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
             // WeekDays must be set before DrawGrid, because DrawGrid sizes its column loops and
             // assigns header dates from it.
             WeekDays = WeekDaysHelper.GetCurrentWeekDaysFromSundayToSaturday(DateTime.Today);
-            DrawGrid();
+            if (WeekDayControls.Count == 0)
+            {
+                DrawGrid();
+            }
+            else
+            {
+                HandoffWeek();
+            }
             if (this.ViewModel != null)
             {
                 ViewModel.DrawDataGrid();
@@ -242,6 +249,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
                 }
                 editViewModel.Title = ResourceDictionaryManager.GetResource("AS_AddPlaybackPlan");
                 editViewModel.ButtonTip = ResourceDictionaryManager.GetResource("UC_ReStart_Add");
+                ScheduleData addedSchedule = null;
                 // This callback runs from the edit dialog. A null result means nothing is saved
                 // and the dialog stays open.
                 editViewModel.OperatInfo = (res) =>
@@ -257,7 +265,12 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
                     {
                         item.scheduleName = viewModel.SelectedScheduleData.Name;
                     }
+                    if (addedSchedule != null)
+                    {
+                        tempSchedules.Remove(addedSchedule);
+                    }
                     tempSchedules.Add(res);
+                    addedSchedule = res;
                     // Groups are renumbered 1, 2, 3… in list order, and each relation's
                     // scheduleuuid is set to its group's number. Relations marked "Bottom" keep
                     // that marker. For example, the new entry appended to two existing ones
@@ -337,6 +350,10 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
                 // selected one. It falls back to 0 when any link in the chain is missing.
                 editViewModel.DateEditTag = viewModel?.SelectedScheduleData?.Constraints?.FirstOrDefault(x => x.uuid == viewModel?.SelectedScheduleConstraintData?.uuid)?.DateEditTag ?? 0;
                 editViewModel.SelectedScheduleDataList2 = viewModel.SelectedScheduleDataList2;
+                if (viewModel.SelectedScheduleConstraintData == null)
+                {
+                    return;
+                }
                 string tempScheduleConstraintData_playListName = viewModel.SelectedScheduleConstraintData.name;
                 List<ScheduleData> tempSchedules = viewModel.SelectedScheduleDataList2.ToList();
                 // This finds the schedule that owns the selected constraint, matched by uuid. The
@@ -581,6 +598,10 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.Control
                 {
                     if (res == "1")
                     {
+                        if (this.ViewModel.SelectedScheduleConstraintData == null)
+                        {
+                            return;
+                        }
                         // The entry to delete is found by the selected constraint's uuid among
                         // schedules that have time entries. The search stops at the first match.
                         List<ScheduleData> allSchedules = ScheduleBLL.GetInstance().GetModelByName(this.ViewModel.SelectedScheduleData.Name).Where(x => x.TimeList?.Count > 0).ToList();
