@@ -211,15 +211,15 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram
 
             result_scheduleData.EndDate = "4012-01-01";
             dCons.endTime = DateTimeHelper.GetDateTime("4012-01-01", "23:59:59");
-            // Without isAllEffective, the wide 1970 to 4012 range is replaced by the fixed range
-            // below. The start and end dates are kept the same on the schedule and on the
+            // Without isAllEffective, the wide 1970 to 4012 range is replaced by a range starting
+            // today. The start and end dates are kept the same on the schedule and on the
             // constraint.
             if (!isAllEffective)
             {
-                result_scheduleData.StartDate = "1640-02-01";
+                result_scheduleData.StartDate = DateTime.Now.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                 dCons.startTime = DateTimeHelper.GetDateTime(result_scheduleData.StartDate, "00:00:00");
 
-                result_scheduleData.EndDate = "1791-02-01";
+                result_scheduleData.EndDate = "4012-01-01";
                 dCons.endTime = DateTimeHelper.GetDateTime(result_scheduleData.EndDate, "23:59:59");
             }
             dCons.cron.Add(dailyCron);
