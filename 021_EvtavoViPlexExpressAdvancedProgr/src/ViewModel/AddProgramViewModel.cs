@@ -503,10 +503,9 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.ViewModel
                 var height = ConfigFileManager.GetValueByKey("ScheduleHeight");
 
                 // The last saved size is restored, or 1366 x 768 is used if none was stored. The
-                // stored text must be an integer, because int.Parse throws on values such as
-                // "1366.5".
-                this.width = string.IsNullOrEmpty(width) ? 1366 : int.Parse(width);
-                this.height = string.IsNullOrEmpty(height) ? 768 : int.Parse(height);
+                // stored text may hold a fraction, such as "1366.5".
+                this.width = string.IsNullOrEmpty(width) ? 1366 : double.Parse(width);
+                this.height = string.IsNullOrEmpty(height) ? 768 : double.Parse(height);
 
                 ScheduleDataList = new ObservableCollection<ScheduleData>();
 

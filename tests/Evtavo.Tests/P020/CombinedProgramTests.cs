@@ -68,6 +68,21 @@ namespace Evtavo.Tests.P020
             Assert.Equal(-2, CheckTheTimeList("10:00:00-09:00:00"));
         }
 
+        [Fact]
+        public void AddDialogLoadsAFractionalSavedSize()
+        {
+            Assert.Equal("1366.5", LocalDatabaseRun.Run(LoadAddDialog));
+        }
+
+        private static void LoadAddDialog()
+        {
+            var vm = (AddProgramViewModel)FormatterServices.GetUninitializedObject(typeof(AddProgramViewModel));
+            vm.width = 1366.5;
+            vm.Title = "AS_AddCombineProgram"; // the resource key stands for its text when no language is loaded
+            vm.OnLoaded(null);
+            LocalDatabaseRun.Result(vm.width.ToString(System.Globalization.CultureInfo.InvariantCulture));
+        }
+
         // The dialog's own check, on a view model made without its WPF-bound constructor (resources, dispatcher).
         private static int CheckTheTimeList(params string[] times)
         {
