@@ -579,7 +579,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.ViewModel
                     // Only the first selected row is edited. Without a first constraint name the
                     // dialog still opens, but no playlist guid is set. If the named playlist no
                     // longer exists, a tip is shown and the dialog never opens.
-                    string name = item.Constraints?.First()?.name;
+                    string name = item.Constraints?.FirstOrDefault()?.name;
                     if (name == null)
                     {
                         break;
