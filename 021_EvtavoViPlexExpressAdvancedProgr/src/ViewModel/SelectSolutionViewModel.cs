@@ -113,8 +113,7 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.ViewModel
                     switch (FileSizeSortWay)
                     {
                         // Desc sorts by update time here, not by size; Asc and DescAsc are the
-                        // actual size orders. Every sort rebuilds the list from DataBaseList, so
-                        // items listed from a schedule set are replaced.
+                        // actual size orders. Every sort rebuilds the list from DataBaseList.
                         case SortEnum.Default: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(a => a.desktop_updateTime)); break;
                         case SortEnum.ASC: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderBy(x => Convert.ToInt64(x.OwnFileSize))); break;
                         case SortEnum.DES: PlayListList = new ObservableCollection<PlayListData>(DataBaseList.OrderByDescending(x => Convert.ToInt64(x.OwnFileSize))); break;
@@ -155,15 +154,15 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram.ViewModel
                         PlayListList.Add(new PlayListData() { name = item.Constraints.FirstOrDefault()?.name , OwnFileSize= item.FileSize.ToString(),ScheduleGuid=item.Guid, uuid= item.PalylistGuid });
                     }
                 }
+                DataBaseList = PlayListList.ToList();
             }
             else
             {
                 TaskAsyncHelper.RunAsync(() =>
                 {
                     // Replaces the whole source list, so every later sort and the update-time
-                    // ordering below work on storage data only; the schedule branch never fills
-                    // DataBaseList.
-                    DataBaseList = PlayListModelBLL.GetInstance(null).GetNoLongScreenPlayModelList()?.ToList();
+                    // ordering below work on storage data only.
+                    DataBaseList = PlayListModelBLL.GetInstance(null).GetNoLongScreenPlayModelList()?.ToList() ?? new List<PlayListData>();
                     Application.Current.Dispatcher.Invoke(new Action(() =>
                     {
                         // Built in the dispatcher callback because PlayListList is bound to the

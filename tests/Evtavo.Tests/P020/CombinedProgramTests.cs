@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Serialization;
+using Evtavo.Platform.Enums;
 using Evtavo.Platform.Helper;
 using Evtavo.Platform.Model.Bll.ModelBLL;
 using Evtavo.Platform.Model.Data;
@@ -66,6 +67,16 @@ namespace Evtavo.Tests.P020
             Assert.Equal(-1, CheckTheTimeList("08:00:00-09:59:59", "09:30:00-10:30:00"));
             Assert.Equal(1, CheckTheTimeList("08:00:00-08:59:59", "09:00:00-09:59:59"));
             Assert.Equal(-2, CheckTheTimeList("10:00:00-09:00:00"));
+        }
+
+        [Fact]
+        public void ProgramsListedFromAScheduleStayWhenSorted()
+        {
+            var vm = new SelectSolutionViewModel { SelectedScheduleDataList2 = new ObservableCollection<ScheduleData>
+                { Item(1, "Morning", Morning, "2024-05-01", "2024-05-31", "08:00:00-09:59:59", "2,4"), Item(2, "Evening", Evening, "2024-05-16", "2024-06-30", "18:00:00-21:59:59", "1") } };
+            vm.FlushDataGrid();
+            vm.NameSortWay = SortEnum.ASC;
+            Assert.Equal("Evening, Morning", string.Join(", ", vm.PlayListList.Select(x => x.name)));
         }
 
         [Fact]
