@@ -29,6 +29,14 @@ namespace Evtavo.Tests.P022
             Assert.Equal("-1 0 0", LocalDatabaseRun.Run(FailInTransaction));
         }
 
+        // A scene's time rule saved without an end time reads back.
+        [Fact]
+        public void SceneRuleWithoutEndTimeReadsBack()
+        {
+            var rules = iJsonConvert.DeserializeObject<List<constraints>>(iJsonConvert.SerializeObject(new List<constraints> { new constraints { startTime = "08:00:00" } }));
+            Assert.Null(rules.Single().endTime);
+        }
+
         private static void SaveAndLoadTree()
         {
             var playlist = new Playlist { name = "Lobby", width = 1920, height = 1080, pickPolicy = "ORDER" };

@@ -47,10 +47,10 @@ namespace Evtavo.Platform.Source.JsonModel
         {
             get { return _endTime; }
             set {
-                // The value must not be null, because Split is called on it. With two or more '+',
+                // A null value is stored as is. With two or more '+',
                 // only the first and third parts are kept, with "Z" inserted: "A+B+C" becomes
                 // "AZ+C". Any parts after the third are dropped.
-                if (value.Split('+').Length > 2)
+                if (value != null && value.Split('+').Length > 2)
                 {
                     _endTime = value.Split('+')[0] + "Z+" + value.Split('+')[2];
                 }
