@@ -96,19 +96,16 @@ namespace RisCaptureLib
             // Theme brushes are read from Config on every load, so colour changes made before
             // showing the window take effect.
             var backGroud = Config.ToolBarBackgroudBrush;
-            this.size16_9.Background = backGroud;
-            this.size3_4.Background = backGroud;
-            this.size4_3.Background = backGroud;
-            this.size9_16.Background = backGroud;
-            this.buttonFree.Background = backGroud;
-            this.button11.Background = backGroud;
-            this.sizeOri.Background = backGroud;
+            this.size16_9.Background = this.size16_9.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
+            this.size3_4.Background = this.size3_4.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
+            this.size4_3.Background = this.size4_3.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
+            this.size9_16.Background = this.size9_16.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
+            this.buttonFree.Background = this.buttonFree.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
+            this.button11.Background = this.button11.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
+            this.sizeOri.Background = this.sizeOri.IsChecked == true ? Config.SelectionBackgroudBrush : backGroud;
 
             this.Close.Background = backGroud;
             this.buttonComplete.Background = backGroud;
-
-            this.buttonFree.IsChecked = true;
-            this.buttonFree.Background = Config.SelectionBackgroudBrush;
 
             this.border1.BorderBrush = Config.BorderBrush;
         }
