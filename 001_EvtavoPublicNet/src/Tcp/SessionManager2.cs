@@ -158,6 +158,7 @@ namespace Evtavo.Public.Net.Tcp
                 // Exceptions never reach the caller; they are written to the error log only when
                 // the port is 16605.
                 e.ToString();
+                this.Close(sn);
                 SystemLogCtrl.Debug("++++++++++++++++++++++++++++++++++++++++++++++++    connectionInfo.Port == 16605");
                 if (connectionInfo.Port == 16605)
                 {
@@ -227,6 +228,11 @@ namespace Evtavo.Public.Net.Tcp
         private void DidSessionError(NetworkSession2 session, DetailDescription errDetail)
         {
             ConnectionWrapper2 wrapper = session.Tag as ConnectionWrapper2;
+            SessionWrapper2 tracked = this.GetSessionWrapper(wrapper.Sn);
+            if (tracked != null && tracked.Session != session)
+            {
+                return;
+            }
 
             // DidError is raised only after the session is closed and its entry removed.
             this.Close(wrapper.Sn);
