@@ -25,10 +25,13 @@ namespace DaemonService
         {
             Logger.Write(TAG, "launchByPort", "App launchByport : " + port);
             string allports = "";
+            lock (appLock)
+            {
             foreach (int item in apps.Keys)
             {
                 allports += item.ToString();
                 allports += "|";
+            }
             }
             Logger.Write(TAG, "launchByPort", "regeisted prots are :  " + allports);
 
@@ -297,14 +300,17 @@ namespace DaemonService
         }
 
         public void Reload() { 
-            int total = apps.Count;
             Dictionary<int,int> needclose = new Dictionary<int, int>();
+            lock (appLock)
+            {
+            int total = apps.Count;
             for (int i = 0; i < total; i++)
             {
                 if (apps.ElementAt(i).Value.name == "Scheduler.exe" || apps.ElementAt(i).Value.name == "Proto.exe")
                 {
                     needclose.Add(apps.ElementAt(i).Key, apps.ElementAt(i).Value.pid);
                 }
+            }
             }
 
             foreach (int key in needclose.Keys)
