@@ -52,10 +52,9 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                         wcData.WCtype = "WidgetContainer";
                         // Only reached when the long-screen case has just dropped the fold. The
                         // window is renamed from its old "(n)" suffix. For example, a name ending
-                        // in "(3)" becomes the GeneralWindow resource followed by 4. int.Parse
-                        // throws a FormatException if the text between the first "(" and the first
-                        // ")" is not an integer, including when it is empty.
-                        if (wcData.name.Contains("(") && wcData.name.Contains(")"))
+                        // in "(3)" becomes the GeneralWindow resource followed by 4. Text between
+                        // the parentheses that is not an integer counts as 0.
+                        if (wcData.name.Contains("(") && wcData.name.IndexOf(")") > wcData.name.IndexOf("("))
                         {
                             string name = wcData.name.Substring(0, wcData.name.IndexOf("("));
                             var n = wcData.name.IndexOf(")") - wcData.name.IndexOf("(") - 1;
@@ -63,7 +62,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                             // The length n is the count of characters strictly between the
                             // parentheses. For "A(12)", "(" is at 1 and ")" is at 4, so n = 4 - 1
                             // - 1 = 2 and the parsed text is "12".
-                            var num = int.Parse(wcData.name.Substring(wcData.name.IndexOf("(") + 1, n));
+                            int num;
+                            int.TryParse(wcData.name.Substring(wcData.name.IndexOf("(") + 1, n), out num);
 
                             wcData.name = ResourceDictionaryManager.GetResource("GeneralWindow") + "" + (num + 1);
                         }
