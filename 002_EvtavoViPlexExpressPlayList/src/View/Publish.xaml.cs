@@ -26,16 +26,7 @@ namespace Evtavo.ViPlex.Express.PlayList.View
             // DataContext is cast without a type check, so a DataContext of another type throws
             // here; a null one is guarded below only for the callback.
             PublishViewModel viewmodel = (PublishViewModel)this.DataContext;
-            if (viewmodel != null && viewmodel.Callback != null)
-            {
-                // Callback(-1) reports a close that no command started, such as the title-bar
-                // close button; command-driven closes set HasCloseAction and skip it.
-                if (!viewmodel.HasCloseAction)//没有关闭动作
-                {
-                    viewmodel.Callback(-1);//不是命令控制的关闭（点击右上角关闭）
-                }
-            }
-            // The viewmodel is read again here without a null check, so a null DataContext throws
+            // The viewmodel is read here without a null check, so a null DataContext throws
             // at this line.
             if (!viewmodel.IsLongScreen)
             {
@@ -69,6 +60,15 @@ namespace Evtavo.ViPlex.Express.PlayList.View
                     }
                 };
                 m.ShowDialog();
+            }
+            if (!e.Cancel && viewmodel != null && viewmodel.Callback != null)
+            {
+                // Callback(-1) reports a close that no command started, such as the title-bar
+                // close button; command-driven closes set HasCloseAction and skip it.
+                if (!viewmodel.HasCloseAction)//没有关闭动作
+                {
+                    viewmodel.Callback(-1);//不是命令控制的关闭（点击右上角关闭）
+                }
             }
         }
 
