@@ -1644,6 +1644,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
         {
             try
             {
+                _isLongScreen = false;
                 List<WidgetData> VideoFileList = new List<WidgetData>();
                 foreach (SceneData scene in playListData.sceneItems)
                 {
