@@ -145,7 +145,7 @@ namespace Evtavo.Platform.DAL.Player.Access.ReceiveCard
             {
                 // The fallback's returned request is discarded, so this overload returns null on
                 // both paths and the pending request cannot be tracked by the caller.
-                GetReceiveCardRegionInfo(sn, onSuccess, onError);
+                GetReceiveCardRegionInfo(sn, onSuccess, onError, obj);
             }
             return null;
         }
