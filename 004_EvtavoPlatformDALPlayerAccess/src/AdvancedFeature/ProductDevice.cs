@@ -119,7 +119,7 @@ namespace Evtavo.Platform.DAL.Player.Access.AdvancedFeature
             {
                 // The return value of the TCP overload is discarded here, so even a queued request
                 // is not handed back to the caller.
-                GetProductDevice(sn, onSucess, onError);
+                GetProductDevice(sn, onSucess, onError, obj);
             }
             return null;
         }
