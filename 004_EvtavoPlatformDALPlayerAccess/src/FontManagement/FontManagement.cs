@@ -291,7 +291,7 @@ namespace Evtavo.Platform.DAL.Player.Access.FontManagement
             }
             else
             {
-                UpdateFontInfo(sn, fontInfo, onSucess, onError);
+                UpdateFontInfo(sn, fontInfo, onSucess, onError, obj);
             }
             return null;
         }
