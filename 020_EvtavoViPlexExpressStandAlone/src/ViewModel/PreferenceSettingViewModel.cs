@@ -124,7 +124,13 @@ namespace Evtavo.ViPlex.Express.StandAlone.ViewModel
                 {
                     AutoStart = true;
                     Evtavo.Platform.Global.ConfigFileManager.SetKeyAndValue("AutoStart", "true", ConfigFileLocationEnum.VplayerConfigFile);
-                    SetAutoRun($"{System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName} -autostart", true);
+                    try
+                    {
+                        SetAutoRun($"{System.Diagnostics.Process.GetCurrentProcess().MainModule.FileName} -autostart", true);
+                    }
+                    catch
+                    {
+                    }
                     WaitingBox.ShowResource("SetErrorTip", false, 5, 5, true);
                 }
             }
