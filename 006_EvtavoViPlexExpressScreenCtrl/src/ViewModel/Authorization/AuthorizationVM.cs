@@ -265,7 +265,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.Authorization
                         {
                             num++;
                             _hasFailed = false;
-                            _mutiSetResultViewModel.AddFailedInfo(screenProto, ResourceDictionaryManager.GetResource("VersionNotSupported1"));
+                            _mutiSetResultViewModel?.AddFailedInfo(screenProto, ResourceDictionaryManager.GetResource("VersionNotSupported1"));
                         });
                     }
                     else
