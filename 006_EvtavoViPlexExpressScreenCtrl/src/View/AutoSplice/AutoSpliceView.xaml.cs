@@ -59,7 +59,7 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.View.AutoSplice
 
         private void TimeSpanPicker_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
         {
-            this.StopEvent();
+            this.StopEvent?.Invoke();
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
