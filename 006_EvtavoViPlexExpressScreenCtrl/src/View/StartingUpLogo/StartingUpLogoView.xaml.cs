@@ -47,9 +47,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.View.StartingUpLogo
 
         private void TimeSpanPicker_KeyDown(object sender, KeyEventArgs e)
         {
-            // Any key raises StopEvent. The event is invoked directly, so a subscriber must be
-            // attached.
-            StopEvent();
+            // Any key raises StopEvent; it does nothing if nothing has subscribed.
+            StopEvent?.Invoke();
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
