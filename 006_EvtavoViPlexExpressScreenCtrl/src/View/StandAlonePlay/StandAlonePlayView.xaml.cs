@@ -49,8 +49,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.View.StandAlonePlay
 
         private void TimeSpanPicker_KeyDown(object sender, KeyEventArgs e)
         {
-            // Any key in the time picker raises StopEvent directly, so a subscriber is required.
-            StopEvent();
+            // Any key in the time picker raises StopEvent; it does nothing if nothing has subscribed.
+            StopEvent?.Invoke();
         }
 
         private void Hyperlink_Click(object sender, RoutedEventArgs e)
