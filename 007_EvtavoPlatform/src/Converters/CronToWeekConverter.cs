@@ -26,14 +26,18 @@ namespace Evtavo.Platform.Converters
             // Sunday to 7 = Saturday.
             if (list[5] == "*" || list[5] == "?" || ContrastCronList(new System.Collections.Generic.List<string> { "1", "2", "3", "4", "5", "6", "7" }, weekList))
                 return ResourceDictionaryManager.GetResource("UC_Reastart_EveryDay").ToString();
-            // A range such as "2-6" expands to 2,3,4,5,6; a non-numeric end throws.
+            // A range such as "2-6" expands to 2,3,4,5,6, also within a comma list; a non-numeric
+            // end throws.
             if (list[5].Contains("-"))
             {
                 weekList.Clear();
-                var handleList = list[5].Split('-').ToList();
-                for (int i = System.Convert.ToInt32(handleList[0]); i <= System.Convert.ToInt32(handleList[1]); i++)
+                foreach (var item in list[5].Split(','))
                 {
-                    weekList.Add(i.ToString());
+                    var handleList = item.Split('-').ToList();
+                    for (int i = System.Convert.ToInt32(handleList[0]); i <= System.Convert.ToInt32(handleList[handleList.Count - 1]); i++)
+                    {
+                        weekList.Add(i.ToString());
+                    }
                 }
             }
             // Days are output Monday-first with Sunday last, whatever order the field lists them
