@@ -97,9 +97,10 @@ namespace Evtavo.Platform.Global
                 if (cronlist[5].Contains("-"))
                 {
                     // Only single-digit ranges such as "2-6" are read, from character positions 0
-                    // and 2.
-                    int start = Int32.Parse(cronlist[5][0].ToString());
-                    int end = Int32.Parse(cronlist[5][2].ToString());
+                    // and 2; day names such as "MON-FRI" are read by name.
+                    string[] range = cronlist[5].Split('-');
+                    int start = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][0].ToString()) : WeekConvertInt(range[0]);
+                    int end = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][2].ToString()) : WeekConvertInt(range[1]);
                     for (int i = start - 1; i < end; i++)
                         weekdays[i] = true;
                 }
