@@ -1879,8 +1879,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls.StrokeableText
             }
             else
             {
-                // Each top-level block is cast to Paragraph here as well.
-                foreach (Paragraph Para in this.rtbContent.Document.Blocks)
+                // Only top-level Paragraphs are read here as well; other blocks are skipped.
+                foreach (Paragraph Para in this.rtbContent.Document.Blocks.OfType<Paragraph>())
                 {
                     if (this.rtbContent.Selection.Contains(Para.ContentStart) || this.rtbContent.Selection.Contains(Para.ContentEnd))
                     {
