@@ -116,7 +116,7 @@ namespace Evtavo.ViPlex.Express.Views.Guide
         private void showUserContorl(int orderNum, FrameworkElement fe, string con, UserControl win = null)
         {
             var p = fe.TransformToAncestor(win).Transform(new Point(0, 0));
-            var hintUc = new HintUC(orderNum.ToString(), con, hintUcType, noTipAction, 260, 117);
+            var hintUc = new HintUC(orderNum.ToString(), con, hintUcType, noTipAction, huitUcWidth, huitUcHeight);
             switch (hintUcType)
             {
                 case HintUCPosition.LeftTop:
@@ -124,8 +124,8 @@ namespace Evtavo.ViPlex.Express.Views.Guide
                     Canvas.SetTop(hintUc, p.Y + fe.ActualHeight);
                     break;
                 case HintUCPosition.RightTop:
-                    // The offset here is taken from 260. X 500, width 80 gives left 300.
-                    Canvas.SetLeft(hintUc, p.X - (260 - fe.ActualWidth / 2 - 20));
+                    // As in show, for a 260-wide hint X 500, width 80 gives left 300.
+                    Canvas.SetLeft(hintUc, p.X - (huitUcWidth - fe.ActualWidth / 2 - 20));
                     Canvas.SetTop(hintUc, p.Y + fe.ActualHeight);
                     break;
                 case HintUCPosition.LeftBottom:
