@@ -594,9 +594,7 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
                     r.TextDecorations = TextDecorations.Underline;
                     break;
                 case 9:
-                    // Clear() works on the Run's current decoration collection. Case 8 swaps in a
-                    // new collection instead.
-                    r.TextDecorations.Clear();
+                    r.TextDecorations = new TextDecorationCollection();
                     break;
                 default:
                     break;
