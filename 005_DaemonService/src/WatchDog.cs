@@ -25,10 +25,13 @@ namespace DaemonService
         {
             Logger.Write(TAG, "launchByPort", "App launchByport : " + port);
             string allports = "";
+            lock (appLock)
+            {
             foreach (int item in apps.Keys)
             {
                 allports += item.ToString();
                 allports += "|";
+            }
             }
             Logger.Write(TAG, "launchByPort", "regeisted prots are :  " + allports);
 
@@ -110,6 +113,8 @@ namespace DaemonService
         {
             Logger.Write(TAG, "checkin", "service checkin : " + port + " appname is : " + app.path);
 
+            lock (appLock)
+            {
             if (apps.Keys.Contains(port))
             {
                 Logger.Write(TAG, "checkin", "port : " + port + " is already exist");
@@ -134,6 +139,7 @@ namespace DaemonService
                 LaunchByName("Scheduler.exe", app.path);
             }
             apps.Add(port, app);
+            }
 
         }
 
@@ -294,14 +300,17 @@ namespace DaemonService
         }
 
         public void Reload() { 
-            int total = apps.Count;
             Dictionary<int,int> needclose = new Dictionary<int, int>();
+            lock (appLock)
+            {
+            int total = apps.Count;
             for (int i = 0; i < total; i++)
             {
                 if (apps.ElementAt(i).Value.name == "Scheduler.exe" || apps.ElementAt(i).Value.name == "Proto.exe")
                 {
                     needclose.Add(apps.ElementAt(i).Key, apps.ElementAt(i).Value.pid);
                 }
+            }
             }
 
             foreach (int key in needclose.Keys)

@@ -108,7 +108,10 @@ namespace Evtavo.Public.Net.Tcp
             SessionWrapper2 wrapper = this.GetSessionWrapper(sn);
             if (wrapper != null)
             {
-                this.mSnSessionDictionary.Remove(sn);
+                lock (this.mSnSessionDictionary)
+                {
+                    this.mSnSessionDictionary.Remove(sn);
+                }
                 wrapper.Session.tryReleaseResource();
                 wrapper.Session.Close();
                 return true;
@@ -155,6 +158,7 @@ namespace Evtavo.Public.Net.Tcp
                 // Exceptions never reach the caller; they are written to the error log only when
                 // the port is 16605.
                 e.ToString();
+                this.Close(sn);
                 SystemLogCtrl.Debug("++++++++++++++++++++++++++++++++++++++++++++++++    connectionInfo.Port == 16605");
                 if (connectionInfo.Port == 16605)
                 {
@@ -204,7 +208,10 @@ namespace Evtavo.Public.Net.Tcp
                 this.Close(wrapper.Sn);
 
                 // 移除会话
-                this.mSnSessionDictionary.Remove(wrapper.Sn);
+                lock (this.mSnSessionDictionary)
+                {
+                    this.mSnSessionDictionary.Remove(wrapper.Sn);
+                }
 
                 if (this.mDidDisconnected != null)
                 {
@@ -221,11 +228,19 @@ namespace Evtavo.Public.Net.Tcp
         private void DidSessionError(NetworkSession2 session, DetailDescription errDetail)
         {
             ConnectionWrapper2 wrapper = session.Tag as ConnectionWrapper2;
+            SessionWrapper2 tracked = this.GetSessionWrapper(wrapper.Sn);
+            if (tracked != null && tracked.Session != session)
+            {
+                return;
+            }
 
             // DidError is raised only after the session is closed and its entry removed.
             this.Close(wrapper.Sn);
 
-            this.mSnSessionDictionary.Remove(wrapper.Sn);
+            lock (this.mSnSessionDictionary)
+            {
+                this.mSnSessionDictionary.Remove(wrapper.Sn);
+            }
 
             if (this.DidError != null)
             {
@@ -241,7 +256,7 @@ namespace Evtavo.Public.Net.Tcp
         public bool IsSessionAlive(string sn)
         {
             // Reports only that a wrapper is registered for sn, not that its socket is connected.
-            lock (this.lockIsSessionAlive)
+            lock (this.mSnSessionDictionary)
             {
                 if (this.mSnSessionDictionary.TryGetValue(sn, out SessionWrapper2 wrapper))
                 {                    
@@ -302,7 +317,7 @@ namespace Evtavo.Public.Net.Tcp
         /// <param name="wrapper">会话对象封装</param>
         private void AddSessionWrapper(string sn, SessionWrapper2 wrapper)
         {
-            lock (this.lockAddSessionWrapper)
+            lock (this.mSnSessionDictionary)
             {
                 // A null wrapper is ignored, and an existing key keeps its wrapper; the new one is
                 // silently dropped.
@@ -318,7 +333,7 @@ namespace Evtavo.Public.Net.Tcp
         /// </summary>
         private SessionWrapper2 GetSessionWrapper(string sn)
         {
-            lock (this.lockGetSessionWrapper)
+            lock (this.mSnSessionDictionary)
             {
                 // Dictionary.TryGetValue throws ArgumentNullException for a null sn.
                 if (this.mSnSessionDictionary.TryGetValue(sn, out var wrapper))

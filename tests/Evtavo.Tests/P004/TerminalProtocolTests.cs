@@ -1,15 +1,20 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
+using Evtavo.Platform.DAL.Player.Access;
 using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
+using Evtavo.Platform.DAL.Player.Access.FontManagement;
 using Evtavo.Platform.DAL.Player.Access.Model;
 using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
+using Evtavo.Platform.DAL.Player.Access.Version;
+using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.P001;
 using Xunit;
@@ -196,6 +201,76 @@ namespace Evtavo.Tests.P004
                 Assert.True(pushed.IsSet);
                 Assert.Equal("net1", list[0].SSID);
                 Assert.Equal(0x301, channel.What);
+            }
+        }
+
+        [Fact]
+        public void PowerModeWrittenAfterAnotherTaskSendsItsOwnData()
+        {
+            using (new PTerm.StandInTerminal("--sn", "P4-GW", "--password", "pw", "--tcp-port", "16667", "--gateway-port", "16674"))
+            {
+                var token = PTerm.Answer.Wait<string>(done => Platform.Gateway.GatewayHttpRequest.HttpPostRequestAsync(Platform.Gateway.Url.login_Path, "127.0.0.1", 16674, "",
+                    new { sn = "P4-GW", username = "admin", password = "pw", loginType = 0 }, (data, code) => done((string)Newtonsoft.Json.Linq.JObject.Parse(data)["token"]), null));
+                Func<string, string> send = tasks => PTerm.Answer.Wait<string>(done => Platform.DAL.Player.Access.TaskArray.CommandHttp.SendCommonPack_GetPower("P4-GW",
+                    "{\"taskArray\":[" + tasks + "]}", done, (e, c) => done(null), "", "127.0.0.1", 16674, token));
+                send("{\"type\":\"STATUS_RELAYPOWER\",\"action\":5},{\"type\":\"MODE_POWER\",\"action\":4,\"data\":{\"mode\":\"AUTO\"}}");
+                Assert.Contains("AUTO", send("{\"type\":\"MODE_POWER\",\"action\":5}"));
+            }
+        }
+
+        [Fact]
+        public void HubRequestsKeepTheirKeysAndSendEveryTransaction()
+        {
+            using (var terminal = new Terminal("SN-HUB"))
+            {
+                var keys = new Dictionary<int, string>();
+                var got = new CountdownEvent(3);
+                var access = new CommonAccess();
+                Action<TProtocols> replied = r => { lock (keys) keys[r.TransactionList[0].What] = r.Key; got.Signal(); };
+                Func<byte, TProtocol> t = what => new TProtocol { Sn = "SN-HUB", What = what, Action = 5, Type = 1, JsonData = "{}" };
+                access.SendMessage(new TProtocols { Key = "a", TransactionList = new List<TProtocol> { t(22) } }, "{\"port\":16603}", replied);
+                access.SendMessage(new TProtocols { Key = "b", TransactionList = new List<TProtocol> { t(23), t(24) } }, "{\"port\":16603}", replied);
+                for (int i = 0; i < 3; i++)
+                {
+                    var request = terminal.Read();
+                    terminal.Reply(request.Item1, "{}");
+                }
+                Assert.True(got.Wait(5000));
+                Assert.Equal("a", keys[22]);
+                Assert.Equal("b", keys[24]);
+            }
+        }
+
+        [Fact]
+        public void FontUploadWithoutFtpChannelReportsFailure()
+        {
+            using (var terminal = new Terminal("SN-FONT"))
+            {
+                bool? ended = null;
+                var got = new ManualResetEventSlim();
+                var fonts = new ObservableCollection<FontInfo> { new FontInfo { FontPath = "/tmp/", FontFileName = new List<string> { "a.ttf" } } };
+                new FontManagement().UpdateFontFileInfo("SN-FONT", "/tmp/", fonts, (s, p) => { }, e => { ended = e; got.Set(); });
+                var request = terminal.Read();
+                Assert.Equal(51, BitConverter.ToInt16(request.Item1, 10));
+                terminal.Reply(request.Item1, "{\"fontPath\":\"/fonts/\"}");
+                Assert.True(got.Wait(5000));
+                Assert.False(ended.Value);
+            }
+        }
+
+        [Fact]
+        public void VersionReplyWithoutListGivesAnEmptyList()
+        {
+            using (var terminal = new Terminal("SN-VER"))
+            {
+                List<SoftwareVersionInfo> list = null;
+                var got = new ManualResetEventSlim();
+                new VersionManager().GetSoftwareVersion("SN-VER", new List<string> { "a" }, r => { list = r.t; got.Set(); }, null);
+                var request = terminal.Read();
+                Assert.Equal(1, BitConverter.ToInt16(request.Item1, 10));
+                terminal.Reply(request.Item1, "{}");
+                Assert.True(got.Wait(5000));
+                Assert.Empty(list);
             }
         }
     }

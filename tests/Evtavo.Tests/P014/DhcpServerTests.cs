@@ -24,9 +24,9 @@ namespace Evtavo.Tests.P014
             return p;
         }
 
-        static (IPAddress yiaddr, byte type) Ask(UdpClient client, byte msgType, byte mac)
+        static (IPAddress yiaddr, byte type) Ask(UdpClient client, byte msgType, byte mac, IPAddress server = null)
         {
-            client.Send(Packet(msgType, mac), 244, new IPEndPoint(IPAddress.Loopback, 67));
+            client.Send(Packet(msgType, mac), 244, new IPEndPoint(server ?? IPAddress.Loopback, 67));
             IPEndPoint from = null;
             var r = client.Receive(ref from);
             Assert.Equal(2, r[0]);
@@ -57,6 +57,50 @@ namespace Evtavo.Tests.P014
             finally
             {
                 server.Stop();
+            }
+        }
+
+        // The third terminal on the adapter 127.0.0.3 gets .5, not the adapter's own .3.
+        [Fact]
+        public void TerminalsAreNotOfferedTheAdapterAddress()
+        {
+            var host = IPAddress.Parse("127.0.0.3");
+            var server = new DHCPServerManagerT
+            {
+                m_Ip = host,
+                m_networkInterface = NetworkInterface.GetAllNetworkInterfaces().First(n => n.NetworkInterfaceType == NetworkInterfaceType.Loopback),
+            };
+            server.Start();
+            try
+            {
+                using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 68)) { Client = { ReceiveTimeout = 5000 } })
+                {
+                    Assert.Equal(IPAddress.Parse("127.0.0.4"), Ask(client, 1, 0xD1, host).yiaddr);
+                    Assert.Equal(IPAddress.Parse("127.0.0.2"), Ask(client, 1, 0xD2, host).yiaddr);
+                    Assert.Equal(IPAddress.Parse("127.0.0.5"), Ask(client, 1, 0xD3, host).yiaddr);
+                }
+            }
+            finally
+            {
+                server.Stop();
+            }
+        }
+
+        // The DHCP window turns the server off and on again: the second Start runs a server again.
+        [Fact]
+        public void StartAfterStopAnswersAgain()
+        {
+            Assert.Equal(1, DHCPServerManager.Start(IPAddress.Loopback));
+            DHCPServerManager.Stop();
+            Assert.Equal(1, DHCPServerManager.Start(IPAddress.Loopback));
+            try
+            {
+                using (var client = new UdpClient(new IPEndPoint(IPAddress.Loopback, 68)) { Client = { ReceiveTimeout = 5000 } })
+                    Assert.Equal(2, Ask(client, 1, 0xC3).type);
+            }
+            finally
+            {
+                DHCPServerManager.Stop();
             }
         }
     }
