@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P002
 {
-    // Issue 24: the editor's data. A program is made as the new-program dialog makes it (PlayList_InfoViewModel.CreatePlayList);
+    // The editor's data. A program is made as the new-program dialog makes it (PlayList_InfoViewModel.CreatePlayList);
     // the widgets get what the editor gives them (the canvas controls themselves need WPF). Without WPF's resources a text
     // reads as its key.
     [Collection("P022 local database")]

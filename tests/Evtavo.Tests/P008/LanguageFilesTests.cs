@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P008
 {
-    // Issue 22: the six language files the program ships (its language menu lists the Language folder) are
+    // The six language files the program ships (its language menu lists the Language folder) are
     // resource dictionaries of strings with one key set, and that set holds every key the part folders' code
     // and XAML ask for. WPF does not load here, so the files are read as XML.
     public class LanguageFilesTests
