@@ -155,7 +155,7 @@ namespace Evtavo.Public.Net.Tcp
 
         private System.IO.Stream GetDataStream()
         {
-            return _sslStream != null ? (System.IO.Stream)_sslStream : _tcpClient.GetStream();
+            return _sslStream != null ? _sslStream : _tcpClient.GetStream();
         }
 
         #region 发送请求
