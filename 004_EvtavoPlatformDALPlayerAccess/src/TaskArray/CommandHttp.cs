@@ -692,13 +692,13 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                  token,
                  (o, c) =>
                  {
-                     // Each item's Date is set to the deserialized response; the model's IsSuccess
+                     // Each item's Data is set to the deserialized response; the model's IsSuccess
                      // and FirstErrorCode fields are left unchanged on success.
                      if (taskArrayModel.TaskArray.Count > 0)
                      {
                          foreach (var taskItemT in taskArrayModel.TaskArray)
                         {
-                             taskItemT.Date = iJsonConvert.DeserializeObject<object>(o);
+                             taskItemT.Data = iJsonConvert.DeserializeObject<object>(o);
                         }
                      }
                     
@@ -740,9 +740,9 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
             {
                 if (taskArrayModel.TaskArray.Count > 0)
                 {
-                    // Only the first item's Date is posted. With an empty array on port 16674,
+                    // Only the first item's Data is posted. With an empty array on port 16674,
                     // onCompleted never fires.
-                    object datas = taskArrayModel.TaskArray[0].Date;
+                    object datas = taskArrayModel.TaskArray[0].Data;
                     Gateway.GatewayHttpRequest.HttpPostRequestAsync(path,
                      ip,
                      port,
@@ -851,7 +851,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
         /// 任务数据
         /// </summary>
         [Newtonsoft.Json.JsonProperty("data")]
-        public T Date { get; set; }
+        public T Data { get; set; }
     }
 
     /// <summary>
@@ -895,7 +895,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
     }
 
     /// <summary>
-    /// The untyped form of TaskItemT: Date holds any JSON value under the "data" key.
+    /// The untyped form of TaskItemT: Data holds any JSON value under the "data" key.
     /// </summary>
     public class TaskItem
     {
@@ -931,6 +931,6 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
         /// 任务数据
         /// </summary>
         [Newtonsoft.Json.JsonProperty("data")]
-        public dynamic Date { get; set; }
+        public dynamic Data { get; set; }
     }
 }

@@ -34,7 +34,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                 {
                     Action = action,
                     Type = functionName,
-                    Date = obj
+                    Data = obj
                 };
                 var TaskModel = new TaskArrayModel();
                 TaskModel.TaskArray.Add(TaskItem);
@@ -79,13 +79,13 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
         {
             try
             {
-                // This is the typed form: Date holds a T, and on the HTTP path it is replaced with
+                // This is the typed form: Data holds a T, and on the HTTP path it is replaced with
                 // the parsed reply.
                 var TaskItem = new TaskItemT<T>
                 {
                     Action = action,
                     Type = functionName,
-                    Date = t
+                    Data = t
                 };
                 var TaskModel = new TaskModelT<T>();
                 TaskModel.TaskArray.Add(TaskItem);
@@ -147,11 +147,11 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                                                                         token,
                                                                         (o, c) =>
                                                                         {
-                                                                            // The task's Date is replaced in place with the
+                                                                            // The task's Data is replaced in place with the
                                                                             // parsed body, so the caller's list and Result hold
                                                                             // the answer data. Result is the same object as the
                                                                             // list that was passed in.
-                                                                            item.Date = JsonConvert.iJsonConvert.DeserializeObject<T>(o);
+                                                                            item.Data = JsonConvert.iJsonConvert.DeserializeObject<T>(o);
                                                                             Result.IsSuccess = true;
                                                                             Flag++;
                                                                         },
@@ -171,10 +171,10 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                                                             ip,
                                                             port,
                                                             token,
-                                                            item.Date,
+                                                            item.Data,
                                                             (o, c) =>
                                                             {
-                                                                item.Date = JsonConvert.iJsonConvert.DeserializeObject<T>(o);
+                                                                item.Data = JsonConvert.iJsonConvert.DeserializeObject<T>(o);
                                                                 Result.IsSuccess = true;
                                                                 Flag++;
                                                             },
@@ -192,10 +192,10 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                                                                        ip,
                                                                        port,
                                                                        token,
-                                                                       item.Date,
+                                                                       item.Data,
                                                                        (o, c) =>
                                                                        {
-                                                                           item.Date = JsonConvert.iJsonConvert.DeserializeObject<T>(o);
+                                                                           item.Data = JsonConvert.iJsonConvert.DeserializeObject<T>(o);
                                                                            Result.IsSuccess = true;
                                                                            Flag++;
                                                                        },
@@ -294,14 +294,14 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                 TaskModelT<T> Result = null;
             if (port == 16674)
             {
-                // Only the first task's Date is sent, always by PUT, whatever Action the task
-                // carries. An empty TaskArray makes FirstOrDefault return null, and reading Date
+                // Only the first task's Data is sent, always by PUT, whatever Action the task
+                // carries. An empty TaskArray makes FirstOrDefault return null, and reading Data
                 // from it throws here.
                 GatewayHttpRequest.HttpPutRequestAsync(path,
                                                                         ip,
                                                                         port,
                                                                         token,
-                                                                        TaskModel.TaskArray.FirstOrDefault().Date,
+                                                                        TaskModel.TaskArray.FirstOrDefault().Data,
                                                                         new Action<string, int>((o, c) =>
                                                                         {
                                                                             // The whole answer is parsed as a task list. If the

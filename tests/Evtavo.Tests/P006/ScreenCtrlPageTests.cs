@@ -314,7 +314,7 @@ namespace Evtavo.Tests.P006
                 Wait<string>(done => GatewayHttpRequest.HttpPutRequestAsync(Url.GetSensor, s.Ip, 16674, s.token,
                     JObject.Parse("{'isUpgradeSensorProgram':true,'sensorInfos':[{'sensorId':3,'baudRate':9600}]}"), (data, code) => done(data), (e, code) => done(null)));
                 var result = CommandT<SensorData>.TaskListExecute(s.Sn, (byte)HttpActionE.GET, "SUPPORT_SENSOR_INFO", Url.GetSensor, s.Ip, s.TerminalEntrancePortHttps, s.token, null, 100);
-                var sensors = result.TaskArray.Single(x => x.Type == "SUPPORT_SENSOR_INFO").Date;
+                var sensors = result.TaskArray.Single(x => x.Type == "SUPPORT_SENSOR_INFO").Data;
                 Assert.True(sensors.IsUpgradeSensorProgram);
                 Assert.Equal(9600, sensors.SensorInfos.Single().BaudRate);
             }

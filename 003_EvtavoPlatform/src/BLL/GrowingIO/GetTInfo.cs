@@ -125,7 +125,7 @@ namespace Evtavo.Platform.BLL.GrowingIO
                         // Only connected sensors are kept; the Where call never returns null, so
                         // an empty set still produces a JSON object with a null vendor and an
                         // empty type list.
-                        IEnumerable<SensorItem> sorsorlst = taskT2.Date.SensorInfos.Where(x=>x.Connected);
+                        IEnumerable<SensorItem> sorsorlst = taskT2.Data.SensorInfos.Where(x=>x.Connected);
 
                         if (sorsorlst == null) { return null;}
 

@@ -25,10 +25,10 @@ namespace Evtavo.ViPlex.Express.ViewModel.Control_ViewModel
                 var screen = ScreenProtoStore.GetInstance().GetScreen(sn);
                 var result = CommandT<SensorData>.TaskListExecute(screen.Sn, (byte)HttpActionE.GET, "SUPPORT_SENSOR_INFO", Evtavo.Platform.Gateway.Url.GetSensor, screen.Ip, screen.TerminalEntrancePortHttps, screen.token, null, 100);
                 var task = result != null && result.IsSuccess ? result.TaskArray.FirstOrDefault(x => x.Type == "SUPPORT_SENSOR_INFO") : null;
-                if (task?.Date == null)
+                if (task?.Data == null)
                     return false;
-                SensorList = task.Date.SensorInfos ?? new List<SensorItem>();
-                IsUpgradeSensorProgram = task.Date.IsUpgradeSensorProgram;
+                SensorList = task.Data.SensorInfos ?? new List<SensorItem>();
+                IsUpgradeSensorProgram = task.Data.IsUpgradeSensorProgram;
                 return true;
             };
         }

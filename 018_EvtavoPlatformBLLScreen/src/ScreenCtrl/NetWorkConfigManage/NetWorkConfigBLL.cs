@@ -82,7 +82,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage
                     var theResultArray =
                         modeCurttenStates.TaskArray.FirstOrDefault(x => x.Type == "GET_MODULE_INFO" && x.Action == 5);
                     Flag++;
-                    result = theResultArray.Date;
+                    result = theResultArray.Data;
                 }
             }
 
@@ -170,7 +170,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage
             {
                 var theResultArray =
                     modeCurttenStates.TaskArray.FirstOrDefault(x => x.Type == type && x.Action == 5);
-                return theResultArray.Date;
+                return theResultArray.Data;
             }
             return null;
         }
@@ -334,7 +334,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage
             {
                 var theResultArray =
                     modeCurttenStates.TaskArray.FirstOrDefault(x => x.Type == type && x.Action == 5);
-                return theResultArray.Date;
+                return theResultArray.Data;
             }
 
             return null;
@@ -401,7 +401,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage
             {
                 var theResultArray =
                     modeCurttenStates.TaskArray.FirstOrDefault(x => x.Type == type && x.Action == 8);
-                return theResultArray.Date.updateResult;
+                return theResultArray.Data.updateResult;
             }
 
             return -1;

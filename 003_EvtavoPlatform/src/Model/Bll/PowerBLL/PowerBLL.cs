@@ -209,7 +209,7 @@ namespace Evtavo.Platform.Model.Bll.PowerBLL
                     var item = solidPowerModel.TaskArray.FirstOrDefault(x => x.Type == "MANUAL_SOLIDPOWER");
                     if (item != null)
                     {
-                        return item.Date.Data.Count;
+                        return item.Data.Data.Count;
                     }
                 }
                 return 0;

@@ -66,9 +66,9 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
             CommandHttp.TaskArrayExecute_Get(model.Sn, tarr, (TaskArrayModel res) =>
            {
                // FirstOrDefault yields null if the reply lacks a POLICY_SOURCE_OUT_MODE item, and
-               // reading Date then throws inside the callback, so Flag never increments and the
+               // reading Data then throws inside the callback, so Flag never increments and the
                // call returns null after the wait.
-               resstr = res.TaskArray.FirstOrDefault(x => x.Type == "POLICY_SOURCE_OUT_MODE").Date.currentSourceOutMode;
+               resstr = res.TaskArray.FirstOrDefault(x => x.Type == "POLICY_SOURCE_OUT_MODE").Data.currentSourceOutMode;
                Flag++;
            }, "/terminal/core/v1/video/source/output/mode", model.Ip, model.TerminalEntrancePortHttps, model.token);
 
@@ -92,14 +92,14 @@ namespace Evtavo.Platform.Model.Bll.ScreenControl
             int Flag = 0;
           
 
-            // Date is built as an ExpandoObject so it serialises with the single
+            // Data is built as an ExpandoObject so it serialises with the single
             // currentSourceOutMode field.
             dynamic res = new ExpandoObject();
          
             res.currentSourceOutMode = off;
 
            
-            TaskItem item = new TaskItem { Action = 4, Type = "POLICY_SOURCE_OUT_MODE", Date = res };
+            TaskItem item = new TaskItem { Action = 4, Type = "POLICY_SOURCE_OUT_MODE", Data = res };
             var tarr = new TaskArrayModel
             {
                 TaskArray = new List<TaskItem> { item }
