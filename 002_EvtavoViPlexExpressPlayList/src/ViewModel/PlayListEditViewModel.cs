@@ -145,8 +145,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                                     WidgetContainerControl ucwc = (WidgetContainerControl)item;
                                     if (ucwc.Tag is WidgetContainerData)
                                     {
-                                        WidgetContainerData uwwc = (WidgetContainerData)ucwc.Tag;
-                                        if (uwwc.uuid == container.uuid)
+                                        WidgetContainerData ucwcData = (WidgetContainerData)ucwc.Tag;
+                                        if (ucwcData.uuid == container.uuid)
                                         {
                                             return ucwc;
                                         }
@@ -182,8 +182,8 @@ namespace Evtavo.ViPlex.Express.PlayList.ViewModel
                                         WidgetContainerControl ucwc = (WidgetContainerControl)item;
                                         if (ucwc.Tag is WidgetContainerData)
                                         {
-                                            WidgetContainerData uwwc = (WidgetContainerData)ucwc.Tag;
-                                            if (uwwc.uuid == container.uuid)
+                                            WidgetContainerData ucwcData = (WidgetContainerData)ucwc.Tag;
+                                            if (ucwcData.uuid == container.uuid)
                                             {
                                                 return ucwc;
                                             }

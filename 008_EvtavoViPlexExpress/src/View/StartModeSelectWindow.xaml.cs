@@ -181,13 +181,13 @@ namespace Evtavo.ViPlex.Express.View
 
             // Three process names are checked so that a client is found whichever build name it
             // runs under; the current process is left out by its Id.
-            var deamonPro = processes?.FirstOrDefault(x => x.ProcessName == "Evtavo.ViPlex.Express" && x.Id != curId);
+            var otherEvtavoClient = processes?.FirstOrDefault(x => x.ProcessName == "Evtavo.ViPlex.Express" && x.Id != curId);
 
-            var t37vDeamonPro = processes?.FirstOrDefault(x => x.ProcessName == "Nova.ViPlex.Express" && x.Id != curId);
+            var otherNovaClient = processes?.FirstOrDefault(x => x.ProcessName == "Nova.ViPlex.Express" && x.Id != curId);
 
-            var t4Pro = processes?.FirstOrDefault(x => x.ProcessName == "ViPlex Express" && x.Id != curId);
+            var otherViPlexClient = processes?.FirstOrDefault(x => x.ProcessName == "ViPlex Express" && x.Id != curId);
 
-            if (deamonPro != null || t37vDeamonPro != null || t4Pro != null)
+            if (otherEvtavoClient != null || otherNovaClient != null || otherViPlexClient != null)
             {
                 var ret = System.Windows.Application.Current.FindResource("EmCh_Running").ToString();
                 var title = ConfigFileManager.GetValueByKey("Title", ConfigFileType.UserConfig);

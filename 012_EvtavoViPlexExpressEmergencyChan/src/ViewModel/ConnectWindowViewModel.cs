@@ -11,7 +11,7 @@ namespace Evtavo.ViPlex.Express.EmergencyChannel.ViewModel
     {
         #region Psot属性
         private string _userName;
-        public string UsUserNameer
+        public string UserName
         {
             get { return _userName; }
             set { SetProperty(ref _userName, value); }

@@ -125,13 +125,13 @@ namespace Evtavo.Platform.BLL.GrowingIO
                         // Only connected sensors are kept; the Where call never returns null, so
                         // an empty set still produces a JSON object with a null vendor and an
                         // empty type list.
-                        IEnumerable<SensorItem> sorsorlst = taskT2.Data.SensorInfos.Where(x=>x.Connected);
+                        IEnumerable<SensorItem> connectedSensors = taskT2.Data.SensorInfos.Where(x=>x.Connected);
 
-                        if (sorsorlst == null) { return null;}
+                        if (connectedSensors == null) { return null;}
 
-                        var vendor = sorsorlst.FirstOrDefault()?.Vendor.ToString();
+                        var vendor = connectedSensors.FirstOrDefault()?.Vendor.ToString();
                         string funs = "";
-                        foreach (var sensorItem in sorsorlst)
+                        foreach (var sensorItem in connectedSensors)
                         {
                             // Each function id is followed by a comma, so ids 3 and 5 give "3,5,"
                             // with a trailing separator.

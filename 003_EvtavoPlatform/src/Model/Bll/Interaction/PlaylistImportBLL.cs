@@ -1092,9 +1092,9 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         // exported name.
                         if (File.Exists(myPath) && IsInsideFolder(ConfigFileManager.ColorfulTextImagePath, myPath))
                         {
-                            FileInfo nity=new FileInfo(myPath);
-                            FileInfo mity=new FileInfo(_mediaPath + "\\" +myName);
-                            if(nity.Name!=myName||nity.Length!=mity.Length)
+                            FileInfo localTexture=new FileInfo(myPath);
+                            FileInfo exportedTexture=new FileInfo(_mediaPath + "\\" +myName);
+                            if(localTexture.Name!=myName||localTexture.Length!=exportedTexture.Length)
                             FileManager.CopyFile(_mediaPath + "\\" + myName, myPath);
                         }
                         else
