@@ -25,9 +25,9 @@ namespace Evtavo.Platform.DHCPServerControl
         }
         private void CheckNetworkChanges(object state)
         {
-            PrintCurrentNetworkInfo();
+            UpdateDhcpServerForEthernet();
         }
-        private void PrintCurrentNetworkInfo()
+        private void UpdateDhcpServerForEthernet()
         {
             bool hasEthernet = false;
             NetworkInterface[] interfaces = NetworkInterface.GetAllNetworkInterfaces();
@@ -39,7 +39,7 @@ namespace Evtavo.Platform.DHCPServerControl
                     // every Ethernet interface is down.
                     if (dhcpServerManagerT == null)
                     {
-                        GetFirstIPv4Address(ni);
+                        StartDhcpServerIfNoGateway(ni);
                     }
                     hasEthernet = true;
                 }
@@ -52,7 +52,7 @@ namespace Evtavo.Platform.DHCPServerControl
             }
         }
 
-        private void GetFirstIPv4Address(NetworkInterface ni)
+        private void StartDhcpServerIfNoGateway(NetworkInterface ni)
         {
             IPInterfaceProperties props = ni.GetIPProperties();
             foreach (UnicastIPAddressInformation addrInfo in props.UnicastAddresses)

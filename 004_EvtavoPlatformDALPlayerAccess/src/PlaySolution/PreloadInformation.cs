@@ -19,17 +19,16 @@ namespace Evtavo.Platform.DAL.Player.Access.PlaySolution
         public PreloadInformation() { }
 
         /// <summary>
-        /// The last parameter is stored as the single PlaySolution, not as a list, despite its
-        /// name.
+        /// The last parameter is stored as the single PlaySolution.
         /// </summary>
-        public PreloadInformation(bool playImmediately,string identifier, long totalSize, StorageDeviceType assignedStorage, SolutionType type, BaseSolutionDiscription solutionList)
+        public PreloadInformation(bool playImmediately,string identifier, long totalSize, StorageDeviceType assignedStorage, SolutionType type, BaseSolutionDiscription playSolution)
         {
             IsPlayImmediately = playImmediately;
             Identifier = identifier;
             TotalSize = totalSize;
             AssignedStorage = assignedStorage;
             Type = type;
-            PlaySolution = solutionList;
+            PlaySolution = playSolution;
         }
     }
 }

@@ -74,11 +74,10 @@ namespace Evtavo.Platform.Helper.OfficeBLL
 
 
         /// <summary>
-        /// Callback for the count queries. It receives a 64-bit number rather than JSON, despite
-        /// the parameter name.
+        /// Callback for the count queries. It receives a 64-bit number.
         /// </summary>
         [UnmanagedFunctionPointer(CallingConvention.Cdecl, CharSet = CharSet.Unicode)]
-        public delegate void getImageCountCallback(UInt64 jsonStr);
+        public delegate void getImageCountCallback(UInt64 count);
         /// <summary>
         /// Reports how many images the loaded sheet renders to, through getImageCountCallback.
         /// </summary>

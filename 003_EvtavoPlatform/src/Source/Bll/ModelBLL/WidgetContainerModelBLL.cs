@@ -231,7 +231,7 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
                 // container id.
                 if (itemRelation.widgetContaineruuid != Guid.Empty)
                 {
-                    var groups = WidgetGroupModelBLL.GetInstance().GetModelByWidgetGroupGuid(itemRelation.widgetContaineruuid);
+                    var groups = WidgetGroupModelBLL.GetInstance().GetModelByWidgetContainerGuid(itemRelation.widgetContaineruuid);
                     obWidgetContainer.contents.WidgetGroups = new System.Collections.ObjectModel.ObservableCollection<WidgetGroupData>(groups);
 
                 }

@@ -212,10 +212,9 @@ namespace Evtavo.Platform.Source.Bll.ModelBLL
         }
 
         /// <summary>
-        /// Despite the name, uuid is matched against widgetContaineruuid, so this returns the
-        /// groups linked to a container.
+        /// uuid is matched against widgetContaineruuid, so this returns the groups linked to a container.
         /// </summary>
-        public List<WidgetGroupData> GetModelByWidgetGroupGuid(Guid uuid)
+        public List<WidgetGroupData> GetModelByWidgetContainerGuid(Guid uuid)
         {
             var obj = new List<WidgetGroupData>();
 
