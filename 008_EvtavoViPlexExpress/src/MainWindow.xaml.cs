@@ -61,7 +61,7 @@ namespace Evtavo.ViPlex.Express {
         /// <summary>
         /// Sets the window up before it is shown. The theme comes from the themes file, where only
         /// the exact text "LightColor" selects the light theme. A missing file or any other content
-        /// falls back to dark. The choice is applied through ChangeToSkipColor, so lastShinItem
+        /// falls back to dark. The choice is applied through ChangeToSkinColor, so lastSkinItem
         /// must be set before that call.
         /// </summary>
         public MainWindow() {
@@ -82,16 +82,16 @@ namespace Evtavo.ViPlex.Express {
                 string themesName = File.ReadAllText(filePath);
                 if (!string.IsNullOrEmpty(filePath) && themesName == "LightColor") {
                     this.LightColor.IsChecked = true;
-                    model.lastShinItem = this.LightColor;
+                    model.lastSkinItem = this.LightColor;
                 } else {
                     this.DarkColor.IsChecked = true;
-                    model.lastShinItem = this.DarkColor;
+                    model.lastSkinItem = this.DarkColor;
                 }
             } else {
                 this.DarkColor.IsChecked = true;
-                model.lastShinItem = this.DarkColor;
+                model.lastSkinItem = this.DarkColor;
             }
-            model.ChangeToSkipColor.Execute(model.lastShinItem);
+            model.ChangeToSkinColor.Execute(model.lastSkinItem);
             // Any IsOEM value other than the exact string "False" is treated as OEM, and that
             // includes null and "false".
             if (Evtavo.Platform.Global.GlobalVariable.G_ExpressInfo.IsOEM != "False") {

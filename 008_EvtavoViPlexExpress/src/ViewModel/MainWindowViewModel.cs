@@ -16,12 +16,12 @@ namespace Evtavo.ViPlex.Express.ViewModel
     {
         public MainWindowViewModel()
         {
-            ChangeToSkipColor = new DelegateCommand<RadioButton>(OnChangeToSkipColor);
+            ChangeToSkinColor = new DelegateCommand<RadioButton>(OnChangeToSkinColor);
             ShowWindowCommand = new DelegateCommand<Type>(OnShowWindow);
         }
 
         /// <summary>The theme radio button last chosen (LightColor or DarkColor).</summary>
-        public RadioButton lastShinItem { get; set; }
+        public RadioButton lastSkinItem { get; set; }
 
         private bool _isNotOEM;
         public bool IsNotOEM
@@ -37,16 +37,16 @@ namespace Evtavo.ViPlex.Express.ViewModel
             set { SetProperty(ref _isDiagnoseMode, value); }
         }
 
-        public ICommand ChangeToSkipColor { get; set; }
+        public ICommand ChangeToSkinColor { get; set; }
         public ICommand ShowWindowCommand { get; set; }
 
         /// <summary>
         /// LightColor is the Default theme, DarkColor the dark one; the button's name is kept in the
         /// themes file, which MainWindow reads at the next start.
         /// </summary>
-        private void OnChangeToSkipColor(RadioButton item)
+        private void OnChangeToSkinColor(RadioButton item)
         {
-            lastShinItem = item;
+            lastSkinItem = item;
             ThemeManager.SwitchTheme(item.Name == "LightColor" ? "Default" : "DarkTheme");
             FileManager.WriteToFile(ConfigFileManager.ThemesPath, item.Name);
         }
