@@ -24,6 +24,25 @@ namespace Evtavo.Tests.P001
             }
         }
 
+        private static Searcher StartSearcher(out int listenPort)
+        {
+            var probe = new UdpClient(0);
+            listenPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
+            probe.Close();
+            var searcher = new Searcher(listenPort);
+            searcher.Start();
+            return searcher;
+        }
+
+        // A terminal's framed search reply, "found", with both checksums.
+        private static byte[] FoundReply()
+        {
+            var reply = TcpSessionTests.Frame(9, 0x5250, 1, 0, Encoding.UTF8.GetBytes("found"));
+            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 24, 5)).CopyTo(reply, 20);
+            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 0, 22)).CopyTo(reply, 22);
+            return reply;
+        }
+
         /// <summary>
         /// A search packet sent to one address carries the header and both checksums; the terminal's
         /// framed reply reaches OnPacketReceived, and a reply with a wrong body checksum does not.
@@ -33,11 +52,7 @@ namespace Evtavo.Tests.P001
         {
             var terminal = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
             terminal.Client.ReceiveTimeout = 5000;
-            var probe = new UdpClient(0);
-            int listenPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-            probe.Close();
-            var searcher = new Searcher(listenPort);
-            searcher.Start();
+            var searcher = StartSearcher(out int listenPort);
 
             var body = Encoding.UTF8.GetBytes("{\"search\":1}");
             UdpSession.BroadcastPacketToSingleIP(((IPEndPoint)terminal.Client.LocalEndPoint).Port, 9, 0x5251, 1, 0, body, body.Length, "127.0.0.1");
@@ -54,9 +69,7 @@ namespace Evtavo.Tests.P001
             Assert.Equal(TcpSessionTests.Sum(packet, 24, body.Length), BitConverter.ToInt16(packet, 20));
             Assert.Equal(TcpSessionTests.Sum(packet, 0, 22), BitConverter.ToInt16(packet, 22));
 
-            var reply = TcpSessionTests.Frame(9, 0x5250, 1, 0, Encoding.UTF8.GetBytes("found"));
-            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 24, 5)).CopyTo(reply, 20);
-            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 0, 22)).CopyTo(reply, 22);
+            var reply = FoundReply();
             var wrong = (byte[])reply.Clone();
             wrong[24] = (byte)'F';
             terminal.Send(wrong, wrong.Length, from);
@@ -76,20 +89,14 @@ namespace Evtavo.Tests.P001
         {
             var terminal = new UdpClient(new IPEndPoint(IPAddress.Loopback, 0));
             terminal.Client.ReceiveTimeout = 5000;
-            var probe = new UdpClient(0);
-            int listenPort = ((IPEndPoint)probe.Client.LocalEndPoint).Port;
-            probe.Close();
-            var searcher = new Searcher(listenPort);
-            searcher.Start();
+            var searcher = StartSearcher(out int listenPort);
 
             var body = Encoding.UTF8.GetBytes("{\"search\":1}");
             searcher.SendPacket(9, 0x5251, 1, 0, body, body.Length, "127.0.0.1", ((IPEndPoint)terminal.Client.LocalEndPoint).Port);
             IPEndPoint from = null;
             terminal.Receive(ref from);
             terminal.Send(new byte[3], 3, from);
-            var reply = TcpSessionTests.Frame(9, 0x5250, 1, 0, Encoding.UTF8.GetBytes("found"));
-            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 24, 5)).CopyTo(reply, 20);
-            BitConverter.GetBytes(TcpSessionTests.Sum(reply, 0, 22)).CopyTo(reply, 22);
+            var reply = FoundReply();
             terminal.Send(reply, reply.Length, from);
             Assert.True(searcher.Got.Wait(5000));
             terminal.Close();

@@ -27,29 +27,24 @@ namespace Evtavo.Tests.P008
         [Fact]
         public void StartMigratesTheSettingsAndUpgradesTheDatabase()
         {
-            string scripts = Path.Combine(System.Windows.Forms.Application.StartupPath, "db");
-            Directory.CreateDirectory(scripts);
-            File.WriteAllText(Path.Combine(scripts, "V1.2.0.S3.M11.sql"), "CREATE TABLE p008_probe (id INTEGER);");
-            try
-            {
-                Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", LocalDatabaseRun.Run(UpgradeAnEarlierUser, Config));
-            }
-            finally
-            {
-                Directory.Delete(scripts, true);
-            }
+            Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", UpgradeWithScript("CREATE TABLE p008_probe (id INTEGER);"));
         }
 
         // An upgrade script's line comment hides none of the statements after it.
         [Fact]
         public void UpgradeScriptWithALineCommentRunsWhole()
         {
+            Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", UpgradeWithScript("-- the probe table\nCREATE TABLE p008_probe (id INTEGER);"));
+        }
+
+        private static string UpgradeWithScript(string script)
+        {
             string scripts = Path.Combine(System.Windows.Forms.Application.StartupPath, "db");
             Directory.CreateDirectory(scripts);
-            File.WriteAllText(Path.Combine(scripts, "V1.2.0.S3.M11.sql"), "-- the probe table\nCREATE TABLE p008_probe (id INTEGER);");
+            File.WriteAllText(Path.Combine(scripts, "V1.2.0.S3.M11.sql"), script);
             try
             {
-                Assert.Equal("V1.0.0 EN|V1.2.0.S3.M11 probe bak", LocalDatabaseRun.Run(UpgradeAnEarlierUser, Config));
+                return LocalDatabaseRun.Run(UpgradeAnEarlierUser, Config);
             }
             finally
             {
