@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Evtavo.Tests
 {
-    // J06.3: the brightness plan's time of day becomes the cron string sent to the terminal.
+    // The brightness plan's time of day becomes the cron string sent to the terminal.
     public class CronExpressionTests
     {
         [Fact]

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P002
 {
-    // J02.9: a custom template designed on a 960x540 page is saved by the template picker (TmpMainWindowViewModel)
+    // A custom template designed on a 960x540 page is saved by the template picker (TmpMainWindowViewModel)
     // to the template folder, is listed when the picker opens again, and picked on a 1920x1080 program it adds a page
     // and its windows, scaled to the program and kept inside it; saving it again replaces its index entry.
     [Collection("P022 local database")]

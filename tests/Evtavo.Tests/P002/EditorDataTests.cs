@@ -30,7 +30,7 @@ namespace Evtavo.Tests.P002
             return file;
         }
 
-        // J02.3/J02.14/J02.21: a picture (on top of the page, as the editor gives it) and a weather widget (with its default
+        // A picture (on top of the page, as the editor gives it) and a weather widget (with its default
         // lines) are saved and reopened; the weather widget is read as the editor puts it on its canvas, and the program is
         // exported. (Exporting widget metadata needs WPF's FlowDocument at hand, so the exported page holds the picture.)
         [Fact]
@@ -73,7 +73,7 @@ namespace Evtavo.Tests.P002
             File.Delete(file);
         }
 
-        // J02.4: the check the editor runs on a new video reads each video's codec; a video of another codec differs.
+        // The check the editor runs on a new video reads each video's codec; a video of another codec differs.
         [Fact]
         public void VideoOfAnotherCodecIsToldApart()
         {
@@ -100,7 +100,7 @@ namespace Evtavo.Tests.P002
             return file;
         }
 
-        // J02.18: the new program's page plays every day, so its week schedule shows it on each day of this week.
+        // The new program's page plays every day, so its week schedule shows it on each day of this week.
         [Fact]
         public void NewProgramPageGivesItsWeekSchedule()
         {
@@ -120,7 +120,7 @@ namespace Evtavo.Tests.P002
                     .Select(c => c.PageName + " " + string.Join(";", c.TimeList))));
         }
 
-        // J02.26: a new widget and a new page take the shipped default duration until the setting dialog saves another.
+        // A new widget and a new page take the shipped default duration until the setting dialog saves another.
         [Fact]
         public void NewWidgetTakesTheShippedDefaultDuration()
         {

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P002
 {
-    // J02.20 / J02.21: a program exported to a folder (the export's run, PlaylistExportBLL) and then removed is listed
+    // A program exported to a folder (the export's run, PlaylistExportBLL) and then removed is listed
     // by the import window as the programs page fills it, which enables its Confirm; Confirm is handed on, and the
     // import's check finds the program's media and no program of its name. (The windows' first steps open WPF dialogs,
     // and the import's copy names WPF's Application, which Mono has not: the import stops there.)

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P002
 {
-    // J02.15: the media library page (UC_MaterialViewModel) lists the stored media a page at a time and narrows
+    // The media library page (UC_MaterialViewModel) lists the stored media a page at a time and narrows
     // the list as the search box and the group tree change, through BLLGeneral<Material> on the local database.
     [Collection("P022 local database")]
     public class MediaLibraryTests

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P002
 {
-    // J02.3/J02.17/J02.19: a new one-page program gets a picture and a text widget and a page schedule, is saved as
+    // A new one-page program gets a picture and a text widget and a page schedule, is saved as
     // the editor saves it (PlayListModelBLL.AddOrUpdate), gets another schedule and is saved again (the update
     // path), and is reopened as the editor opens it (GetModelByGuid). (The new-program dialog names its page from
     // the language resources, which need WPF, so the program is made here as the dialog makes it.)

@@ -26,7 +26,7 @@ using FileInfo = Evtavo.Platform.DAL.Player.Access.PlaySolution.FileInfo;
 
 namespace Evtavo.Tests.P002
 {
-    // J02.22 / J02.24: the publish window's steps (transcoding, the play files, then PublishViewModel's transfer to each
+    // The publish window's steps (transcoding, the play files, then PublishViewModel's transfer to each
     // terminal: 30/9/3, the files over the gateway or FTP, 30/13/3) against stand-in terminals, which then list what
     // they took; a spot program published and revoked as the revoke window does (ScreenMgmtBLL). (The window's command
     // runs them on WPF's dispatcher, which Mono has not.)

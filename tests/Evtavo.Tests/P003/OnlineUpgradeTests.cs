@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P003
 {
-    // J08.9 / J08.10: the upgrade host named in File\UG\OnlineUpgradeURL.json (here a listener on
+    // The upgrade host named in File\UG\OnlineUpgradeURL.json (here a listener on
     // 127.0.0.1) describes a newer Express; the package is downloaded into ug\ and unpacked.
     [Collection("P022 local database")]
     public class OnlineUpgradeTests

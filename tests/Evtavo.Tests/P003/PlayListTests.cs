@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P003
 {
-    // J02.1 / J02.3 / J02.17: a new program (one page, as the new-program dialog makes it) gets a picture from disk
+    // A new program (one page, as the new-program dialog makes it) gets a picture from disk
     // through WidgetDataOperationBLL (copied into the media folder under its MD5 name), is saved through
     // PlayListModelBLL and read back from the database with its size.
     [Collection("P022 local database")]
@@ -65,7 +65,7 @@ namespace Evtavo.Tests.P003
             LocalDatabaseRun.Result(deleted + " " + Evtavo.Platform.BLL.BLLGeneral<Evtavo.Platform.Source.DBModel.Widget>.GetInstance().IsExistedByGuid(clock.uuid, "uuid"));
         }
 
-        // J02.18: a dated page that ends on the Sunday starting this week is shown on that Sunday.
+        // A dated page that ends on the Sunday starting this week is shown on that Sunday.
         [Fact]
         public void PageEndingOnThisSundayIsInTheWeek()
         {
@@ -82,7 +82,7 @@ namespace Evtavo.Tests.P003
             Assert.Equal("P0,P1", string.Join(",", week.AWeekSchedule[0].PageInfoList.Select(x => x.PageName)));
         }
 
-        // J02.14: a city list file that ends with a line break is loaded, and loads again.
+        // A city list file that ends with a line break is loaded, and loads again.
         [Fact]
         public void CityListEndingWithANewLineLoads()
         {

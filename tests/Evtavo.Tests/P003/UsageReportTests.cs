@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P003
 {
-    // J03.1: a start in terminal mode ("T", as the start window stores it) is reported to the collector named by the
+    // A start in terminal mode ("T", as the start window stores it) is reported to the collector named by the
     // setting GrowingIOURL (here a listener on 127.0.0.1).
     [Collection("P022 local database")]
     public class UsageReportTests

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P003
 {
-    // J02.20 / J02.21: a USB drive (here a folder) holds nova\command.json (Base64 JSON) and a folder per program
+    // A USB drive (here a folder) holds nova\command.json (Base64 JSON) and a folder per program
     // under nova\program. The export settings pick the program that plays and how the terminal takes it (copy and
     // overwrite, with the terminal's password); the import screen lists the programs (1.x; 2.x are schedules).
     // (Importing the programs themselves loads PlayListData/SceneData, whose WPF fields Mono cannot load.)

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P005
 {
-    // J05.2 / J05.3: an app checks in to the daemon over a loopback websocket (Beta frame, what @25, body @31);
+    // An app checks in to the daemon over a loopback websocket (Beta frame, what @25, body @31);
     // the watchdog kills and relaunches it when its connection drops, and leaves it alone once it checked out;
     // a relaunch that fails leaves no entry behind that would kill the app's next check-in.
     [Collection("Daemon")]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P005
 {
-    // J05.5: the player update backs the player folder up into temp\<folder>; when the installer cannot be run
+    // The player update backs the player folder up into temp\<folder>; when the installer cannot be run
     // (here: no Windows session API), the update copies that backup back over the player folder.
     [Collection("Daemon")]
     public class UpdaterTests

@@ -130,7 +130,7 @@ namespace Evtavo.Tests.P006
             Assert.Equal(new object[] { true, 9, 3, "G1" }, new object[] { readRf.Enable, readRf.Address, readRf.Channel, readRf.GroupID });
         }
 
-        // HDMI page (J06.4): a fresh terminal's read-back (Loaded) gets the mode and the presets holding the current one; a
+        // HDMI page: a fresh terminal's read-back (Loaded) gets the mode and the presets holding the current one; a
         // preset resolution set, read back and applied again (Apply) holds its value, over the gateway and over TCP.
         [Theory]
         [InlineData(16674)]

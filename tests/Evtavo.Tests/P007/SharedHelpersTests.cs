@@ -21,7 +21,7 @@ namespace Evtavo.Tests.P007
             Assert.Equal("Missing_Key", ResourceDictionaryManager.GetResource("Missing_Key", resources));
         }
 
-        // J06.3: a time plan built from a time of day and a day range reads back as the same plan.
+        // A time plan built from a time of day and a day range reads back as the same plan.
         [Fact]
         public void CronBuiltFromTimeAndWeekRangeReadsBack()
         {
@@ -44,7 +44,7 @@ namespace Evtavo.Tests.P007
             Assert.False(DataUtil.checkPortEnable("127.0.0.1", port, 3000));
         }
 
-        // J02.23: before publishing, each video is probed for its length, size and whether the terminal plays it.
+        // Before publishing, each video is probed for its length, size and whether the terminal plays it.
         [Fact]
         public void VideoProbeReadsAFileMadeByFfmpeg()
         {

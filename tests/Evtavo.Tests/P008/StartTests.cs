@@ -15,7 +15,7 @@ using Keys = System.Windows.Forms.Keys;
 
 namespace Evtavo.Tests.P008
 {
-    // J08.1 / J08.3 / J08.7: what runs below the windows when the program starts, with the files the
+    // What runs below the windows when the program starts, with the files the
     // program ships beside it (its .exe.config, File\ConfigFile, Language). Each start is a fresh
     // AppDomain with the program's config file and a new user folder.
     [Collection("P022 local database")]

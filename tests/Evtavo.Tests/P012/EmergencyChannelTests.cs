@@ -24,7 +24,7 @@ namespace Evtavo.Tests.P012
     [Collection("Terminal stand-in")]
     public class EmergencyChannelTests
     {
-        // J12.1-J12.4, J12.6, J12.7: a known terminal that answers the settings search can be connected there (LOGOUT on that
+        // A known terminal that answers the settings search can be connected there (LOGOUT on that
         // channel); it logs in on the settings channel alone, the page's first read-back gets the USB state, the RS-485
         // state (not in use) and the play service, and its play service, USB and RS-485 toggles go over that session and
         // read back; over the gateway, with the token of that login (not logged in on the list). Over TCP an APK installed

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P014
 {
-    // J14.1: the server run for a gateway-less adapter answers a directly cabled terminal. Bound to
+    // The server run for a gateway-less adapter answers a directly cabled terminal. Bound to
     // 127.0.0.1 (ports 67/68 are fixed, so this runs as root); the test's packets carry ciaddr
     // 127.0.0.1, so RFC 2131 sends the answers back to the loopback, not to a broadcast.
     public class DhcpServerTests

@@ -4,7 +4,7 @@ using Xunit;
 namespace Evtavo.Tests.P016
 {
     /// <summary>
-    /// The user name and password dialog (J12.2) hands only what its rules let through.
+    /// The user name and password dialog hands only what its rules let through.
     /// </summary>
     public class UNAndPWViewModelTests
     {

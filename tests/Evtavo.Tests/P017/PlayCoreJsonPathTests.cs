@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P017
 {
-    // J02.16 / J20.3: PreviewBLL.StartPlay hands the native player a PlayCoreJsonPath as JSON.
+    // PreviewBLL.StartPlay hands the native player a PlayCoreJsonPath as JSON.
     public class PlayCoreJsonPathTests
     {
         [Fact]

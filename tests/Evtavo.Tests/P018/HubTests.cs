@@ -15,7 +15,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P018
 {
-    // J15.1/J15.2: the main window starts the hub (InitHubUnity) on the address of WebsocketConfig.json;
+    // The main window starts the hub (InitHubUnity) on the address of WebsocketConfig.json;
     // a page on loopback sends the hub envelope (Action "0") asking for the terminal list and gets the
     // answer of ScreenHubDao (the store's terminals) back on the same socket, with the request's GId.
     [Collection("P022 local database")]

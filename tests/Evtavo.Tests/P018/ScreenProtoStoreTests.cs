@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P018
 {
-    // J19.1/J19.2: a found terminal is saved to <pfx>_screenproto (Save2DB inserts a new Sn and updates
+    // A found terminal is saved to <pfx>_screenproto (Save2DB inserts a new Sn and updates
     // a known one) and comes back through the loader that ScreenProtoStore.LoadScreenlist reads
     // (LoadScreenlist itself hands the list over on WPF's dispatcher, which Mono lacks).
     [Collection("P022 local database")]

@@ -17,7 +17,7 @@ namespace Evtavo.Tests.P019
     [Collection("Terminal stand-in")]
     public class AppManagerTests
     {
-        // J12.6, J12.3, J12.7: an APK installed (and run) as the emergency channel installs it, listed among the
+        // An APK installed (and run) as the emergency channel installs it, listed among the
         // installed and running apps, then stopped.
         [Fact]
         public void AppInstalledListedStopped()

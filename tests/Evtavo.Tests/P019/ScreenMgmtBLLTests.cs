@@ -20,7 +20,7 @@ namespace Evtavo.Tests.P019
     [Collection("Terminal stand-in")]
     public class ScreenMgmtBLLTests
     {
-        // J19.1, J19.3, J19.4, J19.8: the terminal list's search finds two terminals and tries the default password
+        // The terminal list's search finds two terminals and tries the default password
         // silently (refused); a wrong password over TCP is refused, then both log in together with one password, as
         // ConnectView does for a multi-selection (the TCP one on a new session that the refused one's late disconnect
         // leaves alone); each is renamed, over the gateway and over TCP (its LCT requests on the main session).
@@ -87,7 +87,7 @@ namespace Evtavo.Tests.P019
                 new ScreenMgmtBLL().ConnectScreenWithPW(model, password, (sn, result, remain, description, code) => done(result)));
         }
 
-        // J19.3, J19.5: terminals known from an earlier run load OFFLINE; searched at the list page's period, the one that
+        // Terminals known from an earlier run load OFFLINE; searched at the list page's period, the one that
         // answers comes back and logs in silently with its kept password; an offline one removed stays removed.
         [Fact]
         public void KnownTerminalComesBackAndAnOfflineOneRemovedStaysRemoved()

@@ -16,7 +16,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P020
 {
-    // J21.2-J21.5: a combined program's schedule items as the item dialog builds them, saved and read back through
+    // A combined program's schedule items as the item dialog builds them, saved and read back through
     // ScheduleBLL, shown on the week calendar; and the item dialog refusing play times that overlap.
     [Collection("P022 local database")]
     public class CombinedProgramTests

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P020
 {
-    // J20.3 / J20.8: V mode's play window settings for a new user. A program window's Loaded
+    // V mode's play window settings for a new user. A program window's Loaded
     // (PlaylistViewModelStandAlone) seeds them from the shipped File\ConfigFile\VModeConfig.json; PreviewBLL.StartPlayDark
     // reads the place, size, top mode and hot key under ConfigFileType.Local, the tip window (ShowPreviewTips) the hot
     // key under ConfigType.VMode, and the play settings window (PlaySettingViewModel) reads and saves them under

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P022
 {
-    // J02.1/J02.17: a program is stored as the playlist, scene, page, window and widget rows and
+    // A program is stored as the playlist, scene, page, window and widget rows and
     // the relation rows between them (what PlayListModelBLL, SceneModelBLL, PageModelBLL and
     // WidgetContainerModelBLL write through 013's DAL), and read back the same way.
     [Collection("P022 local database")]

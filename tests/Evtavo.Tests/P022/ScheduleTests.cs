@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P022
 {
-    // J21.3/J21.4: a schedule is one Schedule_constraint row per rule and its schedule2playlist
+    // A schedule is one Schedule_constraint row per rule and its schedule2playlist
     // rows, written and read the way ScheduleBLL does through 013's DAL.
     [Collection("P022 local database")]
     public class ScheduleTests

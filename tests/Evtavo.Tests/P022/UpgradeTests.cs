@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Evtavo.Tests.P022
 {
-    // J08.1: the start of the program on a new machine (no database anywhere): the upgrade steps
+    // The start of the program on a new machine (no database anywhere): the upgrade steps
     // create the database from the schema, back it up, and the DAL works on it.
     [Collection("P022 local database")]
     public class UpgradeTests
@@ -38,7 +38,7 @@ namespace Evtavo.Tests.P022
                 columns = string.Join(" ", new[] { "DuritionType", "ProductName", "FunctionConfig" }.Where(names.Contains));
             }
             int playlists = new PlaylistDataAccess().Count();
-            // J06.18: a user-defined server is added and listed through the hand-written SQL.
+            // A user-defined server is added and listed through the hand-written SQL.
             DALGeneral<CareServer_UserDefinedServer>.GetInstance().Add(new CareServer_UserDefinedServer { name = "Care", url = "http://127.0.0.1:8080" });
             var servers = DALGeneral<CareServer_UserDefinedServer>.GetInstance().GetModelList();
 
