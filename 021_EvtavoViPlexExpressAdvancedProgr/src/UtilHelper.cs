@@ -211,16 +211,12 @@ namespace Evtavo.ViPlex.Express.AdvancedProgram
 
             result_scheduleData.EndDate = "4012-01-01";
             dCons.endTime = DateTimeHelper.GetDateTime("4012-01-01", "23:59:59");
-            // Without isAllEffective, the wide 1970 to 4012 range is replaced by a range starting
-            // today. The start and end dates are kept the same on the schedule and on the
-            // constraint.
+            // Without isAllEffective, the range starts today instead of 1970. The start date is
+            // kept the same on the schedule and on the constraint.
             if (!isAllEffective)
             {
                 result_scheduleData.StartDate = DateTime.Now.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                 dCons.startTime = DateTimeHelper.GetDateTime(result_scheduleData.StartDate, "00:00:00");
-
-                result_scheduleData.EndDate = "4012-01-01";
-                dCons.endTime = DateTimeHelper.GetDateTime(result_scheduleData.EndDate, "23:59:59");
             }
             dCons.cron.Add(dailyCron);
             result_scheduleData.Constraints.Add(dCons);

@@ -96,13 +96,7 @@ namespace Evtavo.Platform.Global
                 //星期几到星期几
                 if (cronlist[5].Contains("-"))
                 {
-                    // Only single-digit ranges such as "2-6" are read, from character positions 0
-                    // and 2; day names such as "MON-FRI" are read by name.
-                    string[] range = cronlist[5].Split('-');
-                    int start = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][0].ToString()) : WeekConvertInt(range[0]);
-                    int end = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][2].ToString()) : WeekConvertInt(range[1]);
-                    for (int i = start - 1; i < end; i++)
-                        weekdays[i] = true;
+                    SetWeekRange(cronlist[5], weekdays);
                 }
                 //星期1、2、3
                 GetSelectDayOfWeek(cronlist[5].Split(','), weekdays);
@@ -204,6 +198,19 @@ namespace Evtavo.Platform.Global
         /// <summary>
         /// Maps a day name to its 1-based week number. Unknown names fall back to 1 (SUN).
         /// </summary>
+        /// <summary>
+        /// Only single-digit ranges such as "2-6" are read, from character positions 0 and 2; day
+        /// names such as "MON-FRI" are read by name.
+        /// </summary>
+        private static void SetWeekRange(string week, bool[] weekdays)
+        {
+            string[] range = week.Split('-');
+            int start = Char.IsDigit(week[0]) ? Int32.Parse(week[0].ToString()) : WeekConvertInt(range[0]);
+            int end = Char.IsDigit(week[0]) ? Int32.Parse(week[2].ToString()) : WeekConvertInt(range[1]);
+            for (int i = start - 1; i < end; i++)
+                weekdays[i] = true;
+        }
+
         private static int WeekConvertInt(string str)
         {
             if (str == "SUN")
@@ -249,11 +256,7 @@ namespace Evtavo.Platform.Global
             }
             if (cronlist[5].Contains("-"))
             {
-                string[] range = cronlist[5].Split('-');
-                int start = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][0].ToString()) : WeekConvertInt(range[0]);
-                int end = Char.IsDigit(cronlist[5][0]) ? Int32.Parse(cronlist[5][2].ToString()) : WeekConvertInt(range[1]);
-                for (int i = start - 1; i < end; ++i)
-                    weekdays[i] = true;
+                SetWeekRange(cronlist[5], weekdays);
                 return;
             }
             weekDaysSort(cronlist[5].Split(','), ref weekdays);

@@ -52,7 +52,6 @@ namespace Evtavo.Platform.BLL.OnlineUG
                         bgWorker.ProgressChanged += percentListener;
                         bgWorker.WorkerReportsProgress = true;
                         bgWorker.WorkerSupportsCancellation = true;
-                        BackgroundWorker worker = bgWorker;
                         Task.Run(() =>
                         {
                             try
@@ -65,7 +64,7 @@ namespace Evtavo.Platform.BLL.OnlineUG
                                 lock (taskDic)
                                 {
                                     BackgroundWorker current;
-                                    if (taskDic.TryGetValue(fileName, out current) && current == worker)
+                                    if (taskDic.TryGetValue(fileName, out current) && current == bgWorker)
                                     {
                                         taskDic.Remove(fileName);
                                         managerDic.Remove(fileName);

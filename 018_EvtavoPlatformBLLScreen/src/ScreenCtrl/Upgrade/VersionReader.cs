@@ -57,10 +57,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                     version.GetFirmwareVersion(sn.Sn, onSuccess, onError, null, sp.Ip, sp.TerminalEntrancePortHttps, sp.token);
                 }
             }
-            if (Interlocked.Decrement(ref _pendingCount) <= 0)
-            {
-                _isReadComplete = true;
-            }
+            OnReplied();
             if (flg == false)
             {
                 return;
@@ -78,6 +75,17 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
             }
         }
 
+        /// <summary>
+        /// Counts one reply (or the end of the sending loop); the read is complete once nothing is pending.
+        /// </summary>
+        private void OnReplied()
+        {
+            if (Interlocked.Decrement(ref _pendingCount) <= 0)
+            {
+                _isReadComplete = true;
+            }
+        }
+
         private void onSuccess(ResultInfo<FirmwareVersionInfo> firmInfo)
         {
             System.Windows.Application.Current.Dispatcher.InvokeAsync(() =>
@@ -92,10 +100,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                         sn.ProductName = firmInfo.t.ProductName;
                     }
                 }
-                if (Interlocked.Decrement(ref _pendingCount) <= 0)
-                {
-                    _isReadComplete = true;
-                }
+                OnReplied();
             });
         }
 
@@ -112,10 +117,7 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.Upgrade
                         _onGetFireWareVersionResult.Invoke(obj);
                     }
                 }
-                if (Interlocked.Decrement(ref _pendingCount) <= 0)
-                {
-                    _isReadComplete = true;
-                }
+                OnReplied();
             });
         }
 
