@@ -362,9 +362,9 @@ namespace Evtavo.Public.Zip
                     //文件夹不存在则创建文件夹
                     if (dirName != " ")
                     {
-                        if (!Directory.Exists(entryPath + "\\" + dirName))
+                        dirPath = entryPath + "\\" + dirName;
+                        if (!Directory.Exists(dirPath))
                         {
-                            dirPath = entryPath + "\\" + dirName;
                             Directory.CreateDirectory(dirPath);
                         }
                     }
@@ -461,9 +461,9 @@ namespace Evtavo.Public.Zip
                     //文件夹不存在则创建文件夹
                     if (dirName != " ")
                     {
-                        if (!Directory.Exists(entryPath + "\\" + dirName))
+                        dirPath = entryPath + "\\" + dirName;
+                        if (!Directory.Exists(dirPath))
                         {
-                            dirPath = entryPath + "\\" + dirName;
                             Directory.CreateDirectory(dirPath);
                         }
                     }
