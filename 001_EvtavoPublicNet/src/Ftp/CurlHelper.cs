@@ -279,6 +279,8 @@ namespace Evtavo.Public.Net.Ftp
                 cc = CurlForDll.curl_easy_setopt(curl, CurlOption.NoBody, 1L);
 
                 cc = CurlForDll.curl_easy_perform(curl);
+                // Cleared again, or the next download on this handle would fetch no content.
+                CurlForDll.curl_easy_setopt(curl, CurlOption.NoBody, 0L);
                 if (cc == CurlCode.Ok)
                 {
                     return true;

@@ -20,19 +20,9 @@ namespace Evtavo.Tests.P001
         {
             var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             var served = Directory.CreateDirectory(Path.Combine(root, "ftp")).FullName;
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
-                $"-m pyftpdlib -i 127.0.0.1 -p {port} -w -d {served} -u admin -P 12345678@key") { UseShellExecute = false, RedirectStandardError = true });
+            var server = StartFtpServer(served, out int port);
             try
             {
-                server.BeginErrorReadLine();
-                for (int i = 0; i < 50; i++)
-                {
-                    try { new TcpClient("127.0.0.1", port).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
-                }
                 var local = Path.Combine(root, "logo.bin");
                 var content = new byte[300000];
                 new Random(1).NextBytes(content);
@@ -65,6 +55,55 @@ namespace Evtavo.Tests.P001
                 Assert.Equal(0, result);
                 Assert.Equal(content, File.ReadAllBytes(back));
                 download.CloseCurl();
+            }
+            finally
+            {
+                server.Kill();
+                Directory.Delete(root, true);
+            }
+        }
+
+        static Process StartFtpServer(string served, out int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = Process.Start(new ProcessStartInfo("/usr/bin/python3",
+                $"-m pyftpdlib -i 127.0.0.1 -p {port} -w -d {served} -u admin -P 12345678@key") { UseShellExecute = false, RedirectStandardError = true });
+            server.BeginErrorReadLine();
+            for (int i = 0; i < 50; i++)
+            {
+                try { new TcpClient("127.0.0.1", port).Close(); break; } catch (SocketException) { Thread.Sleep(100); }
+            }
+            return server;
+        }
+
+        /// <summary>
+        /// One handle checks that a file exists and then downloads it: the download gets the
+        /// content.
+        /// </summary>
+        [Fact]
+        public void CallsOnOneHandleEachDoTheirOwnTransfer()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var served = Directory.CreateDirectory(Path.Combine(root, "ftp")).FullName;
+            File.WriteAllText(Path.Combine(served, "a.txt"), "logo a");
+            var server = StartFtpServer(served, out int port);
+            try
+            {
+                var curl = new CurlHelper("127.0.0.1", port, "admin", "12345678@key");
+                curl.InitCurl();
+                Assert.True(curl.ConnectCurl(5, 30));
+                Assert.True(curl.IsFileExsistForCurl("/a.txt"));
+                int result = -1;
+                var done = new ManualResetEventSlim();
+                var back = Path.Combine(root, "a.txt");
+                curl.DownloadFileForCurl(back, "a.txt", null, (code, text) => { result = code; done.Set(); });
+                Assert.True(done.Wait(20000));
+                Assert.Equal(0, result);
+                Assert.Equal("logo a", File.ReadAllText(back));
+                curl.CloseCurl();
             }
             finally
             {
