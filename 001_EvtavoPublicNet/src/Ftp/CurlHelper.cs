@@ -238,6 +238,8 @@ namespace Evtavo.Public.Net.Ftp
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.ReadData, pFile);
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.CURLOPT_XFERINFOFUNCTION, _CurlProgressCallback);
                     cc = CurlForDll.curl_easy_perform(curl);
+                    // Cleared again, or the next download on this handle would upload instead.
+                    CurlForDll.curl_easy_setopt(curl, CurlOption.Upload, 0L);
 
                     if (curlCallback != null)
                     {

@@ -80,8 +80,8 @@ namespace Evtavo.Tests.P001
         }
 
         /// <summary>
-        /// One handle checks that a file exists and then downloads it: the download gets the
-        /// content.
+        /// One handle checks that a file exists, downloads it, uploads a file and downloads that:
+        /// each call does its own transfer.
         /// </summary>
         [Fact]
         public void CallsOnOneHandleEachDoTheirOwnTransfer()
@@ -103,6 +103,18 @@ namespace Evtavo.Tests.P001
                 Assert.True(done.Wait(20000));
                 Assert.Equal(0, result);
                 Assert.Equal("logo a", File.ReadAllText(back));
+                var local = Path.Combine(root, "b.txt");
+                File.WriteAllText(local, "logo b");
+                done.Reset();
+                curl.UploadFileForCurl(local, "b.txt", null, (code, text) => { result = code; done.Set(); });
+                Assert.True(done.Wait(20000));
+                Assert.Equal(0, result);
+                Assert.Equal("logo b", File.ReadAllText(Path.Combine(served, "b.txt")));
+                done.Reset();
+                curl.DownloadFileForCurl(back, "b.txt", null, (code, text) => { result = code; done.Set(); });
+                Assert.True(done.Wait(20000));
+                Assert.Equal(0, result);
+                Assert.Equal("logo b", File.ReadAllText(back));
                 curl.CloseCurl();
             }
             finally
