@@ -137,7 +137,7 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
           else
           {
             TerminalInfoList.Add(new ScreenSetResult(
-              screenProtoInfo.State, screenProtoInfo.Alias, screenProtoInfo.Ip, reason));
+              screenProtoInfo.State, screenProtoInfo.Alias, screenProtoInfo.Ip, reason) { Sn = screenProtoInfo.Sn });
             FailedNum = TerminalInfoList.Count;
             ErrorInfo = AssemblyFailedInfo();
           };
