@@ -168,7 +168,7 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
         else
         {
           TerminalInfoList.Add(new ScreenSetResult(
-            screenProtoInfo.State, screenProtoInfo.Alias, screenProtoInfo.Ip, errorStr));
+            screenProtoInfo.State, screenProtoInfo.Alias, screenProtoInfo.Ip, errorStr) { Sn = screenProtoInfo.Sn });
           FailedNum = TerminalInfoList.Count;
           ErrorInfo = AssemblyFailedInfo();
         }
