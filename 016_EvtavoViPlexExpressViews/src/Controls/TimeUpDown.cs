@@ -72,11 +72,10 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// <returns>强制转换后的属性值</returns>
         private static Object coerceMaxValueCallback(DependencyObject d, Object value)
         {
-            // A new maximum above the current one is replaced by the current one, so MaxValue can
-            // be lowered but not raised past its present value; from the default, any smaller
-            // value is accepted.
+            // A new maximum below MinValue is dropped and the current maximum kept, so MinValue <=
+            // MaxValue holds; MaxValue can be raised or lowered down to MinValue.
             double maxValue = ((TimeUpDown)d).MaxValue;
-            if ((double)value > maxValue)
+            if ((double)value < ((TimeUpDown)d).MinValue)
             {
                 return maxValue;
             }
