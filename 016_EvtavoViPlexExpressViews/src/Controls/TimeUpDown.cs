@@ -119,11 +119,11 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         private static Object coerceMinValueCallback(DependencyObject d, Object value)
         {
-            // Mirror rule: a new minimum below the current one keeps the current one, so MinValue
-            // can only rise from its 0 default.
+            // Mirror rule: a new minimum above MaxValue keeps the current one, so MinValue can be
+            // lowered or raised up to MaxValue.
             double minValue = ((TimeUpDown)d).MinValue;
 
-            if ((double)value < minValue)
+            if ((double)value > ((TimeUpDown)d).MaxValue)
             {
                 return minValue;
             }
