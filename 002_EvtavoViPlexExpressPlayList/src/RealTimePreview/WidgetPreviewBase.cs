@@ -69,6 +69,12 @@ namespace Evtavo.ViPlex.Express.PlayList.RealTimePreview
             //创建Widget
 
             WidgetId = CreateWidget(containerId, widgetData);
+            // Disabled widgets are still created and then hidden, not skipped. The hide waits for
+            // WidgetId, which is set only once CreateWidget returns.
+            if (!WidgetData.enable)
+            {
+                SetWidgetVisible(false);
+            }
 
             // InitWidget runs on a thread-pool thread and may start before a derived constructor
             // finishes, so AfterCreateWidget overrides must not assume the UI thread.
@@ -214,11 +220,6 @@ namespace Evtavo.ViPlex.Express.PlayList.RealTimePreview
             // is also written back into widgetData, so the caller's data carries it.
             WidgetData = widgetData;
             IntPtr id = OnCreateWidget(containerId, widgetData);
-            // Disabled widgets are still created and then hidden, not skipped.
-            if (!WidgetData.enable)
-            {
-                SetWidgetVisible(false);
-            }
             //回存
             widgetData.widgetId = id;
             return id;
