@@ -40,7 +40,6 @@ namespace Evtavo.ViPlex.Express.PlayList.View
         {
             if (ConfirmCallbak != null)
                 ConfirmCallbak(false);
-            Close();
         }
     }
 }
