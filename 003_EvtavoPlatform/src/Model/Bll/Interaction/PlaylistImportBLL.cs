@@ -1002,6 +1002,9 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                   
                 //判断是否是老的文件夹 OfficeControl文件夹和对应id
                 if (officeData.OfficeType == OfficeDataType.Ppt || officeData.OfficeType == OfficeDataType.Word) {
+                    if (!IsInsideFolder(Path.Combine(ConfigFileManager.ConfigPath, "OfficeWidgetImage"), Path.Combine(ConfigFileManager.ConfigPath, "OfficeWidgetImage", officeData.Guid))) {
+                        return false;
+                    }
                     var officepath = Path.Combine(_mediaPath, "OfficeFile", officeData.Guid);
                     if (Directory.Exists(officepath)) {
                         DirectoryInfo Ppt_PdfJPGDirectoryInfo=new DirectoryInfo(officepath);
