@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia;
 using Evtavo.Platform.BLL.ModelBLL;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
@@ -11,6 +13,7 @@ using Evtavo.Platform.Model.Bll.PlayListEditBLL;
 using Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess;
 using Evtavo.Platform.Model.JsonModel.WeatherMedia;
 using Evtavo.Platform.Source.Data;
+using Evtavo.Platform.Source.JsonModel;
 using Evtavo.Tests.P022;
 using Evtavo.ViPlex.Express.PlayList.ViewModel;
 using Xunit;
@@ -160,6 +163,25 @@ namespace Evtavo.Tests.P002
             PlayListModelBLL.GetInstance().DeleteByPlaylistGuid(program.uuid, program.name);
             var counts = before.Split(' ');
             LocalDatabaseRun.Result($"{counts[0]} playlist {counts[1]} scenes {counts[2]} pages {counts[3]} widget|{rows()}");
+        }
+
+        // A weather widget first filled in Fahrenheit and then switched to Celsius shows the service's Celsius values.
+        [Fact]
+        public void WeatherFirstShownInFahrenheitSwitchesBackToCelsius()
+        {
+            Assert.Equal("50℉~77℉ 68℉|10℃~25℃ 20℃", LocalDatabaseRun.Run(SwitchWeatherUnit));
+        }
+
+        private static void SwitchWeatherUnit()
+        {
+            var info = new WeatherMediaInfo { CityNewCode = "US0001", Language = "en", TemperatureUnit = TemperatureUnit.Fahrenheit };
+            var weather = new HefengWeather(info);
+            typeof(HefengWeather).GetMethod("OnGetResultFromhf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(weather, new object[] {
+                "{\"code\":21000001,\"weather\":{\"weather\":\"Sunny\",\"temp\":\"20\",\"tempMin\":\"10\",\"tempMax\":\"25\",\"humidity\":\"40\",\"windDirection\":\"N\",\"windSpeed\":\"5\"}}" });
+            string fahrenheit = info.Temperature + " " + info.CurTemperature;
+            info.TemperatureUnit = TemperatureUnit.Celsius;
+            weather.ConvertFToC();
+            LocalDatabaseRun.Result(fahrenheit + "|" + info.Temperature + " " + info.CurTemperature);
         }
     }
 }

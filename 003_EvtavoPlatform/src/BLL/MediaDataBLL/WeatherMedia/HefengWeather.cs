@@ -213,13 +213,11 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
                             return;
                         }
                     }
-                    // This path uses the media fields, which are already in Fahrenheit when that
-                    // unit is selected, unlike the update branch above, which stores raw Celsius.
                     ConfigFileManager.SrcValueOfWeather.WSrcValueList.Add(new SrcValueOfWeatherItem()
                     {
                         WeatherSource = WeatherSourceEnum.hefeng,
-                        SrcTemperature = _weatherMediaInfo.Temperature,
-                        SrcCurtempe = _weatherMediaInfo.CurTemperature
+                        SrcTemperature = _weatherAboutVnnox.Weather.MinTemp + CEL + CONNECTOR + _weatherAboutVnnox.Weather.MaxTemp + CEL,
+                        SrcCurtempe = _weatherAboutVnnox.Weather.Temperature + CEL
                     });
                 }
 
