@@ -47,6 +47,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         private int transferSize = 10240;
         private readonly object lockobj1 = new object();
         private readonly object lockobj = new object();
+        private readonly object commandFileLock = new object();
 
         public PlaylistExportBLL(string exportPath)
         {
@@ -504,36 +505,39 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     },
                     (res) =>
                     {
-                        if (res > 0)
+                        lock (commandFileLock)
                         {
-                            CompleteCount++;
-                        }
-                        else
-                        {
-                            // A failure still counts toward completion, so the final step still
-                            // runs. The error is reported as a missing file whatever the real
-                            // cause.
-                            CompleteCount++;
-                            _interactionListener?._callBack(new CallBackResult<FileTransfered>
+                            if (res > 0)
                             {
-                                Type = CallBackTypeEnum.ERROR,
-                                Key = playListData.name,
-                                Value = PathErrorType.IS_NOT_EXIST_FILE.ToString(),
-                            });
-                        }
-                        // The command file is written only if at least one playlist succeeded, so
-                        // a batch where every playlist fails leaves any existing file untouched.
-                        // COMPLETE is reported either way.
-                        if (CompleteCount == playListDataList.Count)
-                        {
-                            if (CommandFileJson.ProgramInfos.Count > 0)
-                            {
-                                SaveJsonFile(CommandFileJson);
+                                CompleteCount++;
                             }
-                            _interactionListener?._callBack(new CallBackResult<FileTransfered>
+                            else
                             {
-                                Type = CallBackTypeEnum.Complete,
-                            });
+                                // A failure still counts toward completion, so the final step still
+                                // runs. The error is reported as a missing file whatever the real
+                                // cause.
+                                CompleteCount++;
+                                _interactionListener?._callBack(new CallBackResult<FileTransfered>
+                                {
+                                    Type = CallBackTypeEnum.ERROR,
+                                    Key = playListData.name,
+                                    Value = PathErrorType.IS_NOT_EXIST_FILE.ToString(),
+                                });
+                            }
+                            // The command file is written only if at least one playlist succeeded, so
+                            // a batch where every playlist fails leaves any existing file untouched.
+                            // COMPLETE is reported either way.
+                            if (CompleteCount == playListDataList.Count)
+                            {
+                                if (CommandFileJson.ProgramInfos.Count > 0)
+                                {
+                                    SaveJsonFile(CommandFileJson);
+                                }
+                                _interactionListener?._callBack(new CallBackResult<FileTransfered>
+                                {
+                                    Type = CallBackTypeEnum.Complete,
+                                });
+                            }
                         }
                     });
             }
@@ -599,17 +603,20 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         /// </summary>
         private void RemoveProgramInfo(string name)
         {
-            if (CommandFileJson != null && CommandFileJson.ProgramInfos != null && CommandFileJson.ProgramInfos.Count > 0)
+            lock (commandFileLock)
             {
-                foreach (var programInfo in CommandFileJson.ProgramInfos)
+                if (CommandFileJson != null && CommandFileJson.ProgramInfos != null && CommandFileJson.ProgramInfos.Count > 0)
                 {
-                    if (programInfo.Name == name)
+                    foreach (var programInfo in CommandFileJson.ProgramInfos)
                     {
-                        if (CommandFileJson.ProgramInfos.Remove(programInfo))
+                        if (programInfo.Name == name)
                         {
-                            CompleteCount--;
+                            if (CommandFileJson.ProgramInfos.Remove(programInfo))
+                            {
+                                CompleteCount--;
+                            }
+                            break;
                         }
-                        break;
                     }
                 }
             }
@@ -627,40 +634,43 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             {
                 thumbnailName = Path.GetFileName(palylistData.thumbpath);
             }
-            var programInfo = CommandFileJson.ProgramInfos?.FirstOrDefault(x => x.Name == palylistData.name);
-            if (programInfo != null)
+            lock (commandFileLock)
             {
-                CommandFileJson.ProgramInfos.Remove(programInfo);
-            }
-            if (string.IsNullOrWhiteSpace(identifier))
-            {
-                var program = new ProgramInfo
+                var programInfo = CommandFileJson.ProgramInfos?.FirstOrDefault(x => x.Name == palylistData.name);
+                if (programInfo != null)
                 {
-                    Name = palylistData.name,
-                    Identifier = palylistData.uuid.ToString(),
-                    IsImport = true,
-                    IsPlay = false,
-                    Size = Convert.ToInt64(palylistData.OwnFileSize),
-                    Url = palylistData.name,
-                    ThumbnailName = thumbnailName,
-                    Version = "1.0"
-                };
-                CommandFileJson.ProgramInfos.Add(program);
-            }
-            else
-            {
-                var program = new ProgramInfo
+                    CommandFileJson.ProgramInfos.Remove(programInfo);
+                }
+                if (string.IsNullOrWhiteSpace(identifier))
                 {
-                    Name = palylistData.name,
-                    Identifier = identifier,
-                    IsImport = true,
-                    IsPlay = false,
-                    Size = Convert.ToInt64(palylistData.OwnFileSize),
-                    Url = palylistData.name,
-                    ThumbnailName = thumbnailName,
-                    Version = "1.0"
-                };
-                CommandFileJson.ProgramInfos.Add(program);
+                    var program = new ProgramInfo
+                    {
+                        Name = palylistData.name,
+                        Identifier = palylistData.uuid.ToString(),
+                        IsImport = true,
+                        IsPlay = false,
+                        Size = Convert.ToInt64(palylistData.OwnFileSize),
+                        Url = palylistData.name,
+                        ThumbnailName = thumbnailName,
+                        Version = "1.0"
+                    };
+                    CommandFileJson.ProgramInfos.Add(program);
+                }
+                else
+                {
+                    var program = new ProgramInfo
+                    {
+                        Name = palylistData.name,
+                        Identifier = identifier,
+                        IsImport = true,
+                        IsPlay = false,
+                        Size = Convert.ToInt64(palylistData.OwnFileSize),
+                        Url = palylistData.name,
+                        ThumbnailName = thumbnailName,
+                        Version = "1.0"
+                    };
+                    CommandFileJson.ProgramInfos.Add(program);
+                }
             }
         }
 
