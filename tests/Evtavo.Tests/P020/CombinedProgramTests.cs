@@ -62,6 +62,24 @@ namespace Evtavo.Tests.P020
         }
 
         [Fact]
+        public void ItemsOfGroupsOneAndTenSavedWithTheirOwnPriorities()
+        {
+            Assert.Equal("saved 1|1: 10000000, 10: 100000000", LocalDatabaseRun.Run(SaveGroupsOneAndTen));
+        }
+
+        private static void SaveGroupsOneAndTen()
+        {
+            var items = new List<ScheduleData>
+            {
+                Item(1, "Morning", Morning, "2024-05-01", "2024-05-31", "08:00:00-09:59:59", "2,4"),
+                Item(10, "Evening", Evening, "2024-05-16", "2024-06-30", "18:00:00-21:59:59", "1"),
+            };
+            int saved = ScheduleBLL.GetInstance().AddOrUpdate(items, true);
+            var read = ScheduleBLL.GetInstance().GetModelByName("Lobby").OrderBy(x => x.GroupID).ToList();
+            LocalDatabaseRun.Result($"saved {saved}|" + string.Join(", ", read.Select(x => $"{x.GroupID}: {x.Constraints.Single().priority}")));
+        }
+
+        [Fact]
         public void ItemDialogRefusesOverlappingPlayTimes()
         {
             Assert.Equal(-1, CheckTheTimeList("08:00:00-09:59:59", "09:30:00-10:30:00"));

@@ -108,7 +108,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                         constraintEndTime = x.endTime.ToString(),                     // 结束时间
                         constraintid = x.Id,                                          // 介质播放列表默认第一个
                         constraintname = x.name,                                      // 介质播放列表名称
-                        constraintPriority = (Convert.ToInt32(scheduleData.GroupID.ToString().PadRight(8, '0')) + i).ToString(),// 优先级，优先级 = 定时策略的组号 + 定时策略的编号，无小数点
+                        constraintPriority = (scheduleData.GroupID * 10000000 + i).ToString(),// 优先级，优先级 = 定时策略的组号 + 定时策略的编号，无小数点
                         constraintRepeatCount = x.repeatCount,                        // 重复出现的次数
                         constraintRules = x.rules,                                    // 定时规则
                         constraintStartTime = x.startTime.ToString(),                 // 规则开始时间
@@ -224,7 +224,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                             constraintEndTime = x.endTime.ToString(),                     // 结束时间
                             constraintid = x.Id,                                          // 介质播放列表默认第一个
                             constraintname = x.name,                                      // 介质播放列表名称
-                            constraintPriority = (Convert.ToInt32(item.GroupID.ToString().PadRight(8, '0')) + i).ToString(),// 优先级，优先级 = 定时策略的组号 + 定时策略的编号，无小数点
+                            constraintPriority = (item.GroupID * 10000000 + i).ToString(),// 优先级，优先级 = 定时策略的组号 + 定时策略的编号，无小数点
                             constraintRepeatCount = x.repeatCount,                        // 重复出现的次数
                             constraintRules = x.rules,                                    // 定时规则
                             constraintStartTime = x.startTime.ToString(),                 // 规则开始时间
