@@ -19,14 +19,14 @@ using System.Windows.Input;
 namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
 {
     /// <summary>
-    /// View model for the automatic splicing page. It reads and writes splice settings for one
-    /// selected online screen and shows a placeholder page for no controller, offline, timeout or
-    /// unsupported states.
+    /// View model for the automatic splicing page. It reads splice settings from one selected
+    /// online screen, writes them to every selected online screen and shows a placeholder page
+    /// for no controller, offline, timeout or unsupported states.
     /// </summary>
     public class AutoSpliceViewModel : ViewModelBase
     {
         /// <summary>
-        /// Serial of the screen last read, and the target of the next read or write.
+        /// Serial of the screen last read, and the target of the next read.
         /// </summary>
         private string _sn;
         private AutoSpliceView _owerWindow;
@@ -528,8 +528,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
         }
 
         /// <summary>
-        /// Only an online screen is read. The serial is captured here, and reads and writes go to
-        /// that screen. IsActive forces the switch and its panel on after the read.
+        /// Only an online screen is read. The serial is captured here, and reads go to that
+        /// screen. IsActive forces the switch and its panel on after the read.
         /// </summary>
         private void GetInterfaceInfo(bool IsActive = false)
         {
@@ -599,8 +599,12 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.AutoSplice
             // width mode it is the entered width. Only upper bounds are applied above (8 screens,
             // 4096), the same limits used to derive MaxAmount.
             ManageInfo.Info.TotalLength = IsChecked_Amount ? ScreenWidth * Amount : Width;
-            ScreenProtoModel screen = ScreenProtoStore.GetInstance().GetScreen(_sn);
-            _manage.SetAutoSpliceInfo(_sn, ManageInfo, (obj) => onSetSuccess(obj), (err) => onSetError(err), null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
+            // The settings go to every selected online screen; the wait below ends at the first reply.
+            foreach (var item in SelectScreenList.Where(x => x.State == ScreenStateEnum.LOGIN).ToList())
+            {
+                ScreenProtoModel screen = ScreenProtoStore.GetInstance().GetScreen(item.Sn);
+                _manage.SetAutoSpliceInfo(item.Sn, ManageInfo, (obj) => onSetSuccess(obj), (err) => onSetError(err), null, screen.Ip, screen.TerminalEntrancePortHttps, screen.token);
+            }
             int i = 0;
             while (!_isBack && i < 30)
             {
