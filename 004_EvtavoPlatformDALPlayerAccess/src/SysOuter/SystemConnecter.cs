@@ -5,8 +5,9 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
 {
 
 	/// <summary>
-	/// Opens the settings connection to a screen through the shared SystemSettingManager. The user
-	/// name and password are kept here but are not sent by Connect.
+	/// Opens the settings connection to a screen through the shared SystemSettingManager and reports
+	/// the outcome through CompleteEvent. The user name and password are kept here but are not sent
+	/// by Connect.
 	/// </summary>
 	public class SystemConnecter
 	{
@@ -22,7 +23,6 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
 			_password = password;
 			SystemSettingManager manager = SystemSettingManager.GetInstance();
 			Console.WriteLine("+++++++++++++++++++++++++++++  manager.ConnectSys"+sn+" "+ip);
-			// Connection success is only logged here. CompleteEvent is never raised in this class.
 			manager.ConnectSys(sn, ip, sysPort, OnConnect, isSysPrivacy, onSysDisconnect);
 		}
 
@@ -31,6 +31,10 @@ namespace Evtavo.Platform.DAL.Player.Access.SysOuter
 			if (obj.IsSuccess)
 			{
 				Console.WriteLine("+++++++++++++++++++++++++++++  connect sys success");
+			}
+			if (CompleteEvent != null)
+			{
+				CompleteEvent(obj.SN, obj.IsSuccess, obj.Description);
 			}
 		}
 	}

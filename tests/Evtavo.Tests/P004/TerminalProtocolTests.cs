@@ -219,6 +219,35 @@ namespace Evtavo.Tests.P004
         }
 
         [Fact]
+        public void SettingsConnectReportsItsOutcome()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Func<bool?> connect = () =>
+            {
+                bool? outcome = null;
+                var got = new ManualResetEventSlim();
+                var connecter = new SystemConnecter();
+                connecter.CompleteEvent += (sn, isSuc, description) => { outcome = isSuc; got.Set(); };
+                connecter.Connect("SN-SYS", "127.0.0.1", port, false);
+                got.Wait(5000);
+                return outcome;
+            };
+            try
+            {
+                Assert.True(connect());
+                listener.Stop();
+                Assert.False(connect());
+            }
+            finally
+            {
+                SessionGroupManager.Instance.SyssetSessionManager.Close("SN-SYS");
+                listener.Stop();
+            }
+        }
+
+        [Fact]
         public void HubRequestsKeepTheirKeysAndSendEveryTransaction()
         {
             using (var terminal = new Terminal("SN-HUB"))
