@@ -70,13 +70,13 @@ namespace Evtavo.Platform.DAL.Player.Access.VideoControl
         }
 
         /// <summary>
-        /// GetEdid sends no payload and uses the same header bytes as GetVideoControlInfo; only the
-        /// expected reply type differs.
+        /// GetEdid sends no payload; it asks what 21 (EDID and accounts) for type 1 (EDID), not the
+        /// video control command that GetVideoControlInfo sends.
         /// </summary>
         public IRequest GetEdid(string sn, Action<ResultInfo<EdidParam>> onSuccess, Action<ResultInfo<object>> onError, object obj = null)
         {
             ResultInfo<object> error = null;
-            ObjectRequest<object, EdidParam> request = new ObjectRequest<object, EdidParam>((Byte)39,
+            ObjectRequest<object, EdidParam> request = new ObjectRequest<object, EdidParam>((Byte)21,
                                                                                 (Byte)5,
                                                                                 (Byte)1,
                                                                                 (Byte)0,

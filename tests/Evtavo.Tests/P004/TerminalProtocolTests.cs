@@ -14,6 +14,8 @@ using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
 using Evtavo.Platform.DAL.Player.Access.Version;
+using Evtavo.Platform.DAL.Player.Access.VideoControl;
+using Evtavo.Platform.DAL.Player.Access.VideoControl.Parameter;
 using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.P001;
@@ -244,6 +246,30 @@ namespace Evtavo.Tests.P004
             {
                 SessionGroupManager.Instance.SyssetSessionManager.Close("SN-SYS");
                 listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void EdidReadGetsTheEdidNotTheVideoControlInfo()
+        {
+            using (var terminal = new Terminal("SN-EDID"))
+            {
+                var manager = new VideoManager();
+                manager.GetVideoControlInfo("SN-EDID", null, null);
+                var video = terminal.Read();
+                terminal.Reply(video.Item1, "{\"isScale\":true,\"offsetX\":0,\"offsetY\":0}");
+
+                EdidParam edid = null;
+                var got = new ManualResetEventSlim();
+                manager.GetEdid("SN-EDID", r => { edid = r.t; got.Set(); }, null);
+                var request = terminal.Read();
+                // The terminal answers the video control command with its video settings, anything else with the EDID.
+                bool isVideo = BitConverter.ToInt16(request.Item1, 10) == BitConverter.ToInt16(video.Item1, 10)
+                    && BitConverter.ToInt32(request.Item1, 12) == BitConverter.ToInt32(video.Item1, 12);
+                terminal.Reply(request.Item1, isVideo ? "{\"isScale\":true,\"offsetX\":0,\"offsetY\":0}" : "{\"EDIDParam\":[0,255,255,0],\"fieldRate\":60}");
+                Assert.True(got.Wait(5000));
+                Assert.Equal(new byte[] { 0, 255, 255, 0 }, edid?.Edid);
+                Assert.Equal(60, edid.FieldRate);
             }
         }
 
