@@ -14,6 +14,8 @@ using Evtavo.Platform.DAL.Player.Access.Network;
 using Evtavo.Platform.DAL.Player.Access.Session;
 using Evtavo.Platform.DAL.Player.Access.SysOuter;
 using Evtavo.Platform.DAL.Player.Access.Version;
+using Evtavo.Platform.DAL.Player.Access.VideoControl;
+using Evtavo.Platform.DAL.Player.Access.VideoControl.Parameter;
 using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.P001;
@@ -215,6 +217,59 @@ namespace Evtavo.Tests.P004
                     "{\"taskArray\":[" + tasks + "]}", done, (e, c) => done(null), "", "127.0.0.1", 16674, token));
                 send("{\"type\":\"STATUS_RELAYPOWER\",\"action\":5},{\"type\":\"MODE_POWER\",\"action\":4,\"data\":{\"mode\":\"AUTO\"}}");
                 Assert.Contains("AUTO", send("{\"type\":\"MODE_POWER\",\"action\":5}"));
+            }
+        }
+
+        [Fact]
+        public void SettingsConnectReportsItsOutcome()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            Func<bool?> connect = () =>
+            {
+                bool? outcome = null;
+                var got = new ManualResetEventSlim();
+                var connecter = new SystemConnecter();
+                connecter.CompleteEvent += (sn, isSuc, description) => { outcome = isSuc; got.Set(); };
+                connecter.Connect("SN-SYS", "127.0.0.1", port, false);
+                got.Wait(5000);
+                return outcome;
+            };
+            try
+            {
+                Assert.True(connect());
+                listener.Stop();
+                Assert.False(connect());
+            }
+            finally
+            {
+                SessionGroupManager.Instance.SyssetSessionManager.Close("SN-SYS");
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void EdidReadGetsTheEdidNotTheVideoControlInfo()
+        {
+            using (var terminal = new Terminal("SN-EDID"))
+            {
+                var manager = new VideoManager();
+                manager.GetVideoControlInfo("SN-EDID", null, null);
+                var video = terminal.Read();
+                terminal.Reply(video.Item1, "{\"isScale\":true,\"offsetX\":0,\"offsetY\":0}");
+
+                EdidParam edid = null;
+                var got = new ManualResetEventSlim();
+                manager.GetEdid("SN-EDID", r => { edid = r.t; got.Set(); }, null);
+                var request = terminal.Read();
+                // The terminal answers the video control command with its video settings, anything else with the EDID.
+                bool isVideo = BitConverter.ToInt16(request.Item1, 10) == BitConverter.ToInt16(video.Item1, 10)
+                    && BitConverter.ToInt32(request.Item1, 12) == BitConverter.ToInt32(video.Item1, 12);
+                terminal.Reply(request.Item1, isVideo ? "{\"isScale\":true,\"offsetX\":0,\"offsetY\":0}" : "{\"EDIDParam\":[0,255,255,0],\"fieldRate\":60}");
+                Assert.True(got.Wait(5000));
+                Assert.Equal(new byte[] { 0, 255, 255, 0 }, edid?.Edid);
+                Assert.Equal(60, edid.FieldRate);
             }
         }
 
