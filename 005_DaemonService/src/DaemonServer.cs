@@ -121,12 +121,12 @@ namespace DaemonService
                         Logger.Write(TAG, "Server_NewDataReceived", "restartall received  point is :" + session.RemoteEndPoint);
                         string path = parser.convert<AppInfo>(data).path;
                         string args = parser.convert<AppInfo>(data).arguments;
-                        if (File.Exists(path))
+                        if (dog.IsCheckedInPath(path) && File.Exists(path))
                         {
                             dog.Openlocalexe(path, args);
                         }
                         else {
-                            Logger.Write(TAG, "Server_NewDataReceived", "restartall file is not exist : " + path);
+                            Logger.Write(TAG, "Server_NewDataReceived", "restartall file is not exist or not checked in : " + path);
                         }
                         break;
                 default:

@@ -139,8 +139,23 @@ namespace DaemonService
                 LaunchByName("Scheduler.exe", app.path);
             }
             apps.Add(port, app);
+            if (!appPathList.Contains(app.path))
+            {
+                appPathList.Add(app.path);
+            }
             }
 
+        }
+
+        /// <summary>
+        /// Whether an app has checked in from this path: restart-all launches no other program.
+        /// </summary>
+        public bool IsCheckedInPath(string path)
+        {
+            lock (appLock)
+            {
+                return appPathList.Contains(path);
+            }
         }
 
         public void Checkout(int port, AppInfo app = null)

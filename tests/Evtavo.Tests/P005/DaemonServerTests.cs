@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
@@ -10,7 +11,8 @@ namespace Evtavo.Tests.P005
 {
     // An app checks in to the daemon over a loopback websocket (Beta frame, what @25, body @31);
     // the watchdog kills and relaunches it when its connection drops, and leaves it alone once it checked out;
-    // a relaunch that fails leaves no entry behind that would kill the app's next check-in.
+    // a relaunch that fails leaves no entry behind that would kill the app's next check-in;
+    // restart-all launches only a path an app checked in from.
     [Collection("Daemon")]
     public class DaemonServerTests
     {
@@ -116,6 +118,40 @@ namespace Evtavo.Tests.P005
                 if (!first.HasExited) first.Kill();
                 if (!second.HasExited) second.Kill();
                 server.Close();
+            }
+        }
+
+        [Fact]
+        public void RestartAllLaunchesOnlyACheckedInPath()
+        {
+            // Here a launch fails in the Windows session API, which the server reports on standard error.
+            string checkedIn = typeof(DaemonServerTests).Assembly.Location, other = typeof(DaemonServer).Assembly.Location;
+            TextWriter error = Console.Error;
+            StringWriter reported = new StringWriter();
+            Console.SetError(TextWriter.Synchronized(reported));
+            DaemonServer server = new DaemonServer();
+            server.Open("127.0.0.1", 18874);
+            try
+            {
+                ClientWebSocket ws = new ClientWebSocket();
+                ws.ConnectAsync(new Uri("ws://127.0.0.1:18874"), CancellationToken.None).Wait();
+                Receive(ws);
+                string player = "{\"pid\":0,\"name\":\"VPlayer.exe\",\"path\":\"" + checkedIn + "\",\"arguments\":\"\"}";
+                Send(ws, Beta(Constant.Login, player));
+                Assert.Equal(new byte[] { 1 }, Receive(ws));
+                Send(ws, Beta(Constant.RESTARTALLAPPS, player.Replace(checkedIn, other)));
+                Send(ws, Beta(Constant.RESTARTALLAPPS, player));
+                for (int i = 0; i < 50 && !reported.ToString().Contains("WatchDog.Openlocalexe"); i++) Thread.Sleep(100);
+                Send(ws, Beta(Constant.Logout, player));
+                Thread.Sleep(300);
+                ws.Abort();
+                string[] launches = reported.ToString().Split(new[] { "WatchDog.Openlocalexe" }, StringSplitOptions.None);
+                Assert.Equal(2, launches.Length);
+            }
+            finally
+            {
+                server.Close();
+                Console.SetError(error);
             }
         }
 
