@@ -7,6 +7,7 @@ using System.Threading;
 using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Hub;
+using Evtavo.Platform.WebSocket.ServerApp;
 using Evtavo.Tests.P022;
 using Evtavo.ViPlex.Express;
 using Newtonsoft.Json;
@@ -17,7 +18,8 @@ namespace Evtavo.Tests.P018
 {
     // The main window starts the hub (InitHubUnity) on the address of WebsocketConfig.json;
     // a page on loopback sends the hub envelope (Action "0") asking for the terminal list and gets the
-    // answer of ScreenHubDao (the store's terminals) back on the same socket, with the request's GId.
+    // answer of ScreenHubDao (the store's terminals) back on the same socket, with the request's GId;
+    // a request the hub cannot serve (an Action no handler has) is answered with the error.
     [Collection("P022 local database")]
     public class HubTests
     {
@@ -25,6 +27,16 @@ namespace Evtavo.Tests.P018
         public void ScreenQueryIsAnsweredOnTheSameSocket()
         {
             Assert.Equal("g-1 241 1 SN-1 Hall", LocalDatabaseRun.Run(AskForScreens));
+        }
+
+        [Fact]
+        public void UnservedRequestIsAnsweredWithTheError()
+        {
+            string reply = null;
+            new NovaHubCenter().NovaDistribute("{\"GId\":\"g-2\",\"Action\":7,\"Data\":\"{}\"}", "k", (str, key) => reply = str);
+            var answer = JsonConvert.DeserializeObject<NovaHubModel>(reply);
+            TProtocol item = JsonConvert.DeserializeObject<TProtocols>(answer.Data).TransactionList[0];
+            Assert.Equal("g-2 7 0 1", $"{answer.GId} {answer.Action} {item.IsSuccess} {item.ErrorCode}");
         }
 
         private static void AskForScreens()
