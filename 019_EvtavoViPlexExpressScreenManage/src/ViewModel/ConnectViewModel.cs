@@ -154,6 +154,9 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                         ScreenMgmtBLL _bll = new ScreenMgmtBLL();
 
                         model.Passwd = Password;
+                        // Reset comes before the call so a signal left over from an earlier sign-in
+                        // cannot release the wait below, and a callback that comes at once is not cleared.
+                        _per.Reset();
                         _bll.ConnectScreenWithPW(model, Password, (sn, result, remainTime, description, encryptCode) =>
                         {
                             // Several connection callbacks can write ECodeDic. Add throws on a
@@ -259,9 +262,6 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                             // result arrives.
                             _per.Set();
                         }, false);
-                        // Reset comes before WaitOne so a signal left over from an earlier sign-in
-                        // cannot release this wait.
-                        _per.Reset();
                         _per.WaitOne();
                     }, ResourceDictionaryManager.GetResource("mes"), null, null, true, false, 10000, true, false);
                 }
