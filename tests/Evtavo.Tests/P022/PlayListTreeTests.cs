@@ -4,6 +4,7 @@ using System.Linq;
 using Evtavo.Platform.DAL;
 using Evtavo.Platform.JsonConvert;
 using Evtavo.Platform.Model.Dal.DapperExtensionsHelper.DataAccess;
+using Evtavo.Platform.Source.Data;
 using Evtavo.Platform.Source.DBModel;
 using Evtavo.Platform.Source.JsonModel;
 using Xunit;
@@ -35,6 +36,20 @@ namespace Evtavo.Tests.P022
         {
             var rules = iJsonConvert.DeserializeObject<List<constraints>>(iJsonConvert.SerializeObject(new List<constraints> { new constraints { startTime = "08:00:00" } }));
             Assert.Null(rules.Single().endTime);
+        }
+
+        // A scene lasts as long as its longest widget, also when a window has no contents or the page no window list.
+        [Fact]
+        public void SceneDurationIsLongestWidgetWithoutWindowContents()
+        {
+            var page = new PageData();
+            page.widgets.Add(new WidgetData { duration = 5000 });
+            page.widgets.Add(new WidgetData { duration = 12000 });
+            page.widgetContainers.Add(new WidgetContainerData { contents = null });
+            var scene = new SceneData { page = page };
+            Assert.Equal(12000, scene.GetSceneDuration());
+            page.widgetContainers = null;
+            Assert.Equal(12000, scene.GetSceneDuration());
         }
 
         private static void SaveAndLoadTree()

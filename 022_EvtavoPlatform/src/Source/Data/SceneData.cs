@@ -122,11 +122,10 @@ namespace Evtavo.Platform.Source.Data
                     allwidget.AddRange(this.page?.widgets);
                 }
 
-                // A null widgetContainers or null contents throws here, and the catch turns that
-                // into 0.
-                foreach (var container in page.widgetContainers)
+                // A null widgetContainers, contents or widget list adds nothing.
+                foreach (var container in page.widgetContainers ?? Enumerable.Empty<WidgetContainerData>())
                 {
-                    allwidget.AddRange(container.contents?.Widgets);
+                    allwidget.AddRange(container.contents?.Widgets ?? Enumerable.Empty<WidgetData>());
                 }
 
 
