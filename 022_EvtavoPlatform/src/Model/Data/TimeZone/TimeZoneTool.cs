@@ -187,7 +187,7 @@ namespace Evtavo.Platform.Model.Data.TimeZone
                     KRName = "마나우스 / 아마존",
                 },
                 new CustomeTimeZone{
-                    TimeZoneID = "America/Halifax ",
+                    TimeZoneID = "America/Halifax",
                     ChineseName = "美洲/哈利法克斯 ",
                     Offset = "GMT-03:00",
                     UTCOffset = "UTC-03:00",
