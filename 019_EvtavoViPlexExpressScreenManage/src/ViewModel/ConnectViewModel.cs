@@ -241,7 +241,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                 case ConnectFailedResultEnum.AlreadyLogined:
                                     IsSsh1 = false;
                                     if (obj != null && IsSsh)
-                                        (obj as Window).Close();
+                                        Application.Current.Dispatcher.Invoke(() => (obj as Window).Close());
                                     else
                                     {
                                         WaitingBox.ShowResource("HasOthersLogined", 5, 5);
@@ -251,7 +251,7 @@ namespace Evtavo.ViPlex.Express.ScreenManage.ViewModel
                                 case ConnectFailedResultEnum.Unknow:
                                     IsSsh1 = false;
                                     if (obj != null && IsSsh)
-                                        (obj as Window).Close();
+                                        Application.Current.Dispatcher.Invoke(() => (obj as Window).Close());
                                     else
                                     {
                                         WaitingBox.ShowResult(ResourceDictionaryManager.GetResource("ConnectError") + "," + ResourceDictionaryManager.GetResource("CopyTips"), 5, 1, false);
