@@ -231,6 +231,32 @@ namespace Evtavo.Tests.P006
             }
         }
 
+        // 4G module update (Tag 11) on a terminal without a gateway whose FTP is off: the package's upload fails, and the
+        // progress action hears it (-1) instead of waiting for 100.
+        [Fact]
+        public void ModuleZipUploadFailureReachesTheCaller()
+        {
+            using (new StandInTerminal("--sn", "P6-MOD", "--password", "pw", "--tcp-port", "16671", "--ftp-port", "0", "--gateway-port", "0"))
+            {
+                LogInOverTcp("P6-MOD", 16671);
+                try
+                {
+                    var screen = Terminal("P6-MOD", 0, "");
+                    screen.State = Evtavo.Platform.Enums.ScreenStateEnum.LOGIN;
+                    screen.FtpPort = 16672;
+                    Assert.NotNull(CommandT<ModeFtp>.TaskListExecuteSet("P6-MOD", 4, "CHECK_MODULE_UPDATE_INFO", "", "127.0.0.1", 0, "",
+                        new ModeFtp() { updateFilePath = "/sdcard/nova/viplex_terminal/module_update" }));
+                    var zip = System.IO.Path.GetTempFileName();
+                    Assert.Equal(-1, Wait<int>(done => new NetWorkConfigBLL().UpLoadZip("P6-MOD", zip, percent => { if (percent < 0) done(percent); })));
+                    System.IO.File.Delete(zip);
+                }
+                finally
+                {
+                    SessionGroupManager.Instance.MainBusinessSessionManager.Close("P6-MOD");
+                }
+            }
+        }
+
         // Upgrade page (Tag 13) on a terminal without a gateway: with the FTP channel and the settings session the page opens
         // (UpgradeViewModel.StartUpgrade; UpgradeHelper's callbacks need WPF's dispatcher), the Upgrader sends the package by FTP
         // and its install (TCP-sys 12/8/1) is answered.

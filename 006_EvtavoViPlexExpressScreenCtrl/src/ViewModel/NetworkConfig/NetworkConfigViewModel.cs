@@ -195,8 +195,8 @@ namespace Evtavo.ViPlex.Express.ScreenCtrl.ViewModel.NetworkConfig
                 if (_bll.GetUpLoadPath(sn) == null)
                     return -1;
                 int uploaded = 0;
-                _bll.UpLoadZip(sn, file, percent => { ModuleProgress = percent; if (percent == 100) uploaded = 1; });
-                if (!WaitForFlag.WaitForSomeFlag(1, ref uploaded, 100, 3000))
+                _bll.UpLoadZip(sn, file, percent => { ModuleProgress = percent; if (percent == 100 || percent < 0) uploaded = 1; });
+                if (!WaitForFlag.WaitForSomeFlag(1, ref uploaded, 100, 3000) || ModuleProgress < 0)
                     return -1;
                 int result = _bll.SetUpLoadOver(sn, Path.GetFileName(file), FileManager.GetMD5WithFilePath(file), new FileInfo(file).Length.ToString());
                 if (result == -1)

@@ -291,9 +291,12 @@ namespace Evtavo.Platform.BLL.Screen.ScreenCtrl.NetWorkConfigManage
         {
             _percentAction?.Invoke(100);
         }
+        /// <summary>
+        /// A failed upload reports -1 to the caller's progress action.
+        /// </summary>
         private void OnFailed(string error, int code)
         {
-
+            _percentAction?.Invoke(-1);
         }
 
         /// <summary>
