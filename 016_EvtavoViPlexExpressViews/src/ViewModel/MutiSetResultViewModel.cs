@@ -259,15 +259,15 @@ namespace Evtavo.ViPlex.Express.Views.ViewModel
                   State = item.State,
                   Reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalLogout")
                 });
+              if ((!isSetting&&item.State == ScreenStateEnum.OFFLINE)|| item.SysScreenState == ScreenStateEnum.OFFLINE)
+                mutiResult.Add(new ScreenSetResult
+                {
+                  Name = item.Alias,
+                  Ip = item.Ip,
+                  State = item.State,
+                  Reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalOffline")
+                });
             }
-            if ((!isSetting&&item.State == ScreenStateEnum.OFFLINE)|| item.SysScreenState == ScreenStateEnum.OFFLINE)
-              mutiResult.Add(new ScreenSetResult
-              {
-                Name = item.Alias,
-                Ip = item.Ip,
-                State = item.State,
-                Reason = ResourceDictionaryManager.GetResource("ErrorInfo_TerminalOffline")
-              });
           }
         }
       }

@@ -13,6 +13,8 @@ using Evtavo.Platform.DAL.Player.Access.Common;
 using UdpScreenSearcher = Evtavo.Platform.DAL.Player.Access.SysOuter.UdpScreenSearcher;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
+using Evtavo.ViPlex.Express.Views.ViewModel;
+using Evtavo.ViPlex.Express.Views.ViewModel.Model;
 using Evtavo.Tests.P019;
 using Evtavo.Tests.P022;
 using Evtavo.Tests.PTerm;
@@ -38,6 +40,16 @@ namespace Evtavo.Tests.P012
             {
                 Assert.Equal(expected, LocalDatabaseRun.Run(ConnectToggleReadBack));
             }
+        }
+
+        // A selected screen that is offline and already has a failure row keeps that one row.
+        [Fact]
+        public void OfflineScreenWithAFailureRowIsNotListedTwice()
+        {
+            var rows = new List<ScreenSetResult>() { new ScreenSetResult() { Name = "T1", Ip = "10.0.0.5", Reason = "timeout" } };
+            var screens = new List<ScreenProtoModel>() { new ScreenProtoModel() { Alias = "T1", Ip = "10.0.0.5", State = ScreenStateEnum.OFFLINE } };
+            new MutiSetResultViewModel().AddNotOnlineScreen(rows, screens);
+            Assert.Equal("timeout", string.Join(",", rows.Select(x => x.Reason)));
         }
 
         private static void ConnectToggleReadBack()
