@@ -375,8 +375,10 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                 buttonBaseDown.Click += new RoutedEventHandler(buttonDown_Click);
             }
             //传递数据
-            buttonBaseUp.Tag = PART_TextBox;
-            buttonBaseDown.Tag = PART_TextBox;
+            if (buttonBaseUp != null)
+                buttonBaseUp.Tag = PART_TextBox;
+            if (buttonBaseDown != null)
+                buttonBaseDown.Tag = PART_TextBox;
         }
 
         static TimeUpDown()
