@@ -238,7 +238,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         private void buttonUp_Click(Object sender, RoutedEventArgs e)
         {
-            Button button = (Button)sender;
+            ButtonBase button = (ButtonBase)sender;
             if (button != null && button.Tag != null)
             {
                 TextBox textbox = (TextBox)button.Tag;
@@ -289,7 +289,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         private void buttonDown_Click(Object sender, RoutedEventArgs e)
         {
-            Button button = (Button)sender;
+            ButtonBase button = (ButtonBase)sender;
             if (button != null && button.Tag != null)
             {
                 TextBox textbox = (TextBox)button.Tag;
