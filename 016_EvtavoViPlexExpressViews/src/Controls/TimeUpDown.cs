@@ -433,11 +433,11 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             }
             else
             {
-                // Limits are truncated to whole seconds and the test is strict. E.g. Min 10, Max
-                // 3600: "00:30:00" is stored as is, "02:00:00" becomes Value "01:00:00" and the
-                // box is rewritten. Writing Text here raises this handler again on the clamped
-                // text.
-                if (p.TotalSeconds < (int)MaxValue && p.TotalSeconds > (int)MinValue)
+                // Limits are truncated to whole seconds and are themselves accepted. E.g. Min 10,
+                // Max 3600: "00:30:00" and "01:00:00" are stored as is, "02:00:00" becomes Value
+                // "01:00:00" and the box is rewritten. Writing Text here raises this handler again
+                // on the clamped text.
+                if (p.TotalSeconds <= (int)MaxValue && p.TotalSeconds >= (int)MinValue)
                 {
                     Value = p.ToString();
                 }
