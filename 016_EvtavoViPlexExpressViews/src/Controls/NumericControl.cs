@@ -28,8 +28,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         private Regex regex = new Regex("^(-?)[0-9]*$");
         /// <summary>
-        /// When false, losing focus with empty or whitespace text, or after clearinput, writes "0"
-        /// into the box.
+        /// When false, losing focus with empty or whitespace text, or after clearinput before a
+        /// number is typed, writes "0" into the box.
         /// </summary>
         public bool IsCanNull=false;
         /// <summary>
@@ -38,8 +38,8 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         private bool IsSelectAllFlag = true;
 
         /// <summary>
-        /// Set only by clearinput; while IsCanNull is false, every later focus loss then writes "0"
-        /// into the box.
+        /// Set by clearinput and cleared once the box holds a number again; while it is set and
+        /// IsCanNull is false, focus loss writes "0" into the box.
         /// </summary>
         private bool flag=false;
         #region 控件属性定义
@@ -366,12 +366,17 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                     PART_TextBox.Text = PART_TextBox.Text.Remove(change.Offset, change.AddedLength);
                     PART_TextBox.CaretIndex = cIndex > 0 ? cIndex - change.AddedLength : 0;
                 }
+                else
+                {
+                    flag = false;
+                }
             }
         }
 
         protected void textBox_OnLostFocus(object sender, RoutedEventArgs e)
         {
-            // Empty text, or any text after clearinput, becomes "0" unless IsCanNull is true.
+            // Empty text, or text left after clearinput with no number typed, becomes "0" unless
+            // IsCanNull is true.
             if (!IsCanNull&&(string.IsNullOrWhiteSpace(PART_TextBox.Text)||flag))
             {
                 PART_TextBox.Text = "0";
