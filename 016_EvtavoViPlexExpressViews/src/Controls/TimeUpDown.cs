@@ -238,7 +238,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         private void buttonUp_Click(Object sender, RoutedEventArgs e)
         {
-            Button button = (Button)sender;
+            ButtonBase button = (ButtonBase)sender;
             if (button != null && button.Tag != null)
             {
                 TextBox textbox = (TextBox)button.Tag;
@@ -289,7 +289,7 @@ namespace Evtavo.ViPlex.Express.Views.Controls
         /// </summary>
         private void buttonDown_Click(Object sender, RoutedEventArgs e)
         {
-            Button button = (Button)sender;
+            ButtonBase button = (ButtonBase)sender;
             if (button != null && button.Tag != null)
             {
                 TextBox textbox = (TextBox)button.Tag;
@@ -375,8 +375,10 @@ namespace Evtavo.ViPlex.Express.Views.Controls
                 buttonBaseDown.Click += new RoutedEventHandler(buttonDown_Click);
             }
             //传递数据
-            buttonBaseUp.Tag = PART_TextBox;
-            buttonBaseDown.Tag = PART_TextBox;
+            if (buttonBaseUp != null)
+                buttonBaseUp.Tag = PART_TextBox;
+            if (buttonBaseDown != null)
+                buttonBaseDown.Tag = PART_TextBox;
         }
 
         static TimeUpDown()
@@ -431,11 +433,11 @@ namespace Evtavo.ViPlex.Express.Views.Controls
             }
             else
             {
-                // Limits are truncated to whole seconds and the test is strict. E.g. Min 10, Max
-                // 3600: "00:30:00" is stored as is, "02:00:00" becomes Value "01:00:00" and the
-                // box is rewritten. Writing Text here raises this handler again on the clamped
-                // text.
-                if (p.TotalSeconds < (int)MaxValue && p.TotalSeconds > (int)MinValue)
+                // Limits are truncated to whole seconds and are themselves accepted. E.g. Min 10,
+                // Max 3600: "00:30:00" and "01:00:00" are stored as is, "02:00:00" becomes Value
+                // "01:00:00" and the box is rewritten. Writing Text here raises this handler again
+                // on the clamped text.
+                if (p.TotalSeconds <= (int)MaxValue && p.TotalSeconds >= (int)MinValue)
                 {
                     Value = p.ToString();
                 }
