@@ -183,5 +183,29 @@ namespace Evtavo.Tests.P002
             weather.ConvertFToC();
             LocalDatabaseRun.Result(fahrenheit + "|" + info.Temperature + " " + info.CurTemperature);
         }
+
+        // On a machine whose culture writes a decimal comma, a fractional Fahrenheit value (11℃ is 51.8℉) is still shown.
+        [Fact]
+        public void WeatherInFahrenheitOnADecimalCommaCulture()
+        {
+            Assert.Equal("52℉~70℉ 70℉", LocalDatabaseRun.Run(FahrenheitOnDecimalComma));
+        }
+
+        private static void FahrenheitOnDecimalComma()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var info = new WeatherMediaInfo { CityNewCode = "US0001", Language = "en", TemperatureUnit = TemperatureUnit.Fahrenheit };
+                typeof(HefengWeather).GetMethod("OnGetResultFromhf", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(new HefengWeather(info), new object[] {
+                    "{\"code\":21000001,\"weather\":{\"weather\":\"Sunny\",\"temp\":\"21\",\"tempMin\":\"11\",\"tempMax\":\"21\",\"humidity\":\"40\",\"windDirection\":\"N\",\"windSpeed\":\"5\"}}" });
+                LocalDatabaseRun.Result(info.Temperature + " " + info.CurTemperature);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

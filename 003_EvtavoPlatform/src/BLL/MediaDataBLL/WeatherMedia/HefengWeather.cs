@@ -230,7 +230,7 @@ namespace Evtavo.Platform.BLL.MediaDataBLL.WeatherMedia
         /// </summary>
         private int DoubleToInt(Double value)
         {
-            string[] _temp = value.ToString().Split('.');
+            string[] _temp = value.ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
             if (_temp.Count() > 1)
             {
                 var temp = _temp[1].Substring(0, 1);
