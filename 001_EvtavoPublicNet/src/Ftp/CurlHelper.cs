@@ -23,6 +23,7 @@ namespace Evtavo.Public.Net.Ftp
         Action<Int64, Int64> sentProgressCallback;
         Action<Int64, Int64> receivedProgressCallback;
         Action<int, object> curlCallback;
+        CancellationTokenSource cancelSource;
 
         /// <summary>
         /// The delegates passed to native code are kept in fields. Otherwise the garbage collector
@@ -38,8 +39,8 @@ namespace Evtavo.Public.Net.Ftp
         }
 
         /// <summary>
-        /// libcurl aborts the transfer on any nonzero return, so 0 keeps it going. A total can be 0
-        /// while the size is still unknown.
+        /// libcurl aborts the transfer on any nonzero return, so 0 keeps it going and a cancelled
+        /// ct of the transfer stops it. A total can be 0 while the size is still unknown.
         /// </summary>
         int CurlProgressCallback(IntPtr extraData, Int64 dlTotal, Int64 dlNow, Int64 ulTotal, Int64 ulNow)
         {
@@ -51,7 +52,7 @@ namespace Evtavo.Public.Net.Ftp
             {
                 sentProgressCallback(ulNow, ulTotal);
             }
-            return 0;
+            return cancelSource != null && cancelSource.IsCancellationRequested ? 1 : 0;
         }
 
         int CurlGenericCallback(IntPtr ptr, Int32 sz, Int32 nmemb, IntPtr userdata)
@@ -166,6 +167,7 @@ namespace Evtavo.Public.Net.Ftp
                 {
                     receivedProgressCallback = progressCallback;
                     this.curlCallback = curlCallback;
+                    cancelSource = ct;
                     CurlCode cc;
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url + "\0"));
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.WriteData, pFile);
@@ -230,6 +232,7 @@ namespace Evtavo.Public.Net.Ftp
                 {
                     sentProgressCallback = progressCallback;
                     this.curlCallback = curlCallback;
+                    cancelSource = ct;
                     string url = string.Format("ftp://{0}:{1}/{2}", ip, port, romatePath).Replace("\\", "/");
                     CurlCode cc;
                     cc = CurlForDll.curl_easy_setopt(curl, CurlOption.Url, Encoding.UTF8.GetBytes(url + "\0"));

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using System.Windows;
 using Evtavo.Platform.DAL.Player.Access.Common;   
 
@@ -22,7 +23,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         private UpgradeParameter _upgradeParam;
         private UpgradeListener _upgradeListener;
         private FileInfo _curFileInfo;
-        private IFileRequest _curRequest;
+        private CancellationTokenSource _curRequest;
         /// <summary>
         /// True means idle. It is set false once an upload starts and set back to true by Abort, a
         /// failure, a missing channel or an install result.
@@ -49,10 +50,11 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         public bool Abort()
         {
             // Clears pending files and marks the instance idle even if no request is running. It
-            // returns false when nothing is in flight.
+            // returns false when no upload was started; a running upload stops and reports a failure.
             _fileInfoList.Clear();
             IsInstalled = true;
-            return _curRequest !=null ? _curRequest.Abort():false;
+            _curRequest?.Cancel();
+            return _curRequest != null;
         }
         /// <summary>
         /// 发布者用的程序安装
@@ -141,12 +143,13 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
         {
             // The remote name keeps only the file name, e.g. C:\pkg\app.apk becomes /app.apk.
             _desPath = "/" + Path.GetFileName(_curFileInfo.Path);
+            _curRequest = new CancellationTokenSource();
             if (_port == 16674)
             {
-                Evtavo.Public.Net.Ftp.HttpClientHelper.UploadOneFile2("/terminal/tools/v1/file/uploadUseBinary", _ip, _port, _token,
+                Evtavo.Platform.Gateway.GatewayHttpRequest.HttpUploadOneFile2Async("/terminal/tools/v1/file/uploadUseBinary", _ip, _port, _token,
                     _curFileInfo.Path, "/sdcard/nova/viplex_terminal/cache/",
                     Path.GetFileName(_curFileInfo.Path), OnCompleted,
-                    (o, d) => { OnFailed(o.ToString(), d); }, false, (lenght, t) => { OnTransferTransferred(lenght); });
+                    (o, d) => { OnFailed(o.ToString(), d); }, (lenght, t) => { OnTransferTransferred(lenght); }, _curRequest);
                 return;
             }
             var info = FtpChannelInfoManager.Instance.Fetch(_sn);
@@ -175,7 +178,7 @@ namespace Evtavo.Platform.DAL.Player.Access.Upgrade
                                     {
                                         OnFailed(errorInfo.ToString(), errorCode);
                                     }
-                                }, null);
+                                }, _curRequest);
             }
             else
             {

@@ -12,10 +12,12 @@ using Evtavo.Platform.DAL.Player.Access.AdvancedFeature;
 using Evtavo.Platform.DAL.Player.Access.Common;
 using UdpScreenSearcher = Evtavo.Platform.DAL.Player.Access.SysOuter.UdpScreenSearcher;
 using Evtavo.Platform.Enums;
+using Evtavo.Platform.Gateway;
 using Evtavo.Platform.Model.Bll.ScreenManagement;
 using Evtavo.Tests.P019;
 using Evtavo.Tests.P022;
 using Evtavo.Tests.PTerm;
+using Newtonsoft.Json.Linq;
 using Xunit;
 using static Evtavo.Tests.PTerm.Answer;
 
@@ -37,6 +39,33 @@ namespace Evtavo.Tests.P012
             using (new StandInTerminal("--sn", "PE-A", "--password", "pw-e", "--tcp-port", "16633", "--sysset-port", "16635", "--gateway-port", gatewayPort))
             {
                 Assert.Equal(expected, LocalDatabaseRun.Run(ConnectToggleReadBack));
+            }
+        }
+
+        // An APK install that the user aborts while its upload runs (over FTP, or the gateway) stops the upload and reports
+        // the transfer failed; nothing is installed.
+        [Theory]
+        [InlineData("0")]
+        [InlineData("16674")]
+        public void InstallAbortedDuringItsUploadStopsIt(string gatewayPort)
+        {
+            using (new StandInTerminal("--sn", "PE-B", "--password", "pw-e", "--tcp-port", "16633", "--gateway-port", gatewayPort))
+            {
+                string token = gatewayPort == "0" ? "" : Wait<string>(done => GatewayHttpRequest.HttpPostRequestAsync(Url.login_Path, "127.0.0.1", 16674, "",
+                    new { sn = "PE-B", username = "admin", password = "pw-e", loginType = 0 }, (data, code) => done((string)JObject.Parse(data)["token"]), null));
+                FtpChannelInfoManager.Instance.Update("PE-B", new FtpChannelInfoItem("127.0.0.1", "16634", "16636", DataUtil.GetFTPPassword("PE-B", ""), false));
+                string apk = Path.Combine(Path.GetTempPath(), "com.example.aborted.apk");
+                File.WriteAllBytes(apk, new byte[1 << 20]);
+                try
+                {
+                    var installer = new Installer("127.0.0.1", int.Parse(gatewayPort), token);
+                    Assert.Equal("failed", Wait<string>(done => installer.Install("PE-B", apk, new UpgradeListener((file, length) => installer.Abort(),
+                        null, null, null, error => done("failed"), null, null, (sn, code) => done("installed " + code)), false, false)));
+                }
+                finally
+                {
+                    File.Delete(apk);
+                }
             }
         }
 
