@@ -20,6 +20,21 @@ namespace Evtavo.Tests.P022
                 LocalDatabaseRun.Run(SaveAndRead));
         }
 
+        [Fact]
+        public void ConstantInFilter_KeepsItsValue()
+        {
+            Assert.Equal("0 found, deleted False, 1 left", LocalDatabaseRun.Run(ConstantFilter));
+        }
+
+        private static void ConstantFilter()
+        {
+            var rules = new ScheduleDataAccess();
+            rules.Insert(Rule("Week", "Morning", 0, "2024-01-01T08:00:00Z", "2024-12-31T12:00:00Z"));
+            int found = rules.Select(x => false).Count();
+            bool deleted = rules.Delete(x => false && x.name == "Week");
+            LocalDatabaseRun.Result($"{found} found, deleted {deleted}, {rules.Count(x => x.name == "Week")} left");
+        }
+
         private static readonly Guid Morning = Guid.NewGuid(), Evening = Guid.NewGuid(), Bottom = Guid.NewGuid();
 
         private static Schedule_constraint Rule(string schedule, string playlist, int index, string start, string end)

@@ -379,8 +379,7 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
       /// <summary>
       /// Flattens chains of the same operator: a &amp;&amp; b &amp;&amp; c parses as (a &amp;&amp;
       /// b) &amp;&amp; c, and the left group's children are lifted so the result is one And group
-      /// [a, b, c] instead of nested groups. A child group with null Predicates, as from a
-      /// constant, is dropped, so x =&gt; true &amp;&amp; x.A == 1 becomes [A == 1].
+      /// [a, b, c] instead of nested groups. A child group with null Predicates is dropped.
       /// </summary>
       private IPredicate ParseGroup(BinaryExpression expression)
       {
@@ -544,8 +543,8 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
 
           // for stuff like: p => true
           case ExpressionType.Constant:
-            // A constant gives a group with null Predicates, which ParseGroup leaves out.
-            return new PredicateGroup();
+            // A constant gives Eq against an empty list, (1=0), with Not set when it is true.
+            return new FieldPredicate<Model>() { Not = (bool)((ConstantExpression)expression).Value, Operator = Operator.Eq, PropertyName = nameof(DBBaseModel.Id), Value = new int[0] };
 
           default:
             throw new NotImplementedException();
