@@ -23,7 +23,7 @@ namespace Evtavo.Tests.P022
         [Fact]
         public void ConstantInFilter_KeepsItsValue()
         {
-            Assert.Equal("0 found, deleted False, 1 left", LocalDatabaseRun.Run(ConstantFilter));
+            Assert.Equal("0 found, deleted False, 1 left, 1 of all", LocalDatabaseRun.Run(ConstantFilter));
         }
 
         private static void ConstantFilter()
@@ -32,7 +32,8 @@ namespace Evtavo.Tests.P022
             rules.Insert(Rule("Week", "Morning", 0, "2024-01-01T08:00:00Z", "2024-12-31T12:00:00Z"));
             int found = rules.Select(x => false).Count();
             bool deleted = rules.Delete(x => false && x.name == "Week");
-            LocalDatabaseRun.Result($"{found} found, deleted {deleted}, {rules.Count(x => x.name == "Week")} left");
+            bool all = true;
+            LocalDatabaseRun.Result($"{found} found, deleted {deleted}, {rules.Count(x => x.name == "Week")} left, {rules.Count(x => all || x.name == "Month")} of all");
         }
 
         private static readonly Guid Morning = Guid.NewGuid(), Evening = Guid.NewGuid(), Bottom = Guid.NewGuid();

@@ -552,11 +552,13 @@ namespace Evtavo.Platform.Model.Dal.DapperExtensionsHelper
       }
 
       /// <summary>
-      /// A bare bool member such as x =&gt; x.IsActive is treated as IsActive == true. A member of
-      /// any other type throws.
+      /// A bare bool member such as x =&gt; x.IsActive is treated as IsActive == true; one not read
+      /// off the parameter, such as a captured local, is a constant. A member of any other type throws.
       /// </summary>
       private IPredicate ParseBoolMember(MemberExpression expression)
       {
+        if (expression.Type == typeof(bool) && expression.Expression?.NodeType != ExpressionType.Parameter)
+          return Parse(Expression.Constant(InvokeExpression(expression)));
         if (expression.Type == typeof(bool))
           return new FieldPredicate<Model>()
           {
