@@ -5,6 +5,7 @@ using System.Net;
 using System.Net.Sockets;
 using System.Diagnostics;
 using Evtavo.Platform.Global;
+using Evtavo.Platform.Helper.Queue;
 using Evtavo.Platform.Helper.ThriftHelper;
 using Xunit;
 
@@ -30,6 +31,16 @@ namespace Evtavo.Tests.P007
             Assert.Equal("08:05:00", CronExpressionAnalysis.GetTimeString(cron));
             Assert.True(CronExpressionAnalysis.IsWeekCheck(cron, ref days));
             Assert.Equal(new[] { false, true, true, true, false, false, false }, days);
+        }
+
+        // A producer that fetches a queue by its key without a handler leaves the handler in place.
+        [Fact]
+        public void QueueFetchedWithoutHandlerKeepsIt()
+        {
+            var handled = new System.Threading.ManualResetEventSlim();
+            Good<string>.GetModelByKey("p007", s => handled.Set());
+            Good<string>.GetModelByKey("p007").WriteToGoods("item");
+            Assert.True(handled.Wait(5000));
         }
 
         // A terminal's port counts as reachable only while something listens on it.

@@ -108,9 +108,8 @@ namespace Evtavo.Platform.Helper.Queue {
                     _instance.StartRead();
                 }
 
-                // Every call replaces the handler, and passing no readAction sets it to null, so
-                // queued items are then taken off but not processed.
-                _instance.action = readAction;
+                // A call that passes a readAction replaces the handler; one without it keeps it.
+                if (readAction != null) _instance.action = readAction;
                 return _instance;
             }
         }
