@@ -38,13 +38,13 @@ namespace Evtavo.Platform.Converters
 
         public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
         {
-            var invalue1 = "otherValue";
+            var invalue1 = Binding.DoNothing;
             string[] answer = parameter.ToString().ToLower().Split(':');
             if (value == null)
             {
                 return invalue1;
             }
-            // Any value other than the ifEqual text maps back to "otherValue".
+            // Any value other than the ifEqual text leaves the source as it is.
             if (value.ToString().ToLower() != answer[1])
             {
                 return invalue1; // other value
