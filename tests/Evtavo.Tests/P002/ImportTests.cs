@@ -52,5 +52,31 @@ namespace Evtavo.Tests.P002
             var state = import.IsStart(new ObservableCollection<PlayListData>(PlayListModelBLL.GetInstance().GetModelList()), ref repeated);
             LocalDatabaseRun.Result(string.Join(" ", window.ProgramDataList.Select(p => p.ProgramName + ":" + p.IsSelected)) + $"|{enabled} {answer}|{state}");
         }
+
+        // A program whose page holds a window without a border (a fold window has none) is exported like any other.
+        [Fact]
+        public void ProgramWithABorderlessWindowIsExported()
+        {
+            Assert.Equal("Lobby", LocalDatabaseRun.Run(ExportBorderlessWindow));
+        }
+
+        private static void ExportBorderlessWindow()
+        {
+            var program = PublishTests.Program();
+            var window = new WidgetContainerData { name = "Window1", zOrder = 2, border = null };
+            window.layout.Setxyzwh("0", "0", "960", "540");
+            program.sceneItems[0].page.widgetContainers.Add(window);
+            LocalDatabaseRun.Result(Export(program, Path.Combine(ConfigFileManager.TempFilePath, "usb")));
+        }
+
+        private static string Export(PlayListData program, string drive)
+        {
+            var exported = new ManualResetEventSlim();
+            var export = new PlaylistExportBLL(new InteractionListener<FileTransfered>(r => { if (r.Type == CallBackTypeEnum.Complete) exported.Set(); }), drive);
+            typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(export, new object[] { new ObservableCollection<PlayListData> { program } });
+            exported.Wait(10000);
+            return string.Join(" ", export.GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0]);
+        }
     }
 }

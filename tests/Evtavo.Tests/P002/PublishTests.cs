@@ -117,5 +117,23 @@ namespace Evtavo.Tests.P002
             int revoked = bll.RevokeSpots(screen);
             LocalDatabaseRun.Result($"{published} {playing}|{revoked} {bll.HasSpotsScreen(screen)}");
         }
+
+        // A program whose page holds a window without a border (a fold window has none) gets its five play files.
+        [Fact]
+        public void ProgramWithABorderlessWindowGetsItsPlayFiles()
+        {
+            Assert.Equal("5", LocalDatabaseRun.Run(PlayFilesOfABorderlessWindow));
+        }
+
+        private static void PlayFilesOfABorderlessWindow()
+        {
+            var program = Program();
+            var window = new WidgetContainerData { name = "Window1", zOrder = 2, border = null };
+            window.layout.Setxyzwh("0", "0", "960", "540");
+            program.sceneItems[0].page.widgetContainers.Add(window);
+            var media = new List<FileInfo>();
+            var files = PublishBLL.GetInstance().PublishPlaylist(program, ref media, out _, out _, out _, out _, out _, out _);
+            LocalDatabaseRun.Result(files?.Count.ToString());
+        }
     }
 }

@@ -967,7 +967,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                         {
                             Directory.CreateDirectory(destPhoneMade);
                         }
-                        ObservableCollection<AudioDetail> list3 = cont.border.AudioListData.audioList;
+                        ObservableCollection<AudioDetail> list3 = cont.border?.AudioListData.audioList ?? new ObservableCollection<AudioDetail>();
                         foreach (AudioDetail audio in list3)
                         {
                             string tmpSourceFile = ConfigFileManager.ConfigPath + "\\" + audio.dataSource;
@@ -985,7 +985,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                         //输出配置文件
                         string file7;
                         string file7guid;
-                        file7guid = jsConvert.WriteAudioList(out file7, cont.border.AudioListData);
+                        file7guid = jsConvert.WriteAudioList(out file7, cont.border?.AudioListData);
                         cont.audioGroup = file7guid;
                         if (file7 != "")
                             audioJsonFileList.Add(file7);
@@ -1365,7 +1365,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
 
                         foreach (WidgetContainerData cont in scene.page.widgetContainers)
                         {
-                            ObservableCollection<AudioDetail> list3 = cont.border.AudioListData.audioList;
+                            ObservableCollection<AudioDetail> list3 = cont.border?.AudioListData.audioList ?? new ObservableCollection<AudioDetail>();
                             foreach (AudioDetail audio in list3)
                             {
                                 string tmpSourceFile = ConfigFileManager.ConfigPath + "\\" + audio.dataSource;
@@ -1395,7 +1395,7 @@ namespace Evtavo.Platform.Model.Bll.ModelBLL
                             //输出配置文件
                             string file7;
                             string file7guid;
-                            file7guid = jsConvert.WriteAudioList(out file7, cont.border.AudioListData);
+                            file7guid = jsConvert.WriteAudioList(out file7, cont.border?.AudioListData);
                             cont.audioGroup = file7guid;
                             if (file7 != "")
                                 audioJsonFileList.Add(file7);

@@ -599,11 +599,12 @@ namespace Evtavo.Platform.Source.Bll.Convert
                         // ConvertWidgetContainerData, so they are used unchanged.
                         tempLayout = wg.layout;
                     }
-                    wg.border.StyleForExpress = wg.border.Style;
+                    if (wg.border != null)
+                        wg.border.StyleForExpress = wg.border.Style;
                     // Styles above 5 are image borders. When the image file exists, style becomes
                     // 102 and the source is renamed to its MD5 plus extension, the name the player
                     // receives. The local path is kept in OriginalBorderSource.
-                    if (wg.border.Style > 5)//图片边框
+                    if (wg.border?.Style > 5)//图片边框
                     {
                         if (File.Exists(wg.border.BorderSource))
                         {

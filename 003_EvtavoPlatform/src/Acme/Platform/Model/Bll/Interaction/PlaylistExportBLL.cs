@@ -979,9 +979,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         }
                     }
 
-                    // Unlike the null check on border above, this line reads border
-                    // unconditionally.
-                    var list = widgetContainer.border.AudioListData.audioList;
+                    var list = widgetContainer.border?.AudioListData.audioList;
                     if (list != null && list.Count > 0)
                     {
                         foreach (var item in list)
@@ -1160,7 +1158,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     {                      
                         programUnits.AddRange(WidgetConvertToDesUnit(widget));
                     }
-                    var audioList = container.border.AudioListData.audioList;
+                    var audioList = container.border?.AudioListData.audioList;
                     if (audioList != null && audioList.Count > 0)
                     {
                         foreach (var item in audioList)
@@ -1181,7 +1179,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         }
                     }
                     string contentFileName = "";
-                    string audioGroupId = jsConvert.WriteAudioList(out contentFileName, container.border.AudioListData);
+                    string audioGroupId = jsConvert.WriteAudioList(out contentFileName, container.border?.AudioListData);
 
                     // The audio group id written for the container is stored back on the
                     // container, presumably so the playlist file written next can reference it.
