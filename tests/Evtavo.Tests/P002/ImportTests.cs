@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -69,10 +70,27 @@ namespace Evtavo.Tests.P002
             LocalDatabaseRun.Result(Export(program, Path.Combine(ConfigFileManager.TempFilePath, "usb")));
         }
 
-        private static string Export(PlayListData program, string drive)
+        // An export started again for another drive writes there, under its nova folder.
+        [Fact]
+        public void ExportStartedAgainGoesToTheNewDrive()
+        {
+            Assert.Equal("Lobby True", LocalDatabaseRun.Run(ExportToAnotherDrive));
+        }
+
+        private static void ExportToAnotherDrive()
+        {
+            string drive = Path.Combine(ConfigFileManager.TempFilePath, "usb2");
+            LocalDatabaseRun.Result(Export(PublishTests.Program(), Path.Combine(ConfigFileManager.TempFilePath, "usb"), drive)
+                + " " + File.Exists(Path.Combine(drive, "nova", "command.json")));
+        }
+
+        private static string Export(PlayListData program, string drive, string restartDrive = null)
         {
             var exported = new ManualResetEventSlim();
             var export = new PlaylistExportBLL(new InteractionListener<FileTransfered>(r => { if (r.Type == CallBackTypeEnum.Complete) exported.Set(); }), drive);
+            // The restart's dialogs need WPF, which Mono cannot load: here it goes no further than taking the new drive.
+            if (restartDrive != null)
+                try { export.ReStartExport(new ObservableCollection<PlayListData>(), restartDrive); } catch (TypeLoadException) { }
             typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(export, new object[] { new ObservableCollection<PlayListData> { program } });
             exported.Wait(10000);

@@ -224,6 +224,11 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         public void ReStartExport(ObservableCollection<PlayListData> playListDataList, string exportPath, bool isExport = true)
         {
             _exportPath = exportPath;
+            if (!exportPath.EndsWith("nova"))
+            {
+                _exportPath = exportPath + "\\nova";
+            }
+            InitData();
             StartExport(playListDataList, isExport);
         }
 
