@@ -35,6 +35,32 @@ namespace Evtavo.Tests.P003
             }
         }
 
+        // Choosing the program to play on the import screen keeps the drive's schedules (2.x) in the command file.
+        [Fact]
+        public void PlayingProgramChosenOnImportKeepsTheSchedules()
+        {
+            string drive = LayOut(new ProgramInfo { Name = "Lobby", Identifier = "u-1", Url = "Lobby", Version = "1.0" },
+                new ProgramInfo { Name = "Week", Identifier = "u-3", Url = "Week", Version = "2.0" });
+            Environment.SetEnvironmentVariable("P003_DRIVE", drive);
+            try
+            {
+                Assert.Equal("True|Lobby:True|Week", LocalDatabaseRun.Run(ChooseOnImport));
+            }
+            finally
+            {
+                Directory.Delete(drive, true);
+            }
+        }
+
+        private static void ChooseOnImport()
+        {
+            string drive = Environment.GetEnvironmentVariable("P003_DRIVE");
+            var import = new PlaylistImportBLL(drive);
+            bool chosen = import.SetPlayingProgram("u-1");
+            LocalDatabaseRun.Result(chosen + "|" + Listed(import) + "|"
+                + string.Join(" ", new ScheduleImportBLL(drive).GetJsonFileData()?.ProgramInfos.Select(p => p.Name) ?? new string[0]));
+        }
+
         private static string LayOut(params ProgramInfo[] programs)
         {
             string drive = Path.Combine(Path.GetTempPath(), "p003-usb-" + Guid.NewGuid().ToString("N"));

@@ -470,6 +470,10 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 }
             }
             //保存USB里面的数据信息
+            // The file's programs of other versions (its schedules), which GetJsonFileData leaves
+            // out, are written back as they were.
+            var otherVersions = FileManager.ObjectFromFileByBase64<USBProgramJsonModel>(_jsonPath)?.ProgramInfos?.Where(x => !(CustomConvert.ToDouble(x.Version) < 2 && CustomConvert.ToDouble(x.Version) >= 1)) ?? new List<ProgramInfo>();
+            jsonModel = new USBProgramJsonModel() { ProgramInfos = jsonModel.ProgramInfos.Concat(otherVersions).ToList(), AuthenticUserInfos = jsonModel.AuthenticUserInfos };
             string command = iJsonConvert.SerializeObject(jsonModel, 1);
             string commands = Convert.ToBase64String(Encoding.UTF8.GetBytes(command));
             FileManager.WriteToFile(_jsonPath, commands);
