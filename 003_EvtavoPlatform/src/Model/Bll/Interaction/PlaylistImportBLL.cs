@@ -964,6 +964,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 if (!(WidgetItem.metadata is OfficeData))
                 {
                     officeData = iJsonConvert.DeserializeObject<OfficeData>(WidgetItem.metadata.ToString());
+                    WidgetItem.metadata = officeData;
                 }
                 else {
                     officeData = (OfficeData)WidgetItem.metadata;

@@ -483,6 +483,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 if (!(WidgetItem.metadata is OfficeData))
                 {
                     OfficeD = iJsonConvert.DeserializeObject<OfficeData>(WidgetItem.metadata.ToString());
+                    WidgetItem.metadata = OfficeD;
                 }
                 else
                 {
