@@ -283,7 +283,7 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
 
                         // Duration comes from the picked file. Any exception from hashing, copying
                         // or reading the duration skips this file and shows UnsupportedFormat.
-                        detail1.duration = (new AudioHelper().GetMP3DurationByffmpeg(file)).ConverteToMillSecond();
+                        detail1.duration = (int)(new AudioHelper().GetMP3DurationByffmpeg(file)).TotalSeconds;
                         TotalDuration += detail1.duration;
                         AudioData.audioList.Add(detail1);
 
@@ -382,7 +382,7 @@ namespace Evtavo.ViPlex.Express.PlayList.Control
 
                         FileManager.CopyFile(path, userPath + "\\" + md5 + ext);
 
-                        detail1.duration = (new AudioHelper().GetMP3DurationByffmpeg(file)).ConverteToMillSecond();
+                        detail1.duration = (int)(new AudioHelper().GetMP3DurationByffmpeg(file)).TotalSeconds;
                         TotalDuration += detail1.duration;
                         AudioData.audioList.Add(detail1);
 
