@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
@@ -51,6 +52,49 @@ namespace Evtavo.Tests.P002
             var repeated = new List<string>();
             var state = import.IsStart(new ObservableCollection<PlayListData>(PlayListModelBLL.GetInstance().GetModelList()), ref repeated);
             LocalDatabaseRun.Result(string.Join(" ", window.ProgramDataList.Select(p => p.ProgramName + ":" + p.IsSelected)) + $"|{enabled} {answer}|{state}");
+        }
+
+        // A program whose page holds a window without a border (a fold window has none) is exported like any other.
+        [Fact]
+        public void ProgramWithABorderlessWindowIsExported()
+        {
+            Assert.Equal("Lobby", LocalDatabaseRun.Run(ExportBorderlessWindow));
+        }
+
+        private static void ExportBorderlessWindow()
+        {
+            var program = PublishTests.Program();
+            var window = new WidgetContainerData { name = "Window1", zOrder = 2, border = null };
+            window.layout.Setxyzwh("0", "0", "960", "540");
+            program.sceneItems[0].page.widgetContainers.Add(window);
+            LocalDatabaseRun.Result(Export(program, Path.Combine(ConfigFileManager.TempFilePath, "usb")));
+        }
+
+        // An export started again for another drive writes there, under its nova folder.
+        [Fact]
+        public void ExportStartedAgainGoesToTheNewDrive()
+        {
+            Assert.Equal("Lobby True", LocalDatabaseRun.Run(ExportToAnotherDrive));
+        }
+
+        private static void ExportToAnotherDrive()
+        {
+            string drive = Path.Combine(ConfigFileManager.TempFilePath, "usb2");
+            LocalDatabaseRun.Result(Export(PublishTests.Program(), Path.Combine(ConfigFileManager.TempFilePath, "usb"), drive)
+                + " " + File.Exists(Path.Combine(drive, "nova", "command.json")));
+        }
+
+        private static string Export(PlayListData program, string drive, string restartDrive = null)
+        {
+            var exported = new ManualResetEventSlim();
+            var export = new PlaylistExportBLL(new InteractionListener<FileTransfered>(r => { if (r.Type == CallBackTypeEnum.Complete) exported.Set(); }), drive);
+            // The restart's dialogs need WPF, which Mono cannot load: here it goes no further than taking the new drive.
+            if (restartDrive != null)
+                try { export.ReStartExport(new ObservableCollection<PlayListData>(), restartDrive); } catch (TypeLoadException) { }
+            typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(export, new object[] { new ObservableCollection<PlayListData> { program } });
+            exported.Wait(10000);
+            return string.Join(" ", export.GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0]);
         }
     }
 }

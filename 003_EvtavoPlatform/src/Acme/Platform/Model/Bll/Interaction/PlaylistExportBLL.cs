@@ -224,6 +224,11 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         public void ReStartExport(ObservableCollection<PlayListData> playListDataList, string exportPath, bool isExport = true)
         {
             _exportPath = exportPath;
+            if (!exportPath.EndsWith("nova"))
+            {
+                _exportPath = exportPath + "\\nova";
+            }
+            InitData();
             StartExport(playListDataList, isExport);
         }
 
@@ -979,9 +984,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         }
                     }
 
-                    // Unlike the null check on border above, this line reads border
-                    // unconditionally.
-                    var list = widgetContainer.border.AudioListData.audioList;
+                    var list = widgetContainer.border?.AudioListData.audioList;
                     if (list != null && list.Count > 0)
                     {
                         foreach (var item in list)
@@ -1160,7 +1163,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     {                      
                         programUnits.AddRange(WidgetConvertToDesUnit(widget));
                     }
-                    var audioList = container.border.AudioListData.audioList;
+                    var audioList = container.border?.AudioListData.audioList;
                     if (audioList != null && audioList.Count > 0)
                     {
                         foreach (var item in audioList)
@@ -1181,7 +1184,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                         }
                     }
                     string contentFileName = "";
-                    string audioGroupId = jsConvert.WriteAudioList(out contentFileName, container.border.AudioListData);
+                    string audioGroupId = jsConvert.WriteAudioList(out contentFileName, container.border?.AudioListData);
 
                     // The audio group id written for the container is stored back on the
                     // container, presumably so the playlist file written next can reference it.
