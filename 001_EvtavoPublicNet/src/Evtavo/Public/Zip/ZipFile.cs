@@ -185,15 +185,15 @@ namespace Evtavo.Public.Zip
             try
             {
                 Crc32 crc32 = new Crc32();
-                string[] filenames = Directory.GetFileSystemEntries(strFile);
+                string[] filenames = Directory.GetFiles(strFile, "*", SearchOption.AllDirectories);
                 using (ZipOutputStream s = new ZipOutputStream(File.Create(zipFilePath)))
                 {
                     s.SetLevel(6); // 压缩质量和压缩速度的平衡点
                     foreach (string file in filenames)
                     {
-                        // The recursive call creates zipFilePath again while this method's own
-                        // stream still has it open. Files inside subfolders therefore do not end
-                        // up in the archive this call writes.
+                        // The list holds the files of every subfolder too, so no entry here is a
+                        // folder: a subfolder's files go into this stream under their relative
+                        // path, and an empty subfolder gets no entry.
                         if (Directory.Exists(file))
                         {
                             ZipFolder(file, zipFilePath);
