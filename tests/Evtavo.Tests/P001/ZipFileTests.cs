@@ -55,5 +55,45 @@ namespace Evtavo.Tests.P001
             Assert.Equal("abc", File.ReadAllText(found[0]));
             Directory.Delete(root, true);
         }
+
+        /// <summary>
+        /// A file packed at once (Direct) while the worker packs another (BackGround): both archives hold their own file's bytes.
+        /// </summary>
+        [Fact]
+        public void DirectPackWhileWorkerPacksKeepsBothFiles()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(root);
+            var random = new System.Random(1);
+            var first = new byte[8 << 20];
+            var second = new byte[8 << 20];
+            random.NextBytes(first);
+            random.NextBytes(second);
+            File.WriteAllBytes(Path.Combine(root, "first.bin"), first);
+            File.WriteAllBytes(Path.Combine(root, "second.bin"), second);
+
+            var zipFile = new ZipFile();
+            var started = new System.Threading.ManualResetEvent(false);
+            var ended = new System.Threading.ManualResetEvent(false);
+            zipFile.CallBackZipThreadStart += () => started.Set();
+            zipFile.OneEntryEndZipEvent += (list, zip, result) => ended.Set();
+            try
+            {
+                Assert.True(zipFile.ZipFiles(Path.Combine(root, "first.bin"), Path.Combine(root, "first.zip"), OperateType.BackGround, true));
+                Assert.True(started.WaitOne(10000));
+                Assert.True(zipFile.ZipFiles(Path.Combine(root, "second.bin"), Path.Combine(root, "second.zip"), OperateType.Direct, true));
+                Assert.True(ended.WaitOne(30000));
+            }
+            finally
+            {
+                zipFile._isDisposedDispose();
+            }
+
+            Assert.True(zipFile.UnZipFiles(Path.Combine(root, "first.zip"), Path.Combine(root, "a"), OperateType.Direct, true));
+            Assert.True(zipFile.UnZipFiles(Path.Combine(root, "second.zip"), Path.Combine(root, "b"), OperateType.Direct, true));
+            Assert.Equal(first, File.ReadAllBytes(Path.Combine(root, "a", "first.bin")));
+            Assert.Equal(second, File.ReadAllBytes(Path.Combine(root, "b", "second.bin")));
+            Directory.Delete(root, true);
+        }
     }
 }

@@ -10,9 +10,9 @@ namespace Evtavo.Public.Zip
 {
     /// <summary>
     /// Packs and unpacks zip archives either at once (Direct) or by queuing the job for one
-    /// background worker thread (BackGround). All queued jobs and every synchronous call share one
-    /// 4096-byte buffer and the _bResult field, so a synchronous call made while the worker is
-    /// running can interleave with it on that buffer.
+    /// background worker thread (BackGround). The 4096-byte buffer and the _bResult field are kept
+    /// per thread, so a synchronous call made while the worker is running does not share them with
+    /// it.
     /// </summary>
     public class ZipFile
     {
@@ -121,10 +121,13 @@ namespace Evtavo.Public.Zip
 
         /// 缓存空间大小
         private const int BUFSIZE = 4096;
-        private byte[] _buffer = new byte[BUFSIZE];
+        [ThreadStatic]
+        private static byte[] _threadBuffer;
+        private byte[] _buffer { get { return _threadBuffer ?? (_threadBuffer = new byte[BUFSIZE]); } }
 
         /// 同步操作方法函数返回值
-        bool _bResult = false;
+        [ThreadStatic]
+        static bool _bResult;
 
         #region 压缩功能
         /// <summary>
