@@ -95,5 +95,39 @@ namespace Evtavo.Tests.P001
             Assert.Equal(second, File.ReadAllBytes(Path.Combine(root, "b", "second.bin")));
             Directory.Delete(root, true);
         }
+
+        /// <summary>
+        /// A pack job queued (BackGround) just as the worker ends its pass, after its last queue check, still runs.
+        /// </summary>
+        [Fact]
+        public void JobQueuedAsTheWorkerStopsRuns()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(root);
+            var source = Path.Combine(root, "a.txt");
+            File.WriteAllText(source, "abc");
+            var second = Path.Combine(root, "second.zip");
+
+            var zipFile = new ZipFile();
+            var stopping = new System.Threading.ManualResetEvent(false);
+            var queued = new System.Threading.ManualResetEvent(false);
+            var done = new System.Threading.ManualResetEvent(false);
+            zipFile.CallBackZipThreadStop += () => { if (!stopping.WaitOne(0)) { stopping.Set(); queued.WaitOne(5000); } };
+            zipFile.OneEntryEndZipEvent += (list, zip, result) => { if (zip == second) done.Set(); };
+            try
+            {
+                Assert.True(zipFile.ZipFiles(source, Path.Combine(root, "first.zip"), OperateType.BackGround, true));
+                Assert.True(stopping.WaitOne(10000));
+                Assert.True(zipFile.ZipFiles(source, second, OperateType.BackGround, true));
+                queued.Set();
+                Assert.True(done.WaitOne(10000));
+            }
+            finally
+            {
+                zipFile._isDisposedDispose();
+            }
+            Assert.True(File.Exists(second));
+            Directory.Delete(root, true);
+        }
     }
 }

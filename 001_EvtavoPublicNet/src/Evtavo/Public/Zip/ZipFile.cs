@@ -661,7 +661,9 @@ namespace Evtavo.Public.Zip
                 if (CallBackZipThreadStop != null)
                     CallBackZipThreadStop();
                 //重置，线程停止直到有消息激活！
-                _zipFileEvent.Reset();  
+                // Reset only with every queue empty, under the lock that adding takes, so a job
+                // queued after the checks above keeps its Set.
+                lock (LockZipFileObj) { if (_zipfile.Count == 0 && _unZipFile.Count == 0 && _unZipByteList.Count == 0) _zipFileEvent.Reset(); }
                 SystemLogCtrl.Debug("线程挂起！");
             }
         }
