@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 
 using Nova.LCT.GigabitSystem.Log;
 
+using Evtavo.Platform.Global;
 using Evtavo.Public.Diagnostic;
 using Evtavo.Public.Net.Common;
 
@@ -269,9 +270,10 @@ namespace Evtavo.Public.Net.Tcp
                 var action = NetworkResponse.ParseAction(param);
                 var arg = NetworkResponse.ParseArgument(param);
                 var response = new PostedInfo(what, arg, buffer, count);
+                // In main: on the application's UI thread (in place when there is no application).
                 if (iRequest.BindedPost.IsResultInMain)
                 {
-                    Task.Factory.StartNew(() =>
+                    DispatcherHelper.InvokeAsync(() =>
                     {
                         iRequest.BindedPost.BasePost.deliverUpdate(response);
                     });

@@ -1,3 +1,4 @@
+using Evtavo.Platform.Global;
 using Evtavo.Public.Net.Common;
 using Nova.LCT.GigabitSystem.Log;
 using System;
@@ -255,9 +256,10 @@ namespace Evtavo.Public.Net.Tcp
                 short arg = NetworkResponse.ParseArgument(param);
 
                 PostedInfo info = new PostedInfo(what, arg, buffer, count);
+                // In main: on the application's UI thread (in place when there is no application).
                 if (jPost.BindedPost.IsResultInMain)
                 {
-                    Task.Factory.StartNew(() => { jPost.BindedPost.BasePost.deliverUpdate(info); });
+                    DispatcherHelper.InvokeAsync(() => { jPost.BindedPost.BasePost.deliverUpdate(info); });
                 }
                 else
                 {
