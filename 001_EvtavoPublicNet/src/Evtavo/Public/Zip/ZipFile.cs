@@ -10,9 +10,9 @@ namespace Evtavo.Public.Zip
 {
     /// <summary>
     /// Packs and unpacks zip archives either at once (Direct) or by queuing the job for one
-    /// background worker thread (BackGround). All queued jobs and every synchronous call share one
-    /// 4096-byte buffer and the _bResult field, so a synchronous call made while the worker is
-    /// running can interleave with it on that buffer.
+    /// background worker thread (BackGround). The 4096-byte buffer and the _bResult field are kept
+    /// per thread, so a synchronous call made while the worker is running does not share them with
+    /// it.
     /// </summary>
     public class ZipFile
     {
@@ -121,10 +121,13 @@ namespace Evtavo.Public.Zip
 
         /// 缓存空间大小
         private const int BUFSIZE = 4096;
-        private byte[] _buffer = new byte[BUFSIZE];
+        [ThreadStatic]
+        private static byte[] _threadBuffer;
+        private byte[] _buffer { get { return _threadBuffer ?? (_threadBuffer = new byte[BUFSIZE]); } }
 
         /// 同步操作方法函数返回值
-        bool _bResult = false;
+        [ThreadStatic]
+        static bool _bResult;
 
         #region 压缩功能
         /// <summary>
@@ -185,15 +188,15 @@ namespace Evtavo.Public.Zip
             try
             {
                 Crc32 crc32 = new Crc32();
-                string[] filenames = Directory.GetFileSystemEntries(strFile);
+                string[] filenames = Directory.GetFiles(strFile, "*", SearchOption.AllDirectories);
                 using (ZipOutputStream s = new ZipOutputStream(File.Create(zipFilePath)))
                 {
                     s.SetLevel(6); // 压缩质量和压缩速度的平衡点
                     foreach (string file in filenames)
                     {
-                        // The recursive call creates zipFilePath again while this method's own
-                        // stream still has it open. Files inside subfolders therefore do not end
-                        // up in the archive this call writes.
+                        // The list holds the files of every subfolder too, so no entry here is a
+                        // folder: a subfolder's files go into this stream under their relative
+                        // path, and an empty subfolder gets no entry.
                         if (Directory.Exists(file))
                         {
                             ZipFolder(file, zipFilePath);
@@ -658,7 +661,9 @@ namespace Evtavo.Public.Zip
                 if (CallBackZipThreadStop != null)
                     CallBackZipThreadStop();
                 //重置，线程停止直到有消息激活！
-                _zipFileEvent.Reset();  
+                // Reset only with every queue empty, under the lock that adding takes, so a job
+                // queued after the checks above keeps its Set.
+                lock (LockZipFileObj) { if (_zipfile.Count == 0 && _unZipFile.Count == 0 && _unZipByteList.Count == 0) _zipFileEvent.Reset(); }
                 SystemLogCtrl.Debug("线程挂起！");
             }
         }
