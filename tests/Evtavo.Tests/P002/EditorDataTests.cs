@@ -207,5 +207,34 @@ namespace Evtavo.Tests.P002
                 System.Threading.Thread.CurrentThread.CurrentCulture = culture;
             }
         }
+
+        // On a decimal-comma culture a fold screen's window one and a half screens across is placed on the second row, halfway across.
+        [Fact]
+        public void FoldWindowOnADecimalCommaCulture()
+        {
+            Assert.Equal("True 50% 100%", LocalDatabaseRun.Run(FoldOnDecimalComma));
+        }
+
+        private static void FoldOnDecimalComma()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var program = PlayList_InfoViewModel.CreatePlayList("Fold", 3840, 1080, null);
+                var page = program.sceneItems[0].page;
+                page.border = new Border { Fold = new Evtavo.Platform.Model.JsonModel.FoldModel { Count = 1, Orientation = "VERTICAL", RealWidth = 1920, RealHeight = 1080 } };
+                page.widgets.Add(new WidgetData { name = "Text1", type = MediaTypeEnum.ARCH_TEXT.ToString(), dataSource = "Welcome", zOrder = 1,
+                    layout = { x = "2880", y = "0", width = "960", height = "540" } });
+                var export = new ConvertToJSONFile { FolderPath = Path.Combine(ConfigFileManager.ConfigPath, "fold") };
+                bool written = export.WritePlaylist(out string path, program);
+                var layout = Newtonsoft.Json.Linq.JObject.Parse(File.ReadAllText(path)).SelectToken("$..widgetContainers[0].layout");
+                LocalDatabaseRun.Result($"{written} {layout["x"]} {layout["y"]}");
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
     }
 }

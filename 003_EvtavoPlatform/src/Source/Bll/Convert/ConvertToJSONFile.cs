@@ -908,7 +908,7 @@ namespace Evtavo.Platform.Source.Bll.Convert
                                 // becomes the x percentage. Example: x 2880, RealWidth 1920 gives
                                 // 1.5, so row 1 and x 50%. A value with no fraction keeps its
                                 // whole part as ScreenX and adds no row.
-                                string[] split4 = (CustomConvert.ToDouble(foldContainers.layout.x) / tempFM.RealWidth).ToString().Split('.');
+                                string[] split4 = (CustomConvert.ToDouble(foldContainers.layout.x) / tempFM.RealWidth).ToString(System.Globalization.CultureInfo.InvariantCulture).Split('.');
                                 if (split4.Length > 1)
                                 {
                                     realHeight = CustomConvert.ToDouble(split4[0]);
