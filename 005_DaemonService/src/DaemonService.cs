@@ -860,6 +860,7 @@ namespace DaemonService
 
         private static string dir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\VNNOX2.0\\log\\";
         private static string path = dir + "Daemon.log";
+        private static readonly object logLock = new object();
 
         /// <summary>
         /// 日志输出工具
@@ -874,12 +875,15 @@ namespace DaemonService
                 Directory.CreateDirectory(dir);
             }
 
-            using (FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write))
+            lock (logLock)
             {
-                StreamWriter w = new StreamWriter(fs);
-                string str = string.Format(" {0} --- {1} --- {2} --- {3}", DateTime.Now, className, functionName, s);
-                w.WriteLine(str);
-                w.Close();
+                using (FileStream fs = new FileStream(path, FileMode.Append, FileAccess.Write))
+                {
+                    StreamWriter w = new StreamWriter(fs);
+                    string str = string.Format(" {0} --- {1} --- {2} --- {3}", DateTime.Now, className, functionName, s);
+                    w.WriteLine(str);
+                    w.Close();
+                }
             }
         }
 

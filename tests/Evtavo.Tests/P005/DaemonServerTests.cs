@@ -12,7 +12,7 @@ namespace Evtavo.Tests.P005
     // An app checks in to the daemon over a loopback websocket (Beta frame, what @25, body @31);
     // the watchdog kills and relaunches it when its connection drops, and leaves it alone once it checked out;
     // a relaunch that fails leaves no entry behind that would kill the app's next check-in;
-    // restart-all launches only a path an app checked in from.
+    // restart-all launches only a path an app checked in from; the log takes writes from two threads at once.
     [Collection("Daemon")]
     public class DaemonServerTests
     {
@@ -153,6 +153,30 @@ namespace Evtavo.Tests.P005
                 server.Close();
                 Console.SetError(error);
             }
+        }
+
+        [Fact]
+        public void TwoThreadsWriteTheLogAtOnce()
+        {
+            // The timer and the server's session threads log at the same moment; neither write may throw.
+            var write = typeof(DaemonServer).Assembly.GetType("DaemonService.Logger").GetMethod("Write");
+            Exception thrown = null;
+            Barrier start = new Barrier(2);
+            ThreadStart writer = () =>
+            {
+                start.SignalAndWait();
+                for (int i = 0; i < 200 && thrown == null; i++)
+                {
+                    try { write.Invoke(null, new object[] { "DaemonServerTests", "TwoThreadsWriteTheLogAtOnce", i.ToString() }); }
+                    catch (Exception e) { thrown = e.InnerException ?? e; }
+                }
+            };
+            Thread timer = new Thread(writer), session = new Thread(writer);
+            timer.Start();
+            session.Start();
+            timer.Join();
+            session.Join();
+            Assert.Null(thrown);
         }
 
         [Fact]
