@@ -20,6 +20,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                 taskArrayModel,
                 (model, code) =>
                 {
+                    if (model != null) model.IsSuccess = 1;
                     onCompleted?.Invoke(model);
                     return;
                 },

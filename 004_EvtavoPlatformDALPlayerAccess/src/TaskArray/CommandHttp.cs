@@ -692,8 +692,8 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                  token,
                  (o, c) =>
                  {
-                     // Each item's Data is set to the deserialized response; the model's IsSuccess
-                     // and FirstErrorCode fields are left unchanged on success.
+                     // Each item's Data is set to the deserialized response and IsSuccess to 1;
+                     // FirstErrorCode is left unchanged on success.
                      if (taskArrayModel.TaskArray.Count > 0)
                      {
                          foreach (var taskItemT in taskArrayModel.TaskArray)
@@ -701,6 +701,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                              taskItemT.Data = iJsonConvert.DeserializeObject<object>(o);
                         }
                      }
+                     taskArrayModel.IsSuccess = 1;
                     
                      onCompleted?.Invoke(taskArrayModel);
                  },
@@ -750,6 +751,7 @@ namespace Evtavo.Platform.DAL.Player.Access.TaskArray
                      datas,
                      (o, c) =>
                      {
+                         taskArrayModel.IsSuccess = 1;
                          onCompleted?.Invoke(taskArrayModel);
                      },
                         //错误信息会考虑

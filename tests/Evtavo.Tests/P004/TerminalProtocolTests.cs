@@ -20,6 +20,9 @@ using Evtavo.Platform.Hub;
 using Evtavo.Public.Net.Tcp;
 using Evtavo.Tests.P001;
 using Xunit;
+using CommandHttp = Evtavo.Platform.DAL.Player.Access.TaskArray.CommandHttp;
+using TaskArrayModel = Evtavo.Platform.DAL.Player.Access.TaskArray.TaskArrayModel;
+using TaskItem = Evtavo.Platform.DAL.Player.Access.TaskArray.TaskItem;
 
 namespace Evtavo.Tests.P004
 {
@@ -217,6 +220,37 @@ namespace Evtavo.Tests.P004
                     "{\"taskArray\":[" + tasks + "]}", done, (e, c) => done(null), "", "127.0.0.1", 16674, token));
                 send("{\"type\":\"STATUS_RELAYPOWER\",\"action\":5},{\"type\":\"MODE_POWER\",\"action\":4,\"data\":{\"mode\":\"AUTO\"}}");
                 Assert.Contains("AUTO", send("{\"type\":\"MODE_POWER\",\"action\":5}"));
+            }
+        }
+
+        [Fact]
+        public void TaskArrayDoneReportsSuccess()
+        {
+            Func<byte, TaskArrayModel> tasks = action => new TaskArrayModel
+            {
+                TaskArray = new List<TaskItem> { new TaskItem { Action = action, Type = "POLICY_SOURCE_OUT_MODE", Data = action == 4 ? new { currentSourceOutMode = "HDMI" } : null } }
+            };
+            const string path = "/terminal/core/v1/video/source/output/mode";
+            using (new PTerm.StandInTerminal("--sn", "P4-TA", "--password", "pw", "--tcp-port", "16667", "--gateway-port", "16674"))
+            {
+                var token = PTerm.Answer.Wait<string>(done => Platform.Gateway.GatewayHttpRequest.HttpPostRequestAsync(Platform.Gateway.Url.login_Path, "127.0.0.1", 16674, "",
+                    new { sn = "P4-TA", username = "admin", password = "pw", loginType = 0 }, (data, code) => done((string)Newtonsoft.Json.Linq.JObject.Parse(data)["token"]), null));
+                var set = PTerm.Answer.Wait<TaskArrayModel>(done => CommandHttp.TaskArrayExecute_Set("P4-TA", tasks(4), done, path, "127.0.0.1", 16674, token));
+                Assert.Equal(1, set.IsSuccess);
+                var get = PTerm.Answer.Wait<TaskArrayModel>(done => CommandHttp.TaskArrayExecute_Get("P4-TA", tasks(5), done, path, "127.0.0.1", 16674, token));
+                Assert.Equal(1, get.IsSuccess);
+                Assert.Contains("HDMI", ((object)get.TaskArray[0].Data).ToString());
+            }
+            using (var terminal = new Terminal("SN-TASK"))
+            {
+                TaskArrayModel got = null;
+                var done = new ManualResetEventSlim();
+                CommandHttp.TaskArrayExecute_Get("SN-TASK", tasks(5), r => { got = r; done.Set(); }, path, "127.0.0.1", 16603, "");
+                var request = terminal.Read();
+                Assert.Equal(153, BitConverter.ToInt16(request.Item1, 10));
+                terminal.Reply(request.Item1, "{\"taskArray\":[{\"type\":\"POLICY_SOURCE_OUT_MODE\",\"action\":5,\"status\":1,\"data\":{\"currentSourceOutMode\":\"HDMI\"}}]}");
+                Assert.True(done.Wait(5000));
+                Assert.Equal(1, got.IsSuccess);
             }
         }
 
