@@ -6,6 +6,7 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Evtavo.Platform.BLL.ModelBLL;
+using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model.Bll;
@@ -82,6 +83,24 @@ namespace Evtavo.Tests.P002
             string drive = Path.Combine(ConfigFileManager.TempFilePath, "usb2");
             LocalDatabaseRun.Result(Export(PublishTests.Program(), Path.Combine(ConfigFileManager.TempFilePath, "usb"), drive)
                 + " " + File.Exists(Path.Combine(drive, "nova", "command.json")));
+        }
+
+        // A program exported for a screen (its backup permission goes with it) is written under the drive's nova folder.
+        [Fact]
+        public void ProgramExportedForAScreenIsWritten()
+        {
+            Assert.Equal("Lobby", LocalDatabaseRun.Run(ExportForAScreen));
+        }
+
+        private static void ExportForAScreen()
+        {
+            var exported = new ManualResetEventSlim();
+            var export = new PlaylistExportBLL(new InteractionListener<FileTransfered>(r => { if (r.Type == CallBackTypeEnum.Complete) exported.Set(); }),
+                Path.Combine(ConfigFileManager.TempFilePath, "usb3"), new ScreenProtoModel { Sn = "SN-1", User = "admin", Passwd = "123456" });
+            typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(export, new object[] { new ObservableCollection<PlayListData> { PublishTests.Program() } });
+            exported.Wait(10000);
+            LocalDatabaseRun.Result(string.Join(" ", export.GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0]));
         }
 
         private static string Export(PlayListData program, string drive, string restartDrive = null)

@@ -88,9 +88,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         }
 
         /// <summary>
-        /// This constructor does not call InitData, so the json, media and program paths stay null
-        /// unless ReStartExport or another constructor sets them. A null exportPath leaves the
-        /// shared static path unchanged.
+        /// A null exportPath leaves the shared static path unchanged.
         /// </summary>
         public PlaylistExportBLL(InteractionListener<FileTransfered> interactionListener, string exportPath, ScreenProtoModel screenModel)
         {
@@ -108,6 +106,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     _exportPath = exportPath + "\\nova";
                 }
             }
+            InitData();
             // Adds the screen's credentials, in the field order shown, to the command file.
             // StartRunAsyn clears AuthenticUserInfos before each run.
             CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo()     //添加节目备份权限
