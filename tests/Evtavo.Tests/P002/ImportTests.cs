@@ -12,6 +12,7 @@ using Evtavo.Platform.Global;
 using Evtavo.Platform.Model.Bll;
 using Evtavo.Platform.Model.Bll.Interaction;
 using Evtavo.Platform.Model.Bll.ScreenControl;
+using Evtavo.Platform.Model.JsonModel.USBProgram;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Tests.P022;
 using Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction;
@@ -85,11 +86,11 @@ namespace Evtavo.Tests.P002
                 + " " + File.Exists(Path.Combine(drive, "nova", "command.json")));
         }
 
-        // A program exported for a screen (its backup permission goes with it) is written under the drive's nova folder.
+        // A program exported for a screen is written under the drive's nova folder, with the screen's backup permission.
         [Fact]
         public void ProgramExportedForAScreenIsWritten()
         {
-            Assert.Equal("Lobby", LocalDatabaseRun.Run(ExportForAScreen));
+            Assert.Equal("Lobby|SN-1 admin 123456", LocalDatabaseRun.Run(ExportForAScreen));
         }
 
         private static void ExportForAScreen()
@@ -100,7 +101,9 @@ namespace Evtavo.Tests.P002
             typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(export, new object[] { new ObservableCollection<PlayListData> { PublishTests.Program() } });
             exported.Wait(10000);
-            LocalDatabaseRun.Result(string.Join(" ", export.GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0]));
+            var user = FileManager.ObjectFromFileByBase64<USBProgramJsonModel>(Path.Combine(ConfigFileManager.TempFilePath, "usb3", "nova", "command.json"))?.AuthenticUserInfos.SingleOrDefault();
+            LocalDatabaseRun.Result(string.Join(" ", export.GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0])
+                + $"|{user?.Identifier} {user?.UserName} {user?.PassWord}");
         }
 
         private static string Export(PlayListData program, string drive, string restartDrive = null)

@@ -108,7 +108,6 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             }
             InitData();
             // Adds the screen's credentials, in the field order shown, to the command file.
-            // StartRunAsyn clears AuthenticUserInfos before each run.
             CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo()     //添加节目备份权限
             {
                 Identifier = screenModel.Sn,
@@ -492,10 +491,9 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         private void StartRunAsyn(ObservableCollection<PlayListData> playListDataList)
         {
             CompleteCount = 0;
-            // Clearing here means only this batch's programs and no prior credentials reach the
-            // command file. The file is overwritten, not merged with what is already on disk.
+            // Clearing here means only this batch's programs reach the command file. The file is
+            // overwritten, not merged with what is already on disk.
             CommandFileJson.ProgramInfos.Clear();
-            CommandFileJson.AuthenticUserInfos.Clear();
 
             foreach (var playListData in playListDataList)
             {
