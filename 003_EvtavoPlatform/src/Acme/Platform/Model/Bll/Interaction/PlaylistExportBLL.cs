@@ -210,10 +210,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             {
                 return;
             }
-            foreach (var item in playlistList)
-            {
-                StartExport(new ObservableCollection<PlayListData>(item), true);
-            }
+            StartExport(new ObservableCollection<PlayListData>(playlistList.SelectMany(item => item)), true);
         }
 
         /// <summary>
