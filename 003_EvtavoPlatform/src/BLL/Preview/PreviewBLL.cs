@@ -208,8 +208,9 @@ namespace Evtavo.Platform.BLL.Preview
                 _playcorePlaySolution.StartPlaycorePlay(path);
                 _playcorePlaySolution.SetRightMenuPlaycore(ResourceDictionaryManager.GetResource("Vplayer_HideWindow").ToString());
                 // The play-state flags and the callback are written only if the player handle is
-                // valid after start. If it is not, result still stays true.
-                if (_playcorePlaySolution.PlaycorePtrIsValued())
+                // valid after start. If it is not, the start has failed and false is returned.
+                result = _playcorePlaySolution.PlaycorePtrIsValued();
+                if (result)
                 {
                     ConfigFileManager.SetKeyAndValue("IsOnPlay", "true", ConfigFileType.Local);
                     ConfigFileManager.SetKeyAndValue("IsPlayDark", "false", ConfigFileType.Local);
@@ -261,7 +262,8 @@ namespace Evtavo.Platform.BLL.Preview
                 string newHotKeyStr = ConfigFileManager.GetValueByKey("DefaultHotKey", ConfigFileType.Local);
                 SetPlayWindowVisible(true);
                 _playcorePlaySolution.SetRightMenuPlaycore(ResourceDictionaryManager.GetResource("Vplayer_HideWindow").ToString());
-                if (_playcorePlaySolution.PlaycorePtrIsValued())
+                result = _playcorePlaySolution.PlaycorePtrIsValued();
+                if (result)
                 {
                     // A value without '+' throws inside SetHotkey, and the catch below then
                     // returns false.
