@@ -52,6 +52,23 @@ namespace Evtavo.Tests.P003
             }
         }
 
+        // A command file that is empty has no program to play: choosing one, on import or export, changes nothing.
+        [Fact]
+        public void PlayingProgramChosenOnAnEmptyCommandFileIsNotSet()
+        {
+            string drive = LayOut(new ProgramInfo { Name = "Lobby", Identifier = "u-1", Url = "Lobby", Version = "1.0" });
+            File.WriteAllText(Path.Combine(drive, "nova", "command.json"), "");
+            try
+            {
+                Assert.Equal("False False", new PlaylistImportBLL(drive).SetPlayingProgram("u-1") + " "
+                    + new PlaylistExportBLL(drive).SetPlayingProgram("u-1", ExportOprKey.PlayCopyAndCover));
+            }
+            finally
+            {
+                Directory.Delete(drive, true);
+            }
+        }
+
         private static void ChooseOnImport()
         {
             string drive = Environment.GetEnvironmentVariable("P003_DRIVE");

@@ -301,12 +301,16 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         /// <param name="uuid"></param>
         /// <returns></returns>
         public bool SetPlayingProgram(string uuid) {
-            // When the file is missing nothing is written. Otherwise every program is cleared and
-            // only the matching uuid is set, so at most one is marked to play.
+            // When the file is missing, unreadable or has no programs nothing is written. Otherwise
+            // every program is cleared and only the matching uuid is set, so at most one is marked
+            // to play.
             if (!File.Exists(_jsonPath)) {
                 return false;
             }
             USBProgramJsonModel myJsonModel = GetJsonFileData();
+            if (myJsonModel == null) {
+                return false;
+            }
             bool hasChanged = false;
             foreach (ProgramInfo programInfo in myJsonModel.ProgramInfos) {
                 programInfo.IsPlay = false;

@@ -365,6 +365,10 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 return false;
             }
             var jsonModel = GetJsonFileData();
+            if (jsonModel == null)
+            {
+                return false;
+            }
             var result = false;
             foreach (var programInfoJson in jsonModel.ProgramInfos)
             {
