@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text;
+using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Model.Bll.Interaction;
 using Evtavo.Platform.Model.JsonModel.USBProgram;
@@ -45,6 +46,22 @@ namespace Evtavo.Tests.P003
             try
             {
                 Assert.Equal("True|Lobby:True|Week", LocalDatabaseRun.Run(ChooseOnImport));
+            }
+            finally
+            {
+                Directory.Delete(drive, true);
+            }
+        }
+
+        // The import that sends programs to a screen lists the drive's programs too.
+        [Fact]
+        public void ProgramsListedForAScreen()
+        {
+            string drive = LayOut(new ProgramInfo { Name = "Lobby", Identifier = "u-1", Url = "Lobby", Version = "1.0" });
+            try
+            {
+                Assert.Equal("Lobby", string.Join(" ", new PlaylistImportBLL(null, drive, new ScreenProtoModel { Sn = "SN-1", User = "admin", Passwd = "123456" })
+                    .GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0]));
             }
             finally
             {

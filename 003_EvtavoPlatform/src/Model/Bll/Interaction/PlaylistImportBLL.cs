@@ -94,8 +94,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             _interactionListener = interactionListener;
             if (ImportPath!=null) {
                 // Unlike the other constructors, this one compares only the last path segment with
-                // "nova", ignoring case. InitData is never called here, so _jsonPath, _mediaPath
-                // and _programPath stay null.
+                // "nova", ignoring case.
                 string[] pathArr = ImportPath.Split('\\');
                 string tmpFileName = pathArr[pathArr.Count() - 1];
                 if (tmpFileName.ToLower()== "nova") {
@@ -104,6 +103,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     _ImportPath = ImportPath + "\\nova";
                 }
             }
+            InitData();
             CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo() { Identifier = screenModel.Sn,
                 PassWord = screenModel.Passwd, UserName = screenModel.User });
         }
