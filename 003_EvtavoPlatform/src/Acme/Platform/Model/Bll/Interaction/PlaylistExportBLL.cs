@@ -43,6 +43,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         private static string _exportPath { get; set; }
         private readonly string Base64Key = "nova";
         private USBProgramJsonModel CommandFileJson = new USBProgramJsonModel();
+        private AuthenticUserInfo _screenUserInfo;
         private int CompleteCount = 0;
         private int transferSize = 10240;
         private readonly object lockobj1 = new object();
@@ -108,7 +109,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             }
             InitData();
             // Adds the screen's credentials, in the field order shown, to the command file.
-            CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo()     //添加节目备份权限
+            CommandFileJson.AuthenticUserInfos.Add(_screenUserInfo = new AuthenticUserInfo()     //添加节目备份权限
             {
                 Identifier = screenModel.Sn,
                 PassWord = screenModel.Passwd,
@@ -492,9 +493,14 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         private void StartRunAsyn(ObservableCollection<PlayListData> playListDataList)
         {
             CompleteCount = 0;
-            // Clearing here means only this batch's programs reach the command file. The file is
-            // overwritten, not merged with what is already on disk.
+            // Clearing here means only this batch's programs and the screen's own credentials reach
+            // the command file. The file is overwritten, not merged with what is already on disk.
             CommandFileJson.ProgramInfos.Clear();
+            CommandFileJson.AuthenticUserInfos.Clear();
+            if (_screenUserInfo != null)
+            {
+                CommandFileJson.AuthenticUserInfos.Add(_screenUserInfo);
+            }
 
             foreach (var playListData in playListDataList)
             {
