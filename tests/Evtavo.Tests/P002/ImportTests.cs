@@ -6,11 +6,13 @@ using System.Linq;
 using System.Reflection;
 using System.Threading;
 using Evtavo.Platform.BLL.ModelBLL;
+using Evtavo.Platform.BLL.Screen;
 using Evtavo.Platform.Enums;
 using Evtavo.Platform.Global;
 using Evtavo.Platform.Model.Bll;
 using Evtavo.Platform.Model.Bll.Interaction;
 using Evtavo.Platform.Model.Bll.ScreenControl;
+using Evtavo.Platform.Model.JsonModel.USBProgram;
 using Evtavo.Platform.Source.Data;
 using Evtavo.Tests.P022;
 using Evtavo.ViPlex.Express.PlayList.ViewModel.Interaction;
@@ -82,6 +84,26 @@ namespace Evtavo.Tests.P002
             string drive = Path.Combine(ConfigFileManager.TempFilePath, "usb2");
             LocalDatabaseRun.Result(Export(PublishTests.Program(), Path.Combine(ConfigFileManager.TempFilePath, "usb"), drive)
                 + " " + File.Exists(Path.Combine(drive, "nova", "command.json")));
+        }
+
+        // A program exported for a screen is written under the drive's nova folder, with the screen's backup permission.
+        [Fact]
+        public void ProgramExportedForAScreenIsWritten()
+        {
+            Assert.Equal("Lobby|SN-1 admin 123456", LocalDatabaseRun.Run(ExportForAScreen));
+        }
+
+        private static void ExportForAScreen()
+        {
+            var exported = new ManualResetEventSlim();
+            var export = new PlaylistExportBLL(new InteractionListener<FileTransfered>(r => { if (r.Type == CallBackTypeEnum.Complete) exported.Set(); }),
+                Path.Combine(ConfigFileManager.TempFilePath, "usb3"), new ScreenProtoModel { Sn = "SN-1", User = "admin", Passwd = "123456" });
+            typeof(PlaylistExportBLL).GetMethod("StartRunAsyn", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(export, new object[] { new ObservableCollection<PlayListData> { PublishTests.Program() } });
+            exported.Wait(10000);
+            var user = FileManager.ObjectFromFileByBase64<USBProgramJsonModel>(Path.Combine(ConfigFileManager.TempFilePath, "usb3", "nova", "command.json"))?.AuthenticUserInfos.SingleOrDefault();
+            LocalDatabaseRun.Result(string.Join(" ", export.GetProgramDataListByJsonFile()?.Select(p => p.ProgramName) ?? new string[0])
+                + $"|{user?.Identifier} {user?.UserName} {user?.PassWord}");
         }
 
         private static string Export(PlayListData program, string drive, string restartDrive = null)

@@ -94,8 +94,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             _interactionListener = interactionListener;
             if (ImportPath!=null) {
                 // Unlike the other constructors, this one compares only the last path segment with
-                // "nova", ignoring case. InitData is never called here, so _jsonPath, _mediaPath
-                // and _programPath stay null.
+                // "nova", ignoring case.
                 string[] pathArr = ImportPath.Split('\\');
                 string tmpFileName = pathArr[pathArr.Count() - 1];
                 if (tmpFileName.ToLower()== "nova") {
@@ -104,6 +103,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     _ImportPath = ImportPath + "\\nova";
                 }
             }
+            InitData();
             CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo() { Identifier = screenModel.Sn,
                 PassWord = screenModel.Passwd, UserName = screenModel.User });
         }
@@ -301,12 +301,16 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         /// <param name="uuid"></param>
         /// <returns></returns>
         public bool SetPlayingProgram(string uuid) {
-            // When the file is missing nothing is written. Otherwise every program is cleared and
-            // only the matching uuid is set, so at most one is marked to play.
+            // When the file is missing, unreadable or has no programs nothing is written. Otherwise
+            // every program is cleared and only the matching uuid is set, so at most one is marked
+            // to play.
             if (!File.Exists(_jsonPath)) {
                 return false;
             }
             USBProgramJsonModel myJsonModel = GetJsonFileData();
+            if (myJsonModel == null) {
+                return false;
+            }
             bool hasChanged = false;
             foreach (ProgramInfo programInfo in myJsonModel.ProgramInfos) {
                 programInfo.IsPlay = false;

@@ -43,6 +43,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         private static string _exportPath { get; set; }
         private readonly string Base64Key = "nova";
         private USBProgramJsonModel CommandFileJson = new USBProgramJsonModel();
+        private AuthenticUserInfo _screenUserInfo;
         private int CompleteCount = 0;
         private int transferSize = 10240;
         private readonly object lockobj1 = new object();
@@ -88,9 +89,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         }
 
         /// <summary>
-        /// This constructor does not call InitData, so the json, media and program paths stay null
-        /// unless ReStartExport or another constructor sets them. A null exportPath leaves the
-        /// shared static path unchanged.
+        /// A null exportPath leaves the shared static path unchanged.
         /// </summary>
         public PlaylistExportBLL(InteractionListener<FileTransfered> interactionListener, string exportPath, ScreenProtoModel screenModel)
         {
@@ -108,9 +107,9 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                     _exportPath = exportPath + "\\nova";
                 }
             }
+            InitData();
             // Adds the screen's credentials, in the field order shown, to the command file.
-            // StartRunAsyn clears AuthenticUserInfos before each run.
-            CommandFileJson.AuthenticUserInfos.Add(new AuthenticUserInfo()     //添加节目备份权限
+            CommandFileJson.AuthenticUserInfos.Add(_screenUserInfo = new AuthenticUserInfo()     //添加节目备份权限
             {
                 Identifier = screenModel.Sn,
                 PassWord = screenModel.Passwd,
@@ -212,10 +211,7 @@ namespace Evtavo.Platform.Model.Bll.Interaction
             {
                 return;
             }
-            foreach (var item in playlistList)
-            {
-                StartExport(new ObservableCollection<PlayListData>(item), true);
-            }
+            StartExport(new ObservableCollection<PlayListData>(playlistList.SelectMany(item => item)), true);
         }
 
         /// <summary>
@@ -370,6 +366,10 @@ namespace Evtavo.Platform.Model.Bll.Interaction
                 return false;
             }
             var jsonModel = GetJsonFileData();
+            if (jsonModel == null)
+            {
+                return false;
+            }
             var result = false;
             foreach (var programInfoJson in jsonModel.ProgramInfos)
             {
@@ -493,10 +493,14 @@ namespace Evtavo.Platform.Model.Bll.Interaction
         private void StartRunAsyn(ObservableCollection<PlayListData> playListDataList)
         {
             CompleteCount = 0;
-            // Clearing here means only this batch's programs and no prior credentials reach the
-            // command file. The file is overwritten, not merged with what is already on disk.
+            // Clearing here means only this batch's programs and the screen's own credentials reach
+            // the command file. The file is overwritten, not merged with what is already on disk.
             CommandFileJson.ProgramInfos.Clear();
             CommandFileJson.AuthenticUserInfos.Clear();
+            if (_screenUserInfo != null)
+            {
+                CommandFileJson.AuthenticUserInfos.Add(_screenUserInfo);
+            }
 
             foreach (var playListData in playListDataList)
             {
