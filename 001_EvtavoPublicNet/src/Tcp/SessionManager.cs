@@ -107,7 +107,12 @@ namespace Evtavo.Public.Net.Tcp
                     session.AsyncConnnectTo(connectionInfo.IpAddress, connectionInfo.Port);
                 }
                 catch (Exception e) {
-                    e.ToString();                }
+                    e.ToString();
+                    if (null != this.mDidError)
+                    {
+                        this.mDidError(sn, connectionInfo, new DetailDescription(e.ToString(), (int)DetailDescription.ConnectionErrorCode.SOCKET_ERROR));
+                    }
+                }
             }
             else
             {

@@ -155,8 +155,8 @@ namespace Evtavo.Public.Net.Tcp
             }
             catch (Exception e)
             {
-                // Exceptions never reach the caller; they are written to the error log only when
-                // the port is 16605.
+                // Exceptions reach the caller through DidError; they are written to the error log
+                // only when the port is 16605.
                 e.ToString();
                 this.Close(sn);
                 SystemLogCtrl.Debug("++++++++++++++++++++++++++++++++++++++++++++++++    connectionInfo.Port == 16605");
@@ -164,6 +164,10 @@ namespace Evtavo.Public.Net.Tcp
                 {
                     SystemLogCtrl.Error("发生了异常的SN：" + sn);
                     SystemLogCtrl.Error(e.Message);
+                }
+                if (this.mDidError != null)
+                {
+                    this.mDidError.Invoke(sn, connectionInfo, new DetailDescription(e.ToString(), (int)DetailDescription.ConnectionErrorCode.SOCKET_ERROR));
                 }
             }
         }
