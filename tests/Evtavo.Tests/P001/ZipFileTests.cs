@@ -57,6 +57,25 @@ namespace Evtavo.Tests.P001
         }
 
         /// <summary>
+        /// Unpacking returns false when an entry cannot be written (a folder holds its name).
+        /// </summary>
+        [Fact]
+        public void EntryNotWrittenUnpacksWithFalse()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(root);
+            var data = new byte[64 << 10];
+            new System.Random(2).NextBytes(data);
+            File.WriteAllBytes(Path.Combine(root, "a.bin"), data);
+            var zipFile = new ZipFile();
+            Assert.True(zipFile.ZipFiles(Path.Combine(root, "a.bin"), Path.Combine(root, "a.zip"), OperateType.Direct, true));
+            var zip = File.ReadAllBytes(Path.Combine(root, "a.zip"));
+            Directory.CreateDirectory(Path.Combine(root, "out", "a.bin"));
+            Assert.False(zipFile.UnZipBytes(zip, Path.Combine(root, "out"), OperateType.Direct, true));
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
         /// A file packed at once (Direct) while the worker packs another (BackGround): both archives hold their own file's bytes.
         /// </summary>
         [Fact]

@@ -440,7 +440,8 @@ namespace Evtavo.Public.Zip
         {
             #region 解压文件
             // This has the same path logic as UnZipFiles, but a failure while writing one entry is
-            // logged and the loop moves on to the next entry, so the method can still return true.
+            // logged and the loop moves on to the next entry; the method then returns false.
+            bool bAllWritten = true;
             try
             {
                 ZipInputStream s = new ZipInputStream(new MemoryStream(buffer));
@@ -521,12 +522,13 @@ namespace Evtavo.Public.Zip
                     catch (System.Exception ex)
                     {
                         SystemLogCtrl.Error("ZipFile>>>>UnZipBytes:" + ex.Message);
+                        bAllWritten = false;
                     }
 
                 }
                 s.Close();
                 SystemLogCtrl.Debug("解压文件完成！");
-                return true;
+                return bAllWritten;
             }
             catch (Exception ex)
             {
