@@ -57,10 +57,10 @@ namespace Evtavo.Tests.P001
         }
 
         /// <summary>
-        /// Unpacking returns false when an entry cannot be written (a folder holds its name).
+        /// Unpacking returns false when an entry cannot be written (a folder holds its name) or its data is damaged.
         /// </summary>
         [Fact]
-        public void EntryNotWrittenUnpacksWithFalse()
+        public void EntryNotWrittenOrDamagedUnpacksWithFalse()
         {
             var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             Directory.CreateDirectory(root);
@@ -72,6 +72,10 @@ namespace Evtavo.Tests.P001
             var zip = File.ReadAllBytes(Path.Combine(root, "a.zip"));
             Directory.CreateDirectory(Path.Combine(root, "out", "a.bin"));
             Assert.False(zipFile.UnZipBytes(zip, Path.Combine(root, "out"), OperateType.Direct, true));
+
+            zip[zip.Length / 2] ^= 0xFF;
+            Assert.False(zipFile.UnZipBytes(zip, out byte[] content));
+            Assert.Null(content);
             Directory.Delete(root, true);
         }
 

@@ -1002,9 +1002,8 @@ namespace Evtavo.Public.Zip
         }
 
          /// <summary>
-         /// Returns the content of the first entry only. A read error midway keeps the bytes read
-         /// so far and still returns true. An archive with no entries returns true with an empty
-         /// array.
+         /// Returns the content of the first entry only. A read error midway returns false. An
+         /// archive with no entries returns true with an empty array.
          /// </summary>
          public bool UnZipBytes(Byte[] buffer, out Byte[] desByteArray)
          {
@@ -1040,7 +1039,7 @@ namespace Evtavo.Public.Zip
                          catch (Exception ex)
                          {
                              ex.ToString();
-                             break;
+                             throw;
                          }
                      }
                  }
