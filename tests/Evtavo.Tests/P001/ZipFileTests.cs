@@ -57,6 +57,26 @@ namespace Evtavo.Tests.P001
         }
 
         /// <summary>
+        /// A folder with a flag beside Directory (here Hidden) packs as a folder.
+        /// </summary>
+        [Fact]
+        public void FolderWithAnAttributeFlagPacksAndUnpacks()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var source = Path.Combine(root, ".program");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "playlist0.json"), "{}");
+            var zip = Path.Combine(root, "program.zip");
+            var target = Path.Combine(root, ".unpacked");
+
+            var zipFile = new ZipFile();
+            Assert.True(zipFile.ZipFiles(source, zip, OperateType.Direct, true));
+            Assert.True(zipFile.UnZipFiles(zip, target, OperateType.Direct, true));
+            Assert.Equal("{}", File.ReadAllText(Directory.GetFiles(target, "playlist0.json", SearchOption.AllDirectories)[0]));
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
         /// Unpacking returns false when an entry cannot be written (a folder holds its name) or its data is damaged.
         /// </summary>
         [Fact]

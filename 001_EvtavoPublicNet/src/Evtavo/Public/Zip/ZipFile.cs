@@ -614,10 +614,7 @@ namespace Evtavo.Public.Zip
                     if (zip.FilePathList.Count == 1)
                     {
                         FileInfo fileinfo = new FileInfo(zip.FilePathList[0]);
-                        // Equality here holds only when Directory is the sole attribute. A folder
-                        // with other flags, such as ReadOnly, is packed as a single file and
-                        // fails.
-                        if (fileinfo.Attributes == FileAttributes.Directory)
+                        if ((fileinfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                         {
                             _bResult = false;
                             _bResult = ZipFolder(zip.FilePathList[0], zip.DirFilePath);
@@ -709,9 +706,9 @@ namespace Evtavo.Public.Zip
             #region 文件路径定义
             //判断文件是否存在
             FileInfo fileinfo = new FileInfo(strFile);
-            // FileInfo on a missing path reports the attribute value -1, which is not equal to
-            // Directory, so a missing path is then checked with File.Exists.
-            if (fileinfo.Attributes == FileAttributes.Directory)
+            // FileInfo on a missing path reports the attribute value -1, which has the Directory
+            // flag, so a missing path is then caught by Directory.Exists.
+            if ((fileinfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
             {
                 if (!Directory.Exists(strFile))
                 {
@@ -782,7 +779,7 @@ namespace Evtavo.Public.Zip
                 case OperateType.Direct:
                     // A directory is packed with ZipFolder and a file with Zipfile. ZipMoreFiles
                     // is used only by the list overload.
-                    if (fileinfo.Attributes == FileAttributes.Directory)
+                    if ((fileinfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                     {
                         _bResult = false;
                         _bResult = ZipFolder(strFile, strZip);
