@@ -57,7 +57,7 @@ namespace Evtavo.Tests.P001
         }
 
         /// <summary>
-        /// A folder with a flag beside Directory (here Hidden) packs as a folder.
+        /// A folder with a flag beside Directory (here Hidden) packs as a folder, and unpacks into such a folder.
         /// </summary>
         [Fact]
         public void FolderWithAnAttributeFlagPacksAndUnpacks()
@@ -68,6 +68,7 @@ namespace Evtavo.Tests.P001
             File.WriteAllText(Path.Combine(source, "playlist0.json"), "{}");
             var zip = Path.Combine(root, "program.zip");
             var target = Path.Combine(root, ".unpacked");
+            Directory.CreateDirectory(target);
 
             var zipFile = new ZipFile();
             Assert.True(zipFile.ZipFiles(source, zip, OperateType.Direct, true));

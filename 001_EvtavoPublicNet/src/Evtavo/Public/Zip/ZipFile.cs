@@ -880,9 +880,8 @@ namespace Evtavo.Public.Zip
             }
             //解压文件路径是否存在
             FileInfo fileinfo = new FileInfo(fileDir);
-            // A missing fileDir is created here. An existing directory with extra attribute flags,
-            // or any existing file, makes the method return false.
-            if (fileinfo.Attributes != FileAttributes.Directory)
+            // A missing fileDir is created here. An existing file makes the method return false.
+            if ((fileinfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory || !Directory.Exists(fileDir))
             {
                 if (!Directory.Exists(fileDir))
                 {
@@ -946,7 +945,7 @@ namespace Evtavo.Public.Zip
             }
             //解压文件路径是否存在
             FileInfo fileinfo = new FileInfo(fileDir);
-            if (fileinfo.Attributes != FileAttributes.Directory)
+            if ((fileinfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory || !Directory.Exists(fileDir))
             {
                 if (!Directory.Exists(fileDir))
                 {
