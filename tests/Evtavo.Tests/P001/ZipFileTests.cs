@@ -57,6 +57,50 @@ namespace Evtavo.Tests.P001
         }
 
         /// <summary>
+        /// A folder with a flag beside Directory (here Hidden) packs as a folder, and unpacks into such a folder.
+        /// </summary>
+        [Fact]
+        public void FolderWithAnAttributeFlagPacksAndUnpacks()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            var source = Path.Combine(root, ".program");
+            Directory.CreateDirectory(source);
+            File.WriteAllText(Path.Combine(source, "playlist0.json"), "{}");
+            var zip = Path.Combine(root, "program.zip");
+            var target = Path.Combine(root, ".unpacked");
+            Directory.CreateDirectory(target);
+
+            var zipFile = new ZipFile();
+            Assert.True(zipFile.ZipFiles(source, zip, OperateType.Direct, true));
+            Assert.True(zipFile.UnZipFiles(zip, target, OperateType.Direct, true));
+            Assert.Equal("{}", File.ReadAllText(Directory.GetFiles(target, "playlist0.json", SearchOption.AllDirectories)[0]));
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
+        /// Unpacking returns false when an entry cannot be written (a folder holds its name) or its data is damaged.
+        /// </summary>
+        [Fact]
+        public void EntryNotWrittenOrDamagedUnpacksWithFalse()
+        {
+            var root = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+            Directory.CreateDirectory(root);
+            var data = new byte[64 << 10];
+            new System.Random(2).NextBytes(data);
+            File.WriteAllBytes(Path.Combine(root, "a.bin"), data);
+            var zipFile = new ZipFile();
+            Assert.True(zipFile.ZipFiles(Path.Combine(root, "a.bin"), Path.Combine(root, "a.zip"), OperateType.Direct, true));
+            var zip = File.ReadAllBytes(Path.Combine(root, "a.zip"));
+            Directory.CreateDirectory(Path.Combine(root, "out", "a.bin"));
+            Assert.False(zipFile.UnZipBytes(zip, Path.Combine(root, "out"), OperateType.Direct, true));
+
+            zip[zip.Length / 2] ^= 0xFF;
+            Assert.False(zipFile.UnZipBytes(zip, out byte[] content));
+            Assert.Null(content);
+            Directory.Delete(root, true);
+        }
+
+        /// <summary>
         /// A file packed at once (Direct) while the worker packs another (BackGround): both archives hold their own file's bytes.
         /// </summary>
         [Fact]

@@ -440,7 +440,8 @@ namespace Evtavo.Public.Zip
         {
             #region 解压文件
             // This has the same path logic as UnZipFiles, but a failure while writing one entry is
-            // logged and the loop moves on to the next entry, so the method can still return true.
+            // logged and the loop moves on to the next entry; the method then returns false.
+            bool bAllWritten = true;
             try
             {
                 ZipInputStream s = new ZipInputStream(new MemoryStream(buffer));
@@ -521,12 +522,13 @@ namespace Evtavo.Public.Zip
                     catch (System.Exception ex)
                     {
                         SystemLogCtrl.Error("ZipFile>>>>UnZipBytes:" + ex.Message);
+                        bAllWritten = false;
                     }
 
                 }
                 s.Close();
                 SystemLogCtrl.Debug("解压文件完成！");
-                return true;
+                return bAllWritten;
             }
             catch (Exception ex)
             {
@@ -612,10 +614,7 @@ namespace Evtavo.Public.Zip
                     if (zip.FilePathList.Count == 1)
                     {
                         FileInfo fileinfo = new FileInfo(zip.FilePathList[0]);
-                        // Equality here holds only when Directory is the sole attribute. A folder
-                        // with other flags, such as ReadOnly, is packed as a single file and
-                        // fails.
-                        if (fileinfo.Attributes == FileAttributes.Directory)
+                        if ((fileinfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                         {
                             _bResult = false;
                             _bResult = ZipFolder(zip.FilePathList[0], zip.DirFilePath);
@@ -707,9 +706,9 @@ namespace Evtavo.Public.Zip
             #region 文件路径定义
             //判断文件是否存在
             FileInfo fileinfo = new FileInfo(strFile);
-            // FileInfo on a missing path reports the attribute value -1, which is not equal to
-            // Directory, so a missing path is then checked with File.Exists.
-            if (fileinfo.Attributes == FileAttributes.Directory)
+            // FileInfo on a missing path reports the attribute value -1, which has the Directory
+            // flag, so a missing path is then caught by Directory.Exists.
+            if ((fileinfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
             {
                 if (!Directory.Exists(strFile))
                 {
@@ -780,7 +779,7 @@ namespace Evtavo.Public.Zip
                 case OperateType.Direct:
                     // A directory is packed with ZipFolder and a file with Zipfile. ZipMoreFiles
                     // is used only by the list overload.
-                    if (fileinfo.Attributes == FileAttributes.Directory)
+                    if ((fileinfo.Attributes & FileAttributes.Directory) == FileAttributes.Directory)
                     {
                         _bResult = false;
                         _bResult = ZipFolder(strFile, strZip);
@@ -881,9 +880,8 @@ namespace Evtavo.Public.Zip
             }
             //解压文件路径是否存在
             FileInfo fileinfo = new FileInfo(fileDir);
-            // A missing fileDir is created here. An existing directory with extra attribute flags,
-            // or any existing file, makes the method return false.
-            if (fileinfo.Attributes != FileAttributes.Directory)
+            // A missing fileDir is created here. An existing file makes the method return false.
+            if ((fileinfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory || !Directory.Exists(fileDir))
             {
                 if (!Directory.Exists(fileDir))
                 {
@@ -947,7 +945,7 @@ namespace Evtavo.Public.Zip
             }
             //解压文件路径是否存在
             FileInfo fileinfo = new FileInfo(fileDir);
-            if (fileinfo.Attributes != FileAttributes.Directory)
+            if ((fileinfo.Attributes & FileAttributes.Directory) != FileAttributes.Directory || !Directory.Exists(fileDir))
             {
                 if (!Directory.Exists(fileDir))
                 {
@@ -1000,9 +998,8 @@ namespace Evtavo.Public.Zip
         }
 
          /// <summary>
-         /// Returns the content of the first entry only. A read error midway keeps the bytes read
-         /// so far and still returns true. An archive with no entries returns true with an empty
-         /// array.
+         /// Returns the content of the first entry only. A read error midway returns false. An
+         /// archive with no entries returns true with an empty array.
          /// </summary>
          public bool UnZipBytes(Byte[] buffer, out Byte[] desByteArray)
          {
@@ -1038,7 +1035,7 @@ namespace Evtavo.Public.Zip
                          catch (Exception ex)
                          {
                              ex.ToString();
-                             break;
+                             throw;
                          }
                      }
                  }
